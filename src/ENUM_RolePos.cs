@@ -1,0 +1,11 @@
+public enum ENUM_RolePos
+{
+	/// <summary>
+	/// Without Null, zero is RoleUI, the default for an unset field.
+	/// </summary>
+	RoleUI = 0,
+	ItemEnchange,
+	PetUI,
+    HeroPetEnterDungeonUI,
+    FrientPetEnterDungeonUI
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Receives the chosen option.
+/// </summary>
+public delegate void OnSelectedOptionCallback(cSelectOption Option);

@@ -1,0 +1,732 @@
+using GameFramework;
+using GameUtilitys;
+using Google.Messages.Proto3;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+//Board中的Slot
+public class cUIBoardViewSlot : cUISlotBase
+{
+    private NGUIButton m_Button;
+    private NGUILabel m_NameLab;
+    private NGUILabel m_DescLab;
+    private NGUILabel m_TitleLab;
+    private NGUIButton m_ViewBtn;
+    private NGUISprite m_IconSprite;
+    private NGUISprite m_LightBGSprite;
+    private NGUISprite m_TitleIconSprite;
+    private NGUISprite m_ExtIconSprite;
+    private NGUISprite m_NewIconSprite;
+    private NGUISprite m_CostSprite;
+    private NGUILabel m_CostLab;
+    private List<NGUISprite> m_Numbers = new List<NGUISprite>();
+    private cUIColdDownTimerLab m_LimitTimeColdDownTimer = new cUIColdDownTimerLab();
+    private GameObject m_LimitTime;
+    private NGUILabel m_LimitTimeLab;
+
+    private C_GameUpdateTimer m_RefreshTimer = new C_GameUpdateTimer(10);
+
+    public override void Init(GameObject GameObjectParent, int SlotPos)
+    {
+        m_RootGameObj = GameObjectParent;
+        SetSlotPos(SlotPos);
+        m_Button = NGUICustomTools.GetChild<NGUIButton>(GameObjectParent);
+        m_NameLab = NGUICustomTools.GetChild<NGUILabel>(GameObjectParent, "NameLab");
+        m_DescLab = NGUICustomTools.GetChild<NGUILabel>(GameObjectParent, "DescLab");
+        m_TitleLab = NGUICustomTools.GetChild<NGUILabel>(GameObjectParent, "TitleLab");
+        m_ViewBtn = NGUICustomTools.GetChild<NGUIButton>(GameObjectParent, "ViewBtn");
+        m_ViewBtn.SetClickSound("sound002");
+        SetViewBtn_CB(null);
+        m_IconSprite = NGUICustomTools.GetChild<NGUISprite>(GameObjectParent, "IconSprite");
+        m_LightBGSprite = NGUICustomTools.GetChild<NGUISprite>(GameObjectParent, "LightBGSprite");
+        m_TitleIconSprite = NGUICustomTools.GetChild<NGUISprite>(GameObjectParent, "TitleIconSprite");
+        m_ExtIconSprite = NGUICustomTools.GetChild<NGUISprite>(GameObjectParent, "ExtIconSprite");
+        m_ExtIconSprite.SetVisible(false);
+        m_NewIconSprite = NGUICustomTools.GetChild<NGUISprite>(GameObjectParent, "NewIconSprite");
+        m_NewIconSprite.SetVisible(false);
+        m_CostSprite = NGUICustomTools.GetChild<NGUISprite>(GameObjectParent, "CostSprite");
+        m_CostLab = NGUICustomTools.GetChild<NGUILabel>(GameObjectParent, "CostLab");
+        UITools.InitNumberSprite(GameObjectParent, "Number", "Sprite", m_Numbers, 2);
+        m_LimitTime = NGUICustomTools.GetGameObject(GameObjectParent, "LimitTime", true);
+        m_LimitTimeLab = NGUICustomTools.GetChild<NGUILabel>(GameObjectParent, "LimitTimeLab");
+        m_LimitTimeColdDownTimer.Init(m_LimitTimeLab);
+        m_LimitTime.SetActive(false);
+    }
+    public override void Release()
+    {
+        m_LimitTimeColdDownTimer.Reset();
+        base.Release();
+    }
+    public override void SetGameData(I_GameData pGameData)
+    {
+        SetInfo(pGameData as cBoardSlotData);
+    }
+
+    public void Update()
+    {
+        // The countdown is only ticked when the refresh timer reports false, so the label is not
+        // redrawn on every frame.
+        if (m_RefreshTimer.UpdateTimer(Time.deltaTime) == true)
+        {
+            return;
+        }
+        // Slots without an end time never start the countdown, so they do nothing here.
+        if (m_LimitTimeColdDownTimer.OnColdDown() == false)
+        {
+            return;
+        }
+        m_LimitTimeColdDownTimer.Update();
+        // Once the deadline passes the timer is stopped and the label switches to the expired
+        // text, so this branch runs only once per deadline.
+        if (m_LimitTimeColdDownTimer.GetColdDownTime() <= 0)
+        {
+            m_LimitTimeColdDownTimer.StopTimer();
+            ShowExpiredOnTimeLab();
+        }
+    }
+
+    private void ShowExpiredOnTimeLab()
+    {
+        const int 商城_時間到 = 760;
+        m_LimitTimeLab.Text = GameDataDB.StrID(商城_時間到);
+    }
+
+
+    /// <summary>
+    /// Every optional part is hidden and reset first because slots are reused for different data;
+    /// only the parts the new data fills are shown again.
+    /// </summary>
+    public void SetInfo(cBoardSlotData pSlotData)
+    {
+        if (pSlotData == null)
+        {
+            Debug.LogWarning("設定的BoardSlotData是空的");
+            return;
+        }
+        m_CostSprite.SetVisible(false);
+        m_CostLab.SetVisible(false);
+        m_TitleLab.SetVisible(false);
+        m_TitleIconSprite.SetVisible(false);
+        m_ExtIconSprite.SetVisible(false);
+        m_NewIconSprite.SetVisible(false);
+        // A value of -1 clears the two digit sprites.
+        UITools.ShowNumberSprite(-1, m_Numbers, UINumberType.No10, UINumberSide.Left);
+        m_LimitTime.SetActive(false);
+        SetViewBtn_CB(null);
+
+
+        m_NameLab.Text = pSlotData.Name;
+        m_TitleLab.Text = pSlotData.TitleStr;
+        if ((m_TitleLab.Text != null) && (m_TitleLab.Text.Length > 0))
+        {
+            m_TitleLab.SetVisible(true);
+        }
+        m_DescLab.Text = pSlotData.Desc;
+        m_IconSprite.SetSpriteName(pSlotData.Icon);
+        m_LightBGSprite.SetVisible(pSlotData.bLightBG);
+        if ((pSlotData.Cost != null) && (pSlotData.Cost.Length > 0))
+        {
+            SetCost(pSlotData);
+        }
+        if ((pSlotData.TitleIcon != null) && (pSlotData.TitleIcon.Length > 0))
+        {
+            SetTitleIcon(pSlotData);
+        }
+        m_Button.OnClickCallBack = pSlotData.CallBack;
+        m_Button.SetUserData(pSlotData.UserData);
+        m_Button.SetClickSound("sound003");
+        ShowLimitTime(pSlotData);
+    }
+
+    private void SetCost(cBoardSlotData pSlotData)
+    {
+        m_CostLab.SetVisible(true);
+        m_CostLab.Text = pSlotData.Cost;
+        m_CostSprite.SetVisible(true);
+        switch (pSlotData.emCostType)
+        {
+            // Only these three currency types have an icon; any other type hides the icon but
+            // still shows the cost text.
+            case ENUM_MoneyType.ItemMallMoney: m_CostSprite.SetSpriteName("BoardBase_IconCost"); break;
+            case ENUM_MoneyType.APSP: m_CostSprite.SetSpriteName("BoardBase_IconAPSP"); break;
+            case ENUM_MoneyType.Fame: m_CostSprite.SetSpriteName("BoardBase_IconFriendPoint"); break;
+            default:
+                m_CostSprite.SetVisible(false);
+                Debug.LogWarning("cUIBoardViewSlot.SetInfo:沒有針對類型[" + pSlotData.emCostType + "]設定要顯示的Icon圖示");
+                break;
+        }
+    }
+
+    private void SetTitleIcon(cBoardSlotData pSlotData)
+    {
+        m_TitleIconSprite.SetVisible(true);
+        m_TitleIconSprite.SetSpriteName(pSlotData.TitleIcon);
+        m_TitleIconSprite.MakePixelPerfect();
+    }
+
+    public void SetTitleString(string Msg)
+    {
+        m_TitleLab.SetVisible(true);
+        m_TitleLab.Text = Msg;
+    }
+
+    public void SetViewBtn_CB(NGUIEventCallBack pCB)
+    {
+        m_ViewBtn.OnClickCallBack = pCB;
+
+        m_ViewBtn.SetVisible(pCB != null);
+    }
+
+    /// <summary>
+    /// The name must not be null; an empty name hides the icon.
+    /// </summary>
+    public void SetExtIconSpriteName(string IconSpriteName)
+    {
+        m_ExtIconSprite.SetVisible(IconSpriteName.Length > 0);
+        if (IconSpriteName.Length > 0)
+        {
+            m_ExtIconSprite.SetSpriteName(IconSpriteName);
+            m_ExtIconSprite.MakePixelPerfect();
+        }
+    }
+    public void SetNewIconSpriteName(string IconSpriteName)
+    {
+        m_NewIconSprite.SetVisible(IconSpriteName.Length > 0);
+        if (IconSpriteName.Length > 0)
+        {
+            m_NewIconSprite.SetSpriteName(IconSpriteName);
+            m_NewIconSprite.MakePixelPerfect();
+        }
+    }
+    public void SetNumberSprite(int Number)
+    {
+        // Only two digit sprites exist, so counts above 99 are shown as 99.
+        UITools.ShowNumberSprite(Mathf.Min(99, Number), m_Numbers, UINumberType.No10, UINumberSide.Right);
+    }
+    private void ShowLimitTime(cBoardSlotData pSlotData)
+    {
+        // An empty end time means the entry has no time limit. DateTime.Parse throws on any other
+        // string it cannot read, and a null end time is not caught by this check.
+        if (pSlotData.EndTime == string.Empty) { return; }       //說明沒有數有效的結束時間                
+        m_LimitTime.SetActive(true);
+        DateTime vCurTime = DateTime.Parse(pSlotData.EndTime);
+        m_LimitTimeColdDownTimer.SetDeadlineTime(vCurTime, true, true);       
+    }
+
+}
+
+
+public class S_BookGroup
+{
+    public int GroupID;
+    public int GiftBoxID;
+    public List<int> TargetIDs = new List<int>();
+}
+//關於錄的Slot資料
+public class S_BookData : I_GameData
+{
+    public S_BookGroup pBookGroup;  //群組資料
+}
+
+//寵物錄GUI
+public class UI_IBook : NGUIChild
+{
+    /// <summary>
+    /// Prefab name passed to the base class, which loads the book UI from it.
+    /// </summary>
+    private const string GUI_PREFAB_PATH = "BookGUI";
+
+    protected const int PAGE_SIZE = 10;
+
+    protected NGUILabel m_PageNoLeftLab;
+    protected NGUILabel m_PageNoRightLab;
+    protected NGUILabel m_TitleLab;
+
+    protected NGUIButton m_PrePageBtn;
+    protected NGUIButton m_NextPageBtn;
+
+    protected NGUIButton m_LottoBtn;
+
+    protected NGUISprite m_LottoTypeIcon;
+
+    protected int m_NowPage;
+    protected int m_MaxPage;
+
+    protected cUIPackageTitle m_TitleBar = new cUIPackageTitle();
+
+    public UI_IBook() : base(GUI_PREFAB_PATH)
+    {
+        
+    }
+
+    public override void Initialize()
+    {
+        if (IsInitialize() == true)
+        {
+            return;
+        }
+        base.Initialize();
+        m_PageNoLeftLab = NGUICustomTools.GetChild<NGUILabel>(m_BaseGUI, "PageLeftLab");
+        m_PageNoRightLab = NGUICustomTools.GetChild<NGUILabel>(m_BaseGUI, "PageRightLab");
+        m_TitleLab = NGUICustomTools.GetChild<NGUILabel>(m_BaseGUI, "TitleLab");
+        //句柄
+        m_PrePageBtn = NGUICustomTools.SetButton(m_BaseGUI, "PrevPageBtn", OnChangePageBtn_Click,-1, 0, "sound002");
+        m_NextPageBtn = NGUICustomTools.SetButton(m_BaseGUI, "NextPageBtn", OnChangePageBtn_Click, 1, 0, "sound002");
+
+        m_LottoBtn = NGUICustomTools.SetButton(m_BaseGUI, "LottoBtn", OnStoneLottoBtn_Click, 0, 0, "sound002");
+        m_LottoTypeIcon = NGUICustomTools.GetChild<NGUISprite>(m_BaseGUI, "LottoTypeIcon");
+        InitTitle();
+        //初始化狀態
+        EnalbeFadeEffect(true);
+    }
+    private void InitTitle()
+    {
+        m_TitleBar.Init_ByAutoClone(m_BaseGUI, 0);
+        m_TitleBar.SetTitleVisible(false);
+        m_TitleBar.SetPreBtn_CB(OnBackBtn_Click);
+    }
+    /// <summary>
+    /// The shared title bar is hidden while the book is open, and the page that was last viewed is
+    /// shown again.
+    /// </summary>
+    public override void Show()
+    {
+        base.Show();
+        UI_TitleBar.Instance.Hide();
+        ShowBook(m_NowPage);
+    }
+    public void Refresh_ForServerUpdate()
+    {
+        ShowBook(m_NowPage);
+    }
+    protected override void ChangePackageTitleParentOnUI()
+    {
+        m_TitleBar.ChangeParentGameObject(true);
+    }
+    protected override void ChangePackageTitleParentOutUI()
+    {
+        m_TitleBar.ChangeParentGameObject(false);
+    }
+    public override bool OnDeviceReturnBtnPress()
+    {
+        Debug.LogWarning("UI_IBook的子類別沒有實作OnDeviceReturnBtnPress");
+        return true;
+    }
+
+    protected void ShowPageInfo(int MaxRecord)
+    {
+        // Each book page is shown as a two-sided spread, so the label counts half-pages: 23 groups
+        // give 3 pages, and page index 1 shows "3/6" on the left and "4/6" on the right. With no
+        // records the maximum becomes 0 and the labels read "1/0" and "2/0".
+        m_MaxPage = Mathf.CeilToInt(MaxRecord / (float)PAGE_SIZE);
+        m_PageNoLeftLab.Text = string.Format("{0}/{1}", (m_NowPage * 2) + 1, m_MaxPage*2);
+        m_PageNoRightLab.Text = string.Format("{0}/{1}", (m_NowPage * 2) + 2, m_MaxPage*2);
+    }
+
+    protected void ShowLottoBtn(int Count, string IconName)
+    {
+        // Counts above 99 are shown as ">99" so the text stays short.
+        string ShowCountStr = ">99";
+        if (Count <= 99)
+        {
+            ShowCountStr = Count.ToString();
+        }
+        // The button is only shown while the lottery function is open for the player.
+        m_LottoBtn.SetVisible(UI_FunctionBar.CheckGameFunctionOpen(EnumGameFunction.StoneLotto.ToString(), false));
+        m_LottoBtn.Text = GameDataDB.StrID(654) + ShowCountStr;
+        m_LottoTypeIcon.SetSpriteName(IconName);
+
+    }
+    /// <summary>
+    /// Subclasses fill the page here, usually through GetShowData, which also updates the page
+    /// labels and m_MaxPage.
+    /// </summary>
+    public virtual void ShowBook(int PageNo)
+    {
+        Debug.LogWarning("UI_IBook的子類別沒有實作ShowBoox");
+    }
+
+
+    public List<S_BookData> GetShowData<T>(List<T> GroupInfos, int PageNo) where T : S_BookGroup
+    {
+        int Count = GroupInfos.Count;
+        int SIdx = PageNo * PAGE_SIZE;
+        // A page number that is negative or past the data is treated as page 0, so callers always
+        // get the first page rather than an empty list, unless the list itself is empty.
+        if (SIdx < 0 || SIdx >= Count)
+        {
+            SIdx = 0;
+        }
+        int EIdx = SIdx + PAGE_SIZE;
+        EIdx = Mathf.Min(EIdx, Count);
+        EIdx -= 1;
+
+        ShowPageInfo(Count);
+
+        List<S_BookData> DataList = new List<S_BookData>();
+        for (int i = SIdx; i <= EIdx; i++)
+        {
+            S_BookData BookData = new S_BookData();
+            BookData.pBookGroup = GroupInfos[i];
+            DataList.Add(BookData);
+        }
+        return DataList;
+    }
+
+    //按了返回
+    private void OnBackBtn_Click(NGUIElement Element, System.Object UserData)
+    {
+        OnDeviceReturnBtnPress();
+    }
+
+    private void OnStoneLottoBtn_Click(NGUIElement Element, System.Object UserData)
+    {
+        UI_FunctionBar.Instance.Show();
+
+        UI_FunctionBar.Instance.OpenFunctionBarUI(UI_LottoMain.Instance.GetFunction(), true);
+    }
+
+    //按了換頁
+    private void OnChangePageBtn_Click(NGUIElement Element, System.Object UserData)
+    {
+        // UserData is the step given to SetButton in Initialize: -1 for the previous page and 1
+        // for the next.
+        int ChangeNo = (int)UserData;
+        int ChangePageNo = m_NowPage + ChangeNo;
+        // Ignores a flip past either end; this relies on m_MaxPage having been set by ShowPageInfo
+        // during the last ShowBook.
+        if (ChangePageNo < 0 || ChangePageNo >= m_MaxPage)
+        {
+            return;
+        }
+        ShowBook(ChangePageNo);
+    }
+}
+
+public class cUIIBookSlot : cUISlotBase
+{
+    protected S_BookData m_BookData;
+    protected NGUIButton Button;
+    protected NGUIButton m_RewardBtn;
+
+    protected NGUIButton m_StoneIconBtn;
+    protected NGUIButton m_PetIconBtn;
+
+    protected NGUIGrid m_IconGrid;
+    protected List<NGUIButton> m_IconBtns = new List<NGUIButton>();
+    protected List<NGUISprite> m_IconEnable = new List<NGUISprite>();
+
+    protected const int STONE_ICON_MAX = 3;
+
+    public override void Init(GameObject GameObjectParent, int SlotPos)
+    {
+        m_SlotPos = SlotPos;
+        m_RootGameObj = GameObjectParent;
+        Button = NGUICustomTools.GetChild<NGUIButton>(GameObjectParent);
+        m_RewardBtn = NGUICustomTools.SetButton(GameObjectParent, "GetRewardBtn", OnGetRewardBtn_Click, 0, 0, "sound002");
+        m_IconGrid = NGUICustomTools.GetChild<NGUIGrid>(GameObjectParent, "IconGrid");
+        m_StoneIconBtn = NGUICustomTools.GetChild<NGUIButton>(GameObjectParent, "StoneIcon");
+        m_PetIconBtn = NGUICustomTools.GetChild<NGUIButton>(GameObjectParent, "PetIcon");
+    }
+
+    /// <summary>
+    /// Each slot prefab holds both a stone icon and a pet icon. The unused one is destroyed, and
+    /// the used one serves as a template for STONE_ICON_MAX copies in the grid and is then removed,
+    /// so it does not appear as an extra icon.
+    /// </summary>
+    protected void InitButton(GameObject pDestoryObj, GameObject pCloneObj)
+    {
+        //把伴手在Slot中銷毀
+        pDestoryObj.SetActive(false);
+        UnityEngine.Object.Destroy(pDestoryObj);
+        //產生Grid
+        for (int i = 0; i < STONE_ICON_MAX; i++)
+        {
+            GameObject GirdIconSlot = UnityEngine.Object.Instantiate(pCloneObj) as GameObject;
+            NGUICustomTools.AddGameObject(m_IconGrid.GetGameObject(), GirdIconSlot, Vector3.zero);
+            // The format string has no placeholder, so every copy looks up the same child name and
+            // the index is never used.
+            m_IconEnable.Add(NGUICustomTools.GetChild<NGUISprite>(GirdIconSlot, string.Format("IconOnSelected",i)));
+            NGUIButton IconBtn = NGUICustomTools.GetChild<NGUIButton>(GirdIconSlot);
+            IconBtn.OnClickCallBack = OnBookSlotBtn_Click;
+            IconBtn.SetClickSound("sound002");
+            m_IconBtns.Add(IconBtn);
+        }
+        pCloneObj.SetActive(false);
+        UnityEngine.Object.Destroy(pCloneObj);
+
+        // Reposition runs after all copies are added so the grid lays them out in a single pass.
+        m_IconGrid.Reposition();
+
+    }
+
+    public override void Release()
+    {
+        m_IconBtns.Clear();
+        m_IconEnable.Clear();
+        base.Release();
+    }
+
+    public override void SetGameData(I_GameData pGameData)
+    {
+        SetBookInfo(pGameData as S_BookData);
+        CheckRewardState();
+    }
+    public override I_GameData GetGameData()
+    {
+        return m_BookData;
+    }
+
+    protected virtual void SetBookInfo(S_BookData pStoneData)
+    {
+        Debug.LogWarning("cUIBookSlot子類別無實作SetBookInfo");
+    }
+
+    /// <summary>
+    /// Three states: if any target is still unowned, neither button is selected; if all are owned
+    /// and a reward pack exists, the reward button is marked selected; if all are owned and no pack
+    /// exists, the slot button is marked selected.
+    /// </summary>
+    private void CheckRewardState()
+    {
+        Button.OnSelected(false);
+        m_RewardBtn.OnSelected(false);
+
+        bool AllClear = true;
+        foreach (NGUISprite Sprite in m_IconEnable)
+        {
+            if (Sprite.GetVisible() == true)
+            {
+                AllClear = false;
+            }
+        }
+        // A group with any uncollected target can only preview its gift box.
+        if (AllClear == false)
+        {
+            Button.OnSelected(false);
+            return;
+        }
+
+        bool bCanReward = CheckCanGetReward();
+
+        Button.OnSelected(!bCanReward);
+        m_RewardBtn.OnSelected(bCanReward);
+    }
+    protected virtual bool CheckCanGetReward()
+    {
+        Debug.LogWarning("cUIIBookSlot的子類別沒有實作CheckCanGetRewar");
+        return false;
+    }
+
+
+    protected void OnGetRewardBtn_Click(NGUIElement Element, System.Object UserData)
+    {
+        if (m_BookData == null || m_BookData.pBookGroup == null)
+        {
+            Debug.LogWarning("沒有任何圖鑑資訊存在");
+            return;
+        }
+        //If Btn is Selected mean can't reward
+        if (m_RewardBtn.OnSelected() == true)
+        {
+            return;
+        }
+        DoGetReward(!Button.OnSelected());
+    }
+
+    protected virtual void DoGetReward(bool bPreview)
+    {
+        Debug.LogWarning("cUIBookSlot子類別無實作DoGetReward");
+    }
+    protected virtual void OnBookSlotBtn_Click(NGUIElement Element, System.Object UserData)
+    {
+        Debug.LogWarning("cUIBookSlot子類別無實作OnBookSlotBtn_Click");
+    }
+}
+
+public class cUIPetBookSlot : cUIIBookSlot
+{
+    public override void Init(GameObject GameObjectParent, int SlotPos)
+    {
+        base.Init(GameObjectParent, SlotPos);
+        InitButton(m_StoneIconBtn.GetGameObject(), m_PetIconBtn.GetGameObject());
+    }
+
+    protected override void SetBookInfo(S_BookData pStoneData)
+    {
+        if (pStoneData == null || pStoneData.pBookGroup == null)
+        {
+            Debug.LogWarning("SetStoneInfo:要設定的獎勵資訊是空的");
+            return;
+        }
+        m_BookData = pStoneData;
+        ShowIcon();
+    }
+    private void ShowIcon()
+    {
+        int Idx = 0;
+        // Assumes a group has no more targets than STONE_ICON_MAX, because one icon button exists
+        // for each target index.
+        foreach (int IconPetID in m_BookData.pBookGroup.TargetIDs)
+        {
+            //資料表資訊
+            string Icon = string.Empty;
+            S_Pet_Tmp PetTmp = GameDataDB.PetDB.GetData(IconPetID);
+            if (PetTmp == null)
+            {
+                Debug.LogWarning("設定寵物圖鑑群組[" + m_BookData.pBookGroup.GroupID + "]時,無法取得寵物["+IconPetID+"]的樣版");
+                Icon = string.Empty;
+            }
+            else
+            {
+                Icon = PetTmp.Icon;
+            }
+
+            m_IconBtns[Idx].SetSpriteName(Icon);
+            m_IconBtns[Idx].SetUserData(IconPetID);
+            // The overlay sprite is shown for pets that are not yet collected, so any visible
+            // overlay blocks the claim in CheckRewardState.
+            m_IconEnable[Idx].SetVisible(S_PetBook_Tmp.GetPetFlagValue(IconPetID) == false);
+            Idx++;
+        }
+    }
+
+    protected override bool CheckCanGetReward()
+    {
+        // A group counts as claimable only while the role system still holds a quest pack for it.
+        return Project1App.RoleSys().GetQuestPack_ByPetBookGroup(m_BookData.pBookGroup.GroupID) != null;
+    }
+    protected override void DoGetReward(bool bPreview)
+    {
+        if (bPreview == true)
+        {
+            UI_ShowGiftBox.Instance.ShowGiftBox_ForStoneBook((int)ENUM_ServerReturnType.PetAtlasReward, m_BookData.pBookGroup.GiftBoxID, true);
+        }
+        else
+        {
+            UI_PetBook.Instance.GetPetBookReward(m_BookData.pBookGroup.GroupID, m_BookData.pBookGroup.GiftBoxID);
+        }
+    }
+    protected override void OnBookSlotBtn_Click(NGUIElement Element, System.Object UserData)
+    {
+        int PetID = (int)UserData;
+        S_PetData PetData = new S_PetData(PetID);
+        UI_ItemMoreInfo.Instance.SetShowGameData(PetData, UI_PetBook.Instance.GetFunction());
+    }
+}
+
+
+public class S_WeaponCardBookGroup : S_BookGroup
+{
+    public ENUM_Quality emQuality;
+}
+
+public class cUIStoneBookSlot : cUIIBookSlot
+{
+    public override void Init(GameObject GameObjectParent, int SlotPos)
+    {
+        base.Init(GameObjectParent, SlotPos);
+        InitButton(m_PetIconBtn.GetGameObject(), m_StoneIconBtn.GetGameObject());
+    }
+
+    protected override void SetBookInfo(S_BookData pStoneData)
+    {
+        if (pStoneData == null || pStoneData.pBookGroup == null)
+        {
+            Debug.LogWarning("SetStoneInfo:要設定的獎勵資訊是空的");
+            return;
+        }
+        m_BookData = pStoneData;
+        ShowIcon();
+    }
+    private void ShowIcon()
+    {
+        int Idx = 0;
+        // Same limit as the pet book: the number of targets must not exceed STONE_ICON_MAX.
+        foreach (int IconStoneID in m_BookData.pBookGroup.TargetIDs)
+        {
+            //資料表資訊
+            string Icon = string.Empty;
+            S_WeaponCard_Tmp WeaponCardTmp = GameDataDB.WeaponCardDB.GetData(IconStoneID);
+            if (WeaponCardTmp == null)
+            {
+                Debug.LogWarning("設定魔法石圖鑑群組[" + m_BookData.pBookGroup.GroupID + "]時,無法取得魔法石[" + IconStoneID + "]的樣版");
+                Icon = string.Empty;
+            }
+            else
+            {
+                Icon = WeaponCardTmp.IconNo;
+            }
+            
+            m_IconBtns[Idx].SetSpriteName(Icon);
+            m_IconBtns[Idx].SetUserData(IconStoneID);
+            // The overlay is shown for stones that are not yet collected.
+            m_IconEnable[Idx].SetVisible(S_WeaponCardBook_Tmp.GetWeaponCardFlagValue(IconStoneID) == false);
+            Idx++;
+        }
+    }
+
+    protected override bool CheckCanGetReward()
+    {
+        return Project1App.RoleSys().GetQuestPack_ByStoneBookGroup(m_BookData.pBookGroup.GroupID) != null;
+    }
+    protected override void DoGetReward(bool bPreview)
+    {
+        if (bPreview == true)
+        {
+            UI_ShowGiftBox.Instance.ShowGiftBox_ForStoneBook((int)ENUM_ServerReturnType.WeaponCardAtlasReward, m_BookData.pBookGroup.GiftBoxID, true);
+        }
+        else
+        {
+            UI_StoneBook.Instance.GetStoneBookReward(m_BookData.pBookGroup.GroupID, m_BookData.pBookGroup.GiftBoxID);
+        }
+    }
+    protected override void OnBookSlotBtn_Click(NGUIElement Element, System.Object UserData)
+    {
+        int StoneID = (int)UserData;
+        // Item info is shown for one stone.
+        const int StoneCount = 1;
+        S_CardData CardData = new S_CardData(StoneID,StoneCount);
+        UI_ItemMoreInfo.Instance.SetShowGameData(CardData, UI_StoneBook.Instance.GetFunction());
+    }
+}
+
+
+//廣告
+public class S_CommercialInfo : I_GameData
+{
+    public string Title = string.Empty;
+    public string ImageURL;
+    public DateTime BeginTime;
+    public DateTime EndTime;
+    public int StoreID;
+
+    private const int STORE_ID_IS_ADVERTISEMENT = 0;
+
+    public S_Store_Tmp GetStoreTmp()
+    {
+        return GameDataDB.StoreDB.GetData(StoreID);
+    }
+
+    /// <summary>
+    /// A commercial entry with no title counts as empty.
+    /// </summary>
+    public override bool IsEmpty()
+    {
+        return Title.Length == 0;
+    }
+    /// <summary>
+    /// A store ID of 0 marks a plain advertisement that is not linked to a store entry.
+    /// </summary>
+    public bool IsAdvertisement()
+    {
+        return StoreID == STORE_ID_IS_ADVERTISEMENT;
+    }
+}
+
+public class commercial_data
+{
+    public commercial_record[] data;
+}

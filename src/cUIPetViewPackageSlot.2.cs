@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Invoked with the slot that was clicked.
+/// </summary>
+public delegate void PetViewPackageSlotOnClickCallBack(cUIPetViewPackageSlot pSlot);

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Network payload: rank records plus one dungeon identifier field.
+/// </summary>
+public class dungeonscorerank_data
+{
+    public dungeonscorerank_record[] data;
+    public int DungeonDBFID;
+}
