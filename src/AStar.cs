@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using UtilityTool.Templates;
 using UnityEngine;
 
 // Artificial Intelligence A-star algorithm core logic.

@@ -1,4 +1,3 @@
-using GameDataDB;
 
 //提供一個資料結構,記錄法物建立時可能由外部傳入的參數
 public class CM_CreateParam

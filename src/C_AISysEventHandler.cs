@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GameParadigm_Tools;
 using UnityEngine;
 
 /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using GameDataDB;
 
 public class C_BuffSys
 {

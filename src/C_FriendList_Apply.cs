@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using LuaInterface;
 
 //--------------------------------------------------
 // Desc	: 好友清單 : 被遊戲內好友加入的清單;

@@ -308,7 +308,7 @@ public class C_GameObjMgr
         pData.SetBoss(CreateParam.bBoss);
 
         // A role with no type is still added; only a warning is logged.
-        if (CreateParam.emGameObjType == ENUM_ObjectType.eNone)
+        if (CreateParam.emGameObjType == ENUM_ObjectType.NULL)
         {
             Debug.LogWarning("加入的角色沒有指明類型 C_GameObjMgr.AddRoleData_ByPlayerGraphic");
         }

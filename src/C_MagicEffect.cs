@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using MagicObjDate = System.Collections.Generic.Dictionary<int, S_MagicObj_Basic>;
 
 /// <summary>
 /// Per-character debug statistics for spell hits. Each record either keeps a running average or

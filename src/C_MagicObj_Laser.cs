@@ -39,7 +39,7 @@ internal class C_MagicObj_Laser : C_MagicObj
             return false;
         }
 
-        if( pLaserCreateParam.Shape == ENUM_LaserShape.None )
+        if( pLaserCreateParam.Shape == ENUM_LaserShape.Null )
         {
             Debug.LogWarning("C_MagicObj_Laser初始沒有指MagicShape");
             return false;

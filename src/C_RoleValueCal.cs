@@ -224,7 +224,7 @@ public static class C_RoleValueCal
                 continue;
 
             //只有型態=增益才修改角色數值
-            if (sBuff_Tmp.BuffType != ENUM_BuffType.Pos)
+            if (sBuff_Tmp.BuffType != ENUM_BuffType.RoleAttrPlus)
                 continue;
 
             //依層數疊加,不超過 MaxHeap

@@ -1,17 +1,5 @@
 using UnityEngine;
 
-public enum ENUM_DungeonState
-{
-    Null,
-	CreateDungeon,			//等地圖建立完成			
-	Stage,					//戰鬥回合	
-	Finish,					//等待離開副本	
-	BossDialogue,			//等待Boss對話劇情
-	BeginDialogue,			//等待開始對話劇情
-	WarningEffect,			//等待警迫秀
-	VictoryEffect,			//等待勝利秀
-	EndDialogoue,			//等待結束對話劇情
-}
 
 /// <summary>
 /// Drives the dungeon flow by state; Update must run each frame, and Init must come first because

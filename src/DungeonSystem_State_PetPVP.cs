@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using LuaInterface;
 
 /// <summary>
 /// Drives one pet PvP match: each round runs begin effect, then CreateDungeon, then Stage, then a

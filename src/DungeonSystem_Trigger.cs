@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using LuaInterface;
 
 //--------------------------------------------------
 // Desc	: 控制副本中內會用到的物件(機關), 劇本事件, 副本通關事件等等

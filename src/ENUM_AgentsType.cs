@@ -4,5 +4,6 @@
 public enum ENUM_AgentsType
 {
 	Normal,
-	TTPlay
+	TTPlay,
+	LanteFen
 }

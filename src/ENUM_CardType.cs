@@ -4,5 +4,7 @@
 public enum ENUM_CardType
 {
 	Null,
-	WeaponCard
+	WeaponCard,
+	NormalCard,
+	StyleCard
 }

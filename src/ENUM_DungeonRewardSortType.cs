@@ -8,5 +8,6 @@ public enum ENUM_DungeonRewardSortType
 	Armor,
 	Stone,
 	Item,
-	Max
+	Max,
+	Card
 }

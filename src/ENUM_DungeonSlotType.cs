@@ -7,5 +7,6 @@ public enum ENUM_DungeonSlotType
 	Root,
 	Elite,
 	Achievement,
-	Active
+	Active,
+	Invalid = -1
 }

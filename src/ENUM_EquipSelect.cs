@@ -15,5 +15,7 @@ public enum ENUM_EquipSelect
 	CosHead,
 	CosClothes,
 	Item,
-	Max
+	Max,
+	// 可刪除道具的檢查範圍 Head~BagPack 只含防具, 武器另外檢查
+	BagPack = Belt
 }

@@ -115,4 +115,17 @@ public enum ENUM_Function :int
 	/// </summary>
 	Max = 71,
 
+	// 以下只以名稱(ToString)對應功能開關表(FunctionSwitch)的功能, 不是介面
+	AutoCheck_2 = 72,
+	CompaignMain = 73,
+	DungeonItemSkill = 74,
+	PVPMain = 75,
+	PetAttrEnchance = 76,
+	PetPVPMain = 77,
+	StoneLotto = 78,
+
+	// 功能開關表(FunctionSwitch)的編號, 與儲值開關(102)同一段
+	Login_AutoCreateBtn = 100,
+	Login_RegisterLoginBtn = 101,
+
 }

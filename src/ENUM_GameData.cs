@@ -21,6 +21,8 @@ public enum ENUM_LanguageType
 	/// MAX equals the number of languages, 0 to 2.
 	/// </summary>
 	MAX=3,
+	_Begin = -1,
+	_MAX = 3
 }
 
 /// <summary>
@@ -41,6 +43,8 @@ public enum ENUM_GameDB_Lv
     /// All (4) comes after the four single levels 0 to 3.
     /// </summary>
     All = 4,
+    Level3 = 3,
+    Level4 = 4
 }
 
 /// <summary>
@@ -159,6 +163,7 @@ public enum ENUM_MoneyType
     Cash=2,//Cash = 商城1.點沒用 //ENUM_MoneyType.Cash
     APSP =3,//團隊Pts //ENUM_MoneyType.TeamPts
     Fame =4,//名望值 //ENUM_MoneyType.Fame
+    None = -1
 }
 
 /// <summary>

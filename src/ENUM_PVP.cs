@@ -5,6 +5,7 @@ public enum ENUM_PVPType
 {
     Role = 0,
     Pet = 1,
+    ENUM_PVPType_None = -1
 }
 
 

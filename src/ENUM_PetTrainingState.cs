@@ -7,5 +7,6 @@ public enum ENUM_PetTrainingState
 	Training,
 	Rest,
 	SettingPet,
-	WaitFinish
+	WaitFinish,
+	Lock
 }

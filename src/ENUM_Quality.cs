@@ -11,5 +11,8 @@ public enum ENUM_Quality
 	Orange,
 	Soul_1 = 101,
 	Soul_2 = 102,
-	Soul_3 = 103
+	Soul_3 = 103,
+	NEGATIVE = Null,
+	Fine = Green,
+	LEGEND = Orange
 }

@@ -10,5 +10,6 @@ public enum ENUM_RolePVPData_GameSystem
     HelpRole,
     Self,
     PetPVPRank,
-    PickupPetPVPTarget
+    PickupPetPVPTarget,
+    ENUM_RolePVPData_GameSystem_None = -1
 }

@@ -7,5 +7,6 @@ public enum ENUM_RolePos
 	ItemEnchange,
 	PetUI,
     HeroPetEnterDungeonUI,
-    FrientPetEnterDungeonUI
+    FrientPetEnterDungeonUI,
+    Null = -1
 }

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using FLGame;
-using GameData;
 
 public delegate void LoginFacebookSucces_Callback( string Id , string Name );
 public delegate void LoginFacebookFaile_Callback();

@@ -24,7 +24,7 @@ public class FilterRule_ItemData : I_GameDataFilterRule
     {
         m_FilterItemBody.Clear();
 
-        ENUM_EquipSex emHeroSex = HeroID == 1 ? ENUM_EquipSex.Man : ENUM_EquipSex.Woman;
+        ENUM_EquipSex emHeroSex = HeroID == 1 ? ENUM_EquipSex.Boy : ENUM_EquipSex.Girl;
         List<S_ItemData> pFilterItemBody = new List<S_ItemData>();
         // Level 0 is passed here so that FilterItemData keeps every matching item; the level check
         // is made below with the real hero level.
@@ -115,7 +115,7 @@ public class FilterRule_ItemData : I_GameDataFilterRule
     /// </summary>
     private void DoFilter_ForCanDelItem(ENUM_EquipSelect emEquipType, int HeroID)
     {
-        ENUM_EquipSex emHeroSex = HeroID == 1 ? ENUM_EquipSex.Man : ENUM_EquipSex.Woman;
+        ENUM_EquipSex emHeroSex = HeroID == 1 ? ENUM_EquipSex.Boy : ENUM_EquipSex.Girl;
         List<S_ItemData> pFilterItemBody = new List<S_ItemData>();
         FilterItemData(pFilterItemBody, emEquipType, ENUM_NormalItemType.Null, ENUM_WeaponType.Null, emHeroSex, 0);
         List<I_GameData> pFilterItemBody_GameData = new List<I_GameData>();
@@ -141,7 +141,7 @@ public class FilterRule_ItemData : I_GameDataFilterRule
 
     private void DoFilter_ForCanDelItemForWeapon(ENUM_EquipSelect emEquipType, ENUM_WeaponType emWeaponType, int HeroID)
     {
-        ENUM_EquipSex emHeroSex = HeroID == 1 ? ENUM_EquipSex.Man : ENUM_EquipSex.Woman;
+        ENUM_EquipSex emHeroSex = HeroID == 1 ? ENUM_EquipSex.Boy : ENUM_EquipSex.Girl;
         List<S_ItemData> pFilterItemBody = new List<S_ItemData>();
         FilterItemData(pFilterItemBody, emEquipType, ENUM_NormalItemType.Null, emWeaponType, emHeroSex, 0);
         List<I_GameData> pFilterItemBody_GameData = new List<I_GameData>();
@@ -257,7 +257,7 @@ public class FilterRule_ItemData : I_GameDataFilterRule
                     if (pItemTmp.ArmorTmp.emArmorSexType != emSex)
                         bAddToCheck = false;
 
-            if (pItemTmp.ItemType == ENUM_ItemType.Normal)
+            if (pItemTmp.ItemType == ENUM_ItemType.Item)
                 if (emItemType != ENUM_NormalItemType.Null)
                     if (pItemTmp.NormalTmp.emNormalItemType != emItemType)
                         bAddToCheck = false;

@@ -1,5 +1,3 @@
-using DBI;
-using KGFUtils;
 using LitJson;
 using System.Collections;
 using System.Collections.Generic;

@@ -12,6 +12,7 @@ public enum GameObjectState
 	NORMAL,		// 正常
 	DEAD,		// 死亡状態
 	CAN_CLEAR,	// 可清除的死亡狀態
+	NONE = -1
 };
 
 

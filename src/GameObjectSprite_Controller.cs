@@ -1,6 +1,4 @@
 using UnityEngine;
-using KnightClient.Animation;
-using SkillTable;
 
 /// <summary>
 /// Thin wrapper that forwards animation and movement calls to M_Controller.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using KnightClient.MapSystem;
 
 /// <summary>
 /// Owns the overhead HUD pieces of one sprite; text and 2D effects exist for every sprite, the rest

@@ -1,6 +1,4 @@
-using melnozoClient;
 
-using VelneVia;
 using UnityEngine;
 
 public class S_HealingBallObjGrpahic

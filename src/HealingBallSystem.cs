@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Mogo.AssetBundleUtil;
-using Mogo.FSM;
 
 /// <summary>
 /// Keeps one sprite per ball object ID; entries are removed only by ClearAllHealingBallSprite.

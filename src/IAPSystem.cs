@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Unibill;
 using Unibill.Impl;
 
-public delegate void IAPSystemMsgCallback(string Msg);
 public delegate void PurchaseSuccessCallback(string ID, string Recepit, object pHeader);
 public delegate void PurchaseFailedCallback(string ID, UnibillError[] pErrors);
 public delegate void PurchaseCancelledCallback(string ID);

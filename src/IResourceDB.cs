@@ -40,7 +40,7 @@ public abstract class       IResourceDB
         where A : IAssetElement , new()
     {
         bool bNeedCreate = false;
-        if (RType == ENUM_ResourceType.InResource)
+        if (RType == ENUM_ResourceType.Developer)
         {
             bNeedCreate = true;
         }
@@ -75,7 +75,7 @@ public abstract class       IResourceDB
         where R : IAssetElement, new()
         where A : IAssetElement, new()
     {
-        if (RType == ENUM_ResourceType.InResource)
+        if (RType == ENUM_ResourceType.Developer)
         {
             R newResourceElement = new R();
             newResourceElement.SetName(ID);

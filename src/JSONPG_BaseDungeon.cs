@@ -280,7 +280,7 @@ public class JsonSlot_Dungeon : BaseHandler
         JSONPG_StoC_DungeonRewardExpPerRank getdata = data as JSONPG_StoC_DungeonRewardExpPerRank;
         // A Null gain type ends the per-rank list rather than adding an entry, so the server sends
         // it last.
-        if (getdata.emGainType == ENUM_DungeonRewardGainType.Null)
+        if (getdata.emGainType == ENUM_DungeonRewardExpGainType.Null)
         {
             UI_DungeonScore.Instance.SetDungeonRewardLvExpPerRankEnd(true);
             return;
@@ -290,7 +290,7 @@ public class JsonSlot_Dungeon : BaseHandler
 	private void _JSONPG_StoC_DungeonRewardGainExpFirstTime(object data)
 	{
 		JSONPG_StoC_DungeonRewardGainExpFirstTime getdata = data as JSONPG_StoC_DungeonRewardGainExpFirstTime;
-        if (getdata.emGainType == ENUM_DungeonRewardGainType.Null)
+        if (getdata.emGainType == ENUM_DungeonRewardExpGainType.Null)
         { 
             return;
         }
@@ -340,7 +340,7 @@ public class JsonSlot_Dungeon : BaseHandler
 		}
 		// On success with a gain type, the panel adds the gained type, queues the next one and
 		// ends the gain step, in that order. With a Null type it only refreshes.
-		if(getdata.emGainType != ENUM_DungeonRewardGainType.Null)
+		if(getdata.emGainType != ENUM_DungeonRewardExpGainType.Null)
 		{
 			UI_DungeonRewardUpgrade.Instance.AddRewardExpGainType(getdata.emGainType);
 			UI_DungeonRewardUpgrade.Instance.NextRewardExpGainType(getdata.emNextGainType);

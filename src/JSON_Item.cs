@@ -161,7 +161,7 @@ public class JsonSlot_Item : BaseHandler
         if (aItemTmp == null)
             return;
 
-        if (aItemTmp.ItemType != ENUM_ItemType.ENUM_ItemType_Consumables)
+        if (aItemTmp.ItemType != ENUM_ItemType.Item)
             return;
     }
 

@@ -1,5 +1,4 @@
 using System;
-using KGFUtils;
 using UnityEngine;
 using GameFramework;
 

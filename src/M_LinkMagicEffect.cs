@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using KnightClient.MapSystem;
 
 /// <summary>
 /// Moves one bullet effect along a list of sprite IDs in turn, spawning a hit effect on each

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using KnightClient.Animation;
 
 /// <summary>
 /// Attaches a spawned effect under a root object, optionally plays its sound, and destroys the root

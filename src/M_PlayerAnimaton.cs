@@ -1,16 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-//角色動態模式
-public enum ENUM_AnimStandbyMode
-{
-    ENUM_AnimStandbyMode_Fight,
-    ENUM_AnimStandbyMode_Opviate,
-    ENUM_AnimStandbyMode_Mining,
-    ENUM_AnimStandbyMode_Throw,
-    ENUM_AnimStandbyMode_Gather,
-    ENUM_AnimStandbyMode_Parry
-}
 
 /// <summary>
 /// Each character gets its bones and clips by naming rules: the object name must contain "motion",

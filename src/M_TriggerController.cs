@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using LuaInterface;
 
 //--------------------------------------------------
 // Desc	: 副本內用來控制MiniGear開關的Controller, ※需搭配 M_TriggerManager

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using LuaInterface;
 
 //--------------------------------------------------
 // Desc	: 副本內用來管理是 M_TriggerController 條件成立後的事件 ※需搭配 M_TriggerController

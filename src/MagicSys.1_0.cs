@@ -118,9 +118,9 @@ public class C_MagicSys
         }
         if (pDelatCastInfo.CreateParam != null && pDelatCastInfo.CreateParam.pWeaponSkillTmp != null)
         {
-            // For Flat link casts the start point follows where the caster is now, not where it
-            // stood when the cast was queued.
-            if (pDelatCastInfo.CreateParam.pWeaponSkillTmp.LinkCastPos == ENUM_LINKCAST_POS.Flat)
+            // For link casts from the caster's own position (Self) the start point follows where
+            // the caster is now, not where it stood when the cast was queued.
+            if (pDelatCastInfo.CreateParam.pWeaponSkillTmp.LinkCastPos == ENUM_TargetType.Self)
             {
                 Vector3 _pos = pRoleMagicObj.GetPosition();
                 pDelatCastInfo.Attack_X = _pos.x;
@@ -582,7 +582,7 @@ public class C_MagicSys
     public int CreateMagicObj_ForCast(ENUM_MagicObjType ObjType, int DungeonID, int GroupID)
     {
         // Types outside the range between Null and Max are rejected before anything is created.
-        if (ObjType <= ENUM_MagicObjType.Null || ObjType >= ENUM_MagicObjType.Max) 
+        if (ObjType <= ENUM_MagicObjType.Null || ObjType >= ENUM_MagicObjType.ENUM_MagicObjType_Max) 
         {
             return _NullValue;
         }

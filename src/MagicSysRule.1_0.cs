@@ -68,7 +68,7 @@ public class C_MagicSysRule
         {
             ENUM_MagicObjType emType = it.GetMagicObjType();
             // Objects with a type outside the valid range are skipped and get no rule processing.
-            if (emType <= ENUM_MagicObjType.Null || emType >= ENUM_MagicObjType.Max)
+            if (emType <= ENUM_MagicObjType.Null || emType >= ENUM_MagicObjType.ENUM_MagicObjType_Max)
             {
                 continue;
             }

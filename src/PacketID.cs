@@ -515,4 +515,5 @@ public enum PacketID
 	ENUM_JSONPG_ChStoC_SendHaveSendGiftList,
 	ENUM_JSONPG_CtoChS_GetMyGiftList,
 	ENUM_JSONPG_ChStoC_SendMyGiftList,
+	JSONPC2S_Invalid = 0
 }

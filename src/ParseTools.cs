@@ -1,4 +1,3 @@
-using KGFUtils;
 using LitJson;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using KGFUtility;
 using System.Collections.Generic;
 using UnityEngine;
 

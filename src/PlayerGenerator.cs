@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using KGFUtility;
 
 /// <summary>
 /// Builds a player character by combining its parts. Call PrepareData or

@@ -1,4 +1,3 @@
-using VelneVia;
 using UnityEngine;
 // 替被控物件場景建立角色，控制角色運作，對應到ClientSystem及ClientModel
 

@@ -41,6 +41,8 @@ public class Project1App : NetGameApplication
 	public GameDataManager m_GameDataManager{get; private set;}
 	
 	public DungeonChessSystem DungeonChessSys {get; private set;}
+	//本地推播(離線提醒)
+	public LocalNotificationSystem LocalNotificationSys {get; private set;} = new LocalNotificationSystem();
 
 	public static RoleSystem RoleSys()
 	{
@@ -127,7 +129,7 @@ public class Project1App : NetGameApplication
 		else if(C_ResourceControl.NowOperatorType.IndexOf("9U")>=0)
 		{
 			tempString = GameDataDB.StrID(1405);
-			ChineseConvertor.TCtoSC(tempString);
+			tempString = ChineseConvertor.TCtoSC(tempString);
 		}
 		else if(C_ResourceControl.NowOperatorType.IndexOf("TT")>=0)
 		{

@@ -2,11 +2,6 @@ using System;
 using System.Xml.XPath;
 using UnityEngine;
 using GameFramework;
-using GameMain;
-using Newmin;
-using NetLibrary;
-using Engine;
-using Engine.Utility;
 
 
 /// <summary>

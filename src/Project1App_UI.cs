@@ -1,16 +1,7 @@
 using GameFramework;
-using GameFramework.UIEffect;
-using GameMain;
 using UnityEngine;
-using Engine;
-using Engine.Utility;
-using Engine.Helper;
-using Values= Engine.Utility.Values;
 
-using Newmin;
 
-using CS_VoEntryLibrary;
-using CGAME;
 public static class Project1App_UI {
 	
 	/// <summary>

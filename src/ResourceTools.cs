@@ -21,7 +21,7 @@ public class ResourceTools
                     where A : IAssetElement, new()
     {
         bool bNeedCreate = false;
-        if (RType == ENUM_ResourceType.InResource)
+        if (RType == ENUM_ResourceType.Developer)
         {
             bNeedCreate = true;
         }

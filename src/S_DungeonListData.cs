@@ -1,4 +1,3 @@
-using KendoASP;
 
 /// <summary>
 /// 副本列表用 只存簡單資訊

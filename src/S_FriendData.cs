@@ -1,5 +1,4 @@
 using UnityEngine;
-using LuaInterface;
 
 //--------------------------------------------------
 // Desc	: 好友資料

@@ -55,7 +55,7 @@ public class S_GiftBox_Tmp : I_BaseDBF
             S_GiftBoxData iGiftsData;
             iGiftsData = new S_GiftBoxData();
             iGiftsData.emGiftType = (ENUM_GiftType)ParseTools.ParseInt(iJsonObj, string.Format("emGiftType_{0}", i));
-            if (iGiftsData.emGiftType == ENUM_GiftType.NONE)
+            if (iGiftsData.emGiftType == ENUM_GiftType.NULL)
             {
                 continue;
             }

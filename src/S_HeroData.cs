@@ -265,7 +265,7 @@ public class S_HeroData : I_GameData
 	/// </summary>
 	public S_WeaponSkill_Tmp GetWeaponSkillTmp( bool bForceUpdate = false, bool bWithCardEffect = true )
 	{
-		if( !bForceUpdate && WeaponSkillTmp != null && WeaponSkillTmp.emSkillType != ENUM_WeaponSkillType.Null )
+		if( !bForceUpdate && WeaponSkillTmp != null && WeaponSkillTmp.emSkillType != ENUM_SkillType.Null )
 			return WeaponSkillTmp;
 		
 		if( WeaponItemData == null )
@@ -290,7 +290,7 @@ public class S_HeroData : I_GameData
 	/// </summary>
 	public S_WeaponSkill_Tmp GetWeaponSkill_NoMP_Tmp()
 	{
-		if( WeaponSkill_NoMP_Tmp != null && WeaponSkill_NoMP_Tmp.emSkillType != ENUM_WeaponSkillType.Null )
+		if( WeaponSkill_NoMP_Tmp != null && WeaponSkill_NoMP_Tmp.emSkillType != ENUM_SkillType.Null )
 			return WeaponSkill_NoMP_Tmp;
 		
 		if( WeaponItemData == null )
@@ -340,7 +340,7 @@ public class S_HeroData : I_GameData
 	/// </summary>
 	public S_WeaponSkill_Tmp GetWeaponComboSkillTmp()
 	{
-		if( WeaponSkill_Combo != null && WeaponSkill_Combo.emSkillType != ENUM_WeaponSkillType.Null )
+		if( WeaponSkill_Combo != null && WeaponSkill_Combo.emSkillType != ENUM_SkillType.Null )
 			return WeaponSkill_Combo;
 			
 		if( WeaponItemData == null )

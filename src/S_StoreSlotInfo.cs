@@ -1,4 +1,3 @@
-using GameStruct;
 
 /// <summary>
 /// One shop entry: a store template ID plus a count.

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using KGFHelper;
 
 /// <summary>
 /// IsFinishLoading is true only on the last call for a scene. Before that, fProgress runs from 0 to

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Gid;
 public class IAPOrder
 {
     public string orderId;            //訂單號碼   

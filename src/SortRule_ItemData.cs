@@ -480,7 +480,7 @@ public class SortRule_ItemData : I_GameDataSortRule
             return -1;
         }
 
-        S_RoleAttrPlus pRoleAttrPlus = pItemData.GetRoleAttrPlus();
+        S_RoleAttr_Plus pRoleAttrPlus = pItemData.GetRoleAttrPlus();
         return pRoleAttrPlus.fDefine;
     }
     #endregion
@@ -506,7 +506,7 @@ public class SortRule_ItemData : I_GameDataSortRule
             return -1;
         }
 
-        if (pItemData.GetItemType() != ENUM_ItemType.Normal)
+        if (pItemData.GetItemType() != ENUM_ItemType.Item)
         {
             Debug.LogWarning("排序的道具[" + pItemData.szName + "]不是一般道具");
             return -1;
@@ -534,7 +534,7 @@ public class SortRule_ItemData : I_GameDataSortRule
             return -1;
         }
 
-        if (pItemData.GetItemType() != ENUM_ItemType.Normal)
+        if (pItemData.GetItemType() != ENUM_ItemType.Item)
         {
             Debug.LogWarning("排序的道具[" + pItemData.szName + "]不是一般道具");
             return -1;

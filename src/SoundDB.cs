@@ -1,6 +1,4 @@
 using UnityEngine;
-using KGFUtility;
-using KGFHelper;
 
 public class GameResourceType_Sound : IGameResourceType
 {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Xml.Linq;
-using KGFExtern;
-using KGFUtils.Settings;
 
 public class FilterRule_Quest : I_GameDataFilterRule
 {
@@ -181,7 +179,7 @@ public class FilterRule_Quest : I_GameDataFilterRule
                 S_Dungeon_Tmp tmpDungeon = GameDataDB.DungeonDB.GetData(data.DungeonDBFID);
                 if (tmpDungeon == null)
                     continue;
-                if (tmpDungeon.emDungeonType != ENUM_DungeonType.Normal)
+                if (tmpDungeon.emDungeonType != ENUM_DungeonType.Main)
                     continue;
 
                 // 沒任務的不顯示於主線
@@ -247,7 +245,7 @@ public class FilterRule_Quest : I_GameDataFilterRule
             S_Dungeon_Tmp tmpDungeon = GameDataDB.DungeonDB.GetData(data.DungeonDBFID);
             if (tmpDungeon == null)
                 continue;
-            if (tmpDungeon.emDungeonType != ENUM_DungeonType.Normal && tmpDungeon.emDungeonType != ENUM_DungeonType.Elite)
+            if (tmpDungeon.emDungeonType != ENUM_DungeonType.Main && tmpDungeon.emDungeonType != ENUM_DungeonType.Elite)
                 continue;
 
             // 沒任務的不顯示於主線
@@ -431,7 +429,7 @@ public class FilterRule_Quest : I_GameDataFilterRule
     {
         // The card state is stored as the refresh event's ID. NONE adds no slot.
         ENUM_ItemMallCardState emCardState = (ENUM_ItemMallCardState)Project1App.RoleSys().GetGameRefreshEventID(emCardType);
-        if (emCardState == ENUM_ItemMallCardState.NONE)
+        if (emCardState == ENUM_ItemMallCardState.Null)
             return;
 
         // Card slots use DBFID 0 and are told apart by their week or month flag.

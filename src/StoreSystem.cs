@@ -266,7 +266,7 @@ public class StoreSystem
             return false;
         }
 
-        if (pITmp.emTimeSaleType == ENUM_TimeSaleType.None)
+        if (pITmp.emTimeSaleType == ENUM_TimeSaleType.Null)
         {
             return false;
         }
@@ -472,7 +472,7 @@ public class StoreSystem
                     return false;
                 }
                 //寵物，放入寵物包裹
-                if (pITmp.ItemType == ENUM_ItemType.NormalItem && pITmp.NormalTmp.emNormalItemType == ENUM_NormalItemType.Pet)
+                if (pITmp.ItemType == ENUM_ItemType.Item && pITmp.NormalTmp.emNormalItemType == ENUM_NormalItemType.Pet)
                 {
                     PetPackSize++;
                 }

@@ -1,4 +1,3 @@
-using VelneVia;
 
 /// <summary>
 /// Records one summoned role: its template and its game object ID.

@@ -1,8 +1,5 @@
 using UnityEngine;
 using System;
-using Country;
-using MessagePack;
-using Datas;
 using GameFramework;
 
 

@@ -1,6 +1,4 @@
 using GameFramework;
-using paintvs_dataStruct;
-using paintvs_enumDef;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,27 +1,9 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using FBClassLibrary;
 using GameFramework;
 
 //--------------------------------------------------------------------------------
-public enum ENUM_EquipSelect
-{
-	None	=-1,
-	Head	= 0,
-	Clothes, 
-	Gloves	,
-	Pants	,
-	Shoes	,
-	Necklace,
-	Belt	,
-	Weapon	,
-	Item	,
-	CosHead	,
-	CosClothes	,
-
-	Max		,
-}
 //--------------------------------------------------------------------------------
 public class UIRoleItemSelect
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Datas;
 
 /// <summary>
 /// Wraps one slot GameObject; subclasses must override Init, SetGameData and OnSelected or they

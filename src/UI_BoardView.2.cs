@@ -1,6 +1,4 @@
 using GameFramework;
-using GameUtilitys;
-using Google.Messages.Proto3;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -579,7 +579,7 @@ public class UI_Commercial : GameFramework.NGUIChild
         if( pStoreTmp == null )
             return;
 
-        if( pStoreTmp.emTimeSaleType == S_Store_Tmp.ENUM_TimeSale.None )
+        if( pStoreTmp.emTimeSaleType == ENUM_TimeSaleType.Null )
             UI_StoreList.Instance.SetShowStoreList(pStoreTmp.GUID);
         else
             UI_StoreList.Instance.SetShowStoreList(true,pStoreTmp.GUID);

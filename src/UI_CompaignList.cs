@@ -180,7 +180,7 @@ public class UI_CompaignList : UI_IBoardView
     public override void ReturnPrevPage()
     {
         // With no previous function to go back to, the map is opened instead.
-        if (ENUM_Function.Invalid == UI_FunctionBar.Instance.GetPreFunction())
+        if (ENUM_Function.Null == UI_FunctionBar.Instance.GetPreFunction())
         {
             UI_FunctionBar.Instance.OpenFunctionBarUI(ENUM_Function.Map, true);
         }
@@ -338,7 +338,7 @@ public class UI_CompaignList : UI_IBoardView
 
         // Any entry condition sends the player to the lock info screen instead of the entry
         // screen.
-        if (ENUM_DungeonConqureCheckType.Invalid != tmpDungeon.emEnterCheckType)
+        if (ENUM_EnterChecktype.Null != tmpDungeon.emEnterCheckType)
         {
             UI_DungeonLockInfo.Instance.SetShowLockInfoForActive(CompaignID);
             return;

@@ -114,7 +114,7 @@ public class UI_DungeonCondition : NGUIChild
         }
         // Hidden when that dungeon has no check type, or when all three check IDs are zero or
         // less.
-        if (pConditionDungeonDBF.emEnterCheckType == ENUM_EnterChecktype.None || (pConditionDungeonDBF.CheckID1 <= 0 && pConditionDungeonDBF.CheckID2 <= 0 && pConditionDungeonDBF.CheckID3 <= 0) )
+        if (pConditionDungeonDBF.emEnterCheckType == ENUM_EnterChecktype.Null || (pConditionDungeonDBF.CheckID1 <= 0 && pConditionDungeonDBF.CheckID2 <= 0 && pConditionDungeonDBF.CheckID3 <= 0) )
         {
             Hide();
             return;

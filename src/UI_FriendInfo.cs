@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using GameFramework;
-using GameFramework_fsmEx;
-using Utility_Lib;
 using DG.Tweening;
 
 public class UI_FriendInfo : NGUIChild

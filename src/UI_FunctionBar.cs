@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameDataCenter;
 using GameFramework;
 
 public class UI_FunctionBar : NGUIChild {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using KGUI;
 using UnityEngine;
 
 /// <summary>

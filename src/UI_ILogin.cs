@@ -1,11 +1,7 @@
 using System;
 using UnityEngine;
 using System.Runtime;
-using C_Lib;
-using Project1Struct;
-using GameDataDB;
 using GameFramework;
-using KGFUtils.Settings;
 
 // 對應[UIPrefab/NGUI_Login.prefab]
 public class UI_ILogin : NGUIChild

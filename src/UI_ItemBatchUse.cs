@@ -166,7 +166,7 @@ public class UI_ItemBatchUse : NGUIChild
         int itemCount = Project1App.RoleSys().GetItemBodyCount_ByDBFID(m_Item_Tmp.GetGUID());
 
 
-        if (m_Item_Tmp.ItemType == ENUM_ItemType.NormalItem &&
+        if (m_Item_Tmp.ItemType == ENUM_ItemType.Item &&
             m_Item_Tmp.NormalTmp.MaxHeap > 1)
         {
             UITools.ShowNumberSprite(itemCount, m_ItemCountSprites, UINumberType.No6, UINumberSide.Right);

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using GameFramework;
 
-using Lottery_Info;
 
 //==============================================================================
 // 

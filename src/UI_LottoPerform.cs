@@ -1,7 +1,6 @@
 using UnityEngine;
 using GameFramework;
 
-using Egg_Info;
 using System.Collections.Generic;
 
 //============================================================

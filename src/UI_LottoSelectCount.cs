@@ -389,7 +389,7 @@ public class UI_LottoSelectCount : UI_IBoardView
         // Hands the draw to the perform screen. No currency is deducted in this class.
         UI_LottoPerform.Instance.SetPerformCount(m_emLottoType, Count, ENUM_MoneyType.ItemMallMoney, bFree);
         int Cost = GetCost(Count);
-        ENUM_ItemMallUse emUse = (m_emLottoType == ENUM_LottoType.Stone) ? ENUM_ItemMallUse.SpendOnMallLotto : ENUM_ItemMallUse.SpendOnPetLotto;
+        ENUM_ItemMallUse emUse = (m_emLottoType == ENUM_LottoType.Stone) ? ENUM_ItemMallUse.StonLotto : ENUM_ItemMallUse.PetLotto;
         GameLog.ItemMallMoneyUse(emUse, 0, Cost);
     }
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Project1Settings;
 
 /// <summary>
 /// Ranked role challenge screen. It is a lazily created singleton, so the opponent held in

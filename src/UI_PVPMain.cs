@@ -1,5 +1,4 @@
 using UnityEngine;
-using Project1Settings;
 
 /// <summary>
 /// PVP main menu. Slot indices follow the CreateSlotData order below: 0 role battle, 1 pet battle,

@@ -1,5 +1,4 @@
 using GameFramework;
-using PVPDefine;
 using System;
 using System.Collections.Generic;
 

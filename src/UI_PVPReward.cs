@@ -1,9 +1,6 @@
 using UnityEngine;
 using GameFramework;
-using DBDef;
-using cComponent;
 using System.Collections.Generic;
-using Def;
 
 /// <summary>
 /// PvP reward screen, created lazily as a singleton. Each reward row comes from PVPRewardDB, and

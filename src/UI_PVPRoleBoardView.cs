@@ -1,5 +1,4 @@
 using UnityEngine;
-using Project1Settings;
 
 /// <summary>
 /// Board with the practice and challenge entries for role battles.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using GameFramework;
-using Def;
 
 /// <summary>
 /// Hero switch and rotate control for UI_PVPRoleView. Each callback forwards to the view and then

@@ -1,7 +1,6 @@
 using UnityEngine;
 using GameFramework;
 using System.Collections.Generic;
-using Def;
 
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using GameFramework;
-using DBDef;
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Project1Settings;
 
 /// <summary>
 /// Practice opponent screen for the player or a friend. UI_PVPChallenge also clones its info panel

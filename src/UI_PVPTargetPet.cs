@@ -1,5 +1,4 @@
 using UnityEngine;
-using Project1Settings;
 
 /// <summary>
 /// Pet ranked challenge screen. Unlike the role screen, it toggles buttons instead of panels, and

@@ -4,12 +4,10 @@ using System;
 
 
 using GameFramework;
-using KGFUtils.Settings;
 using DG.Tweening;
 
 using UnityEngine.UI;
 
-using KGFExtensions;
 
 
 using UnityEngine;

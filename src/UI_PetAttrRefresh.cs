@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using KnightsRoad;
 using GameFramework;
 
 public class UI_PetAttrRefresh : NGUIChild

@@ -1,6 +1,4 @@
 using GameFramework;
-using GameStruct;
-using GameTMPStruct;
 using UnityEngine;
 
 public class UI_PetInfo : UI_IRoleInfo

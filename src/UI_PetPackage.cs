@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using GameFramework;
-using ForUnity;
 using LitJson;
 using System.IO;
 using UnityEngine.SceneManagement;

@@ -88,7 +88,7 @@ public class UI_PetPickup : UI_IPackagebaseNew
         m_PackageBaseParam = new UIPackageBaseParam();
 
 
-        m_PackageBaseParam.strTitle = GameDataDB.StrID((int)ENUM_StringTable.StringID.eSTR_PET_SELECT); //寵物挑選
+        m_PackageBaseParam.strTitle = GameDataDB.StrID((int)Prototype.StringTable.ID.eSTR_PET_SELECT); //寵物挑選
 
         m_PackageBaseParam.GameDataOnSelectedCB = OnPackageBase_GameDataSelected;
         m_PackageBaseParam.PackageSlotOnClickCB = OnPackageSlot_Click;
@@ -346,7 +346,7 @@ public class UI_PetPickup : UI_IPackagebaseNew
         m_PackageBase.SetExecuteBtnExtPartVisible(false);
 
         m_PackageBase.SetFuncBtn_Visible(ENUM_PGBtn.ExecuteBtn, true);
-        m_PackageBase.SetFuncBtn_Text(ENUM_PGBtn.ExecuteBtn, GameDataDB.StrID((int)ENUM_StringTable.StringID.eSTR_SURE));//確定
+        m_PackageBase.SetFuncBtn_Text(ENUM_PGBtn.ExecuteBtn, GameDataDB.StrID((int)Prototype.StringTable.ID.eSTR_SURE));//確定
 
         // Nothing is left after filtering, so the notice's callback sends the player back to the
         // pet view.
@@ -462,21 +462,21 @@ public class UI_PetPickup : UI_IPackagebaseNew
         switch (m_emReturnUI)
         {
             case ENUM_Function.PetMerger:
-                StrID = (int)ENUM_StringTable.StringID.eSTR_PICKUP_MATERIAL;
+                StrID = (int)Prototype.StringTable.ID.eSTR_PICKUP_MATERIAL;
                 break;
 
             case ENUM_Function.PetTraining:
-                StrID = (int)ENUM_StringTable.StringID.eSTR_PICKUP_MATERIAL;
+                StrID = (int)Prototype.StringTable.ID.eSTR_PICKUP_MATERIAL;
                 break;
 
             case ENUM_Function.PetView:
-                StrID = (int)ENUM_StringTable.StringID.eSTR_SELECT_PET;
+                StrID = (int)Prototype.StringTable.ID.eSTR_SELECT_PET;
                 break;
             case ENUM_Function.PVP_PetTeam:
-                StrID = (int)ENUM_StringTable.StringID.eSTR_PVP_SELECT_PET_TITLE;
+                StrID = (int)Prototype.StringTable.ID.eSTR_PVP_SELECT_PET_TITLE;
                 break;
             case ENUM_Function.ItemPackage:
-                StrID = (int)ENUM_StringTable.StringID.eSTR_PICKUP_MATERIAL;
+                StrID = (int)Prototype.StringTable.ID.eSTR_PICKUP_MATERIAL;
                 break;
             default:
                 Debug.LogWarning("ShowTitle沒有針對[" + m_emReturnUI + "]設定顯示的Title");
@@ -599,7 +599,7 @@ public class UI_PetPickup : UI_IPackagebaseNew
         if (PickupPetData.iExp != 0 && PickupPetData.iExp > m_TargetPet.iExp)
         {
             bIsBetter = true;
-            StrID = (int)ENUM_StringTable.StringID.eSTR_TRAINING_DIALOG_01;
+            StrID = (int)Prototype.StringTable.ID.eSTR_TRAINING_DIALOG_01;
         }
 
         // Runs after the exp test, so when both values are higher the stone message wins. For
@@ -608,7 +608,7 @@ public class UI_PetPickup : UI_IPackagebaseNew
         if (PickupPetData.iStoneExp != 0 && PickupPetData.iStoneExp > m_TargetPet.iStoneExp)
         {
             bIsBetter = true;
-            StrID = (int)ENUM_StringTable.StringID.eSTR_TRAINING_DIALOG_02;
+            StrID = (int)Prototype.StringTable.ID.eSTR_TRAINING_DIALOG_02;
         }
 
         if (bIsBetter == true)
@@ -653,7 +653,7 @@ public class UI_PetPickup : UI_IPackagebaseNew
                 break;
             case ENUM_Function.PetTraining:
                 {
-                    if (PetData.emPetTrainingState != ENUM_PetTrainingState.Nothing ||
+                    if (PetData.emPetTrainingState != ENUM_PetTrainingState.Null ||
                          PetData.bOnPetTriningSlot == true ||
                          PetData.bAttrMaxValue == true ||
                          (m_emPetTrainingType == ENUM_PetTrainingType.Exp && Instance.CheckPetLvCanAddEXP(PetData)!=1)
@@ -665,7 +665,7 @@ public class UI_PetPickup : UI_IPackagebaseNew
                 break;
             case ENUM_Function.PetView:
                 {
-                    if (PetData.emPetTrainingState != ENUM_PetTrainingState.Nothing ||
+                    if (PetData.emPetTrainingState != ENUM_PetTrainingState.Null ||
                         PetData.bOnPetTriningSlot == true ||
                         PetData.bAttrMaxValue == true)
                     {   //正在訓練or已經在訓練區or已經達到屬性一定等級以上         
@@ -782,7 +782,7 @@ public class UI_PetPickup : UI_IPackagebaseNew
         if (m_emReturnUI == ENUM_Function.PetMerger)
         {
             int Cost = UI_PetMerger.CalMergerCost(m_TargetPet, CardDatas);
-            m_PackageBase.SetMoneyLab(Cost.ToString(), GameDataDB.StrID((int)ENUM_StringTable.StringID.eSTR_PETMERGER_COST));
+            m_PackageBase.SetMoneyLab(Cost.ToString(), GameDataDB.StrID((int)Prototype.StringTable.ID.eSTR_PETMERGER_COST));
         }
     }
 
@@ -799,7 +799,7 @@ public class UI_PetPickup : UI_IPackagebaseNew
         // carries over. For example, with a limit of 5 and 2 checked, the hint shows 3. At 5
         // checked the box is marked full.
         m_NowSelectCount = CardDatas.Count;
-        string Text = string.Format(GameDataDB.StrID((int)ENUM_StringTable.StringID.eSTR_MORE_CAN_SELECT), m_MaxPetCount - m_NowSelectCount);
+        string Text = string.Format(GameDataDB.StrID((int)Prototype.StringTable.ID.eSTR_MORE_CAN_SELECT), m_MaxPetCount - m_NowSelectCount);
         m_PackageBase.SetHint(Text);
         m_PackageBase.SetCheckBoxFull(m_NowSelectCount >= m_MaxPetCount);
     }
@@ -904,11 +904,11 @@ public class UI_PetPickup : UI_IPackagebaseNew
         bool bPetNeedReset = CheckPetNeedReset();
         if (bPetNeedReset == false)
         {
-            UI_OkCancelBox.Instance.SetNotifyBox((GameDataDB.StrID((int)ENUM_StringTable.StringID.eSTR_PETTRINING_DIALOG_04)), 50);
+            UI_OkCancelBox.Instance.SetNotifyBox((GameDataDB.StrID((int)Prototype.StringTable.ID.eSTR_PETTRINING_DIALOG_04)), 50);
             return;
         }
 
-        Project1App.RoleSys().CheckCanRefreshVIPFuntionAndShowCheckBox(ENUM_VIPType.PetTrainingRestCount, (int)ENUM_StringTable.StringID.eSTR_PETTRINING_DIALOG_03, string.Empty, CB_DoRestPet);
+        Project1App.RoleSys().CheckCanRefreshVIPFuntionAndShowCheckBox(ENUM_VIPType.PetTrainingRestCount, (int)Prototype.StringTable.ID.eSTR_PETTRINING_DIALOG_03, string.Empty, CB_DoRestPet);
         
     }
 
@@ -1108,7 +1108,7 @@ public class UI_PetPickup : UI_IPackagebaseNew
         List<S_PetData> CheckedPets = GetCheckedPetData();
         if (CheckedPets.Count == 0)
         {
-            string str = GameDataDB.StrID((int)ENUM_StringTable.StringID.eSTR_PVP_REMOVE_PET);
+            string str = GameDataDB.StrID((int)Prototype.StringTable.ID.eSTR_PVP_REMOVE_PET);
             UI_OkCancelBox.Instance.SetNotifyBox(str, 50, null, 0);
             return;
         }

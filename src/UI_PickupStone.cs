@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using KEngineCore.UI;
-using KEngineCore;
 
 /// <summary>
 /// Screen for ticking stones to feed into one target stone card, up to m_MaxStoneCount. The ticked

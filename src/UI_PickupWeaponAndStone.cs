@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using KEngineCore.UI;
-using KEngineCore;
 
 /// <summary>
 /// Lists weapons and loose stones together. The chosen entry decides whether the next screen is the

@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-using KEngineCore.UI;
-using KEngineCore;
 
 /// <summary>
 /// Screen for picking a weapon to enhance. It optionally focuses a default weapon and returns to

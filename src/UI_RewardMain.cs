@@ -1,7 +1,5 @@
 using UnityEngine;
 using GameFramework;
-using GameFramework.BoardView;
-using NodeCore;
 
 
 /// <summary>

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using GameFramework;
-using JsonSerializeData;
 
 //角色裝備 或 點我 小精靈會講話 UI
 public class UI_Role : NGUIChild
@@ -483,9 +482,9 @@ public class UI_Role : NGUIChild
     private int DoAutoEquip(int HeroID)
     {
         List<int> PosIDs = new List<int>();
-        // Every enum value from Head to Pant inclusive is tried. A negative position means no item
+        // Every enum value from Head to Pants inclusive is tried. A negative position means no item
         // was picked for that slot.
-        for (ENUM_EquipSelect emSelectType = ENUM_EquipSelect.Head; emSelectType <= ENUM_EquipSelect.Pant; emSelectType++)
+        for (ENUM_EquipSelect emSelectType = ENUM_EquipSelect.Head; emSelectType <= ENUM_EquipSelect.Pants; emSelectType++)
         {
             int ItemPos = UI_ItemPackage.GetEquipItemPos_ByMaxValue(emSelectType, HeroID);
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using GameFramework;
-using JsonSerializeData;
 
 //角色更換 UI
 public class UI_RoleChange : UI_IRoleChange

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using GameFramework;
-using JsonSerializeData;
 
 //角色血柱魔力條 UI
 public class UI_RoleInfoBar : NGUIChild

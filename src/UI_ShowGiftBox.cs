@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using GameFramework;
-using DataTable;
 using UnityEngine;
 //-----------------------------------------------------------------------------
 public delegate void MouseEventCallbackDelegate(NGUIButton button);

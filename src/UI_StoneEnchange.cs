@@ -2,8 +2,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using KGFUtils;
-using KGFUtils.From.Project1;
 
 /// <summary>
 /// Singleton screen that picks bag stones for a weapon. Enhancing a filled socket takes one stone;

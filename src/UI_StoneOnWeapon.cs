@@ -2,8 +2,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using KGFUtils;
-using KGFUtils.From.Project1;
 
 /// <summary>
 /// Singleton screen that lists one weapon's sockets. m_emStoneFun decides what clicking a socket

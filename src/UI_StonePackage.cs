@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using GameFramework;
-using GameStruct;
 
 /// <summary>
 /// Singleton rune-stone inventory. A tapped stone is kept in m_TargetCard, and the execute button

@@ -727,7 +727,7 @@ public class UI_StoreList : UI_IPackagebaseNew
 
     bool CheckItemMallCardExist(string CardName, ENUM_GameRefreshEvent emType) {
 		ENUM_ItemMallCardState emCardState = (ENUM_ItemMallCardState)Project1App.RoleSys().GetGameRefreshEventID(emType);
-		if (emCardState > ENUM_ItemMallCardState.NO_CARD) {
+		if (emCardState > ENUM_ItemMallCardState.Null) {
 			string text = string.Format(GameDataDB.StrID(1100), CardName);
 			UI_OkCancelBox.Instance.SetNotifyBox(text, 50);
 			return true;
@@ -756,7 +756,7 @@ public class UI_StoreList : UI_IPackagebaseNew
     private void OnReturnBtn_Click(NGUIElement Element, object UserData)
     {
         //UI_FunctionBar裡沒有上一頁記錄時, 直接回到地圖
-        if (UI_FunctionBar.Instance.GetPreFunction() == ENUM_Function.None)
+        if (UI_FunctionBar.Instance.GetPreFunction() == ENUM_Function.Null)
         {
             UI_FunctionBar.Instance.OpenFunctionBarUI(ENUM_Function.Map, true);
             return;

@@ -1,10 +1,7 @@
-using CryptoUtil;
 using UnityEngine;
 using System.Collections.Generic;
 
-using GameData;
 using GameFramework;
-using Callback;
 
 
 

@@ -1,8 +1,5 @@
 using UnityEngine;
-using GameData;
-using Callback;
 using GameFramework;
-using CryptoUtil;
 
 
 /// <summary>

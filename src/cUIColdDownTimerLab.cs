@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Datas;
 
 /// <summary>
 /// Counts down to a deadline in server time and writes the text to a label, a text mapping, or

@@ -26,7 +26,7 @@ public class cUIDataViewNewSlot_StonePart : cUIDataViewNewSlot_PartBase
     {
         m_emWeaponType = emWeaponType;
 
-        if (m_emWeaponType == ENUM_WeaponType.NullWeapon)
+        if (m_emWeaponType == ENUM_WeaponType.Null)
         {
             Debug.LogWarning("cUIDataViewSlot_StonePart.SetWeaponType:設定魔法石對印的武器類型錯誤");
             m_emWeaponType = ENUM_WeaponType.LightBow;

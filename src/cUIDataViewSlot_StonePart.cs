@@ -32,7 +32,7 @@ public class cUIDataViewSlot_StonePart : cUIDataViewSlot_PartBase
         m_emWeaponType = emWeaponType;
 
         // NULL is replaced with LightBow so GetStoneNote always has a weapon type to fall back on.
-        if (m_emWeaponType == ENUM_WeaponType.NULL)
+        if (m_emWeaponType == ENUM_WeaponType.Null)
         {
             Debug.LogWarning("cUIDataViewSlot_StonePart.SetWeaponType:設定魔法石對印的武器類型錯誤");
             m_emWeaponType = ENUM_WeaponType.LightBow;

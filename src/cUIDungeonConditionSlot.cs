@@ -1,9 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using SLua;
 using GameFramework;
-using Project1;
 
 public class cUIDungeonConditionSlot : cUISlotBase
 {
@@ -58,7 +56,7 @@ public class cUIDungeonConditionSlot : cUISlotBase
 
         // A condition with no check type, or with both ID and value zero, counts as no requirement
         // and hides the slot.
-        if (pDungeonConditionData.m_emEnterCheckType == ENUM_EnterChecktype.NONE ||
+        if (pDungeonConditionData.m_emEnterCheckType == ENUM_EnterChecktype.Null ||
             (pDungeonConditionData.m_CheckID == 0 && pDungeonConditionData.m_CheckValue == 0))
         {
             SetVisible(false);

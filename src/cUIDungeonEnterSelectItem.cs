@@ -1,9 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using SkillSystem;
 using GameFramework;
-using GameFramework.GameStringTable; //字串前端顯示用太多次
 
 /// <summary>
 /// Shows two fixed boost items on the dungeon-enter screen, lets the player tick them and remembers
@@ -37,7 +35,7 @@ public class cUIDungeonEnterSelectItem
     public void Init(GameObject BaseGUI)
     {
         m_BaseGUI = BaseGUI;
-        NGUICustomTools.SetLabel(BaseGUI, "UserItemLab", (int)eSTRING_TABLE_ITEM_NAME.StrID_iPackage_CheckBoxItem);
+        NGUICustomTools.SetLabel(BaseGUI, "UserItemLab", (int)Prototype.StringTable.ID.StrID_iPackage_CheckBoxItem);
 
         GameObject pRefObject = NGUICustomTools.GetGameObject(BaseGUI, "UserItemIconRefPos", true);        
         m_RefPos_Item1 = pRefObject.transform.localPosition;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using GameFramework;
-using GameDataDB;
+using static GameDataDB;
 
 /// <summary>
 /// One map marker for a stage; its root GameObject comes from the scene layout, and the button,

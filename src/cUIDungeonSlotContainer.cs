@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using GameDataDB;
+using static GameDataDB;
 using GameFramework;
 using UnityEngine;
 
@@ -206,7 +206,7 @@ public class cUIDungeonSlotContainer
             return;
         }
 
-        if (_DungeonTmp.emDungeonType == ENUM_DungeonType.Normal)
+        if (_DungeonTmp.emDungeonType == ENUM_DungeonType.Main)
         {
             emType = ENUM_DungeonSlotType.Normal;
             SlotGameObj = GameObject.Instantiate(m_NormalNodeGameObject) as GameObject;

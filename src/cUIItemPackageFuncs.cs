@@ -1,7 +1,6 @@
 using UnityEngine;
 using GameFramework;
 using DG.Tweening;
-using KGUI;
 
 /// <summary>
 /// Static handlers for inventory slot actions; most flows end by sending a request and waiting for

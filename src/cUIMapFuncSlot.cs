@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using GameFramework;
-using GameDataDB;
 
 /// <summary>
 /// 用來處理地圖下面FunctionBar的Slot

@@ -133,7 +133,7 @@ public class cUIPVPPetTeamSlot : cUISlotBase
         m_EditTeamBtn.SetVisible(false);
         m_CompareIconSprite.SetVisible(false);
 
-        if (UI_PVPPetTeam.Instance.m_emTargetType == ENUM_TargetType.Myself)
+        if (UI_PVPPetTeam.Instance.m_emTargetType == ENUM_TargetType.Self)
         {
             m_EditTeamBtn.SetVisible(true);
             m_TeamIconSprite.SetSpriteName("pvp_team_player");

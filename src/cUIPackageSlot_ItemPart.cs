@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using KGFUtils.Settings;
-using Project1;
 using System.Linq;
-using KGFUtils;
 using GameFramework;
 
 
@@ -112,7 +109,7 @@ public class cUIPackageSlot_ItemPart : cUIPackageSlot_PartBase
 
 
         //------------------------------------------ 顯示物品符合堆疊的數量訊息
-        if( ItemTmp.ItemType == ENUM_ItemType.Normal && ItemTmp.NormalTmp.MaxHeap > 1 )
+        if( ItemTmp.ItemType == ENUM_ItemType.Item && ItemTmp.NormalTmp.MaxHeap > 1 )
             UITools.ShowNumberSprite(m_pItemData.iCount, m_ItemCountSprites, UINumberType.No6, UINumberSide.Right);
         else
             UITools.ShowNumberSprite(-1, m_ItemCountSprites, UINumberType.No6, UINumberSide.Left);
@@ -121,7 +118,7 @@ public class cUIPackageSlot_ItemPart : cUIPackageSlot_PartBase
         //------------------------------------------ 顯示滑動箭頭訊息
         m_AttrUpOrDown.SetVisible(false);
         // Relies on None being the lowest compare value; anything above it shows an arrow.
-        if( m_pItemData.SortArrow > ENUM_EquipCompare.None )
+        if( m_pItemData.SortArrow > ENUM_EquipCompare.Null )
         {
             m_AttrUpOrDown.SetVisible(true);
             string  strResult   = string.Empty;

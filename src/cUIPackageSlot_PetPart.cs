@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using KGFUtils.Settings;
-using Project1;
-using KGFUtils;
 using GameFramework;
 
 

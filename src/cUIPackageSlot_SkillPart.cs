@@ -1,7 +1,4 @@
 using UnityEngine;
-using KGFUtils.Settings;
-using Project1;
-using KGFUtils;
 using GameFramework;
 
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using GameFramework;
-using paintvs_dataStruct;
-using paintvs_enumDef;
 
 /// <summary>
 /// Panel for a training slot in the SettingPet, Training or WaitFinish state; shows kind,

@@ -1,4 +1,5 @@
 using UnityEngine;
+using GameFramework;
 
 /// <summary>
 /// List slot showing one pet's icon and a selection frame.

@@ -317,7 +317,7 @@ public class cUIQuestBarSlot : cUISlotBase
     {
         bool isShowEffect = false;
         //初級任務
-        if (m_QuestTmp.emQuestType == ENUM_QuestType.Mainline && Project1App.RoleSys().GetDoubleQuestID() == -1000)
+        if (m_QuestTmp.emQuestType == ENUM_QuestType.Main && Project1App.RoleSys().GetDoubleQuestID() == -1000)
         {
             isShowEffect = true;
         }

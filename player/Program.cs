@@ -1,0 +1,133 @@
+// The player: builds the Start scene, runs the frame loop at the game's frame rate and plays a person's actions read from standard input.
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Threading;
+using UnityEngine;
+
+static class Program
+{
+	static readonly BlockingCollection<string> s_Lines = new BlockingCollection<string>();
+
+	static void Main()
+	{
+		EngineLoop.RegisterScene("Start", BuildStart);
+		// The game's other scenes on the way to the lobby; their scene files are not in the repo, so each holds only its camera.
+		foreach (string scene in new[] { "Loading", "opening", "story", "Login", "SelectRole", "Lobby" })
+			EngineLoop.RegisterScene(scene, () => MainCamera());
+		EngineLoop.LoadScene("Start");
+		new Thread(ReadInput) { IsBackground = true }.Start();
+		while (!EngineLoop.QuitRequested)
+		{
+			if (!s_Lines.TryTake(out string line)) { Frame(); continue; }
+			if (!Run(line.Trim())) break;
+			Frames(3);
+		}
+		EngineLoop.Quit();
+	}
+
+	// The Start scene: the application object, the main camera and the NGUI root with its camera.
+	static void BuildStart()
+	{
+		MainCamera();
+		new GameObject("Application").AddComponent<Project1App>();
+		GameObject root = new GameObject("UI Root (2D)");
+		root.AddComponent<UIRoot>();
+		GameObject camera = new GameObject("Camera");
+		camera.transform.SetParent(root.transform, false);
+		camera.AddComponent<Camera>();
+		camera.AddComponent<UICamera>();
+	}
+
+	static void MainCamera()
+	{
+		GameObject camera = new GameObject("Main Camera") { tag = "MainCamera" };
+		camera.AddComponent<Camera>();
+	}
+
+	// End of input counts as quit.
+	static void ReadInput()
+	{
+		string line;
+		while ((line = Console.ReadLine()) != null) s_Lines.Add(line);
+		s_Lines.Add("quit");
+	}
+
+	static readonly Stopwatch s_Clock = Stopwatch.StartNew();
+
+	// One frame at the game's frame rate (30 until the game sets it), waiting out the rest of the frame's time.
+	static void Frame()
+	{
+		float dt = 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 30);
+		s_Clock.Restart();
+		EngineLoop.RunFrame(dt);
+		int left = (int)(dt * 1000) - (int)s_Clock.ElapsedMilliseconds;
+		if (left > 0) Thread.Sleep(left);
+	}
+
+	static void Frames(int count) { for (int i = 0; i < count && !EngineLoop.QuitRequested; i++) Frame(); }
+
+	// A path names an object from its scene root, names joined by '/'.
+	static GameObject Find(string path) { return path.Length == 0 ? null : GameObject.Find(path); }
+
+	static bool Run(string line)
+	{
+		int space = line.IndexOf(' ');
+		string cmd = space < 0 ? line : line.Substring(0, space);
+		string args = space < 0 ? "" : line.Substring(space + 1).Trim();
+		switch (cmd)
+		{
+		case "": break;
+		case "quit": return false;
+		case "ui": PrintUI(); break;
+		case "wait":
+			if (float.TryParse(args, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float seconds))
+				for (float t = 0; t < seconds && !EngineLoop.QuitRequested; t += Time.unscaledDeltaTime) Frame();
+			else Console.WriteLine("wait: not a number of seconds: " + args);
+			break;
+		case "key":
+			if (Enum.TryParse(args, out KeyCode key)) { Input.SetKeyDown(key); Frame(); Input.SetKeyUp(key); }
+			else Console.WriteLine("key: no KeyCode " + args);
+			break;
+		case "click":
+			GameObject go = Find(args);
+			if (go != null) UICamera.Click(go);
+			else Console.WriteLine("click: no active object " + args);
+			break;
+		case "type":
+			// The path is the shortest leading part of the arguments that names an active UIInput; the rest is the text.
+			UIInput input = null;
+			string text = "";
+			for (int i = 0; i <= args.Length && input == null; i++)
+				if (i == args.Length || args[i] == ' ')
+				{
+					GameObject target = Find(args.Substring(0, i));
+					input = target != null ? target.GetComponent<UIInput>() : null;
+					if (input != null) text = i < args.Length ? args.Substring(i + 1) : "";
+				}
+			if (input != null) { input.text = text; input.Submit(); }
+			else Console.WriteLine("type: no active UIInput at the start of " + args);
+			break;
+		default: Console.WriteLine("commands: click <path> | type <path> <text> | key <KeyCode> | wait <seconds> | ui | quit"); break;
+		}
+		return true;
+	}
+
+	// Every active object under the UI root: its path, its label text, and whether it is a button or an input (with its text).
+	static void PrintUI()
+	{
+		GameObject root = GameObject.Find("UI Root (2D)");
+		if (root == null) Console.WriteLine("ui: no UI Root (2D)");
+		else PrintUI(root.transform, root.name);
+	}
+
+	static void PrintUI(Transform t, string path)
+	{
+		if (!t.gameObject.activeInHierarchy) return;
+		UILabel label = t.GetComponent<UILabel>();
+		UIInput input = t.GetComponent<UIInput>();
+		Console.WriteLine("ui: " + path + (label != null ? " \"" + label.text + "\"" : "")
+			+ (t.GetComponent<UIButton>() != null ? " [button]" : "") + (input != null ? " [input \"" + input.text + "\"]" : ""));
+		foreach (Transform child in t) PrintUI(child, path + "/" + child.name);
+	}
+}

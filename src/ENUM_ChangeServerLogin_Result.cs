@@ -1,0 +1,15 @@
+public enum ENUM_ChangeServerLogin_Result
+{
+	ENUM_ChangeServerLogin_NULL = 0,
+	ENUM_ChangeServerLogin_Success,
+	ENUM_ChangeServerLogin_AuthCodeError,
+	ENUM_ChangeServerLogin_LoginDuplicate,
+	ENUM_ChangeServerLogin_RoleFail,
+	ENUM_ChangeServerLogin_RoleNotReady,
+	ENUM_ChangeServerLogin_AccountNameError,
+	ENUM_ChangeServerLogin_CreateRoleFail,
+	ENUM_ChangeServerLogin_RoleNotExist,
+	ENUM_ChangeServerLogin_JoinDungeonNotExist,
+	ENUM_ChangeServerLogin_RoleJoinDungeonFail,
+	ENUM_ChangeServerLogin_DungeonMapError
+}

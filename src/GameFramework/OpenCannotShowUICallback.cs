@@ -1,0 +1,4 @@
+namespace GameFramework
+{
+	public delegate void OpenCannotShowUICallback(object param);
+}

@@ -1,0 +1,37 @@
+// Stand-in for NGUI's TweenAlpha: tweens the alpha of the object's widget, or else of its panel.
+using UnityEngine;
+
+public class TweenAlpha : UITweener
+{
+	public float from = 1f;
+	public float to = 1f;
+
+	float current
+	{
+		get
+		{
+			UIWidget w = GetComponent<UIWidget>();
+			if (w != null) return w.alpha;
+			UIPanel p = GetComponent<UIPanel>();
+			return p != null ? p.alpha : 1f;
+		}
+		set
+		{
+			UIWidget w = GetComponent<UIWidget>();
+			if (w != null) { w.alpha = value; return; }
+			UIPanel p = GetComponent<UIPanel>();
+			if (p != null) p.alpha = value;
+		}
+	}
+
+	protected override void OnUpdate(float factor, bool isFinished) { current = Mathf.Lerp(from, to, factor); }
+
+	public static TweenAlpha Begin(GameObject go, float duration, float alpha)
+	{
+		TweenAlpha comp = Begin<TweenAlpha>(go, duration);
+		comp.from = comp.current;
+		comp.to = alpha;
+		comp.FinishIfInstant();
+		return comp;
+	}
+}

@@ -1,0 +1,16 @@
+// Stand-in for NGUI's UICamera: no touch input; Click delivers a person's click the way a touch does.
+using UnityEngine;
+
+public class UICamera : MonoBehaviour
+{
+	// Press, release, then OnClick to every component of the object; an inactive object or a disabled UIButton takes no click.
+	public static void Click(GameObject go)
+	{
+		if (go == null || !go.activeInHierarchy) return;
+		UIButton btn = go.GetComponent<UIButton>();
+		if (btn != null && !btn.isEnabled) return;
+		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+	}
+}

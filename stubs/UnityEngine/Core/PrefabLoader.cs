@@ -1,0 +1,83 @@
+// Unity engine stand-in (core): builds a prefab template from its plain text form: "Name: Comp1, Comp2" a line, indentation (tab or 2 spaces) for children.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+	static class PrefabLoader
+	{
+		static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
+
+		internal static GameObject Load(string file) { return Parse(File.ReadAllLines(file), file); }
+
+		internal static GameObject Parse(string[] lines, string file)
+		{
+			GameObject root = null;
+			List<GameObject> levels = new List<GameObject>();
+			foreach (string raw in lines)
+			{
+				if (raw.Trim().Length == 0) continue;
+				int level = 0, i = 0;
+				for (; i < raw.Length; i++)
+				{
+					if (raw[i] == '\t') level++;
+					else if (raw[i] == ' ' && i + 1 < raw.Length && raw[i + 1] == ' ') { level++; i++; }
+					else break;
+				}
+				string line = raw.Substring(i).TrimEnd();
+				int colon = line.IndexOf(':');
+				GameObject go = new GameObject((colon < 0 ? line : line.Substring(0, colon)).Trim(), true);
+				if (level == 0)
+				{
+					if (root != null) { Debug.LogError(file + ": a prefab has one root; '" + line + "' ignored"); continue; }
+					root = go;
+				}
+				else if (level > levels.Count || levels.Count == 0)
+				{
+					Debug.LogError(file + ": '" + line + "' is indented deeper than a child of the line above");
+					continue;
+				}
+				else go.transform.SetParent(levels[level - 1].transform, false);
+				if (levels.Count > level) levels.RemoveRange(level, levels.Count - level);
+				levels.Add(go);
+				if (colon < 0) continue;
+				foreach (string part in line.Substring(colon + 1).Split(','))
+				{
+					string typeName = part.Trim();
+					if (typeName.Length == 0) continue;
+					Type t = FindType(typeName);
+					if (t == null) Debug.LogError(file + ": no component type '" + typeName + "'");
+					else if (t == typeof(Transform)) continue;
+					else go.AddComponent(t);
+				}
+			}
+			return root;
+		}
+
+		// A Component type by its simple (or full) name from any loaded assembly: engine, plug-ins or game.
+		internal static Type FindType(string name)
+		{
+			if (s_Types.TryGetValue(name, out Type found)) return found;
+			System.Reflection.Assembly entry = System.Reflection.Assembly.GetEntryAssembly();
+			if (entry != null)
+				foreach (System.Reflection.AssemblyName an in entry.GetReferencedAssemblies())
+					try { System.Reflection.Assembly.Load(an); } catch (Exception) { }
+			foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				Type[] types;
+				try { types = a.GetTypes(); }
+				catch (System.Reflection.ReflectionTypeLoadException e) { types = e.Types; }
+				foreach (Type t in types)
+					if (t != null && (t.Name == name || t.FullName == name) && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
+					{
+						found = t;
+						break;
+					}
+				if (found != null) break;
+			}
+			if (found != null) s_Types[name] = found;
+			return found;
+		}
+	}
+}
