@@ -126,7 +126,7 @@ static class Program
 		if (!t.gameObject.activeInHierarchy) return;
 		UILabel label = t.GetComponent<UILabel>();
 		UIInput input = t.GetComponent<UIInput>();
-		Console.WriteLine("ui: " + path + (label != null ? " \"" + label.text + "\"" : "")
+		Console.WriteLine("ui: " + path + (label != null ? " \"" + label.text.Replace("\n", "\\n") + "\"" : "")
 			+ (t.GetComponent<UIButton>() != null ? " [button]" : "") + (input != null ? " [input \"" + input.text + "\"]" : ""));
 		foreach (Transform child in t) PrintUI(child, path + "/" + child.name);
 	}

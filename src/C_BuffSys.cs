@@ -145,7 +145,7 @@ public class C_BuffSys
     /// <param name="FollowMagicObjID">跟隨的法物編號,-1表示不跟隨</param>
     /// <param name="MappingLv">對應者的等級</param>
     /// <returns>是否剩議成功</returns>
-    public static bool CastBuff(int SourceGameObjID, int TargetGameObjID, int BuffDBFID, int FollowMagicObjID, int MappingLv = 0)
+    public static bool CastBuff(int SourceGameObjID, int TargetGameObjID, int BuffDBFID, int FollowMagicObjID = -1, int MappingLv = 0)
     {
         C_GameObjData theSourceGameObj = m_GameObjMgr.GetRoleExByGameObjID(SourceGameObjID);
         C_GameObjData theTargetGameObj = m_GameObjMgr.GetRoleExByGameObjID(TargetGameObjID);

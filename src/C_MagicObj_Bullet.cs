@@ -226,9 +226,9 @@ public class C_MagicObj_Bullet : C_MagicObj
 					S_MagicObjCreateParam_Bullet Bulletparam=new S_MagicObjCreateParam_Bullet();
 					Bulletparam.Clone(m_BulletCreateParam);
 					Bulletparam.BulletIndex=BulletIndex++;
-					// Each copy waits index times BulletDealyTime longer, e.g. a delay of 0.2
-					// gives 0.2, 0.4, 0.6 for copies 1 to 3.
-					Bulletparam.DelayCastTime+= ((float)Bulletparam.BulletIndex * (float)m_BulletCreateParam.BulletDealyTime); //射出下一個子彈要延t時間
+					// Each copy waits index times BulletDealyTime longer (ms), e.g. a delay of 200
+					// gives 200, 400, 600 for copies 1 to 3.
+					Bulletparam.DelayCastTime+= Bulletparam.BulletIndex * m_BulletCreateParam.BulletDealyTime; //射出下一個子彈要延t時間
 
 
 					C_MagicObj.m_pMagicSys.CastMagic(m_CreatorMagicObjID,
@@ -362,7 +362,7 @@ public class C_MagicObj_Bullet : C_MagicObj
 
 			pAttackTargets.Add(pAttack);
 
-			ff = true;
+			m_bHitTarget = true;
 
 			//------------------------------------------------------------
 

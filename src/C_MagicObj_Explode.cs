@@ -107,7 +107,7 @@ public class C_MagicObj_Explode : C_MagicObj
             info.DamageInfo = GetMagicDamage(m_CreateParam);
             info.DirectDmg = false;
             AttackInfo.Add(info);
-            ff = true;
+            m_bHitTarget = true;
         }
         //攻擊傷害資訊改變
         if (C_MagicObj.m_pEventHandler != null)

@@ -196,7 +196,7 @@ public class C_MagicObj_Ground : C_MagicObj
             info.DamageInfo = GetMagicDamage(m_GroundCreateParam);
             info.DirectDmg = false;
             AttackInfo.Add(info);
-            ff = true;
+            m_bHitTarget = true;
         }
 
         // Only ticks that hit something use up AttackCount, so empty ticks cost nothing. Targets

@@ -233,7 +233,7 @@ internal class C_MagicObj_Laser : C_MagicObj
             pAttackInfo.DirectDmg = false;
             pAttackInfo.LinkIndex = -1; // 連鎖屬性用
             pAttackInfos.Add(pAttackInfo);
-            ff = true;
+            m_bHitTarget = true;
 
             // The count is checked after adding, so MaxAttackCount 1 yields exactly one target.
             iIndex++;
@@ -322,7 +322,7 @@ internal class C_MagicObj_Laser : C_MagicObj
             {
                 pAttackInfo.DamageInfo = GetMagicDamage(m_LaserCreateParam);
                 pAttackInfo.DirectDmg = false;
-                ff = true;
+                m_bHitTarget = true;
             }
             // LinkIndex counts from 0 along the chain. Fan and line hits use -1.
             pAttackInfo.LinkIndex = iIndex; // 指的是第幾個連鎖攻擊

@@ -50,7 +50,7 @@ public class C_MovingObj
     /// <summary>
     /// time_elapsed is in milliseconds; the return value is the distance moved this step.
     /// </summary>
-    public float Update(int time_elapsed, bool bCheckPosition)
+    public float Update(int time_elapsed, bool bCheckPosition = false)
     {
         ReCal();
 
@@ -67,7 +67,7 @@ public class C_MovingObj
         return fDeltaMove;
     }
 
-    public float Update_ForMagicObj_MultiBall(int time_elapsed, Vector3 Target, float MaxTurnAngle, bool bCheckPosition)
+    public float Update_ForMagicObj_MultiBall(int time_elapsed, Vector3 Target, float MaxTurnAngle, bool bCheckPosition = false)
     {
         Vector3 TargetDir = Target - m_pos;
         TargetDir.Normalize();

@@ -77,7 +77,7 @@ public class C_TextMapping
     /// <summary>
     /// Appends Info unless bClear is true, in which case the label text is replaced.
     /// </summary>
-    public void ShowText(int ID, string Info, bool bClear)
+    public void ShowText(int ID, string Info, bool bClear = true)
     {
         if (m_MappingData.ContainsKey(ID) == false)
         {

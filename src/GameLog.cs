@@ -479,7 +479,7 @@ public static class GameLog
 	/// 記錄魔石成功取得(同時間多個)
 	/// StoneIDs:	須與傳入順序相同，不能自行排序
 	/// </summary>
-	public static void StoneGet( ENUM_StoneGet emType, List<int> StoneIDs, int Param )
+	public static void StoneGet( ENUM_StoneGet emType, List<int> StoneIDs, int Param = 0 )
 	{
 		// A null or empty list logs nothing, so a get with no stones never produces an event.
 		if( null == StoneIDs ||
@@ -586,7 +586,7 @@ public static class GameLog
 	/// <summary>
 	/// 記錄寵物操作(同時間多個)
 	/// </summary>
-	public static void PetGet( ENUM_PetLogType emType, List< int > PetID, int Param )
+	public static void PetGet( ENUM_PetLogType emType, List< int > PetID, int Param = 0 )
 	{
 		string sName = "Null";
 		switch( emType )
@@ -632,7 +632,7 @@ public static class GameLog
 	/// <summary>
 	/// 記錄寵物操作
 	/// </summary>
-	public static void PetOp( ENUM_PetOp emType, int PetID, List< int > PetIDs )
+	public static void PetOp( ENUM_PetOp emType, int PetID, List< int > PetIDs = null )
 	{
 		string sName = "Null";
 		switch( emType )

@@ -640,7 +640,7 @@ public class GameObjectSprite
 
 	//-----------------------------------------------------------------
 	// 角色動畫
-	public void PlayAnim(ENUM_Anim emAnim, string SkillAnimName, bool bLockMove)
+	public void PlayAnim(ENUM_Anim emAnim, string SkillAnimName = "", bool bLockMove = false)
 	{
 
 		// 如果正在播放死亡動畫時設定動畫是站立就跳掉
@@ -1077,7 +1077,7 @@ public class GameObjectSprite
 		return m_Hud_PlayerCamera;
 	}
 
-	public void ShowTextHud(object obj, Color c, float stayDuration)
+	public void ShowTextHud(object obj, Color c, float stayDuration = 1f)
 	{
 		m_Hud.ShowTextHud(obj, c, stayDuration);
 	}

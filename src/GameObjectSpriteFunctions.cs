@@ -443,25 +443,25 @@ public class GameObjectSprite_Hud_MobArrow : I_GameObjectSprite_FunctionBase
         }
         for (int i = 0; i < 3; i++)
         {
-            NGUISprite pSprite = null;
+            NGUISprite pSprite2 = null;
             switch (i)
             {
                 case 0:
-                    pSprite = NGUICustomTools.GetChild<NGUISprite>(m_BaseGUI, "MobArrowSprite");
+                    pSprite2 = NGUICustomTools.GetChild<NGUISprite>(m_BaseGUI, "MobArrowSprite");
                     break;
                 case 1:
-                    pSprite = NGUICustomTools.GetChild<NGUISprite>(m_BaseGUI, "BossArrowSprite");
+                    pSprite2 = NGUICustomTools.GetChild<NGUISprite>(m_BaseGUI, "BossArrowSprite");
                     break;
                 case 2:
-                    pSprite = NGUICustomTools.GetChild<NGUISprite>(m_BaseGUI, "ObjectArrowSprite");
+                    pSprite2 = NGUICustomTools.GetChild<NGUISprite>(m_BaseGUI, "ObjectArrowSprite");
                     break;
             }
             // Unused sprites are removed at once with DestroyImmediate so only the chosen arrow
             // remains under the HUD object.
-            if (i == ArrowType) { m_ArrowSprite = pSprite; }
+            if (i == ArrowType) { m_ArrowSprite = pSprite2; }
             else
             {
-                UnityEngine.Object.DestroyImmediate(pSprite.GetGameObject());
+                UnityEngine.Object.DestroyImmediate(pSprite2.GetGameObject());
             }
         }
 

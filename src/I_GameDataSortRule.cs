@@ -9,7 +9,7 @@ public class I_GameDataSortRule
         return false;
     }
 
-    public virtual void DoSort(List<I_GameData> pGameDatas, object UserData)
+    public virtual void DoSort(List<I_GameData> pGameDatas, object UserData = null)
     {
         Debug.LogWarning("I_GameDataSortRule的子類沒有實作DoSort函式");
     }

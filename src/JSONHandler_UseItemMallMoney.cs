@@ -34,7 +34,7 @@ public class JsonSlot_UseItemMallMoney : BaseHandler
     {
     }
 
-    public static void UseItemMallMoney(ENUM_UseMoney emType, int Value1, int Value2, int Value3)
+    public static void UseItemMallMoney(ENUM_UseMoney emType, int Value1 = 0, int Value2 = 0, int Value3 = 0)
     {
         JSONPG_CtoS_UseItemMallMoney request = new JSONPG_CtoS_UseItemMallMoney();
         // Repeats the field's default of 1701.

@@ -97,7 +97,7 @@ public class LobbySystem
         }
     }
     //<由UI層面創立的物件>
-    public int CreatePetOnUI(S_PetData pPetData, float PosX, float PosZ)
+    public int CreatePetOnUI(S_PetData pPetData, float PosX = 0f, float PosZ = 0f)
     {
         // The ID is returned even when the sprite lookup below fails.
         int GameObjSpriteID = Project1App.instance.PetWeaponSys.CreatePetGameObjectOnLobby(pPetData);

@@ -312,7 +312,7 @@ public class LoginState : GameFramework.SceneState
         }
 
         UI_OkCancelBox.Instance.SetNotifyBox(LoginFaultMsgStrID, 50,
-            new NGUIButton.MouseEventCallbackDelegate(OnLoginFaultBtn), 0);
+            new MouseEventCallbackDelegate(OnLoginFaultBtn), 0);
 
         //執行登入失敗的處理
         UI_ILogin.Instance.LoginResultProcess(emResult);
@@ -357,7 +357,7 @@ public class LoginState : GameFramework.SceneState
     static void CB_RecvServerListFail(string ErrorMsg)
     {
         string Msg = GameDataDB.StrID(14);
-        UI_OkCancelBox.Instance.SetNotifyBox(Msg, 50, new NGUIButton.MouseEventCallbackDelegate(OnLoginFaultBtn), 0);
+        UI_OkCancelBox.Instance.SetNotifyBox(Msg, 50, new MouseEventCallbackDelegate(OnLoginFaultBtn), 0);
 
 
     }
@@ -442,7 +442,7 @@ public class LoginState : GameFramework.SceneState
                 ServerVersion);
 
             UI_OkCancelBox.Instance.SetNotifyBox(Msg,50,
-                new NGUIButton.MouseEventCallbackDelegate(OnVersionFaultBtn), 0);
+                new MouseEventCallbackDelegate(OnVersionFaultBtn), 0);
 
             return false;
         }
@@ -610,7 +610,7 @@ public class LoginState : GameFramework.SceneState
                 GameDataDB.StrID(1701), // 系統維護中，維護時間到 {0}
                 status.policyServer.maintainEnd.ToShortTimeString());
             UI_OkCancelBox.Instance.SetNotifyBox(Msg, 50,
-                new NGUIButton.MouseEventCallbackDelegate(OnLoginFaultBtn), 0);
+                new MouseEventCallbackDelegate(OnLoginFaultBtn), 0);
             yield break;
         }
 

@@ -85,7 +85,7 @@ public static class NGUIFade
 	/// <summary>
 	/// The widget first jumps instantly to a scale of 0.01, then grows to full size.
 	/// </summary>
-	public static UITweener ScaleIn(GameObject pTargetGameObject, float Times, EventDelegate pEventDelegate = null)
+	public static UITweener ScaleIn(GameObject pTargetGameObject, float Times = 0.25f, EventDelegate pEventDelegate = null)
 	{
 		AddTweenScale(pTargetGameObject, 0, 0.01f);
 		UITweener Tween = AddTweenScale(pTargetGameObject, Times, 1f);

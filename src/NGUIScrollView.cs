@@ -7,6 +7,8 @@ public class NGUIScrollView : NGUIElement
 	public NGUIEventCallBack OnDragFinishedCallBack;
 	public NGUIEventCallBack OnDragingCallBack;
 	public NGUIEventCallBack OnPressDownCallBack;
+	// Added to GetPosition() when estimating which slot is in view; nothing sets it, so it is 0.
+	public Vector2 Offset;
 	
 	public override bool Init(GameObject pGameObject)
 	{

@@ -69,11 +69,11 @@ public class NGUISlideEffect
         string ElementName,                         //以BaseGUI+ElementName為新的GUI物件,如果給空字串則使用BaseGUI
         ENUM_MoveType emMoveType,                   //移動的方式(上下左右)
         float Offset,                               //位移的偏移量
-        float EffectTime,                           //動畫時間
-        float DealySecond,                          //延遲時間
-        bool LinkNext,                              //是否連結下個特效
-        UITweener.Method TweenMethod,               //動畫曲線
-        string SoundEffect,                         //播放特效時所使用的聲音名字
+        float EffectTime = 1.0f,                    //動畫時間
+        float DealySecond = 0,                      //延遲時間
+        bool LinkNext = true,                       //是否連結下個特效
+        UITweener.Method TweenMethod = UITweener.Method.Linear, //動畫曲線
+        string SoundEffect = "",                    //播放特效時所使用的聲音名字
         NGUIEffectCallBack FinishCallBack = null    //動畫播放完畢事件
 
         )
@@ -331,8 +331,8 @@ public class NGUISlideEffect
         string ShowText,                            //要顯示的文字內容
         float EffectTime,                           //動畫時間
         float DealySecond,                          //延遲時間
-        bool LinkNext,                              //是否連結下個特效
-		string SoundEffect,                         //播放特效時所使用的聲音名字
+        bool LinkNext = false,                      //是否連結下個特效
+		string SoundEffect = "",                    //播放特效時所使用的聲音名字
 		NGUIEffectCallBack FinishCallBack = null    //動畫播放完畢事件
         )
     {
@@ -467,7 +467,7 @@ public class NGUISlideEffect
     /// 播放目前在此特效中全部的動作(重置)
     /// </summary>
     /// <param name="OneByOne"></param>
-    public void RunSlideEffectAll(bool OneByOne)
+    public void RunSlideEffectAll(bool OneByOne = true)
     {
         if (m_EffectElements.Count == 0)
             return;

@@ -8,7 +8,7 @@ public static class ParseTools {
 
     public static int ParseInt(JsonData values, string FieldName) {
         const int DefVal = 0;
-        if (values.hasKey(FieldName)) {
+        if (values.ContainsKey(FieldName)) {
             int V;
             string OrgString = values[FieldName].ToString();
             // An unparsable value also yields 0, because TryParse sets its out value to 0 on
@@ -21,7 +21,7 @@ public static class ParseTools {
 
     public static float ParseFloat(JsonData values, string FieldName) {
         const float DefVal = 0;
-        if (values.hasKey(FieldName)) {
+        if (values.ContainsKey(FieldName)) {
             float F;
             string OrgString = values[FieldName].ToString();
             float.TryParse(OrgString, out F);
@@ -32,7 +32,7 @@ public static class ParseTools {
 
     public static bool ParseBool(JsonData values, string FieldName) {
         const bool DefVal = false;
-        if (values.hasKey(FieldName)) {
+        if (values.ContainsKey(FieldName)) {
             string OrgString = values[FieldName].ToString();
 
             bool Result = false;
@@ -52,7 +52,7 @@ public static class ParseTools {
 
     public static string ParseString(JsonData values, string FieldName) {
         const string DefVal = "";
-        if (values.hasKey(FieldName)) {
+        if (values.ContainsKey(FieldName)) {
             string OrgString = values[FieldName].ToString();
 
             return OrgString;

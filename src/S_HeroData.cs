@@ -170,7 +170,7 @@ public class S_HeroData : I_GameData
     /// skill from a previously held weapon is not reused, then rebuilds from the source that
     /// matches the role type.
     /// </summary>
-    public List<S_ItemData> GetEquipItem( bool bForceUpdate )
+    public List<S_ItemData> GetEquipItem( bool bForceUpdate = true )
     {
         if( !bForceUpdate )
             return EquipItem;

@@ -206,7 +206,7 @@ public class SelectRoleState : GameFramework.SceneState
 
         // 跳出錯誤箱型
         UI_OkCancelBox.Instance.SetNotifyBox(FaultMsgStrID, 50,
-            new NGUIButton.MouseEventCallbackDelegate(OnLoginRoleFaultBtn), null);
+            new MouseEventCallbackDelegate(OnLoginRoleFaultBtn), null);
     }
 
     private static void OnLoginRoleFaultBtn(NGUIButton btn)

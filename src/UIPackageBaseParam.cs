@@ -77,7 +77,7 @@ public class UIPackageBaseParam {
 	}
 	
 	// 設定功能按鍵
-	public void SetFunBtn( ENUM_PGBtn emBtn, bool bVisible, NGUIEventCallBack pCB, int StrID, int Style = 0 )
+	public void SetFunBtn( ENUM_PGBtn emBtn, bool bVisible, NGUIEventCallBack pCB = null, int StrID = 0, int Style = 0 )
 	{
 		// Each call appends a new entry; calling twice for the same button leaves two entries in
 		// the list.

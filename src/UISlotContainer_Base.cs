@@ -343,7 +343,7 @@ public class cUISlotContainerBase
 	
 	
 	//--------------------------------------------------------------------------------------
-	public virtual void FocusOnSlot( int SlotPos, bool bSyncDraggPanel )
+	public virtual void FocusOnSlot( int SlotPos, bool bSyncDraggPanel = true )
 	{
 		if( SlotPos < 0 )
 			SlotPos = 0;
@@ -420,7 +420,7 @@ public class cUISlotContainerBase
 		}
 	}
 
-	public virtual void FocusOnSlot_Verical( int SlotPos, bool bSyncDraggPanel)
+	public virtual void FocusOnSlot_Verical( int SlotPos, bool bSyncDraggPanel = true)
 	{
 		if( SlotPos < 0 )
 			SlotPos = 0;

@@ -76,7 +76,7 @@ public class UI_IBoardView :NGUIChild
     /// Name and description are looked up through GameDataDB.StrID; Cost is left null, as it is in
     /// the string overload below.
     /// </summary>
-    protected void CreateSlotData(int NameStrID, int DescStrID, string Icon, NGUIEventCallBack pCallBack, System.Object UserData, bool bLightBG = false, string EndTime = "")
+    protected void CreateSlotData(int NameStrID, int DescStrID, string Icon, NGUIEventCallBack pCallBack, System.Object UserData = null, bool bLightBG = false, string EndTime = "")
     {
         cBoardSlotData Data = new cBoardSlotData();
         Data.Name = GameDataDB.StrID(NameStrID);

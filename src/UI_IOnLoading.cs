@@ -271,7 +271,7 @@ public class UI_IOnLoading : GameFramework.NGUIChild
         m_UserNote.Text = userNote.Note;
     }
 
-    public void ShowForLoginServer(ENUM_ShowLoginStep emStep, object Param)
+    public void ShowForLoginServer(ENUM_ShowLoginStep emStep, object Param = null)
     {
         // Login messages are shown only while the game is in the state named "LoginState"; calls
         // from any other state are ignored.

@@ -113,7 +113,7 @@ public class UI_StoneMerger : UI_IPackagebase
     /// </summary>
     /// <param name="UpdateItemPos">更新的道具位置,如果沒有帶道具位置就要填&lt;0</param>
     /// <param name="UpdateCardPos">更新的魔法石位置,如果有帶道具位置就填&lt;0,沒有聲明UpdateItemPos就為-1即可</param>
-    public void RefreshUI_ForServerUpdate(int UpdateItemPos, int UpdateCardPos)
+    public void RefreshUI_ForServerUpdate(int UpdateItemPos, int UpdateCardPos = -1)
     {
 
         //道具位置有,但是封包裡的道具位置沒有 => 怪怪的

@@ -82,6 +82,7 @@ public class cUIDungeonDropItemInfo
 		return m_InfoSlots[SlotType.DropMoney].GetCount();
 	}
 	
+	private GameObject m_BaseGUI;
 	private Dictionary<SlotType,cUIDropInfoSlot> m_InfoSlots = new Dictionary<SlotType, cUIDropInfoSlot>();
 }
 

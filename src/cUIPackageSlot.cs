@@ -23,7 +23,7 @@ public class cUIPackageSlot : cUISlotBase
     /// Order matters: the common part must exist before sub parts, because each part receives
     /// m_Common in Init.
     /// </summary>
-    public override void Init(GameObject GameObjectParent, int SlotPos)
+    public override void Init(GameObject GameObjectParent, int SlotPos = 0)
     {
         m_RootGameObj = GameObjectParent;
         SetSlotPos(SlotPos);

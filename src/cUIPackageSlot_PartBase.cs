@@ -49,7 +49,7 @@ public class cUIPackageSlot_PartBase
         m_pCommonUI.Reset();
     }
     //--------------------------------------------------------------
-    public void ShowCommonPart( string Name, bool bNewItem)
+    public void ShowCommonPart( string Name, bool bNewItem = false)
     {
         m_pCommonUI.ShowInfo( Name, bNewItem );
     }

@@ -472,7 +472,7 @@ public static class cUIShowInfo
             InfoStrs.Add(string.Format(HeaderStr, item.CastRate, SkillStr));
         }
     }
-    public static string GetWeaponCardInfo(S_CardData pCardData, int WeaponItemDBFID, string BreakStr)
+    public static string GetWeaponCardInfo(S_CardData pCardData, int WeaponItemDBFID = 0, string BreakStr = "\n")
     {
         if (pCardData == null)
             return string.Empty;
@@ -547,7 +547,7 @@ public static class cUIShowInfo
     /// Pet tooltip: name plus lock mark, description, level and experience, stone level and
     /// experience, weapon skill, then seven attributes.
     /// </summary>
-    public static string GetPetInfo(S_PetData pPetData, string BreakStr)
+    public static string GetPetInfo(S_PetData pPetData, string BreakStr = "\n")
     {
         if (pPetData == null)
             return string.Empty;

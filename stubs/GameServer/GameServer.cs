@@ -1,7 +1,7 @@
 // Plain stand-in for the game's three servers: policy (accounts, sign-in, the server list), game and chat.
 // It listens on 127.0.0.1 on the config's ports, speaks ServerConnection's framing (UTF-8 JSON body + "\n\0"),
 // and answers each request with the reply packets the client's handlers expect, filled from the request and
-// from what this run has created. It keeps no game rules beyond what a reply needs and nothing on disk.
+// from what this run has created. It keeps no game rules beyond what a reply needs, and nothing on disk.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,27 +18,32 @@ using static PacketID;
 
 public class GameServer
 {
-	const int Ok = 1;                                   // every result enum of the protocol has Success = 1
-	const int RoleQuery = 2;                            // ENUM_PVPRoleType.RoleQuery
-	const int PVPDungeon = 1;                           // ENUM_PVPRoleType.PVPDungeon
+	const int Ok = 1;           // Success in every result enum of the protocol
+	const int Own = 0, PVPDungeon = 1, RoleQuery = 2;   // ENUM_PVPRoleType
+	const int MaxRoles = 4, MaxBag = 100;
 	static readonly byte[] End = { 0x0A, 0x00 };
-	static readonly JsonSerializerOptions Json = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping, IncludeFields = true };
+	static readonly JsonSerializerOptions Json = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
-	class Item { public int Id, Count = 1, Lv = 1, Hero, Serial; public string Created; }
-	class Pet { public int Id, Lv = 1, Exp, Locked, Hero; }
+	class Card { public int Id, Lv = 1, Serial; public string Created; }
+	class Item { public int Id, Count = 1, Lv = 1, Hero, Serial; public string Created; public Card[] Slots = new Card[3]; }
+	class Pet { public int Id, Lv = 1, Locked, Hero; }
+	class Dungeon { public int Class, Score, Times; }
+	/// <summary>One dungeon or PVP fight: the objects the client has to defeat and what it has reported.</summary>
+	class Run { public int Id, Kills, MyWins, TargetWins, PVPType = -1; public Role Target; public HashSet<int> Mobs = new HashSet<int>(); public DateTime Start = DateTime.UtcNow; public bool Done; }
 	class Account { public int Id; public string Name, Key; public List<Role> Roles = new List<Role>(); }
 	class Role
 	{
-		public int Id, ObjId, WorldID = 1, Hero = 1, AP = 60, SP, Money = 1000, Mall, Fame, Score, PVPPetPos = -1, Channel = 1, Dungeon;
-		public string Name; public Account Acc;
+		public int Id, ObjId, WorldID = 1, Hero = 1, AP = 60, Money = 1000, PVPWins, PVPPetPos = -1, Channel = 1;
+		public string Name, Talk = string.Empty; public Account Acc; public Run Run;
 		public int[] HeroLv = { 1, 1 };
 		public SortedDictionary<int, Item> Items = new SortedDictionary<int, Item>();
+		public SortedDictionary<int, Card> Cards = new SortedDictionary<int, Card>();
 		public SortedDictionary<int, Pet> Pets = new SortedDictionary<int, Pet>();
-		public Dictionary<int, int> Settings = new Dictionary<int, int>(), StoreBuy = new Dictionary<int, int>(), Rewards = new Dictionary<int, int>();
-		public HashSet<string> Friends = new HashSet<string>(), Applies = new HashSet<string>(), GiftsSent = new HashSet<string>(), GiftsIn = new HashSet<string>();
-		public string Talk = string.Empty;
+		public SortedDictionary<int, Dungeon> Dungeons = new SortedDictionary<int, Dungeon>();
+		public SortedDictionary<int, int> Settings = new SortedDictionary<int, int>(), StoreBuy = new SortedDictionary<int, int>();
+		public HashSet<string> Friends = new HashSet<string>(), Applies = new HashSet<string>(), GiftsSent = new HashSet<string>(), GiftsIn = new HashSet<string>(), Claimed = new HashSet<string>();
 	}
-	class Conn { public TcpClient Tcp; public Stream S; public bool Policy; public Account Acc; public Role Role; public bool Chat; }
+	class Conn { public TcpClient Tcp; public Stream S; public bool Policy, Chat; public Account Acc; public Role Role; }
 
 	readonly List<TcpListener> m_Listeners = new List<TcpListener>();
 	readonly List<Conn> m_Conns = new List<Conn>();
@@ -53,6 +58,7 @@ public class GameServer
 	public int PolicyPort { get; private set; }
 	public int GamePort { get; private set; }
 
+	/// <summary>Args: [path of Project1Config.xml]; without it the nearest Resources/Project1Config.xml above the working or program folder.</summary>
 	static void Main(string[] args)
 	{
 		string path = args.Length > 0 ? args[0] : FindConfig();
@@ -77,7 +83,10 @@ public class GameServer
 		return null;
 	}
 
-	/// <summary>Reads the ports from the client's config and starts listening; the game port serves chat too.</summary>
+	/// <summary>
+	/// Reads the client's config and listens on 127.0.0.1: the policy server on PolicyServer's Port, the game server
+	/// on GameServer's Port. The game port serves the chat connection too; the client learns it from LoginChatServer.
+	/// </summary>
 	public static GameServer Start(string configPath)
 	{
 		XmlDocument doc = new XmlDocument();
@@ -107,7 +116,7 @@ public class GameServer
 		TcpListener l = new TcpListener(IPAddress.Loopback, port);
 		l.Start();
 		m_Listeners.Add(l);
-		Thread t = new Thread(() =>
+		new Thread(() =>
 		{
 			while (!m_Stopped)
 			{
@@ -115,13 +124,12 @@ public class GameServer
 				try { tcp = l.AcceptTcpClient(); } catch (Exception) { return; }
 				Conn c = new Conn { Tcp = tcp, S = tcp.GetStream(), Policy = policy };
 				lock (m_Conns) m_Conns.Add(c);
-				Thread r = new Thread(() => Serve(c)) { IsBackground = true };
-				r.Start();
+				new Thread(() => Serve(c)) { IsBackground = true }.Start();
 			}
-		}) { IsBackground = true };
-		t.Start();
+		}) { IsBackground = true }.Start();
 	}
 
+	// Each message is its body followed by "\n\0"; a read may hold several messages or part of one.
 	void Serve(Conn c)
 	{
 		List<byte> pending = new List<byte>();
@@ -136,10 +144,9 @@ public class GameServer
 				for (int i = 0; i + 1 < pending.Count; i++)
 				{
 					if (pending[i] != End[0] || pending[i + 1] != End[1]) continue;
-					string body = Encoding.UTF8.GetString(pending.GetRange(start, i - start).ToArray());
+					Handle(c, Encoding.UTF8.GetString(pending.GetRange(start, i - start).ToArray()));
 					start = i + 2;
 					i++;
-					Handle(c, body);
 				}
 				pending.RemoveRange(0, start);
 			}
@@ -152,43 +159,55 @@ public class GameServer
 
 	void Handle(Conn c, string body)
 	{
-		JsonNode req = JsonNode.Parse(body);
-		int id = (int)req["PKID"];
-		Action<Conn, JsonNode> h;
 		lock (this)
 		{
-			if (m_Handlers.TryGetValue(id, out h)) h(c, req);
-			else Console.Error.WriteLine("GameServer: no reply for " + (PacketID)id + " " + body);
+			try
+			{
+				JsonNode req = JsonNode.Parse(body);
+				int id = (int)req["PKID"];
+				Action<Conn, JsonNode> h;
+				if (m_Handlers.TryGetValue(id, out h)) h(c, req);
+				else Console.Error.WriteLine("GameServer: no reply for " + (PacketID)id + " " + body);
+			}
+			catch (Exception e) when (e is JsonException || e is InvalidOperationException || e is FormatException)
+			{
+				Console.Error.WriteLine("GameServer: bad packet " + body + ": " + e.Message);
+			}
 		}
 	}
 
 	void Send(Conn c, PacketID id, object fields = null)
 	{
-		JsonObject o = fields == null ? new JsonObject() : JsonSerializer.SerializeToNode(fields, Json).AsObject();
+		JsonObject o = fields as JsonObject ?? (fields == null ? new JsonObject() : JsonSerializer.SerializeToNode(fields, Json).AsObject());
 		o.Insert(0, "PKID", (int)id);
 		byte[] body = Encoding.UTF8.GetBytes(o.ToJsonString(Json));
 		lock (c)
 		{
 			try { c.S.Write(body, 0, body.Length); c.S.Write(End, 0, End.Length); }
-			catch (Exception) { }
+			catch (Exception e) when (e is IOException || e is ObjectDisposedException) { }
 		}
 	}
 
-	static int I(JsonNode r, string k) { JsonNode v = r[k]; return v == null ? 0 : (int)v.AsValue().GetValue<double>(); }
+	static int I(JsonNode r, string k) { JsonNode v = r[k]; return v == null ? 0 : (int)v.GetValue<double>(); }
 	static string S(JsonNode r, string k) { JsonNode v = r[k]; return v == null ? string.Empty : (string)v; }
-	static int[] A(JsonNode r, string k) { JsonArray v = r[k] as JsonArray; return v == null ? new int[0] : v.Select(x => (int)x).ToArray(); }
+	static int[] A(JsonNode r, string k) { JsonArray v = r[k] as JsonArray; return v == null ? new int[0] : v.Select(x => (int)x.GetValue<double>()).ToArray(); }
 	static string Now() { return DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"); }
 	static string MD5(string s) { return Convert.ToHexString(System.Security.Cryptography.MD5.HashData(Encoding.UTF8.GetBytes(s))).ToLowerInvariant(); }
+	static int FreePos<T>(SortedDictionary<int, T> d) { int p = 0; while (d.ContainsKey(p)) p++; return p; }
 
 	Account AccountOf(string name) { return m_Accounts.FirstOrDefault(a => a.Name == name); }
 	IEnumerable<Role> Roles() { return m_Accounts.SelectMany(a => a.Roles); }
 	Role RoleOf(int id) { return Roles().FirstOrDefault(r => r.Id == id); }
 	Role RoleOfAccount(string name) { Account a = AccountOf(name); return a == null ? null : a.Roles.FirstOrDefault(); }
-	IEnumerable<Conn> ChatConns() { lock (m_Conns) return m_Conns.Where(x => x.Chat && x.Role != null).ToArray(); }
-	static int FreePos<T>(SortedDictionary<int, T> d) { int p = 0; while (d.ContainsKey(p)) p++; return p; }
+	Conn[] Conns(Func<Conn, bool> which) { lock (m_Conns) return m_Conns.Where(which).ToArray(); }
+	Conn[] ChatConns() { return Conns(x => x.Chat && x.Role != null); }
+	// Requests that come in on the chat connection but start game-server work are answered on the role's game connection.
+	Conn GameConn(Conn c) { return Conns(x => !x.Chat && !x.Policy && x.Role == c.Role).FirstOrDefault() ?? c; }
+	string AuthCode(Role role) { return MD5(role.Acc.Key + role.Id); }
 
 	void On(PacketID id, Action<Conn, JsonNode> h) { m_Handlers[(int)id] = h; }
 	void On(PacketID id, Action<Conn, Role, JsonNode> h) { m_Handlers[(int)id] = (c, r) => { if (c.Role != null) h(c, c.Role, r); }; }
+	void Quiet(params PacketID[] ids) { foreach (PacketID id in ids) m_Handlers[(int)id] = (c, r) => { }; }
 
 	void Register()
 	{
@@ -198,7 +217,7 @@ public class GameServer
 			string name = S(r, "AccontName"), key = S(r, "Password");
 			if (name == "AUTO_CREATE")
 			{
-				// The client logs an auto-created account in with the password "1234".
+				// The client signs an auto-created account in with the password "1234".
 				name = "Guest" + m_NextId;
 				key = MD5(name + "1234");
 			}
@@ -206,6 +225,7 @@ public class GameServer
 			if (result == Ok) m_Accounts.Add(new Account { Id = m_NextId++, Name = name, Key = key });
 			Send(c, ENUM_JSONPG_StoC_CreateAccountResult, new { emCreateAccountResult = result, AccountName = name });
 		});
+		// Policy: the world's game server. Game: the account and its roles.
 		On(ENUM_JSONPG_CtoS_RequestLogin, (c, r) =>
 		{
 			Account a = AccountOf(S(r, "Account"));
@@ -214,34 +234,36 @@ public class GameServer
 			if (result != Ok) return;
 			if (c.Policy)
 			{
-				Send(c, ENUM_JSONPG_StoC_GameServerInfo, new { Version, ServerName = "GameServer", WorldID = 1, IP = GameHost, Port = GamePort, AccountID = a.Name, SID = MD5(a.Name + m_NextId++) });
+				Send(c, ENUM_JSONPG_StoC_GameServerInfo, new { Version, ServerName = "GameServer", WorldID = 1, IP = GameHost, Port = GamePort, AccountID = a.Name, SID = string.Empty });
 				return;
 			}
 			c.Acc = a;
-			Send(c, ENUM_JSONPG_StoC_AccountData, new { AccountID = a.Id, MaxRoleCount = 4, RoleSize = a.Roles.Count });
+			Send(c, ENUM_JSONPG_StoC_AccountData, new { AccountID = a.Id, MaxRoleCount = MaxRoles, RoleSize = a.Roles.Count });
 			foreach (Role role in a.Roles) Send(c, ENUM_JSONPG_StoC_RoleSampleData, new { role.WorldID, RoleDBID = role.Id, RoleName = role.Name });
 		});
 		On(ENUM_JSONPG_CtoS_GetServerNowTime, (c, r) => Send(c, ENUM_JSONPG_StoC_ServerNowTime, new { iNowTime = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() }));
-		On(ENUM_JSONPG_CtoS_PingCheck, (c, r) => Send(c, ENUM_JSONPG_StoC_PingCheckBack, new { PingTime = (double)r["PingTime"] }));
-		On(ENUM_JSONPG_CtoS_PingBack, (c, r) => { });
+		On(ENUM_JSONPG_CtoS_PingCheck, (c, r) => Send(c, ENUM_JSONPG_StoC_PingCheckBack, new { PingTime = r["PingTime"] == null ? 0 : r["PingTime"].GetValue<double>() }));
+		Quiet(ENUM_JSONPG_CtoS_PingBack);
 
 		// ---- roles ----
 		On(ENUM_JSONPG_CtoS_CreateRole, (c, r) =>
 		{
 			if (c.Acc == null) return;
 			string name = S(r, "RoleName");
-			int result = name.Length == 0 ? 5 : Roles().Any(x => x.Name == name) ? 3 : c.Acc.Roles.Count >= 4 ? 4 : Ok;  // RoleParamError, RoleNameExist, RoleFull
+			int result = name.Length == 0 ? 5 : Roles().Any(x => x.Name == name) ? 3 : c.Acc.Roles.Count >= MaxRoles ? 4 : Ok;  // RoleParamError, RoleNameExist, RoleFull
 			Send(c, ENUM_JSONPG_StoC_CreateRoleResult, new { CreateRoleResult = result });
 			if (result != Ok) return;
 			c.Acc.Roles.Add(new Role { Id = m_NextId++, Name = name, Acc = c.Acc });
-			SendAccount(c);
+			// The client logs in with the first role once it holds as many role entries as RoleSize says.
+			Send(c, ENUM_JSONPG_StoC_UpdateAccountData, new { AccountID = c.Acc.Id, MaxRoleCount = MaxRoles, RoleSize = c.Acc.Roles.Count });
+			foreach (Role role in c.Acc.Roles) Send(c, ENUM_JSONPG_StoC_RoleSampleData, new { role.WorldID, RoleDBID = role.Id, RoleName = role.Name });
 		});
 		On(ENUM_JSONPG_CtoS_DeleteRole, (c, r) =>
 		{
 			Role role = c.Acc == null ? null : c.Acc.Roles.FirstOrDefault(x => x.Id == I(r, "RoleDBID"));
 			if (role != null) c.Acc.Roles.Remove(role);
 			Send(c, ENUM_JSONPG_StoC_DeleteRoleResult, new { DeleteRoleResult = role != null ? Ok : 3, RoleDBID = I(r, "RoleDBID") });  // RoleFail
-			if (role != null) Send(c, ENUM_JSONPG_StoC_UpdateAccountData, new { AccountID = c.Acc.Id, MaxRoleCount = 4, RoleSize = c.Acc.Roles.Count });
+			if (role != null) Send(c, ENUM_JSONPG_StoC_UpdateAccountData, new { AccountID = c.Acc.Id, MaxRoleCount = MaxRoles, RoleSize = c.Acc.Roles.Count });
 		});
 		On(ENUM_JSONPG_CtoS_LoginRole, (c, r) =>
 		{
@@ -250,72 +272,89 @@ public class GameServer
 			if (role == null) return;
 			c.Role = role;
 			role.ObjId = m_NextId++;
+			role.Run = null;
 			Send(c, ENUM_JSONPG_StoC_PlayerRoleGameObjID, new { PlayerRoleGameObjID = role.ObjId });
-			SyncRole(c, role, 0);
-			Send(c, ENUM_JSONPG_StoC_LoginChatServer, new { ChatServerIP = GameHost, Port = GamePort, AuthCode = MD5(role.Name + role.Id) });
+			SyncRole(c, role, Own);
+			Send(c, ENUM_JSONPG_StoC_LoginChatServer, new { ChatServerIP = GameHost, Port = GamePort, AuthCode = AuthCode(role) });
 		});
-		// The chat connection (and a game reconnect) log in with the role's id.
+		// The chat connection logs in with the role's id and the code LoginChatServer gave.
 		On(ENUM_JSONPG_CtoS_ChangeServerLogin, (c, r) =>
 		{
 			Role role = RoleOf(I(r, "RoleDBID"));
-			bool ok = role != null && role.Acc.Name == S(r, "AccountName");
-			Send(c, ENUM_JSONPG_StoC_ChangeServerLoginResult, new { LoginResult = ok ? Ok : 4 });  // RoleFail
-			if (!ok) return;
+			int result = role == null ? 8 : role.Acc.Name != S(r, "AccountName") ? 6 : AuthCode(role) != S(r, "AuthCode") ? 2 : Ok;  // RoleNotExist, AccountNameError, AuthCodeError
+			Send(c, ENUM_JSONPG_StoC_ChangeServerLoginResult, new { LoginResult = result });
+			if (result != Ok) return;
 			c.Role = role;
 			c.Acc = role.Acc;
-			c.Chat = I(r, "WorldID") != 0;
-			if (c.Chat) Send(c, ENUM_JSONPG_ChStoC_ChannelInfo, new { ChannelNo = role.Channel, NowPlayerCount = ChatConns().Count(x => x.Role.Channel == role.Channel) });
+			c.Chat = true;
+			Send(c, ENUM_JSONPG_ChStoC_ChannelInfo, new { ChannelNo = role.Channel, NowPlayerCount = ChatConns().Count(x => x.Role.Channel == role.Channel) });
 		});
 		On(ENUM_JSONPG_CtoS_ClientUpdateSetting, (c, role, r) => role.Settings[I(r, "Pos")] = I(r, "Value"));
 		On(ENUM_JSONPG_CtoS_ClientUpdateChannelNo, (c, role, r) => role.Channel = I(r, "ChannelNo"));
 		On(ENUM_JSONPG_CtoS_ClientSetSelectedHeroID, (c, role, r) => { role.Hero = I(r, "HeroID"); Value(c, ENUM_RoleSyncType.NowSelectedHeroID, role.Hero); });
-		On(ENUM_JSONPG_CtoS_QueryRoleInfo, (c, role, r) =>
-		{
-			Role other = Roles().FirstOrDefault(x => x.ObjId == I(r, "GameObjID"));
-			if (other != null) SyncRole(c, other, RoleQuery);
-		});
+		On(ENUM_JSONPG_CtoS_QueryRoleInfo, (c, role, r) => { Role other = Roles().FirstOrDefault(x => x.ObjId == I(r, "GameObjID")); if (other != null) SyncRole(c, other, RoleQuery); });
 		On(ENUM_JSONPG_CtoS_GetRoleFullData, (c, role, r) => { Role other = RoleOf(I(r, "RoleDBID")); if (other != null) SyncRole(c, other, RoleQuery); });
-		On(ENUM_JSONPG_CtoS_GMCommand, (c, r) => Send(c, ENUM_JSONPG_StoC_SystemMsg, new { SystemMsg = "GM command not available: " + S(r, "CMCommand") }));
-		On(ENUM_JSONPG_CtoS_GMCommandLite, (c, r) => Send(c, ENUM_JSONPG_StoC_SystemMsg, new { SystemMsg = "GM command not available: " + S(r, "cmd") }));
-		On(ENUM_JSONPG_CtoS_RequestBindOpenID, (c, r) => Send(c, ENUM_JSONPG_StoC_RequestBindOpenIDResult, new { emResult = 4 }));  // BindedError: no sign-in SDK here
+		// No account holds GM rights here (the server never sends the GM command list), but /giveitem, /setherovalue and
+		// /setdungeondata, the commands of the client's test menu that create items, levels and dungeons, are carried out.
+		On(ENUM_JSONPG_CtoS_GMCommand, (c, role, r) => GMCommand(c, role, S(r, "CMCommand")));
+		On(ENUM_JSONPG_CtoS_GMCommandLite, (c, role, r) => GMCommand(c, role, S(r, "cmd")));
+		On(ENUM_JSONPG_CtoS_RequestBindOpenID, (c, r) => Send(c, ENUM_JSONPG_StoC_RequestBindOpenIDResult, new { emResult = 4 }));  // BindedError: no sign-in SDK answers here
 
 		// ---- dungeons and PVP ----
 		On(ENUM_JSONPG_CtoS_CreateDungeon, (c, role, r) => EnterDungeon(c, role, I(r, "DungeonDBFID"), null, -1));
 		On(ENUM_JSONPG_CtoS_BeginCompaign, (c, role, r) => Send(c, ENUM_JSONPG_StoC_BeginCompaignResult, new { iResult = Ok }));
+		On(ENUM_JSONPG_CtoS_StoryMode_DelGameObjID, (c, role, r) =>
+		{
+			Run run = role.Run;
+			if (run == null || run.Done || !run.Mobs.Remove(I(r, "GameObjID"))) return;
+			run.Kills++;
+			if (run.Mobs.Count == 0) FinishDungeon(c, role, true);
+		});
+		On(ENUM_JSONPG_CtoS_StoryMode_PlayerDead, (c, role, r) => { if (role.Run != null && role.Run.Target != null && !role.Run.Done) FinishDungeon(c, role, false); });
 		On(ENUM_JSONPG_CtoS_PlayerRequestRevive, (c, role, r) => Send(c, ENUM_JSONPG_StoC_PlayerRevive, new { GameObjID = role.ObjId, emReviveType = I(r, "emReviveType") }));
 		On(ENUM_JSONPG_CtoS_PlayerContinueDungeon, (c, role, r) => Send(c, ENUM_JSONPG_StoC_PlayerContinueDungeonResult, new { iResult = I(r, "bContinue") }));
-		On(ENUM_JSONPG_CtoS_StoryMode_PlayerDead, (c, role, r) => Send(c, ENUM_JSONPG_StoC_ActiveDungeonFail));
-		On(ENUM_JSONPG_CtoS_RequestCalDungeonReward, (c, role, r) => FinishDungeon(c, role));
+		On(ENUM_JSONPG_CtoS_RequestCalDungeonReward, (c, role, r) => SendReward(c));
 		On(ENUM_JSONPG_CtoS_RequestDungeonRewardGainExp, (c, role, r) => Send(c, ENUM_JSONPG_StoC_DungeonRewardGainExpResult, new { Result = 2, emGainType = 0, emNextGainType = 0 }));  // NoRewardItem
 		On(ENUM_JSONPG_CtoS_RequestCalDungeonRewardForRealDropItem, (c, role, r) => Send(c, ENUM_JSONPG_StoC_DungeonReward_RealDropItem_Done));
 		On(ENUM_JSONPG_CtoS_GetDungeonReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetDungeonRewardDown));
-		On(ENUM_JSONPG_CtoS_BackToGameServer, (c, role, r) => { role.Dungeon = 0; Send(c, ENUM_JSONPG_StoC_ReturnLobby); });
-		foreach (PacketID quiet in new[] { ENUM_JSONPG_CtoS_RunDungeon, ENUM_JSONPG_CtoS_DungeonPauseTime, ENUM_JSONPG_CtoS_DungeonBossWarringTime, ENUM_JSONPG_CtoS_PlayerCastSkill,
-			ENUM_JSONPG_CtoS_StoryMode_DelGameObjID, ENUM_JSONPG_CtoS_StoryMode_PlayerHeroDead, ENUM_JSONPG_CtoS_CastMagic, ENUM_JSONPG_CtoS_CancelCastMagic, ENUM_JSONPG_CtoS_UpdateCastMagic,
-			ENUM_JSONPG_CtoS_UnlockEliteDungeon, ENUM_JSONPG_CtoS_ResetEliteDungeonConqureTimes, ENUM_JSONPG_CtoS_CastWeaponStoneSkill, ENUM_JSONPG_CtoS_GameRatingFinish })
-			On(quiet, (c, r) => { });
-		On(ENUM_JSONPG_CtoChS_RequestRolePVPData, (c, role, r) => { Role other = RoleOf(I(r, "RoleDBID")); if (other != null) PVPData(c, other, 0); });
+		On(ENUM_JSONPG_CtoS_BackToGameServer, (c, role, r) => { role.Run = null; Send(c, ENUM_JSONPG_StoC_ReturnLobby); });
+		On(ENUM_JSONPG_CtoS_UnlockEliteDungeon, (c, role, r) => { if (!role.Dungeons.ContainsKey(I(r, "DungeonDBFID"))) role.Dungeons[I(r, "DungeonDBFID")] = new Dungeon(); SyncDungeon(c, role, I(r, "DungeonDBFID")); });
+		On(ENUM_JSONPG_CtoS_ResetEliteDungeonConqureTimes, (c, role, r) => { Dungeon d; if (role.Dungeons.TryGetValue(I(r, "DungeonDBFID"), out d)) { d.Times = 0; SyncDungeon(c, role, I(r, "DungeonDBFID")); } });
+		Quiet(ENUM_JSONPG_CtoS_RunDungeon, ENUM_JSONPG_CtoS_DungeonPauseTime, ENUM_JSONPG_CtoS_DungeonBossWarringTime, ENUM_JSONPG_CtoS_PlayerCastSkill, ENUM_JSONPG_CtoS_StoryMode_PlayerHeroDead,
+			ENUM_JSONPG_CtoS_CastMagic, ENUM_JSONPG_CtoS_CancelCastMagic, ENUM_JSONPG_CtoS_UpdateCastMagic, ENUM_JSONPG_CtoS_RoleDataSetPosition, ENUM_JSONPG_CtoS_CastWeaponStoneSkill, ENUM_JSONPG_CtoS_GameRatingFinish);
+		// ENUM_RolePVPData_GameSystem tells the client which screen asked: 0 PickupPVPTarget, 1 PVPRank, 2 QueryByAccountName,
+		// 3 QueryByFriendID, 4 HelpRole, 5 Self, 6 PetPVPRank, 7 PickupPetPVPTarget.
+		On(ENUM_JSONPG_CtoChS_RequestRolePVPData, (c, role, r) => { Role other = RoleOf(I(r, "RoleDBID")); if (other != null) PVPData(c, other, other == role ? 5 : 2, 0, 0); });
 		On(ENUM_JSONPG_CtoChS_QueryRolePVPDataByAccountName, (c, role, r) =>
 		{
 			JsonArray names = r["AccountName"] as JsonArray;
-			if (names != null) foreach (JsonNode n in names) { Role other = RoleOfAccount((string)n); if (other != null) PVPData(c, other, 0); }
+			if (names != null) foreach (JsonNode n in names) { Role other = RoleOfAccount((string)n); if (other != null) PVPData(c, other, 2, 0, 0); }
 		});
 		On(ENUM_JSONPG_CtoChS_GetPVPRank, (c, role, r) =>
 		{
 			int rank = 1;
-			foreach (Role x in Roles().OrderByDescending(x => x.Score).Take(50)) PVPData(c, x, rank++);
+			foreach (Role x in Roles().OrderByDescending(x => x.PVPWins).Skip(20 * I(r, "PageNo")).Take(20)) PVPData(c, x, I(r, "emPVPType") == 1 ? 6 : 1, rank++, 0);
 		});
 		On(ENUM_JSONPG_CtoChS_PickupPVPTarget, (c, role, r) =>
 		{
-			Role target = RoleOf(I(r, "RoleDBID")) ?? Roles().FirstOrDefault(x => x != role);
-			if (target != null) PVPData(c, target, 0);
+			Role[] others = Roles().Where(x => x != role).ToArray();
+			if (others.Length > 0) PVPData(c, others[m_Rand.Next(others.Length)], I(r, "emPVPType") == 1 ? 7 : 0, 0, 0);
 		});
-		On(ENUM_JSONPG_CtoChS_StartPVP, (c, role, r) => { Role t = RoleOf(I(r, "TargetRoleDBID")); if (t != null) EnterDungeon(c, role, 0, t, I(r, "emPVPType")); });
-		On(ENUM_JSONPG_CtoS_StartPVPPractice, (c, role, r) => { Role t = Roles().FirstOrDefault(x => x != role) ?? role; EnterDungeon(c, role, 0, t, 0); });
-		On(ENUM_JSONPG_CtoS_RequestChangePVPTarget, (c, role, r) => { Role t = Roles().Where(x => x != role).OrderBy(x => m_Rand.Next()).FirstOrDefault(); if (t != null) PVPData(c, t, 0); });
-		On(ENUM_JSONPG_CtoChS_GetPVPRankReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetPVPRankReward, new { PVPRank = Roles().Count(x => x.Score > role.Score) + 1, GiftBoxID = 0 }));
-		On(ENUM_JSONPG_CtoS_PetPVP_PetDead, (c, role, r) => { });
-		On(ENUM_JSONPG_CtoS_SetPetPVPTeam, (c, role, r) => Send(c, ENUM_JSONPG_StoC_RoleSyncPetPVP, new { Pos = I(r, "TeamPos"), emRoleType = 0, emTeamType = I(r, "TeamPos"), PetPos = A(r, "PetPos") }));
+		On(ENUM_JSONPG_CtoChS_StartPVP, (c, role, r) => { Role t = RoleOf(I(r, "TargetRoleDBID")); if (t != null) EnterDungeon(GameConn(c), role, 0, t, I(r, "emPVPType")); });
+		// Practice fights the role's own copy.
+		On(ENUM_JSONPG_CtoS_StartPVPPractice, (c, role, r) => EnterDungeon(c, role, 0, role, 0));
+		Quiet(ENUM_JSONPG_CtoS_RequestChangePVPTarget);
+		On(ENUM_JSONPG_CtoChS_GetPVPRankReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetPVPRankReward, new { PVPRank = Roles().Count(x => x.PVPWins > role.PVPWins) + 1, GiftBoxID = 0 }));
+		On(ENUM_JSONPG_CtoS_PetPVP_PetDead, (c, role, r) =>
+		{
+			// Each pet that falls ends a round: Target 0 is one of the player's pets, so the opponent takes the round.
+			Run run = role.Run;
+			if (run == null || run.Done || run.Target == null) return;
+			if (I(r, "Target") == 0) run.TargetWins++; else run.MyWins++;
+			Send(c, ENUM_JSONPG_StoC_PetPVP_StageFinish, new { StageID = run.MyWins + run.TargetWins - 1, run.MyWins, run.TargetWins, WinnerRoleDBID = I(r, "Target") == 0 ? run.Target.Id : role.Id });
+			if (run.MyWins >= 2 || run.TargetWins >= 2) { run.Done = true; if (run.MyWins >= 2) role.PVPWins++; }
+		});
+		On(ENUM_JSONPG_CtoS_SetPetPVPTeam, (c, role, r) => Send(c, ENUM_JSONPG_StoC_RoleSyncPetPVP, new { Pos = I(r, "TeamPos"), emRoleType = Own, emTeamType = I(r, "TeamPos"), PetPos = A(r, "PetPos") }));
 
 		// ---- items and stones ----
 		On(ENUM_JSONPG_CtoS_ItemExchange, (c, role, r) => MoveItem(c, role, I(r, "PosFrom"), I(r, "PosTo")));
@@ -323,18 +362,15 @@ public class GameServer
 		On(ENUM_JSONPG_CtoS_ItemBodyApart, (c, role, r) =>
 		{
 			Item it;
-			int n = I(r, "Count"), to = I(r, "PosTo");
-			if (!role.Items.TryGetValue(I(r, "PosFrom"), out it) || n <= 0 || n >= it.Count || role.Items.ContainsKey(to)) return;
+			int n = I(r, "Count"), from = I(r, "PosFrom"), to = I(r, "PosTo");
+			if (!role.Items.TryGetValue(from, out it) || n <= 0 || n >= it.Count || role.Items.ContainsKey(to)) return;
 			it.Count -= n;
 			role.Items[to] = new Item { Id = it.Id, Count = n, Serial = m_NextId++, Created = Now() };
-			SyncItem(c, role, I(r, "PosFrom"));
+			SyncItem(c, role, from);
 			SyncItem(c, role, to);
 		});
 		On(ENUM_JSONPG_CtoS_DeleteItemBody, (c, role, r) => { role.Items.Remove(I(r, "ItemBodyPos")); SyncItem(c, role, I(r, "ItemBodyPos")); });
-		On(ENUM_JSONPG_CtoS_Store_SellBackpackItem, (c, role, r) =>
-		{
-			foreach (int pos in A(r, "ItemBodyPos")) { role.Items.Remove(pos); SyncItem(c, role, pos); }
-		});
+		On(ENUM_JSONPG_CtoS_Store_SellBackpackItem, (c, role, r) => { foreach (int pos in A(r, "ItemBodyPos")) { role.Items.Remove(pos); SyncItem(c, role, pos); } });
 		On(ENUM_JSONPG_CtoS_EquipItem, (c, role, r) =>
 		{
 			Item it;
@@ -357,95 +393,146 @@ public class GameServer
 			SyncItem(c, role, e.Key);
 			Send(c, ENUM_JSONPG_StoC_UseItemResult, new { GameObjID = role.ObjId, ItemDBFID = I(r, "ItemDBFID") });
 		});
-		On(ENUM_JSONPG_CtoS_PickUpItem, (c, role, r) => Send(c, ENUM_JSONPG_StoC_PickUpItemResult, new { PickUpResult = Ok }));
-		On(ENUM_JSONPG_CtoS_StoryMode_GetHealing, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetHealingBall, new { BallObjID = I(r, "BallObjID"), emType = 0 }));
-		// Stones (weapon cards): the client's card requests are acknowledged with the role's card state, which this run keeps empty.
-		On(ENUM_JSONPG_CtoS_EquipCardToWeapon, (c, role, r) => { });
-		On(ENUM_JSONPG_CtoS_MergerWeaponCard, (c, role, r) => { });
-		On(ENUM_JSONPG_CtoS_WeaponCardLotto, (c, role, r) => Send(c, ENUM_JSONPG_StoC_WeaponCardLottoResult, new { WeaponCardIDs = new int[0] }));
+		// Drops and healing balls come from the server; this one deploys none, so there is nothing to pick up.
+		On(ENUM_JSONPG_CtoS_PickUpItem, (c, role, r) => Send(c, ENUM_JSONPG_StoC_PickUpItemResult, new { PickUpResult = 0 }));
+		Quiet(ENUM_JSONPG_CtoS_StoryMode_GetHealing);
+		// Stones (weapon cards). OpType 0 sets a stone from the stone bag into the weapon's slot, 1 merges the stones into
+		// the slot's stone, 2 takes the slot's stone back to the bag.
+		On(ENUM_JSONPG_CtoS_EquipCardToWeapon, (c, role, r) =>
+		{
+			Item it;
+			int slot = I(r, "WeaponCardPos"), op = I(r, "OpType");
+			int[] bag = A(r, "WeaponBagPos");
+			if (!role.Items.TryGetValue(I(r, "ItemBodyPos"), out it) || slot < 0 || slot >= it.Slots.Length) return;
+			if (op == 2)
+			{
+				if (it.Slots[slot] == null) return;
+				int pos = bag.Length > 0 && !role.Cards.ContainsKey(bag[0]) ? bag[0] : FreePos(role.Cards);
+				role.Cards[pos] = it.Slots[slot];
+				it.Slots[slot] = null;
+				SyncCard(c, role, pos, false);
+			}
+			else
+			{
+				foreach (int pos in bag)
+				{
+					Card card;
+					if (!role.Cards.TryGetValue(pos, out card)) continue;
+					role.Cards.Remove(pos);
+					if (op == 1 && it.Slots[slot] != null) it.Slots[slot].Lv++;
+					else it.Slots[slot] = card;
+					SyncCard(c, role, pos, false);
+				}
+			}
+			SyncItem(c, role, I(r, "ItemBodyPos"));
+		});
+		On(ENUM_JSONPG_CtoS_MergerWeaponCard, (c, role, r) =>
+		{
+			Card target;
+			if (!role.Cards.TryGetValue(I(r, "TargetCardPos"), out target)) return;
+			foreach (int pos in A(r, "FromCardPos"))
+				if (pos != I(r, "TargetCardPos") && role.Cards.Remove(pos)) { target.Lv++; SyncCard(c, role, pos, false); }
+			SyncCard(c, role, I(r, "TargetCardPos"), false);
+		});
 
-		// ---- pets ----
+		// ---- lotto: the drawn ids are random, the server has no drop tables ----
+		On(ENUM_JSONPG_CtoS_WeaponCardLotto, (c, role, r) =>
+		{
+			List<int> ids = new List<int>();
+			for (int i = 0; i < Math.Max(1, I(r, "LottoCount")) && role.Cards.Count < MaxBag; i++)
+			{
+				int pos = FreePos(role.Cards);
+				role.Cards[pos] = new Card { Id = m_Rand.Next(1, 21), Serial = m_NextId++, Created = Now() };
+				ids.Add(role.Cards[pos].Id);
+				SyncCard(c, role, pos, true);
+			}
+			Send(c, ENUM_JSONPG_StoC_WeaponCardLottoResult, new { WeaponCardIDs = ids.ToArray() });
+		});
 		On(ENUM_JSONPG_CtoS_PetLotto, (c, role, r) =>
 		{
-			int n = Math.Max(1, I(r, "LottoCount"));
 			List<int> ids = new List<int>();
-			for (int i = 0; i < n && role.Pets.Count < 100; i++)
+			for (int i = 0; i < Math.Max(1, I(r, "LottoCount")) && role.Pets.Count < MaxBag; i++)
 			{
 				int pos = FreePos(role.Pets);
 				role.Pets[pos] = new Pet { Id = m_Rand.Next(1, 21) };
 				ids.Add(role.Pets[pos].Id);
 				Send(c, ENUM_JSONPG_StoC_AddNewPet, new { PetID = role.Pets[pos].Id, emType = 6, FromID = 0 });  // ENUM_PetLogType.Lotto
-				SyncPet(c, role, pos, 0);
+				SyncPet(c, role, pos, Own);
 			}
 			Send(c, ENUM_JSONPG_StoC_PetLottoResult, new { PetIDs = ids.ToArray() });
 		});
-		On(ENUM_JSONPG_CtoS_SetUsedPetState, (c, role, r) => { Pet p; if (role.Pets.TryGetValue(I(r, "iPetPos"), out p)) { p.Hero = I(r, "iHeroID"); SyncPet(c, role, I(r, "iPetPos"), 0); } });
-		On(ENUM_JSONPG_CtoS_PetLockState, (c, role, r) => { Pet p; if (role.Pets.TryGetValue(I(r, "PetPos"), out p)) { p.Locked = I(r, "bLockState"); SyncPet(c, role, I(r, "PetPos"), 0); } });
-		On(ENUM_JSONPG_CtoS_DelPet, (c, role, r) => { role.Pets.Remove(I(r, "PetPos")); SyncPet(c, role, I(r, "PetPos"), 0); });
+
+		// ---- pets ----
+		On(ENUM_JSONPG_CtoS_SetUsedPetState, (c, role, r) => { Pet p; if (role.Pets.TryGetValue(I(r, "iPetPos"), out p)) { p.Hero = I(r, "iHeroID"); SyncPet(c, role, I(r, "iPetPos"), Own); } });
+		On(ENUM_JSONPG_CtoS_PetLockState, (c, role, r) => { Pet p; if (role.Pets.TryGetValue(I(r, "PetPos"), out p)) { p.Locked = I(r, "bLockState"); SyncPet(c, role, I(r, "PetPos"), Own); } });
+		On(ENUM_JSONPG_CtoS_DelPet, (c, role, r) => { role.Pets.Remove(I(r, "PetPos")); SyncPet(c, role, I(r, "PetPos"), Own); });
 		On(ENUM_JSONPG_CtoS_PetMerger, (c, role, r) =>
 		{
 			Pet p;
 			if (!role.Pets.TryGetValue(I(r, "PetPos"), out p)) return;
-			foreach (int pos in A(r, "SourcePetPos")) if (pos != I(r, "PetPos") && role.Pets.Remove(pos)) { p.Lv++; SyncPet(c, role, pos, 0); }
-			SyncPet(c, role, I(r, "PetPos"), 0);
+			foreach (int pos in A(r, "SourcePetPos"))
+				if (pos != I(r, "PetPos") && role.Pets.Remove(pos)) { p.Lv++; SyncPet(c, role, pos, Own); }
+			SyncPet(c, role, I(r, "PetPos"), Own);
 		});
 		On(ENUM_JSONPG_CtoS_PetEvolution, (c, role, r) =>
 		{
-			bool ok = role.Pets.ContainsKey(I(r, "EvoultionPetPos")) && role.Pets.Remove(I(r, "TargetPetPos"));
-			if (ok) { SyncPet(c, role, I(r, "TargetPetPos"), 0); SyncPet(c, role, I(r, "EvoultionPetPos"), 0); }
-			Send(c, ENUM_JSONPG_StoC_PetEvolutionResult, new { PetPos = I(r, "EvoultionPetPos"), Result = ok ? Ok : 0 });
+			int pos = I(r, "EvoultionPetPos"), used = I(r, "TargetPetPos");
+			bool ok = pos != used && role.Pets.ContainsKey(pos) && role.Pets.Remove(used);
+			if (ok) { SyncPet(c, role, used, Own); SyncPet(c, role, pos, Own); }
+			Send(c, ENUM_JSONPG_StoC_PetEvolutionResult, new { PetPos = pos, Result = ok ? Ok : 0 });
 		});
-		On(ENUM_JSONPG_CtoS_RefreshPetAttr, (c, role, r) => SyncPet(c, role, I(r, "iPetPos"), 0));
-		On(ENUM_JSONPG_CtoS_PetAttrStrengthen, (c, role, r) => SyncPet(c, role, I(r, "PetPos"), 0));
+		On(ENUM_JSONPG_CtoS_RefreshPetAttr, (c, role, r) => SyncPet(c, role, I(r, "iPetPos"), Own));
+		On(ENUM_JSONPG_CtoS_PetAttrStrengthen, (c, role, r) => SyncPet(c, role, I(r, "PetPos"), Own));
 		On(ENUM_JSONPG_CtoS_SetPVPPetPos, (c, role, r) => { role.PVPPetPos = I(r, "iPetPos"); Value(c, ENUM_RoleSyncType.PVPPetPos, role.PVPPetPos); });
-		On(ENUM_JSONPG_CtoS_PetTrainingFindPath, (c, role, r) => Send(c, ENUM_JSONPG_StoC_PetTrainingFindPathResult, new { PetTrainingPos = I(r, "PetTrainingPos"), Type = 0 }));
-		On(ENUM_JSONPG_CtoS_GetPetTrainingStepReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetPetTrainingStepReward, new { PetTrainingPos = I(r, "PetTrainingPos"), GiftBoxID = 0, emType = 0, PetAddValue = 0, bDouble = 0 }));
+		// Pet training sends pets away for a time; its places and rewards are game data this server does not have.
+		On(ENUM_JSONPG_CtoS_PetTrainingFindPath, (c, role, r) => Send(c, ENUM_JSONPG_StoC_PetTrainingFindPathResult, new { PetTrainingPos = I(r, "PetTrainingPos"), Type = -1 }));  // ENUM_PetTrainingType.Null
+		On(ENUM_JSONPG_CtoS_GetPetTrainingStepReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetPetTrainingStepReward, new { PetTrainingPos = I(r, "PetTrainingPos"), GiftBoxID = 0, emType = -1, PetAddValue = 0, bDouble = 0 }));
 		foreach (PacketID t in new[] { ENUM_JSONPG_CtoS_PetTrainingBeing, ENUM_JSONPG_CtoS_PetTrainingFinishNow, ENUM_JSONPG_CtoS_PetTrainingRefreshCount,
 			ENUM_JSONPG_CtoS_PetTrainingResetAllPet, ENUM_JSONPG_CtoS_PetTrainingUnlockPetSlot, ENUM_JSONPG_CtoS_PetTrainingSetPet })
-			On(t, (c, role, r) => Send(c, ENUM_JSONPG_StoC_RoleSyncPetTraining, new { Pos = I(r, "PetTrainingPos"), Type = 0, State = 0, PetPos = A(r, "PetPos"), FinishTime = 0, GiftBoxID = 0, RefreshCount = 0 }));
+			On(t, (c, role, r) => Send(c, ENUM_JSONPG_StoC_RoleSyncPetTraining, new { Pos = I(r, "PetTrainingPos"), Type = -1, State = 0, PetPos = A(r, "PetPos"), FinishTime = 0, GiftBoxID = 0, RefreshCount = 0 }));
 
-		// ---- store and payment: purchases are never paid here ----
+		// ---- store and payment: nothing is ever paid in, so the item-mall balance stays 0 and purchases with it fail ----
 		On(ENUM_JSONPG_CtoS_Store_GetStoreItemList, (c, role, r) => Send(c, ENUM_JSONPG_StoC_Store_AllStoreItemList, new { StoreItemIDs = role.StoreBuy.Keys.ToArray(), StoreItemBuyCount = role.StoreBuy.Values.ToArray() }));
 		On(ENUM_JSONPG_CtoS_Store_BuyItem, (c, role, r) =>
 		{
-			bool mall = I(r, "emMoneyType") == 1;  // ENUM_MoneyType.ItemMallMoney: the balance here is never paid in
+			int money = I(r, "emMoneyType");
+			bool unpaid = money == 1 || money == 2;  // ENUM_MoneyType.ItemMallMoney, Cash
 			foreach (int id in A(r, "StoreItemDBFID"))
 			{
-				if (!mall) { role.StoreBuy[id] = role.StoreBuy.GetValueOrDefault(id) + 1; Send(c, ENUM_JSONPG_StoC_Store_UpdateStoreItem, new { StoreItemID = id, StoreItemBuyCount = role.StoreBuy[id] }); }
-				Send(c, ENUM_JSONPG_StoC_Store_BuyItemDone, new { StoreItemDBFID = id, Success = mall ? 0 : Ok });
+				if (!unpaid)
+				{
+					role.StoreBuy[id] = role.StoreBuy.GetValueOrDefault(id) + 1;
+					Send(c, ENUM_JSONPG_StoC_Store_UpdateStoreItem, new { StoreItemID = id, StoreItemBuyCount = role.StoreBuy[id] });
+				}
+				Send(c, ENUM_JSONPG_StoC_Store_BuyItemDone, new { StoreItemDBFID = id, Success = unpaid ? 0 : Ok });
 			}
 		});
 		On(ENUM_JSONPG_CtoS_Store_RedeemDataRequest, (c, role, r) => Send(c, ENUM_JSONPG_StoC_Store_RedeemDataUpdateFlag));
 		On(ENUM_JSONPG_CtoS_Store_RedeemItem, (c, role, r) => Send(c, ENUM_JSONPG_StoC_Store_RedeemDataUpdateFlag));
-		On(ENUM_JSONPG_CtoS_CheckPurchase, (c, role, r) => Value(c, ENUM_RoleSyncType.ItemMallMoney, role.Mall));
-		On(ENUM_JSONPG_CtoS_UseItemMallMoney, (c, role, r) => Value(c, ENUM_RoleSyncType.ItemMallMoney, role.Mall));
+		On(ENUM_JSONPG_CtoS_CheckPurchase, (c, role, r) => Value(c, ENUM_RoleSyncType.ItemMallMoney, 0));
+		On(ENUM_JSONPG_CtoS_UseItemMallMoney, (c, role, r) => Value(c, ENUM_RoleSyncType.ItemMallMoney, 0));
 
-		// ---- quests and rewards ----
-		On(ENUM_JSONPG_CtoS_GetQuestReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetQuestRewardFinish, new { QuestID = I(r, "QuestID"), GiftCount = 0 }));
-		On(ENUM_JSONPG_CtoS_GetDailyQuestReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetDailyQuestRewardFinish, new { QuestID = I(r, "QuestCount") }));
-		On(ENUM_JSONPG_CtoS_GetAchievementReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetAchievementRewardFinish, new { QuestID = I(r, "QuestPos") }));
-		On(ENUM_JSONPG_CtoS_GetStoneBookReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetStoneBookRewardResult, new { GroupID = I(r, "GroupID"), GiftboxID = 0 }));
-		On(ENUM_JSONPG_CtoS_GetPetBookReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetPetBookRewardResult, new { GroupID = I(r, "GroupID"), GiftboxID = 0 }));
+		// ---- quests and rewards: a claim is granted once (-1 marks a refused one); gift boxes are game data, so 0 ----
+		On(ENUM_JSONPG_CtoS_GetQuestReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetQuestRewardFinish, new { QuestID = I(r, "QuestID"), GiftCount = Claim(role, "quest", I(r, "QuestID")) ? 1 : 0 }));
+		On(ENUM_JSONPG_CtoS_GetDailyQuestReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetDailyQuestRewardFinish, new { QuestID = Claim(role, "daily", I(r, "QuestCount")) ? I(r, "QuestCount") : -1 }));
+		On(ENUM_JSONPG_CtoS_GetAchievementReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetAchievementRewardFinish, new { QuestID = Claim(role, "achievement", I(r, "QuestPos")) ? I(r, "QuestPos") : -1 }));
+		On(ENUM_JSONPG_CtoS_GetStoneBookReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetStoneBookRewardResult, new { GroupID = I(r, "GroupID"), GiftboxID = Claim(role, "stonebook", I(r, "GroupID")) ? 0 : -1 }));
+		On(ENUM_JSONPG_CtoS_GetPetBookReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetPetBookRewardResult, new { GroupID = I(r, "GroupID"), GiftboxID = Claim(role, "petbook", I(r, "GroupID")) ? 0 : -1 }));
+		// The month card and the daily top-up treasure pay out what was bought, and nothing was.
 		On(ENUM_JSONPG_CtoS_GetItemMallCardReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetItemMallCardRewardResult, new { emType = I(r, "emType"), GetIncome = 0 }));
-		On(ENUM_JSONPG_CtoS_GetDailyTargetTreasure, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetDailyTargetTreasureFinish, new { index = I(r, "iIndex") }));
-		On(ENUM_JSONPG_CtoS_ReceiveReward, (c, role, r) =>
-		{
-			int pos = I(r, "RewardPos"), box;
-			if (!role.Rewards.TryGetValue(pos, out box)) return;
-			role.Rewards.Remove(pos);
-			Send(c, ENUM_JSONPG_StoC_ReceiveReward_Result, new { RewardPos = pos, GiftBoxID = box });
-			Send(c, ENUM_JSONPG_StoC_RoleSync_RewardData, new { Pos = pos, Name = string.Empty, AddTime = string.Empty, Type = 0, GiftBoxID = 0 });
-		});
+		Quiet(ENUM_JSONPG_CtoS_GetDailyTargetTreasure);
+		// The reward list holds nothing this server has put there.
+		On(ENUM_JSONPG_CtoS_ReceiveReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_ReceiveReward_Result, new { RewardPos = I(r, "RewardPos"), GiftBoxID = -1 }));
 		On(ENUM_JSONPG_CtoS_CheckAccountReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_AccountReward, new { RewardCount = 0 }));
 		On(ENUM_JSONPG_CtoS_ReceiveAccountReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_ReceiveAccountReward_Result, new { RewardID = I(r, "RewardID"), Result = 4 }));  // RewardNotExist
 		On(ENUM_JSONPG_CtoS_ReceiveSerialReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_ReceiveSerialReward_Result, new { SerialNo = S(r, "SerialNo"), GiftBoxID = 0, Result = 5 }));  // SerialNotExist
 
 		// ---- chat ----
-		On(ENUM_JSONPG_CtoChS_GetChannelState, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_ChannelState, new { ChannelNo = role.Channel, emState = 0 }));
+		On(ENUM_JSONPG_CtoChS_GetChannelState, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_ChannelState, new { ChannelNo = role.Channel, emState = 0 }));  // Green
 		On(ENUM_JSONPG_CtoChS_ChangeChannel, (c, role, r) =>
 		{
 			int no = I(r, "ChannelNo");
-			int result = no == role.Channel ? 2 : no <= 0 ? 1 : 0;  // AlreadyIn, NotExit, else switched
+			int result = no == role.Channel ? 2 : no <= 0 ? 1 : 0;  // AlreadyIn, NotExit; 0 (Null) for a change
 			if (result == 0) role.Channel = no;
 			Send(c, ENUM_JSONPG_ChStoC_ChangeChannelResult, new { Result = result });
 		});
@@ -473,18 +560,27 @@ public class GameServer
 				TargetRoleName = t == null ? S(r, "TargetRoleName") : t.Name, Msg = S(r, "Msg"), Success = to.Length > 0 ? Ok : 0 });
 		});
 
-		// ---- friends ----
-		On(ENUM_JSONPG_CtoChS_RequestGameFriendData, (c, role, r) => FriendList(c, 1, role.Friends));
-		On(ENUM_JSONPG_CtoChS_RequestGameFriendApplyData, (c, role, r) => FriendList(c, 4, role.Applies));
-		On(ENUM_JSONPG_CtoChS_RequestFBFriendData, (c, role, r) => FriendList(c, 10, new string[0]));
-		On(ENUM_JSONPG_CtoChS_AddFBFriendData, (c, role, r) => { });
-		On(ENUM_JSONPG_CtoChS_GetHelpRoleList, (c, role, r) => FriendList(c, 5, role.Friends));
-		On(ENUM_JSONPG_CtoChS_QueryFriendExist, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_QueryFriendExistResult, new { FriendID = I(r, "FriendID"), Result = RoleOf(I(r, "FriendID")) != null ? Ok : 0 }));
+		// ---- friends (by account name; a friend's FriendID is its role id) ----
+		On(ENUM_JSONPG_CtoChS_RequestGameFriendData, (c, role, r) => FriendList(c, 1, role.Friends));  // ENUM_FriendType.Game
+		On(ENUM_JSONPG_CtoChS_RequestGameFriendApplyData, (c, role, r) => FriendList(c, 4, role.Applies));  // Apply
+		On(ENUM_JSONPG_CtoChS_RequestFBFriendData, (c, role, r) => FriendList(c, 10, new string[0]));  // Facebook: no sign-in SDK here
+		Quiet(ENUM_JSONPG_CtoChS_AddFBFriendData);
+		On(ENUM_JSONPG_CtoChS_GetHelpRoleList, (c, role, r) =>
+		{
+			int pos = 0;
+			foreach (string name in role.Friends) { Role f = RoleOfAccount(name); if (f != null) PVPData(c, f, 4, 0, pos++); }
+		});
+		On(ENUM_JSONPG_CtoChS_QueryFriendExist, (c, role, r) =>
+		{
+			Role f = RoleOf(I(r, "FriendID"));
+			Send(c, ENUM_JSONPG_ChStoC_QueryFriendExistResult, new { FriendID = I(r, "FriendID"), Result = f != null ? Ok : 0 });
+			if (f != null) PVPData(c, f, 3, 0, 0);
+		});
 		On(ENUM_JSONPG_CtoChS_ApplyToBeAFriend, (c, role, r) =>
 		{
 			string name = S(r, "AccountName");
 			Role t = RoleOfAccount(name);
-			int result = t == null ? 3 : t == role ? 9 : role.Friends.Contains(name) ? 8 : t.Applies.Contains(role.Acc.Name) ? 7 : Ok;
+			int result = t == null ? 3 : t == role ? 9 : role.Friends.Contains(name) ? 8 : t.Applies.Contains(role.Acc.Name) ? 7 : Ok;  // TargetNotExist, TargetIsSelf, HavsBeenFriend, AlreadyInApplyList
 			if (result == Ok) t.Applies.Add(role.Acc.Name);
 			Send(c, ENUM_JSONPG_ChStoC_ApplyToBeAFriendResult, new { AccountName = name, Result = result });
 		});
@@ -492,7 +588,7 @@ public class GameServer
 		{
 			string name = S(r, "AccountName");
 			Role t = RoleOfAccount(name);
-			int result = t == null ? 3 : role.Friends.Contains(name) ? 6 : !role.Applies.Contains(name) ? 7 : Ok;
+			int result = t == null ? 3 : role.Friends.Contains(name) ? 6 : !role.Applies.Contains(name) ? 7 : Ok;  // TargetNotExist, HavsBeenFriend, NotInApplyList
 			if (result == Ok) { role.Applies.Remove(name); role.Friends.Add(name); t.Friends.Add(role.Acc.Name); }
 			Send(c, ENUM_JSONPG_ChStoC_AggreeBeAFriendResult, new { AccountName = name, Result = result });
 		});
@@ -504,6 +600,7 @@ public class GameServer
 			if (t != null) t.Friends.Remove(role.Acc.Name);
 			Send(c, ENUM_JSONPG_ChStoC_DelGameFriendResult, new { AccountName = name, Result = role.Friends.Remove(name) ? Ok : 0 });
 		});
+		// A gift from a friend is one AP.
 		On(ENUM_JSONPG_CtoChS_SendGiftToFriend, (c, role, r) =>
 		{
 			string name = S(r, "AccountName");
@@ -516,53 +613,106 @@ public class GameServer
 		{
 			string name = S(r, "AccountName");
 			bool ok = role.GiftsIn.Remove(name);
-			if (ok) { role.AP++; Value(c, ENUM_RoleSyncType.AP, role.AP); }
+			if (ok) { role.AP++; Value(GameConn(c), ENUM_RoleSyncType.AP, role.AP); }
 			Send(c, ENUM_JSONPG_ChStoC_ReceiveGiftFromFriendResult, new { AccountName = name, Result = ok ? Ok : 7, SendBackResult = 0 });  // GiftNotExist
 		});
 		On(ENUM_JSONPG_CtoChS_GetHaveSendGiftList, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_SendHaveSendGiftList, new { AccountName = role.GiftsSent.ToArray() }));
 		On(ENUM_JSONPG_CtoChS_GetMyGiftList, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_SendMyGiftList, new { AccountName = role.GiftsIn.ToArray() }));
-		On(ENUM_JSONPG_CtoChS_RequestFriendPet, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_RequestFriendPetResult, new { result = RoleOfAccount(S(r, "AccountName")) != null ? Ok : 0, AccountName = S(r, "AccountName") }));
+		On(ENUM_JSONPG_CtoChS_RequestFriendPet, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_RequestFriendPetResult, new { result = role.Friends.Contains(S(r, "AccountName")) ? Ok : 0, AccountName = S(r, "AccountName") }));
 		On(ENUM_JSONPG_CtoChS_RequestAssertFriendPetList, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_AssertedFriendPetList, new { AccountName = new string[0] }));
-		On(ENUM_JSONPG_CtoChS_SetUseFriendPet, (c, role, r) => { });
+		Quiet(ENUM_JSONPG_CtoChS_SetUseFriendPet);
 		On(ENUM_JSONPG_CtoChS_SetFriendTalk, (c, role, r) => role.Talk = S(r, "strTalk"));
 	}
 
-	void SendAccount(Conn c)
+	static bool Claim(Role role, string kind, int id) { return role.Claimed.Add(kind + " " + id); }
+
+	void GMCommand(Conn c, Role role, string cmd)
 	{
-		Send(c, ENUM_JSONPG_StoC_UpdateAccountData, new { AccountID = c.Acc.Id, MaxRoleCount = 4, RoleSize = c.Acc.Roles.Count });
-		foreach (Role role in c.Acc.Roles) Send(c, ENUM_JSONPG_StoC_RoleSampleData, new { role.WorldID, RoleDBID = role.Id, RoleName = role.Name });
+		string[] a = cmd.TrimStart('/').Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		int n;
+		if (a.Length == 2 && a[0] == "giveitem" && int.TryParse(a[1], out n) && role.Items.Count < MaxBag)
+		{
+			int pos = FreePos(role.Items);
+			role.Items[pos] = new Item { Id = n, Serial = m_NextId++, Created = Now() };
+			SyncItem(c, role, pos, 1, true);
+		}
+		else if (a.Length == 4 && a[0] == "setherovalue" && a[2] == "lv" && int.TryParse(a[1], out n) && n >= 1 && n <= role.HeroLv.Length && int.TryParse(a[3], out int lv))
+		{
+			role.HeroLv[n - 1] = lv;
+			Send(c, ENUM_JSONPG_StoC_RoleSync_Hero_Value, new { emHeroSyncType = 1, HeroID = n, IntValue = lv });  // ENUM_HeroSyncType.Lv
+		}
+		else if (a.Length == 2 && a[0] == "setdungeondata" && int.TryParse(a[1], out n))
+		{
+			if (!role.Dungeons.ContainsKey(n)) role.Dungeons[n] = new Dungeon();
+			SyncDungeon(c, role, n);
+		}
+		else Send(c, ENUM_JSONPG_StoC_SystemMsg, new { SystemMsg = "GM command not available: " + cmd });
 	}
 
 	void Value(Conn c, ENUM_RoleSyncType type, int value) { Send(c, ENUM_JSONPG_StoC_RoleSync_Value, new { emType = (int)type, IntValue = value, FloatValue = 0 }); }
 
-	/// <summary>The role's state as the lobby reads it; roleType 0 is the player's own role, else a looked-up one.</summary>
+	/// <summary>The role's state as the lobby reads it; for RoleQuery another player's, for the role viewer.</summary>
 	void SyncRole(Conn c, Role role, int roleType)
 	{
-		if (roleType == 0)
-			Send(c, ENUM_JSONPG_StoC_RoleSync_BaseRoleData, new { RoleName = role.Name, NowSelectedHeroID = role.Hero, role.AP, role.SP, MaxItemBody = 100, MaxWeaponCard = 100, MaxPet = 100,
-				BodyMoney = role.Money, ItemMallMoneyGift = 0, ItemMallMoney = role.Mall, ItemMallMoneySum = 0, VIPLevel = 0, GMVIPLevel = 0, PVPScore = role.Score, role.Fame, role.PVPPetPos });
-		for (int h = 0; h < role.HeroLv.Length; h++)
-			Send(c, ENUM_JSONPG_StoC_RoleSync_Hero, new { iHeroID = h + 1, iExp = 0, iLevel = role.HeroLv[h], iHP = 100, iMP = 100, emRoleType = roleType, iPVPGameObjID = role.ObjId });
-		foreach (int pos in role.Items.Keys) SyncItem(c, role, pos, roleType == 0 ? 1 : 3);  // Body, OtherRoleEquip
+		if (roleType == Own)
+			Send(c, ENUM_JSONPG_StoC_RoleSync_BaseRoleData, new { RoleName = role.Name, NowSelectedHeroID = role.Hero, role.AP, SP = 0, MaxItemBody = MaxBag, MaxWeaponCard = MaxBag, MaxPet = MaxBag,
+				BodyMoney = role.Money, ItemMallMoneyGift = 0, ItemMallMoney = 0, ItemMallMoneySum = 0, VIPLevel = 0, GMVIPLevel = 0, PVPScore = role.PVPWins, Fame = 0, role.PVPPetPos });
+		SyncHeroes(c, role, roleType);
+		foreach (int pos in role.Items.Keys) SyncItem(c, role, pos, roleType == Own ? 1 : 3);  // ENUM_ItemBagType.Body, OtherRoleEquip
 		foreach (int pos in role.Pets.Keys) SyncPet(c, role, pos, roleType);
-		if (roleType == 0)
+		if (roleType == Own)
 		{
-			Send(c, ENUM_JSONPG_StoC_RoleSync_ClientSetting, new { ClientSetting = Enumerable.Range(0, role.Settings.Count == 0 ? 0 : role.Settings.Keys.Max() + 1).Select(i => role.Settings.GetValueOrDefault(i)).ToArray() });
-			foreach (KeyValuePair<int, int> e in role.StoreBuy) Send(c, ENUM_JSONPG_StoC_RoleSync_StoreBuy, new { iPos = e.Key, iStoreID = e.Key, iCount = e.Value });
+			foreach (int pos in role.Cards.Keys) SyncCard(c, role, pos, false);
+			foreach (int id in role.Dungeons.Keys) SyncDungeon(c, role, id);
+			int size = role.Settings.Count == 0 ? 0 : role.Settings.Keys.Max() + 1;
+			Send(c, ENUM_JSONPG_StoC_RoleSync_ClientSetting, new { ClientSetting = Enumerable.Range(0, size).Select(i => role.Settings.GetValueOrDefault(i)).ToArray() });
+			int n = 0;
+			foreach (KeyValuePair<int, int> e in role.StoreBuy) Send(c, ENUM_JSONPG_StoC_RoleSync_StoreBuy, new { iPos = n++, iStoreID = e.Key, iCount = e.Value });
 		}
 		Send(c, ENUM_JSONPG_StoC_RoleSync_Done, new { emRoleType = roleType, GameObjID = role.ObjId });
 	}
 
-	void SyncItem(Conn c, Role role, int pos, int bagType = 1)
+	List<int> SyncHeroes(Conn c, Role role, int roleType)
+	{
+		List<int> objIds = new List<int>();
+		for (int h = 0; h < role.HeroLv.Length; h++)
+		{
+			int obj = roleType == PVPDungeon ? m_NextId++ : role.ObjId;
+			objIds.Add(obj);
+			Send(c, ENUM_JSONPG_StoC_RoleSync_Hero, new { iHeroID = h + 1, iExp = 0, iLevel = role.HeroLv[h], iHP = 0, iMP = 0, emRoleType = roleType, iPVPGameObjID = obj });
+		}
+		return objIds;
+	}
+
+	void SyncItem(Conn c, Role role, int pos, int bagType = 1, bool isNew = false)
 	{
 		Item it;
 		role.Items.TryGetValue(pos, out it);
-		Send(c, ENUM_JSONPG_StoC_RoleSync_ItemData, new
+		JsonObject o = JsonSerializer.SerializeToNode(new
 		{
 			GameObjID = role.ObjId, HeroID = it == null ? 0 : it.Hero, ItemPos = pos, emType = bagType, iCreateTime = it == null ? Now() : it.Created, iCoolDown = 0,
 			iCount = it == null ? 0 : it.Count, iDurable = 0, iLv = it == null ? 0 : it.Lv, iEquipHeroID = it == null ? 0 : it.Hero, iItemDBFID = it == null ? 0 : it.Id,
-			iSerial = it == null ? 0 : it.Serial, iStone = new int[0], szName = string.Empty, NewItem = 0
-		});
+			iSerial = it == null ? 0 : it.Serial, iStone = new int[0], szName = string.Empty, NewItem = isNew ? 1 : 0
+		}, Json).AsObject();
+		for (int i = 0; it != null && i < it.Slots.Length; i++)
+		{
+			Card k = it.Slots[i];
+			if (k == null) continue;
+			o["C" + i + "_emCardType"] = 1;  // ENUM_CardType.WeaponCard
+			o["C" + i + "_iCardDBFID"] = k.Id;
+			o["C" + i + "_iLv"] = k.Lv;
+			o["C" + i + "_iSerial"] = k.Serial;
+			o["C" + i + "_iCreateTime"] = k.Created;
+		}
+		Send(c, ENUM_JSONPG_StoC_RoleSync_ItemData, o);
+	}
+
+	void SyncCard(Conn c, Role role, int pos, bool isNew)
+	{
+		Card k;
+		role.Cards.TryGetValue(pos, out k);
+		Send(c, ENUM_JSONPG_StoC_RoleSync_CardData, new { emBagType = 1, HeroID = 0, CardPos = pos, emCardType = 1, iCardDBFID = k == null ? 0 : k.Id, iCreateTime = k == null ? Now() : k.Created,
+			iExp = 0, iLv = k == null ? 0 : k.Lv, iSerial = k == null ? 0 : k.Serial, iRoleAttrPlusID1 = 0, iRoleAttrPlusID2 = 0, NewCard = isNew ? 1 : 0 });  // ENUM_CardType.WeaponCard
 	}
 
 	void SyncPet(Conn c, Role role, int pos, int roleType)
@@ -571,10 +721,17 @@ public class GameServer
 		role.Pets.TryGetValue(pos, out p);
 		Send(c, ENUM_JSONPG_StoC_RoleSync_Pet, new
 		{
-			PetPos = pos, iPetID = p == null ? 0 : p.Id, bLocked = p == null ? 0 : p.Locked, iExp = p == null ? 0 : p.Exp, iExpLv = p == null ? 0 : p.Lv, iStoneExp = 0, iStoneExpLv = 0,
+			PetPos = pos, iPetID = p == null ? 0 : p.Id, bLocked = p == null ? 0 : p.Locked, iExp = 0, iExpLv = p == null ? 0 : p.Lv, iStoneExp = 0, iStoneExpLv = 0,
 			iUsedHeroID = p == null ? 0 : p.Hero, iRefreshAttrCount = 0, iEvolutionCount = 0, emPetTrainingState = 0, iAttrBaseValue = 0, iAttack_Sum = 0, iAttack_Last = 0, iFocus_Sum = 0,
-			iFocus_Last = 0, iExplosive_Sum = 0, iExplosive_Last = 0, iMaxAP_Sum = 0, iAgility_Sum = 0, iDefine_Sum = 0, iStamina_Sum = 0, ElementValue = new int[0], emRoleType = roleType, iPVPGameObjID = 0
+			iFocus_Last = 0, iExplosive_Sum = 0, iExplosive_Last = 0, iMaxAP_Sum = 0, iAgility_Sum = 0, iDefine_Sum = 0, iStamina_Sum = 0, ElementValue = new int[0], emRoleType = roleType,
+			iPVPGameObjID = roleType == PVPDungeon ? m_NextId++ : 0
 		});
+	}
+
+	void SyncDungeon(Conn c, Role role, int id)
+	{
+		Dungeon d = role.Dungeons[id];
+		Send(c, ENUM_JSONPG_StoC_RoleSync_DungeonData, new { iD = id, iC = d.Class, iS = d.Score, iR = 0, iF = 0, iT = d.Times });
 	}
 
 	void MoveItem(Conn c, Role role, int from, int to)
@@ -590,35 +747,59 @@ public class GameServer
 		SyncItem(c, role, to);
 	}
 
-	void PVPData(Conn c, Role r, int rank)
+	void PVPData(Conn c, Role r, int gameSystem, int rank, int pos)
 	{
-		Send(c, ENUM_JSONPG_ChStoC_RolePVPData, new { FriendID = r.Id, r.WorldID, RoleDBID = r.Id, RoleName = r.Name, AccountName = r.Acc.Name, PVPScore = r.Score, Hero1Lv = r.HeroLv[0], Hero2Lv = r.HeroLv[1],
-			PetCount = r.Pets.Count, emGameSystem = 0, Rank = rank, GetPVPReward = 0, Talk = r.Talk, Pos = 0, PetPVPRank = rank });
+		Pet pet = r.PVPPetPos >= 0 && r.Pets.ContainsKey(r.PVPPetPos) ? r.Pets[r.PVPPetPos] : null;
+		Send(c, ENUM_JSONPG_ChStoC_RolePVPData, new { FriendID = r.Id, r.WorldID, RoleDBID = r.Id, RoleName = r.Name, AccountName = r.Acc.Name, PVPScore = r.PVPWins, Hero1Lv = r.HeroLv[0],
+			Hero2Lv = r.HeroLv[1], PetCount = r.Pets.Count, iPetID = pet == null ? 0 : pet.Id, iExpLv = pet == null ? 0 : pet.Lv, emGameSystem = gameSystem, Rank = rank, GetPVPReward = 0,
+			Talk = r.Talk, Pos = pos, PetPVPRank = rank });
 	}
 
-	/// <summary>A dungeon (or a PVP fight against target) starts: its map, the opponent's data, then the data-finished mark.</summary>
+	/// <summary>
+	/// A dungeon, or a PVP fight against target, starts: its map, the opponent's data, then the data-finished mark.
+	/// The client fights the mobs the server deploys and the dungeon ends when the last is reported dead; this server
+	/// has no deploy tables, so a story dungeon holds none and is cleared as soon as it is entered.
+	/// </summary>
 	void EnterDungeon(Conn c, Role role, int dungeon, Role target, int pvpType)
 	{
-		role.Dungeon = dungeon == 0 ? -1 : dungeon;
+		Run run = role.Run = new Run { Id = dungeon, Target = target, PVPType = pvpType };
 		Send(c, ENUM_JSONPG_StoC_CreateDungeonResult);
 		Send(c, ENUM_JSONPG_StoC_DungeonMap_Info, new { DungeonDBFID = dungeon });
 		if (target != null)
 		{
 			Send(c, ENUM_JSONPG_StoC_DungeonPVPTargetRole, new { iRoleDBID = target.Id, iWorldID = target.WorldID, strAccountName = target.Acc.Name, emPVPType = pvpType });
-			for (int h = 0; h < target.HeroLv.Length; h++)
-				Send(c, ENUM_JSONPG_StoC_RoleSync_Hero, new { iHeroID = h + 1, iExp = 0, iLevel = target.HeroLv[h], iHP = 100, iMP = 100, emRoleType = PVPDungeon, iPVPGameObjID = m_NextId++ });
-			foreach (int pos in target.Items.Keys) SyncItem(c, target, pos, 5);  // PVPTarget
+			if (pvpType != 1) run.Mobs.UnionWith(SyncHeroes(c, target, PVPDungeon));
+			foreach (int pos in target.Items.Keys) SyncItem(c, target, pos, 5);  // ENUM_ItemBagType.PVPTarget
 			foreach (int pos in target.Pets.Keys) SyncPet(c, target, pos, PVPDungeon);
 			Send(c, ENUM_JSONPG_StoC_SetPVPDungeonTime, new { PVPTime = 180, emPVPType = pvpType });
 		}
 		Send(c, ENUM_JSONPG_StoC_StoryModeDataFinish);
+		if (target == null && run.Mobs.Count == 0) FinishDungeon(c, role, true);
 	}
 
-	void FinishDungeon(Conn c, Role role)
+	void FinishDungeon(Conn c, Role role, bool won)
+	{
+		Run run = role.Run;
+		run.Done = true;
+		if (!won) { Send(c, ENUM_JSONPG_StoC_PVPDungeonFail); return; }
+		Send(c, ENUM_JSONPG_StoC_DungeonFinish);
+		if (run.Target != null) { role.PVPWins++; return; }
+		Dungeon d;
+		if (!role.Dungeons.TryGetValue(run.Id, out d)) role.Dungeons[run.Id] = d = new Dungeon();
+		d.Times++;
+		d.Class = Math.Max(d.Class, 1);
+		d.Score = Math.Max(d.Score, run.Kills);
+		Send(c, ENUM_JSONPG_StoC_DungeonScore, new { DungeonDBFID = run.Id, Score = run.Kills, Rank = d.Class, ConqureTime = (int)(DateTime.UtcNow - run.Start).TotalSeconds });
+		SyncDungeon(c, role, run.Id);
+		SendReward(c);
+	}
+
+	// The reward screen: the server has no drop tables, so nothing is won beyond the clear itself.
+	void SendReward(Conn c)
 	{
 		Send(c, ENUM_JSONPG_StoC_DungeonReward, new { Money = 0, Exp = 0, PetExp = 0, ItemCount = 0, CardCount = 0 });
 		Send(c, ENUM_JSONPG_StoC_DungeonReward_WeaponCard, new { CardDBFID = new int[0], CardLv = new int[0] });
-		Send(c, ENUM_JSONPG_StoC_DungeonRewardExpPerRank, new { emGainType = 0 });
+		Send(c, ENUM_JSONPG_StoC_DungeonRewardExpPerRank, new { emGainType = 0 });  // Null ends the list
 		Send(c, ENUM_JSONPG_StoC_DungeonReward_Done);
 	}
 

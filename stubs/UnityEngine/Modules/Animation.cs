@@ -76,6 +76,7 @@ namespace UnityEngine
 		public void CrossFade(string animation, float fadeLength) { Play(animation); }
 
 		public void Stop() { foreach (AnimationState s in m_States) { s.enabled = false; s.time = 0f; } }
+		public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.enabled = false; s.time = 0f; } }
 		public void SyncLayer(int layer) { m_SyncedLayers.Add(layer); }
 
 		// Plays the default clip automatically, as Unity does by default.
