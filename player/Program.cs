@@ -5,16 +5,13 @@ using System.Diagnostics;
 using System.Threading;
 using UnityEngine;
 
-static class Program
+public static class Program
 {
 	static readonly BlockingCollection<string> s_Lines = new BlockingCollection<string>();
 
 	static void Main()
 	{
-		EngineLoop.RegisterScene("Start", BuildStart);
-		// The game's other scenes on the way to the lobby; their scene files are not in the repo, so each holds only its camera.
-		foreach (string scene in new[] { "Loading", "opening", "story", "Login", "SelectRole", "Lobby" })
-			EngineLoop.RegisterScene(scene, () => MainCamera());
+		RegisterScenes();
 		EngineLoop.LoadScene("Start");
 		new Thread(ReadInput) { IsBackground = true }.Start();
 		while (!EngineLoop.QuitRequested)
@@ -24,6 +21,14 @@ static class Program
 			Frames(3);
 		}
 		EngineLoop.Quit();
+	}
+
+	public static void RegisterScenes()
+	{
+		EngineLoop.RegisterScene("Start", BuildStart);
+		// The game's other scenes on the way to the lobby; their scene files are not in the repo, so each holds only its camera.
+		foreach (string scene in new[] { "Loading", "opening", "story", "Login", "SelectRole", "Lobby" })
+			EngineLoop.RegisterScene(scene, () => MainCamera());
 	}
 
 	// The Start scene: the application object, the main camera and the NGUI root with its camera.

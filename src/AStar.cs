@@ -223,7 +223,7 @@ internal class AStar
         m_iMapWidth  = iWidth;
         m_iMapHeight = iHeight;
 
-        m_PathMap.CreateCell(m_iMapWidth, m_iMapHeight, (Int16)m_walkable);
+        m_PathMap.CreateCell(m_iMapHeight, m_iMapWidth, (Int16)m_walkable);
     }
 
     //==============================//
@@ -316,9 +316,7 @@ internal class AStar
         {
             for (int x = parentXval - 1; x <= parentXval + 1; x++)
             {
-                // This bound test puts x against width and z against height, the reverse of the
-                // checks in SetStart and SetTarget, so it only agrees with them on square maps.
-                if (!(x < 0 || z < 0 || x >= m_iMapWidth || z >= m_iMapHeight))
+                if (!(x < 0 || z < 0 || x >= m_iMapHeight || z >= m_iMapWidth))
                 {
                     if (m_whichList.GetCell_Value(x, z) != m_onClosedList) //if not already on the closed list
                     {

@@ -36,6 +36,7 @@ public class UI_DungeonFinishWait : NGUIChild
         base.Initialize();
 
         m_WaitLab = NGUICustomTools.GetChild<NGUILabel>(m_BaseGUI, "WaitLab");
+        Hide();
     }
 
     /// <summary>

@@ -42,6 +42,7 @@ public class UI_OkCancelBox : NGUIChild
 
         EnalbeFadeEffect(true);
         SetFadeInType(ENUM_UIFadeType.ScaleIn);
+        Hide();
     }
 
     /// <summary>

@@ -50,6 +50,7 @@ public class UI_UserGuide : NGUIChild
         m_BGObj = NGUICustomTools.GetGameObject(m_BaseGUI, "BG", true);
         m_DescLab = NGUICustomTools.GetChild<NGUILabel>(m_BaseGUI, "DescLab");
         NGUICustomTools.SetButton_withIgnoreLock(m_BaseGUI, "NextBtn", OnNextBtn_Click);
+        Hide();
     }
 
     public override void Hide()

@@ -4,8 +4,9 @@ namespace GameFramework
 {
 	/// <summary>
 	/// Base of the NGUI screens. Initialize loads the screen's prefab (UIPrefabName) into
-	/// m_BaseGUI, puts it under the UI root and leaves it hidden. A name with a '/' is a path
-	/// under Resources; a plain name is an NGUI resource element (Assetbundles/NGUI/name).
+	/// m_BaseGUI, puts it under the UI root and leaves it active, as loaded, so the screen can set
+	/// up its widgets and then hide. A name with a '/' is a path under Resources; a plain name is
+	/// an NGUI resource element (Assetbundles/NGUI/name).
 	/// </summary>
 	public class NGUIChild : IChildGUI
 	{
@@ -71,10 +72,6 @@ namespace GameFramework
 				{
 					JoinUIRoot();
 				}
-			}
-			if (m_BaseGUI != null)
-			{
-				m_BaseGUI.SetActive(false);
 			}
 			m_bActive = false;
 			m_bInitialize = true;

@@ -21,6 +21,7 @@ public class GameServer
 	const int Ok = 1;           // Success in every result enum of the protocol
 	const int Own = 0, PVPDungeon = 1, RoleQuery = 2;   // ENUM_PVPRoleType
 	const int MaxRoles = 4, MaxBag = 100;
+	const int NewRoleAP = 60, NewRoleMoney = 1000;   // enough for the client's own checks before a dungeon or a shop
 	static readonly byte[] End = { 0x0A, 0x00 };
 	static readonly JsonSerializerOptions Json = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
@@ -29,13 +30,14 @@ public class GameServer
 	class Pet { public int Id, Lv = 1, Locked, Hero; }
 	class Dungeon { public int Class, Score, Times; }
 	/// <summary>One dungeon or PVP fight: the objects the client has to defeat and what it has reported.</summary>
-	class Run { public int Id, Kills, MyWins, TargetWins, PVPType = -1; public Role Target; public HashSet<int> Mobs = new HashSet<int>(); public DateTime Start = DateTime.UtcNow; public bool Done; }
+	class Run { public int Id, Kills, Stage, MyWins, TargetWins, MyAlive, TargetAlive, PVPType = -1; public Role Target; public HashSet<int> Mobs = new HashSet<int>(); public DateTime Start = DateTime.UtcNow; public bool Done; }
 	class Account { public int Id; public string Name, Key; public List<Role> Roles = new List<Role>(); }
 	class Role
 	{
-		public int Id, ObjId, WorldID = 1, Hero = 1, AP = 60, Money = 1000, PVPWins, PVPPetPos = -1, Channel = 1;
+		public int Id, ObjId, WorldID = 1, Hero = 1, AP = NewRoleAP, Money = NewRoleMoney, PVPWins, PVPPetPos = -1, Channel = 1;
 		public string Name, Talk = string.Empty; public Account Acc; public Run Run;
 		public int[] HeroLv = { 1, 1 };
+		public int[][] PetTeams = { new int[0], new int[0], new int[0], new int[0], new int[0], new int[0] };  // pet PVP: 0-2 attack, 3-5 defend
 		public SortedDictionary<int, Item> Items = new SortedDictionary<int, Item>();
 		public SortedDictionary<int, Card> Cards = new SortedDictionary<int, Card>();
 		public SortedDictionary<int, Pet> Pets = new SortedDictionary<int, Pet>();
@@ -164,7 +166,7 @@ public class GameServer
 			try
 			{
 				JsonNode req = JsonNode.Parse(body);
-				int id = (int)req["PKID"];
+				int id = I(req, "PKID");
 				Action<Conn, JsonNode> h;
 				if (m_Handlers.TryGetValue(id, out h)) h(c, req);
 				else Console.Error.WriteLine("GameServer: no reply for " + (PacketID)id + " " + body);
@@ -191,7 +193,7 @@ public class GameServer
 	static int I(JsonNode r, string k) { JsonNode v = r[k]; return v == null ? 0 : (int)v.GetValue<double>(); }
 	static string S(JsonNode r, string k) { JsonNode v = r[k]; return v == null ? string.Empty : (string)v; }
 	static int[] A(JsonNode r, string k) { JsonArray v = r[k] as JsonArray; return v == null ? new int[0] : v.Select(x => (int)x.GetValue<double>()).ToArray(); }
-	static string Now() { return DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"); }
+	static string Now() { return DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture); }
 	static string MD5(string s) { return Convert.ToHexString(System.Security.Cryptography.MD5.HashData(Encoding.UTF8.GetBytes(s))).ToLowerInvariant(); }
 	static int FreePos<T>(SortedDictionary<int, T> d) { int p = 0; while (d.ContainsKey(p)) p++; return p; }
 
@@ -345,16 +347,31 @@ public class GameServer
 		On(ENUM_JSONPG_CtoS_StartPVPPractice, (c, role, r) => EnterDungeon(c, role, 0, role, 0));
 		Quiet(ENUM_JSONPG_CtoS_RequestChangePVPTarget);
 		On(ENUM_JSONPG_CtoChS_GetPVPRankReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetPVPRankReward, new { PVPRank = Roles().Count(x => x.PVPWins > role.PVPWins) + 1, GiftBoxID = 0 }));
+		// Pet PVP: round n is the player's attack team n against the opponent's defend team n; a round ends when one
+		// side has no pet left (Target 0 is one of the player's pets), and the fight when one side has two rounds; the
+		// client then waits for the server to send it back, which comes after its end effects have had time to play.
 		On(ENUM_JSONPG_CtoS_PetPVP_PetDead, (c, role, r) =>
 		{
-			// Each pet that falls ends a round: Target 0 is one of the player's pets, so the opponent takes the round.
 			Run run = role.Run;
-			if (run == null || run.Done || run.Target == null) return;
-			if (I(r, "Target") == 0) run.TargetWins++; else run.MyWins++;
-			Send(c, ENUM_JSONPG_StoC_PetPVP_StageFinish, new { StageID = run.MyWins + run.TargetWins - 1, run.MyWins, run.TargetWins, WinnerRoleDBID = I(r, "Target") == 0 ? run.Target.Id : role.Id });
-			if (run.MyWins >= 2 || run.TargetWins >= 2) { run.Done = true; if (run.MyWins >= 2) role.PVPWins++; }
+			if (run == null || run.Done || run.PVPType != 1) return;
+			if (I(r, "Target") == 0) run.MyAlive--; else run.TargetAlive--;
+			if (run.MyAlive > 0 && run.TargetAlive > 0) return;
+			bool won = I(r, "Target") != 0;
+			if (won) run.MyWins++; else run.TargetWins++;
+			Send(c, ENUM_JSONPG_StoC_PetPVP_StageFinish, new { StageID = run.Stage, run.MyWins, run.TargetWins, WinnerRoleDBID = won ? role.Id : run.Target.Id });
+			NextRound(role, run);
+			if (run.MyWins < 2 && run.TargetWins < 2) return;
+			run.Done = true;
+			if (run.MyWins >= 2) role.PVPWins++;
+			System.Threading.Tasks.Task.Delay(8000).ContinueWith(_ => { lock (this) if (role.Run == run) { role.Run = null; Send(c, ENUM_JSONPG_StoC_ReturnLobby); } });
 		});
-		On(ENUM_JSONPG_CtoS_SetPetPVPTeam, (c, role, r) => Send(c, ENUM_JSONPG_StoC_RoleSyncPetPVP, new { Pos = I(r, "TeamPos"), emRoleType = Own, emTeamType = I(r, "TeamPos"), PetPos = A(r, "PetPos") }));
+		On(ENUM_JSONPG_CtoS_SetPetPVPTeam, (c, role, r) =>
+		{
+			int pos = I(r, "TeamPos");
+			if (pos < 0 || pos >= role.PetTeams.Length) return;
+			role.PetTeams[pos] = A(r, "PetPos");
+			SyncPetTeam(c, role, pos, Own);
+		});
 
 		// ---- items and stones ----
 		On(ENUM_JSONPG_CtoS_ItemExchange, (c, role, r) => MoveItem(c, role, I(r, "PosFrom"), I(r, "PosTo")));
@@ -514,8 +531,9 @@ public class GameServer
 
 		// ---- quests and rewards: a claim is granted once (-1 marks a refused one); gift boxes are game data, so 0 ----
 		On(ENUM_JSONPG_CtoS_GetQuestReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetQuestRewardFinish, new { QuestID = I(r, "QuestID"), GiftCount = Claim(role, "quest", I(r, "QuestID")) ? 1 : 0 }));
-		On(ENUM_JSONPG_CtoS_GetDailyQuestReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetDailyQuestRewardFinish, new { QuestID = Claim(role, "daily", I(r, "QuestCount")) ? I(r, "QuestCount") : -1 }));
-		On(ENUM_JSONPG_CtoS_GetAchievementReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetAchievementRewardFinish, new { QuestID = Claim(role, "achievement", I(r, "QuestPos")) ? I(r, "QuestPos") : -1 }));
+		// Daily quests and the achievement package are handed out by the server, and this one hands out none.
+		On(ENUM_JSONPG_CtoS_GetDailyQuestReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetDailyQuestRewardFinish, new { QuestID = -1 }));
+		On(ENUM_JSONPG_CtoS_GetAchievementReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetAchievementRewardFinish, new { QuestID = -1 }));
 		On(ENUM_JSONPG_CtoS_GetStoneBookReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetStoneBookRewardResult, new { GroupID = I(r, "GroupID"), GiftboxID = Claim(role, "stonebook", I(r, "GroupID")) ? 0 : -1 }));
 		On(ENUM_JSONPG_CtoS_GetPetBookReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetPetBookRewardResult, new { GroupID = I(r, "GroupID"), GiftboxID = Claim(role, "petbook", I(r, "GroupID")) ? 0 : -1 }));
 		// The month card and the daily top-up treasure pay out what was bought, and nothing was.
@@ -660,6 +678,7 @@ public class GameServer
 		SyncHeroes(c, role, roleType);
 		foreach (int pos in role.Items.Keys) SyncItem(c, role, pos, roleType == Own ? 1 : 3);  // ENUM_ItemBagType.Body, OtherRoleEquip
 		foreach (int pos in role.Pets.Keys) SyncPet(c, role, pos, roleType);
+		for (int t = 0; t < role.PetTeams.Length; t++) SyncPetTeam(c, role, t, roleType);
 		if (roleType == Own)
 		{
 			foreach (int pos in role.Cards.Keys) SyncCard(c, role, pos, false);
@@ -677,7 +696,7 @@ public class GameServer
 		List<int> objIds = new List<int>();
 		for (int h = 0; h < role.HeroLv.Length; h++)
 		{
-			int obj = roleType == PVPDungeon ? m_NextId++ : role.ObjId;
+			int obj = roleType == PVPDungeon ? m_NextId++ : -1;
 			objIds.Add(obj);
 			Send(c, ENUM_JSONPG_StoC_RoleSync_Hero, new { iHeroID = h + 1, iExp = 0, iLevel = role.HeroLv[h], iHP = 0, iMP = 0, emRoleType = roleType, iPVPGameObjID = obj });
 		}
@@ -724,8 +743,22 @@ public class GameServer
 			PetPos = pos, iPetID = p == null ? 0 : p.Id, bLocked = p == null ? 0 : p.Locked, iExp = 0, iExpLv = p == null ? 0 : p.Lv, iStoneExp = 0, iStoneExpLv = 0,
 			iUsedHeroID = p == null ? 0 : p.Hero, iRefreshAttrCount = 0, iEvolutionCount = 0, emPetTrainingState = 0, iAttrBaseValue = 0, iAttack_Sum = 0, iAttack_Last = 0, iFocus_Sum = 0,
 			iFocus_Last = 0, iExplosive_Sum = 0, iExplosive_Last = 0, iMaxAP_Sum = 0, iAgility_Sum = 0, iDefine_Sum = 0, iStamina_Sum = 0, ElementValue = new int[0], emRoleType = roleType,
-			iPVPGameObjID = roleType == PVPDungeon ? m_NextId++ : 0
+			iPVPGameObjID = roleType == PVPDungeon && p != null ? m_NextId++ : -1
 		});
+	}
+
+	void SyncPetTeam(Conn c, Role role, int pos, int roleType)
+	{
+		Send(c, ENUM_JSONPG_StoC_RoleSyncPetPVP, new { Pos = pos, emRoleType = roleType, emTeamType = pos / 3 + 1, PetPos = role.PetTeams[pos] });  // ENUM_PetPVPTeamType Attack, Defend
+	}
+
+	static int TeamSize(Role role, int pos) { return pos < role.PetTeams.Length ? role.PetTeams[pos].Count(p => role.Pets.ContainsKey(p)) : 0; }
+
+	static void NextRound(Role role, Run run)
+	{
+		run.Stage++;
+		run.MyAlive = TeamSize(role, run.Stage);
+		run.TargetAlive = TeamSize(run.Target, 3 + run.Stage);
 	}
 
 	void SyncDungeon(Conn c, Role role, int id)
@@ -768,9 +801,14 @@ public class GameServer
 		if (target != null)
 		{
 			Send(c, ENUM_JSONPG_StoC_DungeonPVPTargetRole, new { iRoleDBID = target.Id, iWorldID = target.WorldID, strAccountName = target.Acc.Name, emPVPType = pvpType });
-			if (pvpType != 1) run.Mobs.UnionWith(SyncHeroes(c, target, PVPDungeon));
+			// A role fight is won when the opponent's heroes are down; a pet fight is played in rounds.
+			List<int> heroes = SyncHeroes(c, target, PVPDungeon);
+			if (pvpType != 1) run.Mobs.UnionWith(heroes);
 			foreach (int pos in target.Items.Keys) SyncItem(c, target, pos, 5);  // ENUM_ItemBagType.PVPTarget
 			foreach (int pos in target.Pets.Keys) SyncPet(c, target, pos, PVPDungeon);
+			for (int t = 0; t < target.PetTeams.Length; t++) SyncPetTeam(c, target, t, PVPDungeon);
+			run.Stage = -1;
+			NextRound(role, run);
 			Send(c, ENUM_JSONPG_StoC_SetPVPDungeonTime, new { PVPTime = 180, emPVPType = pvpType });
 		}
 		Send(c, ENUM_JSONPG_StoC_StoryModeDataFinish);
@@ -783,14 +821,17 @@ public class GameServer
 		run.Done = true;
 		if (!won) { Send(c, ENUM_JSONPG_StoC_PVPDungeonFail); return; }
 		Send(c, ENUM_JSONPG_StoC_DungeonFinish);
-		if (run.Target != null) { role.PVPWins++; return; }
-		Dungeon d;
-		if (!role.Dungeons.TryGetValue(run.Id, out d)) role.Dungeons[run.Id] = d = new Dungeon();
-		d.Times++;
-		d.Class = Math.Max(d.Class, 1);
-		d.Score = Math.Max(d.Score, run.Kills);
-		Send(c, ENUM_JSONPG_StoC_DungeonScore, new { DungeonDBFID = run.Id, Score = run.Kills, Rank = d.Class, ConqureTime = (int)(DateTime.UtcNow - run.Start).TotalSeconds });
-		SyncDungeon(c, role, run.Id);
+		Send(c, ENUM_JSONPG_StoC_DungeonScore, new { DungeonDBFID = run.Id, Score = run.Kills, Rank = 1, ConqureTime = (int)(DateTime.UtcNow - run.Start).TotalSeconds });
+		if (run.Target != null) role.PVPWins++;
+		else
+		{
+			Dungeon d;
+			if (!role.Dungeons.TryGetValue(run.Id, out d)) role.Dungeons[run.Id] = d = new Dungeon();
+			d.Times++;
+			d.Class = 1;
+			d.Score = Math.Max(d.Score, run.Kills);
+			SyncDungeon(c, role, run.Id);
+		}
 		SendReward(c);
 	}
 

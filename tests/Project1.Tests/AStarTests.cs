@@ -35,4 +35,20 @@ public class AStarTests
 		Assert.Equal(AStar.PATH_NONEXISTENT, star.FindPath());
 		Assert.False(star.SetStart(2, 2));
 	}
+
+	[Fact]
+	public void FindsAPathOnAMapWiderThanTall()
+	{
+		AStar star = new AStar();
+		star.CreatePathMap(6, 3);
+		star.SetPathMap(0, 3, 1);
+		star.SetPathMap(1, 3, 1);
+		star.CreateArray();
+		Assert.True(star.SetStart(0, 0));
+		Assert.True(star.SetTarget(0, 5));
+		Assert.Equal(AStar.PATH_FOUND, star.FindPath());
+		List<S_Coor<int>> path = star.GetPath();
+		Assert.Contains(path, c => c.x == 2 && c.z == 3);
+		Assert.Equal(5, path[path.Count - 1].z);
+	}
 }
