@@ -83,9 +83,7 @@ public class C_FriendList_PvpNpc : I_FriendList
         Count = PvpNpcIDs.Count;
         for (int src_pos = 0; src_pos < Count; ++src_pos)
         {
-            // The int overload of Random.Range excludes its upper bound, so here the target is
-            // drawn from 0 to Count-2.
-            int trg_pos = Random.Range(0, Count - 1);
+            int trg_pos = Random.Range(0, Count);
             //交換
             int iTmp = PvpNpcIDs[src_pos];
             PvpNpcIDs[src_pos] = PvpNpcIDs[trg_pos];

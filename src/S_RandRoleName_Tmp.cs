@@ -48,9 +48,9 @@ public class S_RandRoleName_Tmp : I_BaseDBF
 		int Count = GameDataDB.RandRoleNameDB.GetDataSize();
 		string FirstName = "Null";
 
-		// Random.Range with int arguments excludes Count, so GUIDs run from 1 to Count-1. This
-		// assumes GUIDs are numbered from 1 in a row. A GUID with no record falls back to "Null".
-		int RandGUID = UnityEngine.Random.Range(1, Count);
+		// GUIDs run from 1 to Count, so the excluded upper bound is Count + 1. This assumes GUIDs
+		// are numbered from 1 in a row. A GUID with no record falls back to "Null".
+		int RandGUID = UnityEngine.Random.Range(1, Count + 1);
 		S_RandRoleName_Tmp pTmp = GameDataDB.RandRoleNameDB.GetData(RandGUID);
 		if (pTmp != null)
 		{
@@ -59,7 +59,7 @@ public class S_RandRoleName_Tmp : I_BaseDBF
 
 		string SecondName = "Null";
 		// The second name is drawn on its own, so both halves can come from different rows.
-		RandGUID = UnityEngine.Random.Range(1, Count);
+		RandGUID = UnityEngine.Random.Range(1, Count + 1);
 		pTmp = GameDataDB.RandRoleNameDB.GetData(RandGUID);
 		if (pTmp != null)
 		{

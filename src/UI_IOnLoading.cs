@@ -220,10 +220,9 @@ public class UI_IOnLoading : GameFramework.NGUIChild
         if( m_NowStep == ENUM_ResourceStep.InitDBF && Name.IndexOf("UserNote") >= 0 )
         {
             int userNoteSize = GameDataDB.UserNoteDB.GetDataSize();
-            // The int overload of Random.Range excludes the upper bound, so the picked id is
-            // 1..size-1. If the id is missing, id 1 is used, and if that is missing too the old
-            // text stays.
-            int randomUserNote = Random.Range(1, userNoteSize);
+            // Ids run from 1 to size, so the excluded upper bound is size + 1. If the id is
+            // missing, id 1 is used, and if that is missing too the old text stays.
+            int randomUserNote = Random.Range(1, userNoteSize + 1);
 
             S_UserNote_Tmp userNote = GameDataDB.UserNoteDB.GetData(randomUserNote);
             if( userNote == null )
@@ -258,7 +257,7 @@ public class UI_IOnLoading : GameFramework.NGUIChild
 		m_LoginStepLab.SetVisible( false ); 	
 
         int userNoteSize = GameDataDB.UserNoteDB.GetDataSize();
-        int randomUserNote = Random.Range(1, userNoteSize);
+        int randomUserNote = Random.Range(1, userNoteSize + 1);
         
         S_UserNote_Tmp userNote = GameDataDB.UserNoteDB.GetData(randomUserNote);
         if( userNote == null  ) userNote = GameDataDB.UserNoteDB.GetData(1);
