@@ -71,6 +71,8 @@ public class ClientGameObjSystem
 		{
 			return -1;
 		}
+		// 呼叫端建立後立刻取用模型, 不等第一次 Update
+		Sprite.CreateInstance();
 		if (bUIRole)
 		{
 			m_UIRoleIDs.Add(GameObjID);

@@ -4,7 +4,7 @@ namespace GameFramework
 {
 	/// <summary>
 	/// Base of the NGUI screens. Initialize loads the screen's prefab (UIPrefabName) into
-	/// m_BaseGUI, puts it under the UI root and leaves it active, as loaded, so the screen can set
+	/// m_BaseGUI, puts it under the UI root and leaves it shown, as loaded, so the screen can set
 	/// up its widgets and then hide. A name with a '/' is a path under Resources; a plain name is
 	/// an NGUI resource element (Assetbundles/NGUI/name).
 	/// </summary>
@@ -73,7 +73,7 @@ namespace GameFramework
 					JoinUIRoot();
 				}
 			}
-			m_bActive = false;
+			m_bActive = m_BaseGUI != null && m_BaseGUI.activeSelf;
 			m_bInitialize = true;
 		}
 

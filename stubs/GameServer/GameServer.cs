@@ -22,6 +22,8 @@ public class GameServer
 	const int Own = 0, PVPDungeon = 1, RoleQuery = 2;   // ENUM_PVPRoleType
 	const int MaxRoles = 4, MaxBag = 100;
 	const int NewRoleAP = 60, NewRoleMoney = 1000;   // enough for the client's own checks before a dungeon or a shop
+	const int PVPSeconds = 180, PetPVPEndMs = 8000;   // a PVP fight's time limit; the pause before a finished pet fight returns to the lobby
+	const int FriendIDBase = 100000000;               // the code players type to find a friend has nine digits: this plus the role id
 	static readonly byte[] End = { 0x0A, 0x00 };
 	static readonly JsonSerializerOptions Json = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
@@ -42,7 +44,7 @@ public class GameServer
 		public SortedDictionary<int, Card> Cards = new SortedDictionary<int, Card>();
 		public SortedDictionary<int, Pet> Pets = new SortedDictionary<int, Pet>();
 		public SortedDictionary<int, Dungeon> Dungeons = new SortedDictionary<int, Dungeon>();
-		public SortedDictionary<int, int> Settings = new SortedDictionary<int, int>(), StoreBuy = new SortedDictionary<int, int>();
+		public SortedDictionary<int, int> Settings = new SortedDictionary<int, int>();
 		public HashSet<string> Friends = new HashSet<string>(), Applies = new HashSet<string>(), GiftsSent = new HashSet<string>(), GiftsIn = new HashSet<string>(), Claimed = new HashSet<string>();
 	}
 	class Conn { public TcpClient Tcp; public Stream S; public bool Policy, Chat; public Account Acc; public Role Role; }
@@ -182,10 +184,10 @@ public class GameServer
 	{
 		JsonObject o = fields as JsonObject ?? (fields == null ? new JsonObject() : JsonSerializer.SerializeToNode(fields, Json).AsObject());
 		o.Insert(0, "PKID", (int)id);
-		byte[] body = Encoding.UTF8.GetBytes(o.ToJsonString(Json));
+		byte[] packet = Encoding.UTF8.GetBytes(o.ToJsonString(Json) + "\n\0");
 		lock (c)
 		{
-			try { c.S.Write(body, 0, body.Length); c.S.Write(End, 0, End.Length); }
+			try { c.S.Write(packet, 0, packet.Length); }
 			catch (Exception e) when (e is IOException || e is ObjectDisposedException) { }
 		}
 	}
@@ -298,6 +300,8 @@ public class GameServer
 		On(ENUM_JSONPG_CtoS_GetRoleFullData, (c, role, r) => { Role other = RoleOf(I(r, "RoleDBID")); if (other != null) SyncRole(c, other, RoleQuery); });
 		// No account holds GM rights here (the server never sends the GM command list), but /giveitem, /setherovalue and
 		// /setdungeondata, the commands of the client's test menu that create items, levels and dungeons, are carried out.
+		// The role's refresh-event counters (challenges used and the like) are kept at none, and it holds no bank.
+		Quiet(ENUM_JSONPG_CtoS_GetGameRefreshEvent, ENUM_JSONPG_CtoS_ItemBankApart);
 		On(ENUM_JSONPG_CtoS_GMCommand, (c, role, r) => GMCommand(c, role, S(r, "CMCommand")));
 		On(ENUM_JSONPG_CtoS_GMCommandLite, (c, role, r) => GMCommand(c, role, S(r, "cmd")));
 		On(ENUM_JSONPG_CtoS_RequestBindOpenID, (c, r) => Send(c, ENUM_JSONPG_StoC_RequestBindOpenIDResult, new { emResult = 4 }));  // BindedError: no sign-in SDK answers here
@@ -363,7 +367,7 @@ public class GameServer
 			if (run.MyWins < 2 && run.TargetWins < 2) return;
 			run.Done = true;
 			if (run.MyWins >= 2) role.PVPWins++;
-			System.Threading.Tasks.Task.Delay(8000).ContinueWith(_ => { lock (this) if (role.Run == run) { role.Run = null; Send(c, ENUM_JSONPG_StoC_ReturnLobby); } });
+			System.Threading.Tasks.Task.Delay(PetPVPEndMs).ContinueWith(_ => { lock (this) if (role.Run == run) { role.Run = null; Send(c, ENUM_JSONPG_StoC_ReturnLobby); } });
 		});
 		On(ENUM_JSONPG_CtoS_SetPetPVPTeam, (c, role, r) =>
 		{
@@ -508,22 +512,10 @@ public class GameServer
 			ENUM_JSONPG_CtoS_PetTrainingResetAllPet, ENUM_JSONPG_CtoS_PetTrainingUnlockPetSlot, ENUM_JSONPG_CtoS_PetTrainingSetPet })
 			On(t, (c, role, r) => Send(c, ENUM_JSONPG_StoC_RoleSyncPetTraining, new { Pos = I(r, "PetTrainingPos"), Type = -1, State = 0, PetPos = A(r, "PetPos"), FinishTime = 0, GiftBoxID = 0, RefreshCount = 0 }));
 
-		// ---- store and payment: nothing is ever paid in, so the item-mall balance stays 0 and purchases with it fail ----
-		On(ENUM_JSONPG_CtoS_Store_GetStoreItemList, (c, role, r) => Send(c, ENUM_JSONPG_StoC_Store_AllStoreItemList, new { StoreItemIDs = role.StoreBuy.Keys.ToArray(), StoreItemBuyCount = role.StoreBuy.Values.ToArray() }));
-		On(ENUM_JSONPG_CtoS_Store_BuyItem, (c, role, r) =>
-		{
-			int money = I(r, "emMoneyType");
-			bool unpaid = money == 1 || money == 2;  // ENUM_MoneyType.ItemMallMoney, Cash
-			foreach (int id in A(r, "StoreItemDBFID"))
-			{
-				if (!unpaid)
-				{
-					role.StoreBuy[id] = role.StoreBuy.GetValueOrDefault(id) + 1;
-					Send(c, ENUM_JSONPG_StoC_Store_UpdateStoreItem, new { StoreItemID = id, StoreItemBuyCount = role.StoreBuy[id] });
-				}
-				Send(c, ENUM_JSONPG_StoC_Store_BuyItemDone, new { StoreItemDBFID = id, Success = unpaid ? 0 : Ok });
-			}
-		});
+		// ---- store and payment: nothing is ever paid in, the item-mall balance stays 0, and without the store's price
+		// and goods tables no purchase can be made, so each answers unpaid ----
+		On(ENUM_JSONPG_CtoS_Store_GetStoreItemList, (c, role, r) => Send(c, ENUM_JSONPG_StoC_Store_AllStoreItemList, new { StoreItemIDs = new int[0], StoreItemBuyCount = new int[0] }));
+		On(ENUM_JSONPG_CtoS_Store_BuyItem, (c, role, r) => { foreach (int id in A(r, "StoreItemDBFID")) Send(c, ENUM_JSONPG_StoC_Store_BuyItemDone, new { StoreItemDBFID = id, Success = 0 }); });
 		On(ENUM_JSONPG_CtoS_Store_RedeemDataRequest, (c, role, r) => Send(c, ENUM_JSONPG_StoC_Store_RedeemDataUpdateFlag));
 		On(ENUM_JSONPG_CtoS_Store_RedeemItem, (c, role, r) => Send(c, ENUM_JSONPG_StoC_Store_RedeemDataUpdateFlag));
 		On(ENUM_JSONPG_CtoS_CheckPurchase, (c, role, r) => Value(c, ENUM_RoleSyncType.ItemMallMoney, 0));
@@ -578,7 +570,7 @@ public class GameServer
 				TargetRoleName = t == null ? S(r, "TargetRoleName") : t.Name, Msg = S(r, "Msg"), Success = to.Length > 0 ? Ok : 0 });
 		});
 
-		// ---- friends (by account name; a friend's FriendID is its role id) ----
+		// ---- friends, by account name ----
 		On(ENUM_JSONPG_CtoChS_RequestGameFriendData, (c, role, r) => FriendList(c, 1, role.Friends));  // ENUM_FriendType.Game
 		On(ENUM_JSONPG_CtoChS_RequestGameFriendApplyData, (c, role, r) => FriendList(c, 4, role.Applies));  // Apply
 		On(ENUM_JSONPG_CtoChS_RequestFBFriendData, (c, role, r) => FriendList(c, 10, new string[0]));  // Facebook: no sign-in SDK here
@@ -590,7 +582,7 @@ public class GameServer
 		});
 		On(ENUM_JSONPG_CtoChS_QueryFriendExist, (c, role, r) =>
 		{
-			Role f = RoleOf(I(r, "FriendID"));
+			Role f = RoleOf(I(r, "FriendID") - FriendIDBase);
 			Send(c, ENUM_JSONPG_ChStoC_QueryFriendExistResult, new { FriendID = I(r, "FriendID"), Result = f != null ? Ok : 0 });
 			if (f != null) PVPData(c, f, 3, 0, 0);
 		});
@@ -685,8 +677,6 @@ public class GameServer
 			foreach (int id in role.Dungeons.Keys) SyncDungeon(c, role, id);
 			int size = role.Settings.Count == 0 ? 0 : role.Settings.Keys.Max() + 1;
 			Send(c, ENUM_JSONPG_StoC_RoleSync_ClientSetting, new { ClientSetting = Enumerable.Range(0, size).Select(i => role.Settings.GetValueOrDefault(i)).ToArray() });
-			int n = 0;
-			foreach (KeyValuePair<int, int> e in role.StoreBuy) Send(c, ENUM_JSONPG_StoC_RoleSync_StoreBuy, new { iPos = n++, iStoreID = e.Key, iCount = e.Value });
 		}
 		Send(c, ENUM_JSONPG_StoC_RoleSync_Done, new { emRoleType = roleType, GameObjID = role.ObjId });
 	}
@@ -783,7 +773,7 @@ public class GameServer
 	void PVPData(Conn c, Role r, int gameSystem, int rank, int pos)
 	{
 		Pet pet = r.PVPPetPos >= 0 && r.Pets.ContainsKey(r.PVPPetPos) ? r.Pets[r.PVPPetPos] : null;
-		Send(c, ENUM_JSONPG_ChStoC_RolePVPData, new { FriendID = r.Id, r.WorldID, RoleDBID = r.Id, RoleName = r.Name, AccountName = r.Acc.Name, PVPScore = r.PVPWins, Hero1Lv = r.HeroLv[0],
+		Send(c, ENUM_JSONPG_ChStoC_RolePVPData, new { FriendID = FriendIDBase + r.Id, r.WorldID, RoleDBID = r.Id, RoleName = r.Name, AccountName = r.Acc.Name, PVPScore = r.PVPWins, Hero1Lv = r.HeroLv[0],
 			Hero2Lv = r.HeroLv[1], PetCount = r.Pets.Count, iPetID = pet == null ? 0 : pet.Id, iExpLv = pet == null ? 0 : pet.Lv, emGameSystem = gameSystem, Rank = rank, GetPVPReward = 0,
 			Talk = r.Talk, Pos = pos, PetPVPRank = rank });
 	}
@@ -809,7 +799,7 @@ public class GameServer
 			for (int t = 0; t < target.PetTeams.Length; t++) SyncPetTeam(c, target, t, PVPDungeon);
 			run.Stage = -1;
 			NextRound(role, run);
-			Send(c, ENUM_JSONPG_StoC_SetPVPDungeonTime, new { PVPTime = 180, emPVPType = pvpType });
+			Send(c, ENUM_JSONPG_StoC_SetPVPDungeonTime, new { PVPTime = PVPSeconds, emPVPType = pvpType });
 		}
 		Send(c, ENUM_JSONPG_StoC_StoryModeDataFinish);
 		if (target == null && run.Mobs.Count == 0) FinishDungeon(c, role, true);
