@@ -29,6 +29,9 @@ public static class Program
 		// The game's other scenes on the way to the lobby; their scene files are not in the repo, so each holds only its camera.
 		foreach (string scene in new[] { "Loading", "opening", "story", "Login", "SelectRole", "Lobby" })
 			EngineLoop.RegisterScene(scene, () => MainCamera());
+		// A dungeon: its map scene (Dungeon.txt MapName) holds the camera and the player's start marker; the dungeon scene loaded over it adds nothing the code looks up.
+		EngineLoop.RegisterScene("Stage101", () => { MainCamera(); new GameObject("PlayerPos"); });
+		EngineLoop.RegisterScene("Dungeon", () => { });
 	}
 
 	// The Start scene: the application object, the main camera and the NGUI root with its camera.

@@ -78,7 +78,8 @@ public static class ResourcePreLoad
 
     public static bool CheckPreLoadSuccess()
     {
-        m_Pending.RemoveAll(pElement => pElement.IsLoaded());
+        // ISceneData declares its own IsLoaded (a scene is loaded by the loading state, not from Resources).
+        m_Pending.RemoveAll(pElement => pElement is ISceneData ? ((ISceneData)pElement).IsLoaded() : pElement.IsLoaded());
         return m_Pending.Count == 0;
     }
 }

@@ -126,6 +126,8 @@ namespace GameFramework
 			m_bActive = false;
 			if (m_BaseGUI != null)
 			{
+				// The title bar that a fade left beside the screen goes back under it, so it hides with it.
+				ChangePackageTitleParentOnUI();
 				m_BaseGUI.SetActive(false);
 			}
 		}

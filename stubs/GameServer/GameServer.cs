@@ -1,4 +1,4 @@
-// Plain stand-in for the game's three servers: policy (accounts, sign-in, the server list), game and chat.
+// Plain stand-in for the game's servers: policy (accounts, sign-in, the server list), game and chat; WebServer.cs adds the web server.
 // It listens on 127.0.0.1 on the config's ports, speaks ServerConnection's framing (UTF-8 JSON body + "\n\0"),
 // and answers each request with the reply packets the client's handlers expect, filled from the request and
 // from what this run has created. It keeps no game rules beyond what a reply needs, and nothing on disk.
@@ -16,7 +16,7 @@ using System.Threading;
 using System.Xml;
 using static PacketID;
 
-public class GameServer
+public partial class GameServer
 {
 	const int Ok = 1;           // Success in every result enum of the protocol
 	const int Own = 0, PVPDungeon = 1, RoleQuery = 2;   // ENUM_PVPRoleType
@@ -68,7 +68,7 @@ public class GameServer
 		string path = args.Length > 0 ? args[0] : FindConfig();
 		if (path == null) { Console.Error.WriteLine("GameServer: no Resources/Project1Config.xml found; pass its path"); Environment.Exit(1); }
 		GameServer server = Start(path);
-		Console.WriteLine("GameServer: policy 127.0.0.1:" + server.PolicyPort + ", game and chat 127.0.0.1:" + server.GamePort);
+		Console.WriteLine("GameServer: policy 127.0.0.1:" + server.PolicyPort + ", game and chat 127.0.0.1:" + server.GamePort + ", web 127.0.0.1:" + server.WebPort);
 		ManualResetEvent quit = new ManualResetEvent(false);
 		Console.CancelKeyPress += (s, e) => { e.Cancel = true; quit.Set(); };
 		AppDomain.CurrentDomain.ProcessExit += (s, e) => quit.Set();
@@ -105,6 +105,7 @@ public class GameServer
 		s.Register();
 		s.Listen(s.PolicyPort, true);
 		s.Listen(s.GamePort, false);
+		s.ListenWeb(root["WebServer"].GetAttribute("URL"));
 		return s;
 	}
 
@@ -112,6 +113,7 @@ public class GameServer
 	{
 		m_Stopped = true;
 		foreach (TcpListener l in m_Listeners) l.Stop();
+		m_Web.Close();
 		lock (m_Conns) foreach (Conn c in m_Conns.ToArray()) c.Tcp.Close();
 	}
 
@@ -299,7 +301,8 @@ public class GameServer
 		On(ENUM_JSONPG_CtoS_QueryRoleInfo, (c, role, r) => { Role other = Roles().FirstOrDefault(x => x.ObjId == I(r, "GameObjID")); if (other != null) SyncRole(c, other, RoleQuery); });
 		On(ENUM_JSONPG_CtoS_GetRoleFullData, (c, role, r) => { Role other = RoleOf(I(r, "RoleDBID")); if (other != null) SyncRole(c, other, RoleQuery); });
 		// No account holds GM rights here (the server never sends the GM command list), but /giveitem, /setherovalue and
-		// /setdungeondata, the commands of the client's test menu that create items, levels and dungeons, are carried out.
+		// /setdungeondata, the commands of the client's test menu that create items, levels and dungeons, are carried out,
+		// and /givepet and /givestone, a GM's gift of a pet (ENUM_PetLogType.GmGive) or of a stone.
 		// The role's refresh-event counters (challenges used and the like) are kept at none, and it holds no bank.
 		Quiet(ENUM_JSONPG_CtoS_GetGameRefreshEvent, ENUM_JSONPG_CtoS_ItemBankApart);
 		On(ENUM_JSONPG_CtoS_GMCommand, (c, role, r) => GMCommand(c, role, S(r, "CMCommand")));
@@ -651,6 +654,19 @@ public class GameServer
 			role.HeroLv[n - 1] = lv;
 			Send(c, ENUM_JSONPG_StoC_RoleSync_Hero_Value, new { emHeroSyncType = 1, HeroID = n, IntValue = lv });  // ENUM_HeroSyncType.Lv
 		}
+		else if (a.Length == 2 && a[0] == "givepet" && int.TryParse(a[1], out n) && role.Pets.Count < MaxBag)
+		{
+			int pos = FreePos(role.Pets);
+			role.Pets[pos] = new Pet { Id = n };
+			Send(c, ENUM_JSONPG_StoC_AddNewPet, new { PetID = n, emType = 1, FromID = 0 });  // ENUM_PetLogType.GmGive
+			SyncPet(c, role, pos, Own);
+		}
+		else if (a.Length == 2 && a[0] == "givestone" && int.TryParse(a[1], out n) && role.Cards.Count < MaxBag)
+		{
+			int pos = FreePos(role.Cards);
+			role.Cards[pos] = new Card { Id = n, Serial = m_NextId++, Created = Now() };
+			SyncCard(c, role, pos, true);
+		}
 		else if (a.Length == 2 && a[0] == "setdungeondata" && int.TryParse(a[1], out n))
 		{
 			if (!role.Dungeons.ContainsKey(n)) role.Dungeons[n] = new Dungeon();
@@ -830,8 +846,10 @@ public class GameServer
 	{
 		Send(c, ENUM_JSONPG_StoC_DungeonReward, new { Money = 0, Exp = 0, PetExp = 0, ItemCount = 0, CardCount = 0 });
 		Send(c, ENUM_JSONPG_StoC_DungeonReward_WeaponCard, new { CardDBFID = new int[0], CardLv = new int[0] });
-		Send(c, ENUM_JSONPG_StoC_DungeonRewardExpPerRank, new { emGainType = 0 });  // Null ends the list
 		Send(c, ENUM_JSONPG_StoC_DungeonReward_Done);
+		// The reward level's exp comes after the score screen opens (its Show clears the list's end mark): the clear itself, then Null ends the list.
+		Send(c, ENUM_JSONPG_StoC_DungeonRewardExpPerRank, new { emGainType = 1 });
+		Send(c, ENUM_JSONPG_StoC_DungeonRewardExpPerRank, new { emGainType = 0 });
 	}
 
 	void FriendList(Conn c, int type, IEnumerable<string> names)
