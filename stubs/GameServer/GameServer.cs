@@ -31,6 +31,7 @@ public partial class GameServer
 	class Item { public int Id, Count = 1, Lv = 1, Hero, Serial; public string Created; public Card[] Slots = new Card[3]; }
 	class Pet { public int Id, Lv = 1, Locked, Hero; }
 	class Dungeon { public int Class, Score, Times; }
+	class Quest { public int Id, Count; public bool Finish; }
 	/// <summary>One dungeon or PVP fight: the objects the client has to defeat and what it has reported.</summary>
 	class Run { public int Id, Kills, Stage, MyWins, TargetWins, MyAlive, TargetAlive, PVPType = -1; public Role Target; public HashSet<int> Mobs = new HashSet<int>(); public DateTime Start = DateTime.UtcNow; public bool Done; }
 	class Account { public int Id; public string Name, Key; public List<Role> Roles = new List<Role>(); }
@@ -44,6 +45,7 @@ public partial class GameServer
 		public SortedDictionary<int, Card> Cards = new SortedDictionary<int, Card>();
 		public SortedDictionary<int, Pet> Pets = new SortedDictionary<int, Pet>();
 		public SortedDictionary<int, Dungeon> Dungeons = new SortedDictionary<int, Dungeon>();
+		public SortedDictionary<int, Quest> Quests = new SortedDictionary<int, Quest>();
 		public SortedDictionary<int, int> Settings = new SortedDictionary<int, int>();
 		public HashSet<string> Friends = new HashSet<string>(), Applies = new HashSet<string>(), GiftsSent = new HashSet<string>(), GiftsIn = new HashSet<string>(), Claimed = new HashSet<string>();
 	}
@@ -56,6 +58,7 @@ public partial class GameServer
 	readonly Random m_Rand = new Random();
 	int m_NextId = 1;
 	volatile bool m_Stopped;
+	string m_Dbf;   // the game's data tables beside the config
 
 	public string Version { get; private set; }
 	public string GameHost { get; private set; }
@@ -102,6 +105,7 @@ public partial class GameServer
 		s.GameHost = root["GameServer"].GetAttribute("URL");
 		s.GamePort = int.Parse(root["GameServer"].GetAttribute("Port"));
 		s.PolicyPort = int.Parse(root["PolicyServer"].GetAttribute("Port"));
+		s.m_Dbf = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(configPath)), "Assetbundles", "DBF");
 		s.Register();
 		s.Listen(s.PolicyPort, true);
 		s.Listen(s.GamePort, false);
@@ -302,7 +306,7 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoS_GetRoleFullData, (c, role, r) => { Role other = RoleOf(I(r, "RoleDBID")); if (other != null) SyncRole(c, other, RoleQuery); });
 		// No account holds GM rights here (the server never sends the GM command list), but /giveitem, /setherovalue and
 		// /setdungeondata, the commands of the client's test menu that create items, levels and dungeons, are carried out,
-		// and /givepet and /givestone, a GM's gift of a pet (ENUM_PetLogType.GmGive) or of a stone.
+		// and /givepet and /givestone, a GM's gift of a pet (ENUM_PetLogType.GmGive) or of a stone; /setquest <QuestID> <count> sets a quest's count.
 		// The role's refresh-event counters (challenges used and the like) are kept at none, and it holds no bank.
 		Quiet(ENUM_JSONPG_CtoS_GetGameRefreshEvent, ENUM_JSONPG_CtoS_ItemBankApart);
 		On(ENUM_JSONPG_CtoS_GMCommand, (c, role, r) => GMCommand(c, role, S(r, "CMCommand")));
@@ -515,10 +519,23 @@ public partial class GameServer
 			ENUM_JSONPG_CtoS_PetTrainingResetAllPet, ENUM_JSONPG_CtoS_PetTrainingUnlockPetSlot, ENUM_JSONPG_CtoS_PetTrainingSetPet })
 			On(t, (c, role, r) => Send(c, ENUM_JSONPG_StoC_RoleSyncPetTraining, new { Pos = I(r, "PetTrainingPos"), Type = -1, State = 0, PetPos = A(r, "PetPos"), FinishTime = 0, GiftBoxID = 0, RefreshCount = 0 }));
 
-		// ---- store and payment: nothing is ever paid in, the item-mall balance stays 0, and without the store's price
-		// and goods tables no purchase can be made, so each answers unpaid ----
+		// ---- store and payment: nothing is ever paid in and the item-mall balance stays 0, so only goods (Store.txt,
+		// emStoreItemType NormalItem) priced in game money (emMoneyType NormalMoney) can be bought, all or none ----
 		On(ENUM_JSONPG_CtoS_Store_GetStoreItemList, (c, role, r) => Send(c, ENUM_JSONPG_StoC_Store_AllStoreItemList, new { StoreItemIDs = new int[0], StoreItemBuyCount = new int[0] }));
-		On(ENUM_JSONPG_CtoS_Store_BuyItem, (c, role, r) => { foreach (int id in A(r, "StoreItemDBFID")) Send(c, ENUM_JSONPG_StoC_Store_BuyItemDone, new { StoreItemDBFID = id, Success = 0 }); });
+		On(ENUM_JSONPG_CtoS_Store_BuyItem, (c, role, r) =>
+		{
+			int[] ids = A(r, "StoreItemDBFID");
+			JsonNode[] goods = ids.Select(id => Row("Store", id)).ToArray();
+			bool ok = ids.Length > 0 && I(r, "emMoneyType") == 0 && goods.All(g => g != null && I(g, "emStoreItemType") == 1 && I(g, "MoneyCost") > 0)
+				&& goods.Sum(g => I(g, "MoneyCost")) <= role.Money && role.Items.Count + goods.Length <= MaxBag;
+			if (ok)
+			{
+				role.Money -= goods.Sum(g => I(g, "MoneyCost"));
+				Value(c, ENUM_RoleSyncType.BodyMoney, role.Money);
+				foreach (JsonNode g in goods) GiveItem(c, role, I(g, "ItemID"), I(g, "BuyCount"));
+			}
+			foreach (int id in ids) Send(c, ENUM_JSONPG_StoC_Store_BuyItemDone, new { StoreItemDBFID = id, Success = ok ? Ok : 0 });
+		});
 		On(ENUM_JSONPG_CtoS_Store_RedeemDataRequest, (c, role, r) => Send(c, ENUM_JSONPG_StoC_Store_RedeemDataUpdateFlag));
 		On(ENUM_JSONPG_CtoS_Store_RedeemItem, (c, role, r) => Send(c, ENUM_JSONPG_StoC_Store_RedeemDataUpdateFlag));
 		On(ENUM_JSONPG_CtoS_CheckPurchase, (c, role, r) => Value(c, ENUM_RoleSyncType.ItemMallMoney, 0));
@@ -528,7 +545,15 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoS_GetQuestReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetQuestRewardFinish, new { QuestID = I(r, "QuestID"), GiftCount = Claim(role, "quest", I(r, "QuestID")) ? 1 : 0 }));
 		// Daily quests and the achievement package are handed out by the server, and this one hands out none.
 		On(ENUM_JSONPG_CtoS_GetDailyQuestReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetDailyQuestRewardFinish, new { QuestID = -1 }));
-		On(ENUM_JSONPG_CtoS_GetAchievementReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetAchievementRewardFinish, new { QuestID = -1 }));
+		// An achievement or event quest at QuestPos pays its gift box once its count reaches the Quest row's AchievementCount.
+		On(ENUM_JSONPG_CtoS_GetAchievementReward, (c, role, r) =>
+		{
+			Quest q;
+			JsonNode row = role.Quests.TryGetValue(I(r, "QuestPos"), out q) && !q.Finish ? Row("Quest", q.Id) : null;
+			bool ok = row != null && q.Count >= I(row, "AchievementCount") && GiveGiftBox(c, role, I(row, "RewardGiftBoxID"));
+			if (ok) { q.Finish = true; SyncQuest(c, role, I(r, "QuestPos")); }
+			Send(c, ENUM_JSONPG_StoC_GetAchievementRewardFinish, new { QuestID = ok ? q.Id : -1 });
+		});
 		On(ENUM_JSONPG_CtoS_GetStoneBookReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetStoneBookRewardResult, new { GroupID = I(r, "GroupID"), GiftboxID = Claim(role, "stonebook", I(r, "GroupID")) ? 0 : -1 }));
 		On(ENUM_JSONPG_CtoS_GetPetBookReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetPetBookRewardResult, new { GroupID = I(r, "GroupID"), GiftboxID = Claim(role, "petbook", I(r, "GroupID")) ? 0 : -1 }));
 		// The month card and the daily top-up treasure pay out what was bought, and nothing was.
@@ -667,6 +692,13 @@ public partial class GameServer
 			role.Cards[pos] = new Card { Id = n, Serial = m_NextId++, Created = Now() };
 			SyncCard(c, role, pos, true);
 		}
+		else if (a.Length == 3 && a[0] == "setquest" && int.TryParse(a[1], out n) && int.TryParse(a[2], out int count))
+		{
+			int pos = role.Quests.Where(q => q.Value.Id == n).Select(q => q.Key).DefaultIfEmpty(FreePos(role.Quests)).First();
+			if (!role.Quests.ContainsKey(pos)) role.Quests[pos] = new Quest { Id = n };
+			role.Quests[pos].Count = count;
+			SyncQuest(c, role, pos);
+		}
 		else if (a.Length == 2 && a[0] == "setdungeondata" && int.TryParse(a[1], out n))
 		{
 			if (!role.Dungeons.ContainsKey(n)) role.Dungeons[n] = new Dungeon();
@@ -691,6 +723,7 @@ public partial class GameServer
 		{
 			foreach (int pos in role.Cards.Keys) SyncCard(c, role, pos, false);
 			foreach (int id in role.Dungeons.Keys) SyncDungeon(c, role, id);
+			foreach (int pos in role.Quests.Keys) SyncQuest(c, role, pos);
 			int size = role.Settings.Count == 0 ? 0 : role.Settings.Keys.Max() + 1;
 			Send(c, ENUM_JSONPG_StoC_RoleSync_ClientSetting, new { ClientSetting = Enumerable.Range(0, size).Select(i => role.Settings.GetValueOrDefault(i)).ToArray() });
 		}
@@ -767,6 +800,51 @@ public partial class GameServer
 		run.TargetAlive = TeamSize(run.Target, 3 + run.Stage);
 	}
 
+	void SyncQuest(Conn c, Role role, int pos)
+	{
+		Quest q = role.Quests[pos];
+		Send(c, ENUM_JSONPG_StoC_QuestPackUpdate, new { QuestID = q.Id, QuestPos = pos, q.Count, Finish = q.Finish ? 1 : 0 });
+	}
+
+	// A row of the game's data tables (Resources/Assetbundles/DBF/<table>.txt, one JSON row a line) by its GUID; null if none.
+	JsonNode Row(string table, int guid)
+	{
+		string path = Path.Combine(m_Dbf, table + ".txt");
+		return File.Exists(path) ? File.ReadLines(path).Where(l => l.Trim().Length > 0).Select(l => JsonNode.Parse(l)).FirstOrDefault(n => I(n, "GUID") == guid) : null;
+	}
+
+	// Count of the item goes onto a stack of it that has room under its MaxHeap (Item.txt), else into a free bag slot.
+	void GiveItem(Conn c, Role role, int id, int count)
+	{
+		JsonNode row = Row("Item", id);
+		int heap = row == null ? 1 : Math.Max(1, I(row, "MaxHeap"));
+		KeyValuePair<int, Item> e = role.Items.FirstOrDefault(x => x.Value.Id == id && x.Value.Count + count <= heap);
+		int pos = e.Value != null ? e.Key : FreePos(role.Items);
+		if (e.Value != null) e.Value.Count += count;
+		else role.Items[pos] = new Item { Id = id, Count = count, Serial = m_NextId++, Created = Now() };
+		SyncItem(c, role, pos, 1, true);
+	}
+
+	// The gift box's money (ENUM_GiftType.Money1) and items reach the role; false if there is no such box or no room for its items.
+	bool GiveGiftBox(Conn c, Role role, int id)
+	{
+		JsonNode box = Row("GiftBox", id);
+		if (box == null) return false;
+		var gifts = Enumerable.Range(0, 10).Select(i => new { Type = I(box, "emGiftType_" + i), Id = I(box, "ID_" + i), Count = I(box, "Count_" + i) }).ToList();
+		if (role.Items.Count + gifts.Count(g => g.Type == 1) > MaxBag) return false;
+		foreach (var g in gifts)
+		{
+			if (g.Type == 3) { role.Money += g.Count; Value(c, ENUM_RoleSyncType.BodyMoney, role.Money); }
+			else if (g.Type == 1)
+			{
+				int pos = FreePos(role.Items);
+				role.Items[pos] = new Item { Id = g.Id, Count = g.Count, Serial = m_NextId++, Created = Now() };
+				SyncItem(c, role, pos, 1, true);
+			}
+		}
+		return true;
+	}
+
 	void SyncDungeon(Conn c, Role role, int id)
 	{
 		Dungeon d = role.Dungeons[id];
@@ -796,8 +874,8 @@ public partial class GameServer
 
 	/// <summary>
 	/// A dungeon, or a PVP fight against target, starts: its map, the opponent's data, then the data-finished mark.
-	/// The client fights the mobs the server deploys and the dungeon ends when the last is reported dead; this server
-	/// has no deploy tables, so a story dungeon holds none and is cleared as soon as it is entered.
+	/// The client fights the mobs the server deploys (the dungeon's MobDeployID rows of DungeonDeploy.txt, a stage each)
+	/// and the dungeon ends when the last is reported dead; a story dungeon with no deploy rows is cleared at once.
 	/// </summary>
 	void EnterDungeon(Conn c, Role role, int dungeon, Role target, int pvpType)
 	{
@@ -817,8 +895,27 @@ public partial class GameServer
 			NextRound(role, run);
 			Send(c, ENUM_JSONPG_StoC_SetPVPDungeonTime, new { PVPTime = PVPSeconds, emPVPType = pvpType });
 		}
+		else DeployMobs(c, run);
 		Send(c, ENUM_JSONPG_StoC_StoryModeDataFinish);
 		if (target == null && run.Mobs.Count == 0) FinishDungeon(c, role, true);
+	}
+
+	void DeployMobs(Conn c, Run run)
+	{
+		JsonNode dungeon = Row("Dungeon", run.Id);
+		for (int i = 1, stage = 0; dungeon != null && i <= 5 && I(dungeon, "MobDeployID" + i) > 0; i++)
+		{
+			JsonNode deploy = Row("DungeonDeploy", I(dungeon, "MobDeployID" + i));
+			if (deploy == null) continue;
+			foreach (string kind in new[] { "Mob", "Boss" })
+				for (int k = 0; I(deploy, kind + "_" + k) > 0; k++)
+				{
+					int obj = m_NextId++;
+					run.Mobs.Add(obj);
+					Send(c, ENUM_JSONPG_StoC_DungeonMobData, new { StageID = stage, DeployDBFID = I(deploy, "GUID"), GameObjID = obj, MobDBFID = I(deploy, kind + "_" + k), bBoss = kind == "Boss" ? 1 : 0 });
+				}
+			stage++;
+		}
 	}
 
 	void FinishDungeon(Conn c, Role role, bool won)

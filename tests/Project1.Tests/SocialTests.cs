@@ -33,7 +33,8 @@ public class SocialTests
 	[Fact]
 	public void OwnFriendIDIsFoundButCannotBeBefriended()
 	{
-		// The friend button opens with the first dungeon's data, as the bag test's equipment does.
+		// The friend button opens once the first dungeon has been played; unless an earlier test has, the client's
+		// test-menu command gives the role that dungeon's data.
 		if (!UI_FunctionBar.CheckGameFunctionOpen("FriendMain")) JsonSlot_SystemCmd.SendGMCommand("/setdungeondata 101");
 		for (int i = 0; i < 30 && !(GameSession.Shown(Bar + "FunBtn_08/FunBtn_08") && !GameSession.Shown(Root + "FunctionBarNotifyGUI(Clone)")); i++)
 		{
@@ -65,7 +66,6 @@ public class SocialTests
 		GameSession.Click(Root + "Title/BackBtn");
 		GameSession.RunFor(1);
 		ClickBack();
-		GameSession.RunFor(1);
 		Assert.False(GameSession.Shown(Board + "BoardViewPlane(ClippedView)") || GameSession.Shown(Query + "OkBtn") || GameSession.Shown(Root + "PackageBaseNewGUI(Clone)"));
 		Assert.Equal("LobbyState", GameSession.StateName);
 	}

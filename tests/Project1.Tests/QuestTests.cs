@@ -1,0 +1,57 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+[Collection("Game")]
+public class QuestTests
+{
+	const string Root = GameSession.Root, Bar = Root + "FunctionBarGUI(Clone)/Plane(ClippedView)/Grid/", RewardBtn = Root + "RewardBarGUI(Clone)/BtnGrid/1RewardBtn";
+	const string Quest = Root + "QuestGUI(Clone)/QuestPackagePlane(ClippedView)/QuestPackageGrid/QuestSlot(Clone)/", Gift = Root + "ShowGiftBoxGUI(Clone)/";
+	const int EventQuest = 4001;   // Quest.txt: an event quest done at count 1; its gift box 4001 holds 500 gold
+
+	public QuestTests(GameSession game) { Assert.True(game.LobbyReached); }
+
+	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+
+	// The screen's board slot whose name label reads name.
+	static GameObject BoardSlot(string name)
+	{
+		foreach (Transform slot in GameObject.Find(Root + "BoardViewGUI(Clone)/BoardViewPlane(ClippedView)/BoardViewGrid").transform)
+			if (slot.gameObject.activeInHierarchy && slot.Find("NameLab").GetComponent<UILabel>().text == name) return slot.gameObject;
+		return null;
+	}
+
+	[Fact]
+	public void AnEventQuestOpenedFromTheRewardBarPaysItsGoldOnce()
+	{
+		// The GM command of the client's test menu sets the role's event quest to done; the server syncs it as a quest pack.
+		JsonSlot_SystemCmd.SendGMCommand("/setquest " + EventQuest + " 1");
+		Assert.True(GameSession.RunUntil(() => Project1App.RoleSys().GetQuestPackage_ByQuestID(EventQuest) != null, 5), "the server's quest never reached the role");
+		for (int i = 0; i < 10 && !GameSession.Shown(RewardBtn); i++) { GameSession.Click(Bar + "FunBtn_01/FunBtn_01"); GameSession.RunFor(0.5f); }
+		int money = Project1App.RoleSys().GetRoleData().GetBodyMoney();
+
+		GameSession.Click(RewardBtn);
+		GameSession.RunFor(0.5f);
+		UICamera.Click(BoardSlot("活動任務"));
+		GameSession.RunFor(0.5f);
+		Assert.Equal("開服活動", Text(Quest + "NameLab"));
+		Assert.Equal("可領取", Text(Quest + "QuestRewardLab"));
+
+		GameSession.Click(Quest + "GetRewardBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Gift + "InfoPlane(ClippedView)/ItemDescLab"), 5), "the reward was not shown");
+		Assert.Contains("500", Text(Gift + "InfoPlane(ClippedView)/ItemDescLab"));
+		Assert.Equal(money + 500, Project1App.RoleSys().GetRoleData().GetBodyMoney());
+		Assert.Equal((money + 500).ToString(), Text(Root + "TitleBarGUI(Clone)/CoinBtn/Label/Label"));
+		Assert.True(Project1App.RoleSys().GetQuestPackage_ByQuestID(EventQuest).bFinish);
+		Assert.Equal("已完成", Text(Quest + "QuestRewardLab"));
+		Assert.False(GameSession.Shown(Quest + "GetRewardBtn"), "a paid quest can still be claimed");
+
+		GameSession.Click(Gift + "BackBtn");
+		GameSession.Click(Root + "QuestGUI(Clone)/Title(Clone)(Clone)/BackBtn");
+		GameSession.RunFor(0.5f);
+		GameSession.Click(Root + "BoardViewGUI(Clone)/Title(Clone)(Clone)/BackBtn");
+		GameSession.RunFor(0.5f);
+		Assert.False(GameSession.Shown(Gift) || GameSession.Shown(Root + "QuestGUI(Clone)") || GameSession.Shown(Root + "BoardViewGUI(Clone)"), "a quest screen stayed open");
+		Assert.True(GameSession.Shown(RewardBtn), "the map did not come back");
+	}
+}
