@@ -30,8 +30,10 @@ public static class Program
 		foreach (string scene in new[] { "Loading", "opening", "story", "Login", "SelectRole", "Lobby" })
 			EngineLoop.RegisterScene(scene, () => MainCamera());
 		// A dungeon: its map scene (Dungeon.txt MapName) holds the camera and the player's start marker; the dungeon scene loaded over it adds nothing the code looks up.
-		EngineLoop.RegisterScene("Stage101", () => { MainCamera(); new GameObject("PlayerPos"); });
+		EngineLoop.RegisterScene("Chapter1", () => { MainCamera(); new GameObject("PlayerPos"); });
 		EngineLoop.RegisterScene("Dungeon", () => { });
+		// The PVP arena's map, the same markers.
+		EngineLoop.RegisterScene("PVPMap", () => { MainCamera(); new GameObject("PlayerPos"); });
 	}
 
 	// The Start scene: the application object, the main camera and the NGUI root with its camera.

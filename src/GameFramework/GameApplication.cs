@@ -48,6 +48,7 @@ namespace GameFramework
 			}
 
 			guiManager.Update();
+			guiManager.ForceUpdate();
 		}
 
 		public virtual void OnGUI()

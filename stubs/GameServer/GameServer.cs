@@ -22,7 +22,9 @@ public partial class GameServer
 	const int Own = 0, PVPDungeon = 1, RoleQuery = 2;   // ENUM_PVPRoleType
 	const int MaxRoles = 4, MaxBag = 100;
 	const int NewRoleAP = 60, NewRoleMoney = 1000;   // enough for the client's own checks before a dungeon or a shop
-	const int PVPSeconds = 180, PetPVPEndMs = 8000;   // a PVP fight's time limit; the pause before a finished pet fight returns to the lobby
+	const int EmptyDungeonMs = 1000;   // how long after entering a dungeon with nothing deployed it is cleared
+	const int PVPSeconds = 30, PetPVPEndMs = 8000;    // a PVP fight's time limit (a role fight still on then is lost); the pause before a finished pet fight returns to the lobby
+	const int PVPArena = 9001, PetPVPArena = 9002;    // the dungeons (Dungeon.txt) a role fight and a pet fight are played in
 	const int FriendIDBase = 100000000;               // the code players type to find a friend has nine digits: this plus the role id
 	static readonly byte[] End = { 0x0A, 0x00 };
 	static readonly JsonSerializerOptions Json = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
@@ -33,7 +35,7 @@ public partial class GameServer
 	class Dungeon { public int Class, Score, Times; }
 	class Quest { public int Id, Count; public bool Finish; }
 	/// <summary>One dungeon or PVP fight: the objects the client has to defeat and what it has reported.</summary>
-	class Run { public int Id, Kills, Stage, MyWins, TargetWins, MyAlive, TargetAlive, PVPType = -1; public Role Target; public HashSet<int> Mobs = new HashSet<int>(); public DateTime Start = DateTime.UtcNow; public bool Done; }
+	class Run { public int Id, Kills, Stage, MyWins, TargetWins, MyAlive, TargetAlive, PVPType = -1; public Role Target; public HashSet<int> Mobs = new HashSet<int>(); public DateTime Start = DateTime.UtcNow; public bool Done; public List<Item> Drops = new List<Item>(); }
 	class Account { public int Id; public string Name, Key; public List<Role> Roles = new List<Role>(); }
 	class Role
 	{
@@ -326,10 +328,21 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoS_StoryMode_PlayerDead, (c, role, r) => { if (role.Run != null && role.Run.Target != null && !role.Run.Done) FinishDungeon(c, role, false); });
 		On(ENUM_JSONPG_CtoS_PlayerRequestRevive, (c, role, r) => Send(c, ENUM_JSONPG_StoC_PlayerRevive, new { GameObjID = role.ObjId, emReviveType = I(r, "emReviveType") }));
 		On(ENUM_JSONPG_CtoS_PlayerContinueDungeon, (c, role, r) => Send(c, ENUM_JSONPG_StoC_PlayerContinueDungeonResult, new { iResult = I(r, "bContinue") }));
-		On(ENUM_JSONPG_CtoS_RequestCalDungeonReward, (c, role, r) => SendReward(c));
+		On(ENUM_JSONPG_CtoS_RequestCalDungeonReward, (c, role, r) => { if (role.Run != null) SendReward(c, role.Run); });
 		On(ENUM_JSONPG_CtoS_RequestDungeonRewardGainExp, (c, role, r) => Send(c, ENUM_JSONPG_StoC_DungeonRewardGainExpResult, new { Result = 2, emGainType = 0, emNextGainType = 0 }));  // NoRewardItem
-		On(ENUM_JSONPG_CtoS_RequestCalDungeonRewardForRealDropItem, (c, role, r) => Send(c, ENUM_JSONPG_StoC_DungeonReward_RealDropItem_Done));
-		On(ENUM_JSONPG_CtoS_GetDungeonReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetDungeonRewardDown));
+		// The cleared dungeon's drops go to the reward screen (ENUM_ItemBagType.DungeonReward, ItemPos = the drop's index); the ones picked there reach the bag.
+		On(ENUM_JSONPG_CtoS_RequestCalDungeonRewardForRealDropItem, (c, role, r) =>
+		{
+			for (int i = 0; role.Run != null && i < role.Run.Drops.Count; i++) SyncItem(c, role, i, 4, false, role.Run.Drops[i]);
+			Send(c, ENUM_JSONPG_StoC_DungeonReward_RealDropItem_Done);
+		});
+		On(ENUM_JSONPG_CtoS_GetDungeonReward, (c, role, r) =>
+		{
+			List<Item> drops = role.Run != null ? role.Run.Drops : new List<Item>();
+			foreach (int i in A(r, "ItemPos").Distinct().Where(i => i >= 0 && i < drops.Count)) if (role.Items.Count < MaxBag) GiveItem(c, role, drops[i].Id, drops[i].Count);
+			drops.Clear();
+			Send(c, ENUM_JSONPG_StoC_GetDungeonRewardDown);
+		});
 		On(ENUM_JSONPG_CtoS_BackToGameServer, (c, role, r) => { role.Run = null; Send(c, ENUM_JSONPG_StoC_ReturnLobby); });
 		On(ENUM_JSONPG_CtoS_UnlockEliteDungeon, (c, role, r) => { if (!role.Dungeons.ContainsKey(I(r, "DungeonDBFID"))) role.Dungeons[I(r, "DungeonDBFID")] = new Dungeon(); SyncDungeon(c, role, I(r, "DungeonDBFID")); });
 		On(ENUM_JSONPG_CtoS_ResetEliteDungeonConqureTimes, (c, role, r) => { Dungeon d; if (role.Dungeons.TryGetValue(I(r, "DungeonDBFID"), out d)) { d.Times = 0; SyncDungeon(c, role, I(r, "DungeonDBFID")); } });
@@ -353,9 +366,9 @@ public partial class GameServer
 			Role[] others = Roles().Where(x => x != role).ToArray();
 			if (others.Length > 0) PVPData(c, others[m_Rand.Next(others.Length)], I(r, "emPVPType") == 1 ? 7 : 0, 0, 0);
 		});
-		On(ENUM_JSONPG_CtoChS_StartPVP, (c, role, r) => { Role t = RoleOf(I(r, "TargetRoleDBID")); if (t != null) EnterDungeon(GameConn(c), role, 0, t, I(r, "emPVPType")); });
+		On(ENUM_JSONPG_CtoChS_StartPVP, (c, role, r) => { Role t = RoleOf(I(r, "TargetRoleDBID")); if (t != null) EnterDungeon(GameConn(c), role, I(r, "emPVPType") == 1 ? PetPVPArena : PVPArena, t, I(r, "emPVPType")); });
 		// Practice fights the role's own copy.
-		On(ENUM_JSONPG_CtoS_StartPVPPractice, (c, role, r) => EnterDungeon(c, role, 0, role, 0));
+		On(ENUM_JSONPG_CtoS_StartPVPPractice, (c, role, r) => EnterDungeon(c, role, PVPArena, role, 0));
 		Quiet(ENUM_JSONPG_CtoS_RequestChangePVPTarget);
 		On(ENUM_JSONPG_CtoChS_GetPVPRankReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetPVPRankReward, new { PVPRank = Roles().Count(x => x.PVPWins > role.PVPWins) + 1, GiftBoxID = 0 }));
 		// Pet PVP: round n is the player's attack team n against the opponent's defend team n; a round ends when one
@@ -742,10 +755,9 @@ public partial class GameServer
 		return objIds;
 	}
 
-	void SyncItem(Conn c, Role role, int pos, int bagType = 1, bool isNew = false)
+	void SyncItem(Conn c, Role role, int pos, int bagType = 1, bool isNew = false, Item it = null)
 	{
-		Item it;
-		role.Items.TryGetValue(pos, out it);
+		if (it == null) role.Items.TryGetValue(pos, out it);
 		JsonObject o = JsonSerializer.SerializeToNode(new
 		{
 			GameObjID = role.ObjId, HeroID = it == null ? 0 : it.Hero, ItemPos = pos, emType = bagType, iCreateTime = it == null ? Now() : it.Created, iCoolDown = 0,
@@ -874,8 +886,8 @@ public partial class GameServer
 
 	/// <summary>
 	/// A dungeon, or a PVP fight against target, starts: its map, the opponent's data, then the data-finished mark.
-	/// The client fights the mobs the server deploys (the dungeon's MobDeployID rows of DungeonDeploy.txt, a stage each)
-	/// and the dungeon ends when the last is reported dead; a story dungeon with no deploy rows is cleared at once.
+	/// The client fights the mobs the server deploys and the dungeon ends when the last is reported dead; this server
+	/// deploys none, so a story dungeon is cleared once the client has had time to load its map (EmptyDungeonMs).
 	/// </summary>
 	void EnterDungeon(Conn c, Role role, int dungeon, Role target, int pvpType)
 	{
@@ -894,28 +906,12 @@ public partial class GameServer
 			run.Stage = -1;
 			NextRound(role, run);
 			Send(c, ENUM_JSONPG_StoC_SetPVPDungeonTime, new { PVPTime = PVPSeconds, emPVPType = pvpType });
+			if (pvpType != 1)
+				System.Threading.Tasks.Task.Delay(PVPSeconds * 1000).ContinueWith(t => { lock (this) if (role.Run == run && !run.Done) FinishDungeon(c, role, false); });
 		}
-		else DeployMobs(c, run);
 		Send(c, ENUM_JSONPG_StoC_StoryModeDataFinish);
-		if (target == null && run.Mobs.Count == 0) FinishDungeon(c, role, true);
-	}
-
-	void DeployMobs(Conn c, Run run)
-	{
-		JsonNode dungeon = Row("Dungeon", run.Id);
-		for (int i = 1, stage = 0; dungeon != null && i <= 5 && I(dungeon, "MobDeployID" + i) > 0; i++)
-		{
-			JsonNode deploy = Row("DungeonDeploy", I(dungeon, "MobDeployID" + i));
-			if (deploy == null) continue;
-			foreach (string kind in new[] { "Mob", "Boss" })
-				for (int k = 0; I(deploy, kind + "_" + k) > 0; k++)
-				{
-					int obj = m_NextId++;
-					run.Mobs.Add(obj);
-					Send(c, ENUM_JSONPG_StoC_DungeonMobData, new { StageID = stage, DeployDBFID = I(deploy, "GUID"), GameObjID = obj, MobDBFID = I(deploy, kind + "_" + k), bBoss = kind == "Boss" ? 1 : 0 });
-				}
-			stage++;
-		}
+		if (target == null && run.Mobs.Count == 0)
+			System.Threading.Tasks.Task.Delay(EmptyDungeonMs).ContinueWith(t => { lock (this) if (role.Run == run && !run.Done) FinishDungeon(c, role, true); });
 	}
 
 	void FinishDungeon(Conn c, Role role, bool won)
@@ -934,14 +930,19 @@ public partial class GameServer
 			d.Class = 1;
 			d.Score = Math.Max(d.Score, run.Kills);
 			SyncDungeon(c, role, run.Id);
+			// The drops: the items of the dungeon's DungeonDropID row (DungeonDropItem.txt), in the order the client lists them.
+			JsonNode drop = Row("DungeonDropItem", I(Row("Dungeon", run.Id) ?? new JsonObject(), "DungeonDropID"));
+			foreach (string col in new[] { "DropWeapon_LightBow", "DropWeapon_HeaveBow", "DropWeapon_LightStaff", "DropWeapon_HeaveStaff", "DropArmor_Head", "DropArmor_Clothes",
+				"DropArmor_Gloves", "DropArmor_Pants", "DropArmor_Shoes", "DropArmor_Necklace", "DropArmor_Belt" })
+				if (drop != null && I(drop, col) > 0) run.Drops.Add(new Item { Id = I(drop, col), Serial = m_NextId++, Created = Now() });
 		}
-		SendReward(c);
+		SendReward(c, run);
 	}
 
-	// The reward screen: the server has no drop tables, so nothing is won beyond the clear itself.
-	void SendReward(Conn c)
+	// The score screen's totals: no money or exp (the server has no such tables), the drops' count.
+	void SendReward(Conn c, Run run)
 	{
-		Send(c, ENUM_JSONPG_StoC_DungeonReward, new { Money = 0, Exp = 0, PetExp = 0, ItemCount = 0, CardCount = 0 });
+		Send(c, ENUM_JSONPG_StoC_DungeonReward, new { Money = 0, Exp = 0, PetExp = 0, ItemCount = run.Drops.Count, CardCount = 0 });
 		Send(c, ENUM_JSONPG_StoC_DungeonReward_WeaponCard, new { CardDBFID = new int[0], CardLv = new int[0] });
 		Send(c, ENUM_JSONPG_StoC_DungeonReward_Done);
 		// The reward level's exp comes after the score screen opens (its Show clears the list's end mark): the clear itself, then Null ends the list.

@@ -1,61 +1,67 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 [Collection("Game")]
 public class DungeonTests
 {
-	const string Root = GameSession.Root, Bar = Root + "FunctionBarGUI(Clone)/Plane(ClippedView)/Grid/";
-	const string Stage = Root + "DungeonMapGUI(Clone)/MapPlane(ClippedView)/ScaleController/DungeonInfos/a1/101(Clone)/";
+	const string Root = GameSession.Root, Notify = Root + "FunctionBarNotifyGUI(Clone)/OkBtn", Chapter = Root + "DungeonMapGUI(Clone)/MapPlane(ClippedView)/ScaleController/DungeonInfos/a1/";
+	const string Score = Root + "DungeonScoreGUI(Clone)/Page1/PressHereBtn", Upgrade = Root + "DungeonRewardUpgradeGUI(Clone)/PressHereBtn", Reward = Root + "PackageBaseGUI(Clone)/";
+	const int Bow = 2001;   // Weapon.txt; the drop of both stages of chapter 1 (Dungeon.txt DungeonDropID 1, DungeonDropItem.txt)
 
 	public DungeonTests(GameSession game) { Assert.True(game.LobbyReached); }
 
-	static void Dump(string tag)
-	{
-		Console.WriteLine("==== " + tag + " state=" + GameSession.StateName);
-		Dump(GameObject.Find("UI Root (2D)").transform, "UI Root (2D)");
-	}
-
-	static void Dump(Transform t, string path)
-	{
-		if (!t.gameObject.activeInHierarchy || t.name.StartsWith("PackageViewSlot") || t.name == "TitleBarGUI(Clone)" || t.name == "QuestBarGUI(Clone)" || t.name == "FunctionBarGUI(Clone)") return;
-		UILabel label = t.GetComponent<UILabel>();
-		Console.WriteLine("ui: " + path + (label != null ? " \"" + label.text + "\"" : "") + (t.GetComponent<UIButton>() != null ? " [button]" : ""));
-		foreach (Transform child in t) Dump(child, path + "/" + child.name);
-	}
+	// Function-unlock notices that a cleared stage brings are closed as a person would.
+	static void CloseNotices() { for (int i = 0; i < 10 && GameSession.Shown(Notify); i++) { GameSession.Click(Notify); GameSession.RunFor(0.5f); } }
 
 	[Fact]
-	public void TheFirstStageIsEnteredFinishedAndRewardedThenTheLobbyReturns()
+	public void TheMapsNextStageIsEnteredClearedAndItsDropTakenIntoTheBagBackInTheLobby()
 	{
-		StreamWriter w = new StreamWriter("/tmp/dungeon-scratch/out.txt") { AutoFlush = true };
-		TextWriter old = Console.Out;
-		Console.SetOut(w);
-		try
+		RoleSystem role = Project1App.RoleSys();
+		if (role.GetNowHeroData().GeWeaponItem() == null)
 		{
-			Dump("start");
-			RoleSystem role = Project1App.RoleSys();
-			if (role.GetNowHeroData().GeWeaponItem() == null)
-			{
-				JsonSlot_SystemCmd.SendGMCommand("/giveitem 2001");
-				Assert.True(GameSession.RunUntil(() => role.GetItemBodyCount_ByDBFID(2001) > 0, 5));
-				JsonSlot_Equip.EquipItem(role.GetNowHeroID(), role.GetItemBodyDatas().Find(i => i.iItemDBFID == 2001).ItemPos, false);
-				Assert.True(GameSession.RunUntil(() => role.GetNowHeroData().GeWeaponItem() != null, 5));
-			}
-			GameSession.Click(Bar + "FunBtn_01/FunBtn_01");
-			GameSession.RunFor(1);
-			Dump("map");
-			GameSession.Click(Stage + "EnterDungeonBtn");
-			GameSession.RunFor(1);
-			Dump("enter");
-			GameSession.Click(Root + "DungeonEnterBarGUI(Clone)/EnterBtn");
-			GameSession.RunFor(0.5f);
-			Dump("ask");
-			GameSession.Click(Root + "OkCancelBoxGUI(Clone)/OkBtn");
-			for (int i = 0; i < 12; i++) { GameSession.RunFor(1); Dump("run " + i); }
-			GameSession.Click(Root + "DungeonScoreGUI(Clone)/Page1/PressHereBtn");
-			for (int i = 0; i < 6; i++) { GameSession.RunFor(1); Dump("up " + i); }
+			// A hero enters armed: the client's test-menu GM command gives a bow, and the client's equip request puts it on.
+			JsonSlot_SystemCmd.SendGMCommand("/giveitem " + Bow);
+			Assert.True(GameSession.RunUntil(() => role.GetItemBodyCount_ByDBFID(Bow) > 0, 5));
+			JsonSlot_Equip.EquipItem(role.GetNowHeroID(), role.GetItemBodyDatas().Find(i => i.iItemDBFID == Bow).ItemPos, false);
+			Assert.True(GameSession.RunUntil(() => role.GetNowHeroData().GeWeaponItem() != null, 5));
 		}
-		finally { Console.SetOut(old); w.Close(); }
+		int bows = role.GetItemBodyCount_ByDBFID(Bow);
+
+		CloseNotices();
+		GameSession.Click(Root + "FunctionBarGUI(Clone)/Plane(ClippedView)/Grid/FunBtn_01/FunBtn_01");
+		// The "進入" button sits on the stage after the last one cleared (101 first, then 102).
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Chapter + "101(Clone)/EnterDungeonBtn") || GameSession.Shown(Chapter + "102(Clone)/EnterDungeonBtn"), 5), "the map shows no stage to enter");
+		CloseNotices();
+		int stage = GameSession.Shown(Chapter + "101(Clone)/EnterDungeonBtn") ? 101 : 102;
+		GameSession.Click(Chapter + stage + "(Clone)/EnterDungeonBtn");
+		const string Bar = Root + "DungeonEnterBarGUI(Clone)/EnterBtn", Go = Root + "DungeonEnterGUI(Clone)/Title(Clone)(Clone)/NextBtn";
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Bar) || GameSession.Shown(Go), 5), "the dungeon's enter screen did not open");
+		// Once friends can assist (FunctionSwitch FriendAssist, after stage 101) the way in passes the friend list; no helper is picked there.
+		if (!GameSession.Shown(Bar))
+		{
+			GameSession.Click(Go);
+			Assert.True(GameSession.RunUntil(() => GameSession.Shown(Bar), 5), "the friend list did not offer the way in");
+		}
+		GameSession.Click(Bar);
+		GameSession.RunFor(0.5f);
+		GameSession.Click(Root + "OkCancelBoxGUI(Clone)/OkBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.StateName == "DungeonState", 10), "the dungeon was not entered");
+
+		// Nothing is deployed, so the server clears the stage; the score, the reward level and the drops follow.
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Score), 120), "the score screen never showed");
+		GameSession.Click(Score);
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Upgrade), 10), "the reward level screen never showed");
+		GameSession.Click(Upgrade);
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Reward + "ExecuteBtn"), 10), "the drops never showed");
+		Assert.Contains("練習弓", GameObject.Find(Reward + "GameDataViewGUI(Clone)/DataViewSlot/CommonInfo/NameLab").GetComponent<UILabel>().text);
+		GameSession.Click(Reward + "ExecuteBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.StateName == "LobbyState", 30), "the lobby did not come back");
+		GameSession.RunFor(6);
+		CloseNotices();
+
+		Assert.Equal(bows + 1, role.GetItemBodyCount_ByDBFID(Bow));
+		Assert.NotNull(role.GetDungeonData_ByDungeonID(stage));
+		foreach (string screen in new[] { "DungeonEnterGUI", "DungeonStateGUI", "DungeonScoreGUI", "DungeonRewardUpgradeGUI", "PackageBaseGUI", "PackageBaseNewGUI", "FunctionBarNotifyGUI" })
+			Assert.False(GameSession.Shown(Root + screen + "(Clone)"), screen + " stayed open");
 	}
 }

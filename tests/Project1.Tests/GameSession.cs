@@ -9,7 +9,7 @@ using Xunit;
 // run and leaves the game in the lobby.
 public class GameSession : IDisposable
 {
-	public const string Root = "UI Root (2D)/";
+	public const string Root = "UI Root (2D)/", Bar = Root + "FunctionBarGUI(Clone)/Plane(ClippedView)/Grid/", Notify = Root + "FunctionBarNotifyGUI(Clone)";
 	readonly string m_Data = Path.Combine(Path.GetTempPath(), "project1-game-" + Guid.NewGuid().ToString("N"));
 	readonly GameServer m_Server;
 	public readonly bool LoginScreenShown, LoginInputsShown, RoleNameScreenShown, LobbyReached;
@@ -72,6 +72,36 @@ public class GameSession : IDisposable
 	}
 
 	public static bool Shown(string path) { return GameObject.Find(path) != null; }
+
+	public static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+
+	// The map, with its function bar shown and the notices of newly opened functions closed, as a person would.
+	public static void ToMap(string button = "FunBtn_01")
+	{
+		for (int i = 0; i < 20 && !(Shown(Bar + button + "/" + button) && !Shown(Notify)); i++)
+		{
+			Click(Shown(Notify) ? Notify + "/OkBtn" : Bar + "FunBtn_01/FunBtn_01");
+			RunFor(0.5f);
+		}
+	}
+
+	// The function bar's button (FunBtn_0N) from the map.
+	public static void OpenFunction(string button)
+	{
+		ToMap(button);
+		Click(Bar + button + "/" + button);
+		RunFor(0.5f);
+	}
+
+	// The back button of the title bar on show, which sits beside its screen under the UI root.
+	public static void Back()
+	{
+		Transform shown = null;
+		foreach (Transform t in GameObject.Find("UI Root (2D)").transform)
+			if (t.gameObject.activeInHierarchy && t.name.StartsWith("Title") && t.Find("BackBtn") != null) shown = t;
+		UICamera.Click(shown.Find("BackBtn").gameObject);
+		RunFor(0.5f);
+	}
 }
 
 [CollectionDefinition("Game")]

@@ -4,7 +4,7 @@ using Xunit;
 [Collection("Game")]
 public class ItemTests
 {
-	const string Root = GameSession.Root, Bar = Root + "FunctionBarGUI(Clone)/Plane(ClippedView)/Grid/", Notify = Root + "FunctionBarNotifyGUI(Clone)";
+	const string Root = GameSession.Root;
 	const string Package = Root + "PackageBaseNewGUI(Clone)/", Slot = "PackageViewPlane(ClippedView)/PackageViewGrid/PackageViewSlot(Clone)";
 	const int Bow = 2001, Stone = 501;   // Weapon.txt: a bow for hero 1 with three stone holes; WeaponCard.txt: a fire stone
 
@@ -19,58 +19,34 @@ public class ItemTests
 		Assert.True(GameSession.RunUntil(() => Project1App.RoleSys().GetItemBodyCount_ByDBFID(Bow) > before, 5), "the server's bow never reached the role");
 	}
 
-	// The function bar's buttons show once the map is opened; unlock notices are closed as a person would.
-	static void OpenFunction(string button)
-	{
-		for (int i = 0; i < 10 && !(GameSession.Shown(Bar + button + "/" + button) && !GameSession.Shown(Notify)); i++)
-		{
-			GameSession.Click(GameSession.Shown(Notify) ? Notify + "/OkBtn" : Bar + "FunBtn_01/FunBtn_01");
-			GameSession.RunFor(0.5f);
-		}
-		GameSession.Click(Bar + button + "/" + button);
-		GameSession.RunFor(0.5f);
-	}
-
-	// The back button of the title bar on show: each screen's title bar sits beside it under the UI root.
-	static void Back()
-	{
-		Transform shown = null;
-		foreach (Transform t in GameObject.Find("UI Root (2D)").transform)
-			if (t.gameObject.activeInHierarchy && t.name.StartsWith("Title") && t.Find("BackBtn") != null) shown = t;
-		UICamera.Click(shown.Find("BackBtn").gameObject);
-		GameSession.RunFor(0.5f);
-	}
-
 	static void BackToMap(int screens)
 	{
-		for (int i = 0; i < screens; i++) Back();
-		for (int i = 0; i < 30 && GameSession.Shown(Notify); i++) GameSession.Click(Notify + "/OkBtn");
+		for (int i = 0; i < screens; i++) GameSession.Back();
+		GameSession.ToMap();
 		Assert.Equal(ENUM_Function.Map, UI_FunctionBar.Instance.GetNowFunction());
 	}
-
-	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
 	[Fact]
 	public void AWeaponGivenByTheServerShowsInTheBagAndIsEquippedOnTheHero()
 	{
 		GiveBow();
-		OpenFunction("FunBtn_02");
+		GameSession.OpenFunction("FunBtn_02");
 		GameSession.Click(Root + "RoleGUI(Clone)/EquipSelectBtns/EquipBtn01");
 		GameSession.RunFor(0.5f);
-		Assert.Contains("練習弓", Text(Package + "GameDataViewNewGUI(Clone)/DataViewSlot/CommonInfo/NameLab"));
+		Assert.Contains("練習弓", GameSession.Text(Package + "GameDataViewNewGUI(Clone)/DataViewSlot/CommonInfo/NameLab"));
 
 		GameSession.Click(Package + "GameDataViewNewGUI(Clone)/DataViewSlot/CommonInfo/QueryInfoBtn");
 		GameSession.RunFor(0.5f);
-		Assert.Contains("練習弓", Text(Root + "ItemMoreInfoGUI(Clone)/InfoPlane(ClippedView)/ItemInfo/NameLab"));
-		Back();
+		Assert.Contains("練習弓", GameSession.Text(Root + "ItemMoreInfoGUI(Clone)/InfoPlane(ClippedView)/ItemInfo/NameLab"));
+		GameSession.Back();
 		Assert.False(GameSession.Shown(Root + "ItemMoreInfoGUI(Clone)"), "the item's info stayed open");
 
-		Assert.Equal("裝備", Text(Package + "BtnGrid/ExecuteBtn/Label"));
+		Assert.Equal("裝備", GameSession.Text(Package + "BtnGrid/ExecuteBtn/Label"));
 		GameSession.Click(Package + "BtnGrid/ExecuteBtn");
 		Assert.True(GameSession.RunUntil(() => Project1App.RoleSys().GetItemBodyData_ByHeroIDAndEquipPos(1, ENUM_EquipPosition.Weapon) != null, 5), "the bow was not equipped");
 		Assert.Equal(Bow, Project1App.RoleSys().GetItemBodyData_ByHeroIDAndEquipPos(1, ENUM_EquipPosition.Weapon).iItemDBFID);
 
-		Back();
+		GameSession.Back();
 		Assert.True(GameSession.Shown(Root + "RoleGUI(Clone)/EquipSelectBtns/EquipBtn01/ItemIcon"), "the role screen shows no weapon");
 		BackToMap(1);
 		Assert.False(GameSession.Shown(Root + "RoleGUI(Clone)") || GameSession.Shown(Package), "the role screen or the bag stayed open");
@@ -84,14 +60,14 @@ public class ItemTests
 		Assert.True(GameSession.RunUntil(() => Project1App.RoleSys().GetWeaponCardDatas().Exists(c => c.iCardDBFID == Stone), 5), "the server's stone never reached the role");
 
 		// Stones: set a stone on a weapon, pick the bow, its first hole, then the stone, and confirm.
-		OpenFunction("FunBtn_03");
+		GameSession.OpenFunction("FunBtn_03");
 		GameSession.Click(Root + "BoardViewGUI(Clone)/BoardViewPlane(ClippedView)/BoardViewGrid/BoardViewSlot(Clone)");
 		GameSession.RunFor(0.5f);
 		GameSession.Click(Package + "BtnGrid/ExecuteBtn");
 		GameSession.RunFor(0.5f);
 		GameSession.Click(Root + "PackageBaseGUI(Clone)/PackageViewGUI(Clone)/" + Slot);
 		GameSession.RunFor(0.5f);
-		Assert.Contains("火之石", Text(Package + "GameDataViewNewGUI(Clone)/DataViewSlot/CommonInfo/NameLab"));
+		Assert.Contains("火之石", GameSession.Text(Package + "GameDataViewNewGUI(Clone)/DataViewSlot/CommonInfo/NameLab"));
 		GameSession.Click(Package + "PackageViewNewGUI(Clone)/" + Slot);
 		GameSession.Click(Package + "BtnGrid/ExecuteBtn");
 		GameSession.RunFor(0.5f);
@@ -100,7 +76,7 @@ public class ItemTests
 		Assert.True(GameSession.RunUntil(() => Project1App.RoleSys().GetItemBodyDatas().Exists(x => !x.IsEmpty() && x.sCardData.Count > 0 && x.sCardData[0].iCardDBFID == Stone), 5), "the stone was not set in the weapon");
 		Assert.False(Project1App.RoleSys().GetWeaponCardDatas().Exists(c => c.iCardDBFID == Stone), "the stone stayed in the stone bag");
 		GameSession.RunFor(0.5f);
-		Assert.Contains("火之石", Text(Root + "PackageBaseGUI(Clone)/PackageViewGUI(Clone)/" + Slot + "/Common/NameLab"));
+		Assert.Contains("火之石", GameSession.Text(Root + "PackageBaseGUI(Clone)/PackageViewGUI(Clone)/" + Slot + "/Common/NameLab"));
 
 		BackToMap(3);
 		Assert.False(GameSession.Shown(Root + "BoardViewGUI(Clone)") || GameSession.Shown(Root + "PackageBaseGUI(Clone)"), "a stone screen stayed open");

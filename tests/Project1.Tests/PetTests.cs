@@ -4,30 +4,10 @@ using Xunit;
 [Collection("Game")]
 public class PetTests
 {
-	const string Root = GameSession.Root, Bar = Root + "FunctionBarGUI(Clone)/Plane(ClippedView)/Grid/", Notify = Root + "FunctionBarNotifyGUI(Clone)";
+	const string Root = GameSession.Root;
 	const string Board = Root + "PetBoardViewGUI(Clone)", List = Root + "PackageBaseNewGUI(Clone)", View = Root + "PetViewGUI(Clone)";
 
 	public PetTests(GameSession game) { Assert.True(game.LobbyReached); }
-
-	// The map's function bar shows once the map opens; the notices of newly opened functions are closed as a person would.
-	static void ToMap()
-	{
-		for (int i = 0; i < 20 && !(GameSession.Shown(Bar + "FunBtn_04/FunBtn_04") && !GameSession.Shown(Notify)); i++)
-		{
-			GameSession.Click(GameSession.Shown(Notify) ? Notify + "/OkBtn" : Bar + "FunBtn_01/FunBtn_01");
-			GameSession.RunFor(0.5f);
-		}
-	}
-
-	// The back button of the screen's title bar, which the screen moves beside itself under the UI root.
-	static void Back()
-	{
-		Transform shown = null;
-		foreach (Transform t in GameObject.Find("UI Root (2D)").transform)
-			if (t.gameObject.activeInHierarchy && t.name.StartsWith("Title") && t.Find("BackBtn") != null) shown = t;
-		UICamera.Click(shown.Find("BackBtn").gameObject);
-		GameSession.RunFor(0.5f);
-	}
 
 	[Fact]
 	public void AGivenPetIsFoundInThePetListViewedAndLocked()
@@ -38,9 +18,7 @@ public class PetTests
 		JsonSlot_SystemCmd.SendGMCommand("/givepet 1");
 		Assert.True(GameSession.RunUntil(() => role.GetPetData().Exists(p => p.iPetID == 1), 5), "the server's pet never reached the role");
 
-		ToMap();
-		GameSession.Click(Bar + "FunBtn_04/FunBtn_04");
-		GameSession.RunFor(0.5f);
+		GameSession.OpenFunction("FunBtn_04");
 		int entry = 0;   // the board's entries: hero 1's pet, hero 2's pet, all pets, the pet book
 		foreach (Transform slot in GameObject.Find(Board + "/PetBoardViewPlane(ClippedView)/PetBoardViewGrid").transform)
 			if (slot.gameObject.activeInHierarchy && entry++ == 2) UICamera.Click(slot.gameObject);
@@ -59,10 +37,10 @@ public class PetTests
 		Assert.Equal(GameDataDB.StrID(925), GameObject.Find(View + "/FunBtns/LockBtn/Label").GetComponent<UILabel>().text);
 		Assert.True(GameSession.Shown(View + "/PetInfoGUI(Clone)/RoleInfo/PetLockIconSprite"), "the lock mark is not shown");
 
-		Back();
-		Back();
-		Back();
-		ToMap();
+		GameSession.Back();
+		GameSession.Back();
+		GameSession.Back();
+		GameSession.ToMap("FunBtn_04");
 		Assert.False(GameSession.Shown(View) || GameSession.Shown(List) || GameSession.Shown(Board), "a pet screen stayed open");
 		Assert.True(GameSession.Shown(Root + "DungeonMapGUI(Clone)"), "the map did not come back");
 	}

@@ -1,17 +1,14 @@
-using System;
 using UnityEngine;
 using Xunit;
 
 [Collection("Game")]
 public class QuestTests
 {
-	const string Root = GameSession.Root, Bar = Root + "FunctionBarGUI(Clone)/Plane(ClippedView)/Grid/", RewardBtn = Root + "RewardBarGUI(Clone)/BtnGrid/1RewardBtn";
+	const string Root = GameSession.Root, RewardBtn = Root + "RewardBarGUI(Clone)/BtnGrid/1RewardBtn";
 	const string Quest = Root + "QuestGUI(Clone)/QuestPackagePlane(ClippedView)/QuestPackageGrid/QuestSlot(Clone)/", Gift = Root + "ShowGiftBoxGUI(Clone)/";
-	const int EventQuest = 4001;   // Quest.txt: an event quest done at count 1; its gift box 4001 holds 500 gold
+	const int EventQuest = 4001;   // Quest.txt: an event quest done at count 1; its gift box 4001 holds 500 of the role's money (Money1)
 
 	public QuestTests(GameSession game) { Assert.True(game.LobbyReached); }
-
-	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
 	// The screen's board slot whose name label reads name.
 	static GameObject BoardSlot(string name)
@@ -21,35 +18,44 @@ public class QuestTests
 		return null;
 	}
 
+	// The back button of the screen's title bar: under the screen while it slides in, beside it under the UI root after.
+	static void Back(string screen)
+	{
+		Transform title = GameObject.Find(Root + screen).transform.Find("Title(Clone)(Clone)");
+		foreach (Transform t in GameObject.Find("UI Root (2D)").transform)
+			if (title == null && t.gameObject.activeInHierarchy && t.name == "Title(Clone)(Clone)") title = t;
+		UICamera.Click(title.Find("BackBtn").gameObject);
+	}
+
 	[Fact]
 	public void AnEventQuestOpenedFromTheRewardBarPaysItsGoldOnce()
 	{
 		// The GM command of the client's test menu sets the role's event quest to done; the server syncs it as a quest pack.
 		JsonSlot_SystemCmd.SendGMCommand("/setquest " + EventQuest + " 1");
 		Assert.True(GameSession.RunUntil(() => Project1App.RoleSys().GetQuestPackage_ByQuestID(EventQuest) != null, 5), "the server's quest never reached the role");
-		for (int i = 0; i < 10 && !GameSession.Shown(RewardBtn); i++) { GameSession.Click(Bar + "FunBtn_01/FunBtn_01"); GameSession.RunFor(0.5f); }
+		GameSession.ToMap();
 		int money = Project1App.RoleSys().GetRoleData().GetBodyMoney();
 
 		GameSession.Click(RewardBtn);
 		GameSession.RunFor(0.5f);
 		UICamera.Click(BoardSlot("活動任務"));
 		GameSession.RunFor(0.5f);
-		Assert.Equal("開服活動", Text(Quest + "NameLab"));
-		Assert.Equal("可領取", Text(Quest + "QuestRewardLab"));
+		Assert.Equal("開服活動", GameSession.Text(Quest + "NameLab"));
+		Assert.Equal("可領取", GameSession.Text(Quest + "QuestRewardLab"));
 
 		GameSession.Click(Quest + "GetRewardBtn");
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Gift + "InfoPlane(ClippedView)/ItemDescLab"), 5), "the reward was not shown");
-		Assert.Contains("500", Text(Gift + "InfoPlane(ClippedView)/ItemDescLab"));
+		Assert.Contains("500", GameSession.Text(Gift + "InfoPlane(ClippedView)/ItemDescLab"));
 		Assert.Equal(money + 500, Project1App.RoleSys().GetRoleData().GetBodyMoney());
-		Assert.Equal((money + 500).ToString(), Text(Root + "TitleBarGUI(Clone)/CoinBtn/Label/Label"));
+		Assert.Equal((money + 500).ToString(), GameSession.Text(Root + "TitleBarGUI(Clone)/CoinBtn/Label/Label"));
 		Assert.True(Project1App.RoleSys().GetQuestPackage_ByQuestID(EventQuest).bFinish);
-		Assert.Equal("已完成", Text(Quest + "QuestRewardLab"));
+		Assert.Equal("已完成", GameSession.Text(Quest + "QuestRewardLab"));
 		Assert.False(GameSession.Shown(Quest + "GetRewardBtn"), "a paid quest can still be claimed");
 
 		GameSession.Click(Gift + "BackBtn");
-		GameSession.Click(Root + "QuestGUI(Clone)/Title(Clone)(Clone)/BackBtn");
+		Back("QuestGUI(Clone)");
 		GameSession.RunFor(0.5f);
-		GameSession.Click(Root + "BoardViewGUI(Clone)/Title(Clone)(Clone)/BackBtn");
+		Back("BoardViewGUI(Clone)");
 		GameSession.RunFor(0.5f);
 		Assert.False(GameSession.Shown(Gift) || GameSession.Shown(Root + "QuestGUI(Clone)") || GameSession.Shown(Root + "BoardViewGUI(Clone)"), "a quest screen stayed open");
 		Assert.True(GameSession.Shown(RewardBtn), "the map did not come back");

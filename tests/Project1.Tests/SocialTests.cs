@@ -7,12 +7,10 @@ using Xunit;
 [Collection("Game")]
 public class SocialTests
 {
-	const string Root = GameSession.Root, Bar = Root + "FunctionBarGUI(Clone)/Plane(ClippedView)/Grid/";
+	const string Root = GameSession.Root;
 	const string Board = Root + "BoardViewGUI(Clone)/", Query = Root + "FriendQueryBoxGUI(Clone)/", Info = Root + "FriendInfoBoxGUI(Clone)/";
 
 	public SocialTests(GameSession game) { Assert.True(game.LobbyReached); }
-
-	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
 	// The friend screen lists its entries as copies of one slot: the n-th shown one.
 	static void ClickBoardSlot(int n)
@@ -36,31 +34,26 @@ public class SocialTests
 		// The friend button opens once the first dungeon has been played; unless an earlier test has, the client's
 		// test-menu command gives the role that dungeon's data.
 		if (!UI_FunctionBar.CheckGameFunctionOpen("FriendMain")) JsonSlot_SystemCmd.SendGMCommand("/setdungeondata 101");
-		for (int i = 0; i < 30 && !(GameSession.Shown(Bar + "FunBtn_08/FunBtn_08") && !GameSession.Shown(Root + "FunctionBarNotifyGUI(Clone)")); i++)
-		{
-			GameSession.Click(GameSession.Shown(Root + "FunctionBarNotifyGUI(Clone)") ? Root + "FunctionBarNotifyGUI(Clone)/OkBtn" : Bar + "FunBtn_01/FunBtn_01");
-			GameSession.RunFor(0.5f);
-		}
-		GameSession.Click(Bar + "FunBtn_08/FunBtn_08");
+		GameSession.OpenFunction("FunBtn_08");
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Board + "BoardViewPlane(ClippedView)"), 2));
 		ClickBoardSlot(2);  // ID search
-		string myId = Text(Query + "PlayerIDLab");
+		string myId = GameSession.Text(Query + "PlayerIDLab");
 		Assert.Matches("^[0-9]{3} [0-9]{3} [0-9]{3}$", myId);
 
 		GameSession.Type(Query + "FriendIDInput", myId.Replace(" ", ""));
 		GameSession.Click(Query + "OkBtn");
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Info + "FriendNameLab"), 5));
-		Assert.Equal("Hero1", Text(Info + "FriendNameLab"));
+		Assert.Equal("Hero1", GameSession.Text(Info + "FriendNameLab"));
 
 		GameSession.Click(Info + "OkBtn");
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "OkCancelBoxGUI(Clone)/ContentLab"), 5));
-		Assert.EndsWith(GameDataDB.StrID(879), Text(Root + "OkCancelBoxGUI(Clone)/ContentLab"));  // TargetIsSelf
+		Assert.EndsWith(GameDataDB.StrID(879), GameSession.Text(Root + "OkCancelBoxGUI(Clone)/ContentLab"));  // TargetIsSelf
 		GameSession.Click(Root + "OkCancelBoxGUI(Clone)/OkBtn");
 		Assert.False(GameSession.Shown(Info + "OkBtn"));
 
 		ClickBack();
 		ClickBoardSlot(1);  // game friends
-		Assert.Equal(GameDataDB.StrID(852), Text(Root + "PackageBaseNewGUI(Clone)/PackageViewNewGUI(Clone)/NoItemLab"));
+		Assert.Equal(GameDataDB.StrID(852), GameSession.Text(Root + "PackageBaseNewGUI(Clone)/PackageViewNewGUI(Clone)/NoItemLab"));
 		Assert.Equal(0, Project1App.instance.FriendSys.GetGameFriendCount());
 
 		GameSession.Click(Root + "Title/BackBtn");

@@ -1,49 +1,98 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 [Collection("Game")]
 public class StoreTests
 {
-	const string Root = GameSession.Root, Bar = Root + "FunctionBarGUI(Clone)/Plane(ClippedView)/Grid/", Notify = Root + "FunctionBarNotifyGUI(Clone)";
+	const string Root = GameSession.Root;
+	const string Box = Root + "OkCancelBoxGUI(Clone)/", List = Root + "PackageBaseNewGUI(Clone)/", Goods = List + "PackageViewNewGUI(Clone)/PackageViewPlane(ClippedView)/PackageViewGrid/";
+	const int Potion = 3001;   // Item.txt; Store.txt: 101 sells one for 100 gold, 102 five for 5 gems
 
 	public StoreTests(GameSession game) { Assert.True(game.LobbyReached); }
 
-	static void Dump(string tag)
+	// The first stage's record (the GM command of the client's test menu) unlocks the store; then the function bar's
+	// store button, and the store main screen's entry that reads the given name.
+	static void OpenStore(string name)
 	{
-		Console.WriteLine("==== " + tag + " state=" + GameSession.StateName + " fn=" + UI_FunctionBar.Instance.GetNowFunction());
-		Dump(GameObject.Find("UI Root (2D)").transform, "UI Root (2D)");
+		JsonSlot_SystemCmd.SendGMCommand("/setdungeondata 101");
+		GameSession.RunFor(0.5f);
+		GameSession.OpenFunction("FunBtn_07");
+		foreach (Transform slot in GameObject.Find(Root + "BoardViewGUI(Clone)/BoardViewPlane(ClippedView)/BoardViewGrid").transform)
+			if (slot.gameObject.activeInHierarchy && slot.Find("NameLab").GetComponent<UILabel>().text == name) UICamera.Click(slot.gameObject);
+		GameSession.RunFor(0.5f);
+		Assert.Equal(name, GameSession.Text(Root + "Title/TitleLab"));
 	}
 
-	static void Dump(Transform t, string path)
+	// Taps the goods in turn, as a person reads each one's info, and keeps the one whose info reads the name ticked.
+	static void Pick(string name)
 	{
-		if (!t.gameObject.activeInHierarchy || t.name == "TitleBarGUI(Clone)" || t.name == "QuestBarGUI(Clone)" || t.name == "FunctionBarGUI(Clone)" || t.name == "DungeonMapGUI(Clone)") return;
-		UILabel label = t.GetComponent<UILabel>();
-		Console.WriteLine("ui: " + path + (label != null ? " \"" + label.text + "\"" : "") + (t.GetComponent<UIButton>() != null ? " [button]" : ""));
-		foreach (Transform child in t) Dump(child, path + "/" + child.name);
+		foreach (Transform slot in GameObject.Find(Goods + "PackageViewSlot(Clone)").transform.parent)
+		{
+			if (!slot.gameObject.activeInHierarchy) continue;
+			UICamera.Click(slot.gameObject);
+			GameSession.RunFor(0.2f);
+			if (GameSession.Text(List + "GameDataViewNewGUI(Clone)/DataViewSlot/CommonInfo/NameLab") == name) return;
+			UICamera.Click(slot.gameObject);
+			GameSession.RunFor(0.2f);
+		}
+		Assert.Fail("the store lists no " + name);
+	}
+
+	// The back button of the title bar on show (it sits under the UI root beside its screen): the list's, then the
+	// store main screen's, lead back to the map, whose unlock notices are closed.
+	static void LeaveStore()
+	{
+		GameSession.Back();
+		GameSession.Back();
+		GameSession.ToMap();
+		Assert.Equal(ENUM_Function.Map, UI_FunctionBar.Instance.GetNowFunction());
+		Assert.False(GameSession.Shown(List + "BtnGrid") || GameSession.Shown(Root + "BoardViewGUI(Clone)") || GameSession.Shown(Box + "ContentLab"), "a store screen stayed open");
 	}
 
 	[Fact]
-	public void Explore()
+	public void APotionBoughtWithGoldInTheItemStoreIsInTheBagAndTheGoldIsSpent()
 	{
-		StreamWriter w = new StreamWriter("/tmp/store-w/test.txt") { AutoFlush = true };
-		TextWriter old = Console.Out;
-		Console.SetOut(w);
-		try
-		{
-			JsonSlot_SystemCmd.SendGMCommand("/setdungeondata 101");
-			GameSession.RunFor(1);
-			Dump("start");
-			for (int i = 0; i < 10 && !(GameSession.Shown(Bar + "FunBtn_07/FunBtn_07") && !GameSession.Shown(Notify)); i++)
-			{
-				GameSession.Click(GameSession.Shown(Notify) ? Notify + "/OkBtn" : Bar + "FunBtn_01/FunBtn_01");
-				GameSession.RunFor(0.5f);
-			}
-			GameSession.Click(Bar + "FunBtn_07/FunBtn_07");
-			GameSession.RunFor(1);
-			Dump("storemain");
-		}
-		finally { Console.SetOut(old); w.Close(); }
+		RoleSystem role = Project1App.RoleSys();
+		int money = role.GetRoleData().GetBodyMoney(), potions = role.GetItemBodyCount_ByDBFID(Potion);
+		OpenStore("道具商店");
+		Pick("體力藥水x1");
+		Assert.Equal("100", GameSession.Text(List + "ExecuteBtnExtPart/MoneyCostLab"));
+
+		GameSession.Click(List + "BtnGrid/ExecuteBtn");
+		Assert.Equal("確定花費100金幣購買?", GameSession.Text(Box + "ContentLab"));
+		GameSession.Click(Box + "OkBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Box + "ContentLab") && GameSession.Text(Box + "ContentLab") == "購買體力藥水 *1 成功", 5), "the purchase was never confirmed");
+		Assert.Equal(potions + 1, role.GetItemBodyCount_ByDBFID(Potion));
+		Assert.Equal(money - 100, role.GetRoleData().GetBodyMoney());
+		Assert.Equal((money - 100).ToString(), GameSession.Text(Root + "TitleBarGUI(Clone)/CoinBtn/Label/Label"));
+		GameSession.Click(Box + "OkBtn");
+		LeaveStore();
+	}
+
+	// Gem-priced goods: the role has no gems, so the client refuses them; the title bar's gem button opens the item mall,
+	// whose payment is off (FunctionSwitch 102), so nothing can be bought there.
+	[Fact]
+	public void GoodsPricedInGemsAreRefusedAndTheItemMallIsNotAvailable()
+	{
+		RoleSystem role = Project1App.RoleSys();
+		int money = role.GetRoleData().GetBodyMoney(), potions = role.GetItemBodyCount_ByDBFID(Potion);
+		OpenStore("道具商店");
+		Pick("體力藥水x5");
+		GameSession.Click(List + "BtnGrid/ExecuteBtn");
+		Assert.Equal("幻晶石不足", GameSession.Text(Box + "ContentLab"));
+		GameSession.Click(Box + "CancelBtn");
+		LeaveStore();
+
+		GameSession.Click(Root + "TitleBarGUI(Clone)/DiamondBuyBtn");
+		GameSession.RunFor(0.5f);
+		Assert.Equal("商城", GameSession.Text(Root + "Title/TitleLab"));
+		Assert.Equal("儲值功能未開放", GameSession.Text(List + "BtnGrid/ExecuteBtn/Label"));
+		GameSession.Click(List + "BtnGrid/ExecuteBtn");
+		GameSession.RunFor(1);
+		if (GameSession.Shown(Box + "ContentLab")) GameSession.Click(Box + "OkBtn");
+		Assert.Equal(potions, role.GetItemBodyCount_ByDBFID(Potion));
+		Assert.Equal(money, role.GetRoleData().GetBodyMoney());
+		Assert.Equal(0, role.GetItemMallMoney());
+		LeaveStore();
 	}
 }

@@ -16,6 +16,9 @@ public class UIScrollView : MonoBehaviour
 
 	public UIPanel panel { get { return GetComponent<UIPanel>(); } }
 
+	// A prefab's text form links no fields: a UIScrollBar under the scroll view is its vertical scroll bar.
+	void Awake() { if (verticalScrollBar == null) verticalScrollBar = GetComponentInChildren<UIScrollBar>(); }
+
 	// Content and clip rectangles in this object's space; false when the panel does not clip or there is no content.
 	bool GetRects(out Vector2 bMin, out Vector2 bMax, out Vector2 cMin, out Vector2 cMax)
 	{

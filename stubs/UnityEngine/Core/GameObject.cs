@@ -142,13 +142,26 @@ namespace UnityEngine
 				{
 					if (go.m_Transform.m_Parent != null || go.name != rootName || !go.activeInHierarchy) continue;
 					if (cut < 0) return go;
-					Transform t = go.m_Transform.Find(path.Substring(cut + 1));
-					if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+					Transform t = FindActive(go.m_Transform, path.Substring(cut + 1).Split('/'), 0);
+					if (t != null) return t.gameObject;
 				}
 				return null;
 			}
 			foreach (GameObject go in EngineLoop.SceneObjects())
 				if (go.name == name && go.activeInHierarchy) return go;
+			return null;
+		}
+
+		// Only active objects are found, so among children of the same name the path goes on through the active one.
+		static Transform FindActive(Transform t, string[] parts, int i)
+		{
+			if (i == parts.Length) return t;
+			foreach (Transform c in t.m_Children)
+			{
+				if (c.name != parts[i] || !c.gameObject.activeSelf) continue;
+				Transform found = FindActive(c, parts, i + 1);
+				if (found != null) return found;
+			}
 			return null;
 		}
 
