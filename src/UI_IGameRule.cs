@@ -29,7 +29,7 @@ public  class UI_IGameRule:NGUIChild
         base.Initialize();
 
         //按鈕
-        NGUICustomTools.SetButton(m_BaseGUI, "OkBtn", OnOkBtn_Click, null, 0, "sound002");
+        NGUICustomTools.SetButton(m_BaseGUI, "OkBtn", OnOkBtn_Click, null, SOUND_TYPE.Button);
 
         //標題
         InitTitle();

@@ -95,6 +95,14 @@ namespace GameFramework
 		/// <summary>
 		/// As SetButton, for a button that still works while the buttons are locked.
 		/// </summary>
+		/// <summary>
+		/// SOUND_TYPE.Button is the click sound every other button names: sound002.
+		/// </summary>
+		public static NGUIButton SetButton(this GameObject parent, string name, NGUIEventCallBack onClick, object userData, SOUND_TYPE sound)
+		{
+			return SetButton(parent, name, onClick, userData, 0, "sound002");
+		}
+
 		public static NGUIButton SetButton_withIgnoreLock(GameObject parent, string name, NGUIEventCallBack onClick = null, object userData = null, int textID = 0, string SoundKey = "")
 		{
 			NGUIButton button = SetButton(parent, name, onClick, userData, textID, SoundKey);

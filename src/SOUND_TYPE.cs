@@ -1,0 +1,7 @@
+/// <summary>
+/// 按鈕音效的種類
+/// </summary>
+public enum SOUND_TYPE
+{
+	Button
+}
