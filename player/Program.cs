@@ -104,6 +104,15 @@ public static class Program
 			if (go != null) UICamera.Click(go);
 			else Console.WriteLine("click: no active object " + args);
 			break;
+		case "drag":
+			// The last two arguments are the drag's delta; the rest is the path.
+			string[] d = args.Split(' ');
+			GameObject dragged = d.Length >= 3 ? Find(string.Join(" ", d, 0, d.Length - 2)) : null;
+			if (dragged != null && float.TryParse(d[d.Length - 2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float dx)
+				&& float.TryParse(d[d.Length - 1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float dy))
+				UICamera.Drag(dragged, new Vector2(dx, dy));
+			else Console.WriteLine("drag: no active object or no delta in " + args);
+			break;
 		case "type":
 			// The path is the shortest leading part of the arguments that names an active UIInput; the rest is the text.
 			UIInput input = null;
@@ -118,7 +127,7 @@ public static class Program
 			if (input != null) { input.text = text; input.Submit(); }
 			else Console.WriteLine("type: no active UIInput at the start of " + args);
 			break;
-		default: Console.WriteLine("commands: click <path> | type <path> <text> | key <KeyCode> | wait <seconds> | ui | quit"); break;
+		default: Console.WriteLine("commands: click <path> | drag <path> <dx> <dy> | type <path> <text> | key <KeyCode> | wait <seconds> | ui | quit"); break;
 		}
 		return true;
 	}

@@ -49,6 +49,7 @@ public partial class GameServer
 		public SortedDictionary<int, Dungeon> Dungeons = new SortedDictionary<int, Dungeon>();
 		public SortedDictionary<int, Quest> Quests = new SortedDictionary<int, Quest>();
 		public SortedDictionary<int, int> Settings = new SortedDictionary<int, int>();
+		public DateTime[] FreeLotto = new DateTime[4];   // when each lotto's free draw comes back, by ENUM_ColdDownType
 		public HashSet<string> Friends = new HashSet<string>(), Applies = new HashSet<string>(), GiftsSent = new HashSet<string>(), GiftsIn = new HashSet<string>(), Claimed = new HashSet<string>();
 	}
 	class Conn { public TcpClient Tcp; public Stream S; public bool Policy, Chat; public Account Acc; public Role Role; }
@@ -323,6 +324,8 @@ public partial class GameServer
 			Run run = role.Run;
 			if (run == null || run.Done || !run.Mobs.Remove(I(r, "GameObjID"))) return;
 			run.Kills++;
+			// The dungeon's score is its kills; no combo is kept.
+			if (run.Target == null) Send(c, ENUM_JSONPG_StoC_DungeonScore_KillMob, new { MobGameObjID = I(r, "GameObjID"), ComboRate = 0, ComboCount = 0, DungeonScore = run.Kills });
 			if (run.Mobs.Count == 0) FinishDungeon(c, role, true);
 		});
 		On(ENUM_JSONPG_CtoS_StoryMode_PlayerDead, (c, role, r) => { if (role.Run != null && role.Run.Target != null && !role.Run.Done) FinishDungeon(c, role, false); });
@@ -476,14 +479,15 @@ public partial class GameServer
 			SyncCard(c, role, I(r, "TargetCardPos"), false);
 		});
 
-		// ---- lotto: the drawn ids are random, the server has no drop tables ----
+		// ---- lotto: the drawn ids are rows of the stone or pet table picked at random ----
 		On(ENUM_JSONPG_CtoS_WeaponCardLotto, (c, role, r) =>
 		{
 			List<int> ids = new List<int>();
-			for (int i = 0; i < Math.Max(1, I(r, "LottoCount")) && role.Cards.Count < MaxBag; i++)
+			int[] stones = LottoPaid(c, role, r, false) ? Rows("WeaponCard").Select(n => I(n, "GUID")).ToArray() : new int[0];
+			for (int i = 0; stones.Length > 0 && i < Math.Max(1, I(r, "LottoCount")) && role.Cards.Count < MaxBag; i++)
 			{
 				int pos = FreePos(role.Cards);
-				role.Cards[pos] = new Card { Id = m_Rand.Next(1, 21), Serial = m_NextId++, Created = Now() };
+				role.Cards[pos] = new Card { Id = stones[m_Rand.Next(stones.Length)], Serial = m_NextId++, Created = Now() };
 				ids.Add(role.Cards[pos].Id);
 				SyncCard(c, role, pos, true);
 			}
@@ -492,10 +496,11 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoS_PetLotto, (c, role, r) =>
 		{
 			List<int> ids = new List<int>();
-			for (int i = 0; i < Math.Max(1, I(r, "LottoCount")) && role.Pets.Count < MaxBag; i++)
+			int[] pets = LottoPaid(c, role, r, true) ? Rows("Pet").Select(n => I(n, "GUID")).ToArray() : new int[0];
+			for (int i = 0; pets.Length > 0 && i < Math.Max(1, I(r, "LottoCount")) && role.Pets.Count < MaxBag; i++)
 			{
 				int pos = FreePos(role.Pets);
-				role.Pets[pos] = new Pet { Id = m_Rand.Next(1, 21) };
+				role.Pets[pos] = new Pet { Id = pets[m_Rand.Next(pets.Length)] };
 				ids.Add(role.Pets[pos].Id);
 				Send(c, ENUM_JSONPG_StoC_AddNewPet, new { PetID = role.Pets[pos].Id, emType = 6, FromID = 0 });  // ENUM_PetLogType.Lotto
 				SyncPet(c, role, pos, Own);
@@ -675,6 +680,28 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoChS_SetFriendTalk, (c, role, r) => role.Talk = S(r, "strTalk"));
 	}
 
+	// A lotto draw's payment. A free single draw (bFree) is taken when the lotto's free time has come (ENUM_ColdDownType by lotto
+	// and money) and sets the next one (VIPSetting.txt Lotto_FreeTime at the role's VIP level 0); else the draw costs the client's
+	// Lotto_Cost row (VIPSetting.txt: 1-2 stone by fame, 3-4 stone by gems, 5-6 pet by fame, 7-8 pet by gems, one draw then ten)
+	// in fame or gems, and a role here has neither (SyncRole sends 0), so a draw that costs anything is refused.
+	bool LottoPaid(Conn c, Role role, JsonNode r, bool pet)
+	{
+		bool fame = I(r, "emMoneyType") == 4, one = I(r, "LottoCount") == 1;  // ENUM_MoneyType.Fame
+		int type = (pet ? 2 : 0) + (fame ? 1 : 0);
+		if (I(r, "bFree") == 1 && one && role.FreeLotto[type] <= DateTime.UtcNow)
+		{
+			role.FreeLotto[type] = DateTime.UtcNow.AddSeconds(I(Row("VIPSetting", 301) ?? new JsonObject(), "VIP0"));
+			SyncColdDown(c, role, type);
+			return true;
+		}
+		return I(Row("VIPSetting", 302) ?? new JsonObject(), "VIP" + ((pet ? 4 : 0) + (fame ? 0 : 2) + (one ? 1 : 2))) <= 0;
+	}
+
+	void SyncColdDown(Conn c, Role role, int type)
+	{
+		Send(c, ENUM_JSONPG_StoC_RoleSyncColdDown, new { Pos = type, emType = type, DeadlineTime = (int)Math.Max(0, Math.Ceiling((role.FreeLotto[type] - DateTime.UtcNow).TotalSeconds)), ParamID = 0 });
+	}
+
 	static bool Claim(Role role, string kind, int id) { return role.Claimed.Add(kind + " " + id); }
 
 	void GMCommand(Conn c, Role role, string cmd)
@@ -737,6 +764,7 @@ public partial class GameServer
 			foreach (int pos in role.Cards.Keys) SyncCard(c, role, pos, false);
 			foreach (int id in role.Dungeons.Keys) SyncDungeon(c, role, id);
 			foreach (int pos in role.Quests.Keys) SyncQuest(c, role, pos);
+			for (int t = 0; t < role.FreeLotto.Length; t++) SyncColdDown(c, role, t);
 			int size = role.Settings.Count == 0 ? 0 : role.Settings.Keys.Max() + 1;
 			Send(c, ENUM_JSONPG_StoC_RoleSync_ClientSetting, new { ClientSetting = Enumerable.Range(0, size).Select(i => role.Settings.GetValueOrDefault(i)).ToArray() });
 		}
@@ -819,10 +847,12 @@ public partial class GameServer
 	}
 
 	// A row of the game's data tables (Resources/Assetbundles/DBF/<table>.txt, one JSON row a line) by its GUID; null if none.
-	JsonNode Row(string table, int guid)
+	JsonNode Row(string table, int guid) { return Rows(table).FirstOrDefault(n => I(n, "GUID") == guid); }
+
+	IEnumerable<JsonNode> Rows(string table)
 	{
 		string path = Path.Combine(m_Dbf, table + ".txt");
-		return File.Exists(path) ? File.ReadLines(path).Where(l => l.Trim().Length > 0).Select(l => JsonNode.Parse(l)).FirstOrDefault(n => I(n, "GUID") == guid) : null;
+		return File.Exists(path) ? File.ReadLines(path).Where(l => l.Trim().Length > 0).Select(l => JsonNode.Parse(l)) : Enumerable.Empty<JsonNode>();
 	}
 
 	// Count of the item goes onto a stack of it that has room under its MaxHeap (Item.txt), else into a free bag slot.
@@ -886,8 +916,8 @@ public partial class GameServer
 
 	/// <summary>
 	/// A dungeon, or a PVP fight against target, starts: its map, the opponent's data, then the data-finished mark.
-	/// The client fights the mobs the server deploys and the dungeon ends when the last is reported dead; this server
-	/// deploys none, so a story dungeon is cleared once the client has had time to load its map (EmptyDungeonMs).
+	/// The client fights the mobs the server deploys and the dungeon ends when the last is reported dead; a story dungeon
+	/// with none deployed is cleared once the client has had time to load its map (EmptyDungeonMs).
 	/// </summary>
 	void EnterDungeon(Conn c, Role role, int dungeon, Role target, int pvpType)
 	{
@@ -908,6 +938,21 @@ public partial class GameServer
 			Send(c, ENUM_JSONPG_StoC_SetPVPDungeonTime, new { PVPTime = PVPSeconds, emPVPType = pvpType });
 			if (pvpType != 1)
 				System.Threading.Tasks.Task.Delay(PVPSeconds * 1000).ContinueWith(t => { lock (this) if (role.Run == run && !run.Done) FinishDungeon(c, role, false); });
+		}
+		else
+		{
+			// A story dungeon's mobs: the Mob_0..Mob_4 of its deploy rows (Dungeon.txt MobDeployID1..5, DungeonDeploy.txt), a stage a row.
+			JsonNode d = Row("Dungeon", dungeon) ?? new JsonObject();
+			for (int i = 1; i <= 5 && I(d, "MobDeployID" + i) > 0; i++)
+			{
+				JsonNode deploy = Row("DungeonDeploy", I(d, "MobDeployID" + i));
+				for (int m = 0; deploy != null && m < 5; m++)
+					if (I(deploy, "Mob_" + m) > 0)
+					{
+						run.Mobs.Add(m_NextId);
+						Send(c, ENUM_JSONPG_StoC_DungeonMobData, new { StageID = i - 1, DeployDBFID = I(deploy, "GUID"), GameObjID = m_NextId++, MobDBFID = I(deploy, "Mob_" + m), bBoss = 0 });
+					}
+			}
 		}
 		Send(c, ENUM_JSONPG_StoC_StoryModeDataFinish);
 		if (target == null && run.Mobs.Count == 0)

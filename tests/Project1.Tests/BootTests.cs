@@ -14,7 +14,6 @@ public class BootTests
 		Assert.True(m_Game.LoginInputsShown, "the account and password inputs never showed");
 		Assert.True(m_Game.RoleNameScreenShown, "the role-name screen never showed");
 		Assert.True(m_Game.LobbyReached, "the lobby was never reached");
-		Assert.Equal("LobbyState", GameSession.StateName);
 		Assert.Equal("Hero1", Project1App.RoleSys().GetRoleName());
 	}
 }

@@ -18,6 +18,14 @@ public class GameSession : IDisposable
 	{
 		Environment.SetEnvironmentVariable("PROJECT1_DATA", m_Data);
 		m_Server = GameServer.Start(Path.Combine(Path.GetDirectoryName(Application.dataPath), "Resources", "Project1Config.xml"));
+		// Tests of other collections may have filled the tables' static caches: cleared as the game clears them before it
+		// loads again (Project1App.ChangeLanguage).
+		S_LevelUp_Tmp.ClearStaitcData();
+		S_PetLevelUp_Tmp.ClearStaitcData();
+		S_PetBook_Tmp.ClearStaitcData();
+		S_WeaponCardBook_Tmp.ClearStaitcData();
+		S_Quest_Tmp.ClearStaitcData();
+		S_AvatarCombine_Tmp.ClearStaitcData();
 		Program.RegisterScenes();
 		EngineLoop.LoadScene("Start");
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -56,8 +57,9 @@ public class ItemTests
 	public void AStoneFromTheStoneBagIsSetInTheWeaponsFirstHole()
 	{
 		GiveBow();
+		int stones = Project1App.RoleSys().GetWeaponCardDatas().Count(c => c.iCardDBFID == Stone);
 		JsonSlot_SystemCmd.SendGMCommand("/givestone " + Stone);
-		Assert.True(GameSession.RunUntil(() => Project1App.RoleSys().GetWeaponCardDatas().Exists(c => c.iCardDBFID == Stone), 5), "the server's stone never reached the role");
+		Assert.True(GameSession.RunUntil(() => Project1App.RoleSys().GetWeaponCardDatas().Count(c => c.iCardDBFID == Stone) > stones, 5), "the server's stone never reached the role");
 
 		// Stones: set a stone on a weapon, pick the bow, its first hole, then the stone, and confirm.
 		GameSession.OpenFunction("FunBtn_03");
@@ -74,7 +76,7 @@ public class ItemTests
 		GameSession.Click(Root + "StoneCheckBoxGUI(Clone)/OkBtn");
 
 		Assert.True(GameSession.RunUntil(() => Project1App.RoleSys().GetItemBodyDatas().Exists(x => !x.IsEmpty() && x.sCardData.Count > 0 && x.sCardData[0].iCardDBFID == Stone), 5), "the stone was not set in the weapon");
-		Assert.False(Project1App.RoleSys().GetWeaponCardDatas().Exists(c => c.iCardDBFID == Stone), "the stone stayed in the stone bag");
+		Assert.Equal(stones, Project1App.RoleSys().GetWeaponCardDatas().Count(c => c.iCardDBFID == Stone));
 		GameSession.RunFor(0.5f);
 		Assert.Contains("火之石", GameSession.Text(Root + "PackageBaseGUI(Clone)/PackageViewGUI(Clone)/" + Slot + "/Common/NameLab"));
 

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UICamera: no touch input; Click delivers a person's click the way a touch does.
+// Stand-in for NGUI's UICamera: no touch input; Click and Drag deliver a person's click and drag the way a touch does.
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
@@ -12,5 +12,14 @@ public class UICamera : MonoBehaviour
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+	}
+
+	// Press, one drag by delta, release: a touch that moves over the object (no click follows a drag).
+	public static void Drag(GameObject go, Vector2 delta)
+	{
+		if (go == null || !go.activeInHierarchy) return;
+		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIScrollView: moves its panel over the content along one axis; no drag input, so the drag events never fire.
+// Stand-in for NGUI's UIScrollView: moves its panel over the content along one axis; a touch dragged on it (UICamera.Drag) moves it and raises the drag events.
 using System;
 using UnityEngine;
 
@@ -15,6 +15,25 @@ public class UIScrollView : MonoBehaviour
 	public Action onPressDown;
 
 	public UIPanel panel { get { return GetComponent<UIPanel>(); } }
+
+	bool m_Dragged;
+
+	// A disabled scroll view takes no drag.
+	void OnPress(bool pressed)
+	{
+		if (!enabled) return;
+		if (pressed) { m_Dragged = false; if (onPressDown != null) onPressDown(); }
+		else if (m_Dragged) { m_Dragged = false; if (onDragFinished != null) onDragFinished(); }
+	}
+
+	// The content follows the touch along the view's axis.
+	void OnDrag(Vector2 delta)
+	{
+		if (!enabled) return;
+		m_Dragged = true;
+		MoveRelative(movement == Movement.Horizontal ? new Vector3(delta.x, 0f, 0f) : new Vector3(0f, delta.y, 0f));
+		if (onDraging != null) onDraging(delta);
+	}
 
 	// A prefab's text form links no fields: a UIScrollBar under the scroll view is its vertical scroll bar.
 	void Awake() { if (verticalScrollBar == null) verticalScrollBar = GetComponentInChildren<UIScrollBar>(); }

@@ -1,4 +1,5 @@
-// Unity engine stand-in (core): builds a prefab template from its plain text form: "Name: Comp1, Comp2" a line, indentation (tab or 2 spaces) for children.
+// Unity engine stand-in (core): builds a prefab template from its plain text form: "Name: Comp1, Comp2" a line, indentation (tab or 2 spaces) for children;
+// "Animation(clip1, clip2)" gives the Animation its clips by name (1 s each, the first is the default clip).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -42,14 +43,21 @@ namespace UnityEngine
 				if (levels.Count > level) levels.RemoveRange(level, levels.Count - level);
 				levels.Add(go);
 				if (colon < 0) continue;
-				foreach (string part in line.Substring(colon + 1).Split(','))
+				foreach (System.Text.RegularExpressions.Match part in System.Text.RegularExpressions.Regex.Matches(line.Substring(colon + 1), @"([^,(]+)(?:\(([^)]*)\))?"))
 				{
-					string typeName = part.Trim();
+					string typeName = part.Groups[1].Value.Trim();
 					if (typeName.Length == 0) continue;
 					Type t = FindType(typeName);
 					if (t == null) Debug.LogError(file + ": no component type '" + typeName + "'");
 					else if (t == typeof(Transform)) continue;
-					else go.AddComponent(t);
+					else if (go.AddComponent(t) is Animation anim)
+						foreach (string clip in part.Groups[2].Value.Split(','))
+							if (clip.Trim().Length > 0)
+							{
+								AnimationClip c = new AnimationClip { name = clip.Trim(), length = 1f };
+								if (anim.clip == null) anim.clip = c;
+								else anim.AddClip(c, c.name);
+							}
 				}
 			}
 			return root;

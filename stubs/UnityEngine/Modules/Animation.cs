@@ -12,6 +12,8 @@ namespace UnityEngine
 		public WrapMode wrapMode;
 	}
 
+	// Serializable so that a copied Animation gets its own states.
+	[System.Serializable]
 	public sealed class AnimationState
 	{
 		List<Transform> m_Mixing = new List<Transform>();

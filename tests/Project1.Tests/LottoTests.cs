@@ -1,0 +1,54 @@
+using UnityEngine;
+using Xunit;
+
+[Collection("Game")]
+public class LottoTests
+{
+	const string Root = GameSession.Root, Board = Root + "BoardViewGUI(Clone)/BoardViewPlane(ClippedView)/BoardViewGrid/", Result = Root + "StoneLottoResultGUI(Clone)/";
+
+	public LottoTests(GameSession game) { Assert.True(game.LobbyReached); }
+
+	// The board's n-th entry on show.
+	static void ClickEntry(int n)
+	{
+		int i = 0;
+		foreach (Transform slot in GameObject.Find(Board.TrimEnd('/')).transform)
+			if (slot.gameObject.activeInHierarchy && i++ == n) { UICamera.Click(slot.gameObject); break; }
+		GameSession.RunFor(0.5f);
+	}
+
+	// The role has no fame or gems, so it draws the stone lotto by fame for free (once a day): the lotto's first entry, the single
+	// draw, then the stone dragged on the perform screen; the drawn stone is shown, then listed, and it is in the stone bag.
+	[Fact]
+	public void TheFreeStoneDrawGivesAStoneAndStartsTheNextFreeTime()
+	{
+		RoleSystem role = Project1App.RoleSys();
+		int stones = role.GetWeaponCardDatas().Count;
+		JsonSlot_SystemCmd.SendGMCommand("/setdungeondata 101");
+		GameSession.OpenFunction("FunBtn_06");
+		ClickEntry(0);
+		Assert.Equal("免費祈願", GameSession.Text(Board + "BoardViewSlot(Clone)/TitleLab"));
+		ClickEntry(0);
+
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "StoneLottoPerformGUI(Clone)/DropStone(ClippedView)"), 5), "the perform screen did not show");
+		UICamera.Drag(GameObject.Find(Root + "StoneLottoPerformGUI(Clone)/DropStone(ClippedView)"), new Vector2(0, 200));
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Result + "Infos/StoneNameLab") && GameSession.Text(Result + "Infos/StoneNameLab").Length > 0, 30), "no drawn stone was shown");
+		Assert.Contains("火之石", GameSession.Text(Result + "Infos/StoneNameLab"));
+		Assert.Equal(stones + 1, role.GetWeaponCardDatas().Count);
+		Assert.Contains(role.GetWeaponCardDatas(), c => c.iCardDBFID == 501);
+
+		GameSession.Click(Result + "NextBtn");
+		GameSession.RunFor(0.5f);
+		Assert.Contains("火之石", GameSession.Text(Root + "PackageBaseGUI(Clone)/GameDataViewGUI(Clone)/DataViewSlot/CommonInfo/NameLab"));
+		GameSession.Click(Root + "PackageBaseGUI(Clone)/Title/BackBtn");
+		GameSession.RunFor(0.5f);
+		ClickEntry(0);
+		Assert.StartsWith("免費祈願倒數0:23:59:", GameSession.Text(Board + "BoardViewSlot(Clone)/TitleLab"));   // the next free draw is a day later
+
+		GameSession.Back();
+		GameSession.Back();
+		GameSession.ToMap("FunBtn_06");
+		Assert.False(GameSession.Shown(Root + "StoneLottoPerformGUI(Clone)") || GameSession.Shown(Result) || GameSession.Shown(Root + "BoardViewGUI(Clone)"), "a lotto screen stayed open");
+		Assert.True(GameSession.Shown(Root + "DungeonMapGUI(Clone)"), "the map did not come back");
+	}
+}
