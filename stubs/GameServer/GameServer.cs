@@ -23,7 +23,7 @@ public partial class GameServer
 	const int MaxRoles = 4, MaxBag = 100;
 	const int NewRoleAP = 60, NewRoleMoney = 1000;   // enough for the client's own checks before a dungeon or a shop
 	const int EmptyDungeonMs = 1000;   // how long after entering a dungeon with nothing deployed it is cleared
-	const int PVPSeconds = 30, PetPVPEndMs = 8000;    // a PVP fight's time limit (a role fight still on then is lost); the pause before a finished pet fight returns to the lobby
+	const int PVPSeconds = 180, PetPVPEndMs = 8000;   // a PVP fight's time limit (a role fight still on then is lost); the pause before a finished pet fight returns to the lobby
 	const int PVPArena = 9001, PetPVPArena = 9002;    // the dungeons (Dungeon.txt) a role fight and a pet fight are played in
 	const int FriendIDBase = 100000000;               // the code players type to find a friend has nine digits: this plus the role id
 	static readonly byte[] End = { 0x0A, 0x00 };

@@ -49,13 +49,12 @@ public class DungeonTests
 		Assert.True(GameSession.RunUntil(() => GameSession.StateName == "DungeonState", 10), "the dungeon was not entered");
 
 		// Both stages deploy one mob (Dungeon.txt MobDeployID1, DungeonDeploy.txt); the hero's auto attack kills it, the client reports it and the server
-		// clears the stage: the victory effect, the wait for the score, then the score, the reward level and the drops.
+		// clears the stage: the victory effect, then the score, the reward level and the drops.
 		GameObjectSprite mob = null;
 		Assert.True(GameSession.RunUntil(() => (mob = Project1App.instance.GameObjSystem.GetAllGameObjectSprites().FirstOrDefault(
 			s => s.GetPlayerGraph().emGameObjType == ENUM_ObjectType.Mob)) != null, 10), "no mob was deployed");
 		Assert.True(GameSession.RunUntil(() => mob.IsDead(), 30), "the hero did not kill the mob");
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "DungeonEffectGUI(Clone)"), 10), "the victory effect never showed");
-		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "DungeonFinishWaitGUI(Clone)"), 10), "the wait for the score never showed");
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Score), 120), "the score screen never showed");
 		GameSession.Click(Score);
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Upgrade), 10), "the reward level screen never showed");

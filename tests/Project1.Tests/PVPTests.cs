@@ -1,5 +1,4 @@
-using System;
-using System.Threading;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -7,6 +6,7 @@ using Xunit;
 public class PVPTests
 {
 	const string Root = GameSession.Root, Notify = Root + "FunctionBarNotifyGUI(Clone)/OkBtn", PVPBtn = Root + "DungeonMapGUI(Clone)/PVPBtn";
+	const int Bow = 2001;   // Weapon.txt
 	const string Board = Root + "BoardViewGUI(Clone)/", Slot = Board + "BoardViewPlane(ClippedView)/BoardViewGrid/BoardViewSlot(Clone)", Box = Root + "OkCancelBoxGUI(Clone)/";
 
 	public PVPTests(GameSession game) { Assert.True(game.LobbyReached); }
@@ -15,21 +15,23 @@ public class PVPTests
 
 	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
-	// Frames at the game's pace, for what the server times by the clock.
-	static bool RunUntilInRealTime(Func<bool> done, float seconds)
-	{
-		for (float t = 0; t < seconds; t += 1f / 30) { if (GameSession.RunUntil(done, 1f / 30)) return true; Thread.Sleep(33); }
-		return false;
-	}
-
 	[Fact]
-	public void APracticeFightAgainstTheRolesOwnCopyIsLostAtTheTimeLimitAndTheArenaReturnsToTheMap()
+	public void APracticeFightAgainstTheRolesOwnCopyIsWonAndTheArenaReturnsToTheMap()
 	{
-		// The arena opens with the first stage (FunctionSwitch PVPMain); without it cleared, the client's test-menu GM command records it.
+		// The arena opens with the first stage (FunctionSwitch PVPMain) and the hero fights armed: where this run has neither yet,
+		// the client's test-menu GM commands record the stage and give a bow, and the client's equip request puts it on.
+		RoleSystem role = Project1App.RoleSys();
 		if (!UI_FunctionBar.CheckGameFunctionOpen("PVPMain"))
 		{
 			JsonSlot_SystemCmd.SendGMCommand("/setdungeondata 101");
 			Assert.True(GameSession.RunUntil(() => UI_FunctionBar.CheckGameFunctionOpen("PVPMain"), 5));
+		}
+		if (role.GetNowHeroData().GeWeaponItem() == null)
+		{
+			if (role.GetItemBodyCount_ByDBFID(Bow) == 0) JsonSlot_SystemCmd.SendGMCommand("/giveitem " + Bow);
+			Assert.True(GameSession.RunUntil(() => role.GetItemBodyCount_ByDBFID(Bow) > 0, 5));
+			JsonSlot_Equip.EquipItem(role.GetNowHeroID(), role.GetItemBodyDatas().Find(i => i.iItemDBFID == Bow).ItemPos, false);
+			Assert.True(GameSession.RunUntil(() => role.GetNowHeroData().GeWeaponItem() != null, 5));
 		}
 		CloseNotices();
 		GameSession.Click(Root + "FunctionBarGUI(Clone)/Plane(ClippedView)/Grid/FunBtn_01/FunBtn_01");
@@ -53,9 +55,12 @@ public class PVPTests
 		GameSession.Click(Box + "OkBtn");
 		Assert.True(GameSession.RunUntil(() => GameSession.StateName == "DungeonState" && Project1App.instance.DungeonSystem.IsPVPMode(), 10), "the arena was not entered");
 
-		// The copy is not beaten within the server's time limit: the server ends the fight lost, the client plays the defeat and says so.
-		Assert.True(RunUntilInRealTime(() => GameSession.Shown(Box + "ContentLab") && Text(Box + "ContentLab") == GameDataDB.StrID(649), 60), "no defeat notice");
-		GameSession.Click(Box + "OkBtn");
+		// The copy's two heroes (the server sends the role's own heroes and gear as the opponent) fall to the hero's auto attack;
+		// the client reports each, the server ends the fight won: the victory, the wait, then the score.
+		Assert.True(GameSession.RunUntil(() => Project1App.instance.GameObjSystem.GetAllGameObjectSprites().Count(s => s.GetPlayerGraph().emGameObjType == ENUM_ObjectType.PVPTargetHero) == 2, 10), "the opponent's heroes did not come");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "DungeonScoreGUI(Clone)/Page1/PressHereBtn"), 60), "the fight was not won");
+		Assert.True(Project1App.instance.GameObjSystem.GetAllGameObjectSprites().Where(s => s.GetPlayerGraph().emGameObjType == ENUM_ObjectType.PVPTargetHero).All(s => s.IsDead()));
+		GameSession.Click(Root + "DungeonScoreGUI(Clone)/Page1/PressHereBtn");
 		Assert.True(GameSession.RunUntil(() => GameSession.StateName == "LobbyState", 30), "the lobby did not come back");
 
 		// Back from the arena the lobby opens the challenge screen; its back buttons lead through the boards to the map.
@@ -66,7 +71,7 @@ public class PVPTests
 			GameSession.RunFor(0.5f);
 		}
 		Assert.True(GameSession.Shown(PVPBtn), "the map did not come back");
-		foreach (string screen in new[] { "PVPChallengeGUI", "PVPTargetGUI", "BoardViewGUI", "DungeonEnterGUI", "DungeonStateGUI", "OkCancelBoxGUI" })
+		foreach (string screen in new[] { "PVPChallengeGUI", "PVPTargetGUI", "BoardViewGUI", "DungeonEnterGUI", "DungeonStateGUI", "DungeonScoreGUI", "OkCancelBoxGUI" })
 			Assert.False(GameSession.Shown(Root + screen + "(Clone)"), screen + " stayed open");
 	}
 }
