@@ -266,7 +266,13 @@ public partial class GameServer
 			int result = name.Length == 0 ? 5 : Roles().Any(x => x.Name == name) ? 3 : c.Acc.Roles.Count >= MaxRoles ? 4 : Ok;  // RoleParamError, RoleNameExist, RoleFull
 			Send(c, ENUM_JSONPG_StoC_CreateRoleResult, new { CreateRoleResult = result });
 			if (result != Ok) return;
-			c.Acc.Roles.Add(new Role { Id = m_NextId++, Name = name, Acc = c.Acc });
+			Role created = new Role { Id = m_NextId++, Name = name, Acc = c.Acc };
+			c.Acc.Roles.Add(created);
+			// The client enters no dungeon with an empty hand, and nothing it can reach gives a first weapon: the new role's hero
+			// holds the lowest-level weapon of its kind (Hero.txt WeaponType, Weapon.txt).
+			JsonNode hero = Row("Hero", created.Hero);
+			JsonNode weapon = hero == null ? null : Rows("Weapon").Where(w => I(w, "emWeaponType") == I(hero, "WeaponType")).OrderBy(w => I(w, "EquipLv")).FirstOrDefault();
+			if (weapon != null) created.Items[0] = new Item { Id = I(weapon, "GUID"), Hero = created.Hero, Serial = m_NextId++, Created = Now() };
 			// The client logs in with the first role once it holds as many role entries as RoleSize says.
 			Send(c, ENUM_JSONPG_StoC_UpdateAccountData, new { AccountID = c.Acc.Id, MaxRoleCount = MaxRoles, RoleSize = c.Acc.Roles.Count });
 			foreach (Role role in c.Acc.Roles) Send(c, ENUM_JSONPG_StoC_RoleSampleData, new { role.WorldID, RoleDBID = role.Id, RoleName = role.Name });
