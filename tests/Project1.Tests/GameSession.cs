@@ -101,6 +101,14 @@ public class GameSession : IDisposable
 		RunFor(0.5f);
 	}
 
+	// A board screen lists its entries as copies of one slot (one name): the shown one whose name reads name.
+	public static GameObject BoardSlot(string name)
+	{
+		foreach (Transform slot in GameObject.Find(Root + "BoardViewGUI(Clone)/BoardViewPlane(ClippedView)/BoardViewGrid").transform)
+			if (slot.gameObject.activeInHierarchy && slot.Find("NameLab").GetComponent<UILabel>().text == name) return slot.gameObject;
+		return null;
+	}
+
 	// The back button of the title bar on show, which sits beside its screen under the UI root.
 	public static void Back()
 	{

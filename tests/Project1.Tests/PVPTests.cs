@@ -1,4 +1,8 @@
+using System.IO;
 using System.Linq;
+using System.Net.Sockets;
+using System.Text;
+using System.Xml;
 using UnityEngine;
 using Xunit;
 
@@ -15,8 +19,8 @@ public class PVPTests
 
 	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
-	[Fact]
-	public void APracticeFightAgainstTheRolesOwnCopyIsWonAndTheArenaReturnsToTheMap()
+	// The arena's board on show, with the hero armed.
+	static void ToArenaBoard()
 	{
 		// The arena opens with the first stage (FunctionSwitch PVPMain) and the hero fights armed: where this run has neither yet,
 		// the client's test-menu GM commands record the stage and give a bow, and the client's equip request puts it on.
@@ -40,10 +44,31 @@ public class PVPTests
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(PVPBtn), 5), "the map did not open");
 		CloseNotices();
 
-		// The arena's board: its first entry is the role battle, whose first entry is practice against the role's own copy.
+		// The arena's board: its first entry is the role battle.
 		GameSession.Click(PVPBtn);
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Slot), 5), "the arena's board did not open");
 		GameSession.Click(Slot);
+	}
+
+	// Back from the arena the lobby opens the challenge screen; its back buttons lead through the boards to the map.
+	static void BackToMap()
+	{
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "PVPChallengeGUI(Clone)"), 20), "the challenge screen did not open after the fight");
+		for (int i = 0; i < 5 && !GameSession.Shown(PVPBtn); i++)
+		{
+			GameSession.Click(GameSession.Shown(Board + "Title(Clone)(Clone)/BackBtn") ? Board + "Title(Clone)(Clone)/BackBtn" : Root + "Title(Clone)(Clone)/BackBtn");
+			GameSession.RunFor(0.5f);
+		}
+		Assert.True(GameSession.Shown(PVPBtn), "the map did not come back");
+		foreach (string screen in new[] { "PVPChallengeGUI", "PVPTargetGUI", "BoardViewGUI", "DungeonEnterGUI", "DungeonStateGUI", "DungeonScoreGUI", "OkCancelBoxGUI" })
+			Assert.False(GameSession.Shown(Root + screen + "(Clone)"), screen + " stayed open");
+	}
+
+	[Fact]
+	public void APracticeFightAgainstTheRolesOwnCopyIsWonAndTheArenaReturnsToTheMap()
+	{
+		// The role battle's first entry is practice against the role's own copy.
+		ToArenaBoard();
 		GameSession.RunFor(0.5f);
 		GameSession.Click(Slot);
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "PVPTargetGUI(Clone)/FuncBtn"), 5), "the practice opponent did not show");
@@ -63,15 +88,50 @@ public class PVPTests
 		GameSession.Click(Root + "DungeonScoreGUI(Clone)/Page1/PressHereBtn");
 		Assert.True(GameSession.RunUntil(() => GameSession.StateName == "LobbyState", 30), "the lobby did not come back");
 
-		// Back from the arena the lobby opens the challenge screen; its back buttons lead through the boards to the map.
-		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "PVPChallengeGUI(Clone)"), 20), "the challenge screen did not open after the fight");
-		for (int i = 0; i < 5 && !GameSession.Shown(PVPBtn); i++)
+		BackToMap();
+	}
+
+	[Fact]
+	public void ARankedChallengeAgainstAnotherPlayerIsWonAndCountsOneOfTheDaysChallenges()
+	{
+		// Another person signs up and makes a role, over the game server's own connection, so the ladder holds a rival.
+		string cfg = Path.Combine(Path.GetDirectoryName(Application.dataPath), "Resources", "Project1Config.xml");
+		XmlDocument doc = new XmlDocument();
+		doc.Load(cfg);
+		using (TcpClient rival = new TcpClient("127.0.0.1", int.Parse(doc.DocumentElement["GameServer"].GetAttribute("Port"))))
 		{
-			GameSession.Click(GameSession.Shown(Board + "Title(Clone)(Clone)/BackBtn") ? Board + "Title(Clone)(Clone)/BackBtn" : Root + "Title(Clone)(Clone)/BackBtn");
-			GameSession.RunFor(0.5f);
+			foreach (string body in new[] { "\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_CreateAccount + ",\"AccontName\":\"rival@example.com\",\"Password\":\"x\"",
+				"\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_RequestLogin + ",\"Account\":\"rival@example.com\",\"Password\":\"x\"",
+				"\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_CreateRole + ",\"RoleName\":\"Rival1\"" })
+			{
+				byte[] packet = Encoding.UTF8.GetBytes("{" + body + "}\n\0");
+				rival.GetStream().Write(packet, 0, packet.Length);
+			}
+			GameSession.RunFor(1);
 		}
-		Assert.True(GameSession.Shown(PVPBtn), "the map did not come back");
-		foreach (string screen in new[] { "PVPChallengeGUI", "PVPTargetGUI", "BoardViewGUI", "DungeonEnterGUI", "DungeonStateGUI", "DungeonScoreGUI", "OkCancelBoxGUI" })
-			Assert.False(GameSession.Shown(Root + screen + "(Clone)"), screen + " stayed open");
+
+		// The role battle's second entry is the ranked challenge: the server picks the rival; the day's count is shown.
+		ToArenaBoard();
+		GameSession.RunFor(0.5f);
+		UICamera.Click(GameObject.Find(Board + "BoardViewPlane(ClippedView)/BoardViewGrid").transform.Cast<Transform>().Where(t => t.gameObject.activeInHierarchy).ElementAt(1).gameObject);
+		const string Challenge = Root + "PVPChallengeGUI(Clone)/";
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Challenge + "FuncBtn") && GameObject.Find(Challenge).GetComponentsInChildren<UILabel>().Any(l => l.name == "TargetNameLab" && l.text == "Rival1"), 5), "the rival did not show");
+		int left = Project1App.RoleSys().GetPVPChallengeCount();
+		Assert.True(left > 0);
+		Assert.Equal(string.Format(GameDataDB.StrID(639), left, 5), Text(Challenge + "TargetObject/ChallengeTimesLab"));
+		GameSession.Click(Challenge + "FuncBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "DungeonEnterBarGUI(Clone)/EnterBtn"), 5), "the enter screen did not open");
+		GameSession.Click(Root + "DungeonEnterBarGUI(Clone)/EnterBtn");
+		GameSession.RunFor(0.5f);
+		if (GameSession.Shown(Box + "OkBtn")) GameSession.Click(Box + "OkBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.StateName == "DungeonState" && Project1App.instance.DungeonSystem.IsPVPMode(), 10), "the arena was not entered");
+		Assert.Equal(left - 1, Project1App.RoleSys().GetPVPChallengeCount());
+
+		// The rival's heroes fall; the score, then the lobby and the challenge screen with one challenge fewer.
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "DungeonScoreGUI(Clone)/Page1/PressHereBtn"), 60), "the fight was not won");
+		GameSession.Click(Root + "DungeonScoreGUI(Clone)/Page1/PressHereBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.StateName == "LobbyState" && GameSession.Shown(Challenge + "TargetObject/ChallengeTimesLab"), 30), "the challenge screen did not come back");
+		Assert.Equal(string.Format(GameDataDB.StrID(639), left - 1, 5), Text(Challenge + "TargetObject/ChallengeTimesLab"));
+		BackToMap();
 	}
 }

@@ -10,14 +10,6 @@ public class QuestTests
 
 	public QuestTests(GameSession game) { Assert.True(game.LobbyReached); }
 
-	// The screen's board slot whose name label reads name.
-	static GameObject BoardSlot(string name)
-	{
-		foreach (Transform slot in GameObject.Find(Root + "BoardViewGUI(Clone)/BoardViewPlane(ClippedView)/BoardViewGrid").transform)
-			if (slot.gameObject.activeInHierarchy && slot.Find("NameLab").GetComponent<UILabel>().text == name) return slot.gameObject;
-		return null;
-	}
-
 	// The back button of the screen's title bar: under the screen while it slides in, beside it under the UI root after.
 	static void Back(string screen)
 	{
@@ -38,7 +30,7 @@ public class QuestTests
 
 		GameSession.Click(RewardBtn);
 		GameSession.RunFor(0.5f);
-		UICamera.Click(BoardSlot("活動任務"));
+		UICamera.Click(GameSession.BoardSlot("活動任務"));
 		GameSession.RunFor(0.5f);
 		Assert.Equal("開服活動", GameSession.Text(Quest + "NameLab"));
 		Assert.Equal("可領取", GameSession.Text(Quest + "QuestRewardLab"));

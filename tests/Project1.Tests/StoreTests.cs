@@ -17,8 +17,7 @@ public class StoreTests
 		JsonSlot_SystemCmd.SendGMCommand("/setdungeondata 101");
 		GameSession.RunFor(0.5f);
 		GameSession.OpenFunction("FunBtn_07");
-		foreach (Transform slot in GameObject.Find(Root + "BoardViewGUI(Clone)/BoardViewPlane(ClippedView)/BoardViewGrid").transform)
-			if (slot.gameObject.activeInHierarchy && slot.Find("NameLab").GetComponent<UILabel>().text == name) UICamera.Click(slot.gameObject);
+		UICamera.Click(GameSession.BoardSlot(name));
 		GameSession.RunFor(0.5f);
 		Assert.Equal(name, GameSession.Text(Root + "Title/TitleLab"));
 	}
