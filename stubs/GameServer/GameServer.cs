@@ -50,6 +50,7 @@ public partial class GameServer
 		public SortedDictionary<int, Quest> Quests = new SortedDictionary<int, Quest>();
 		public SortedDictionary<int, int> Settings = new SortedDictionary<int, int>();
 		public DateTime[] FreeLotto = new DateTime[4];   // when each lotto's free draw comes back, by ENUM_ColdDownType
+		public int[] PVPUsed = new int[2]; public DateTime PVPDay;   // role and pet PVP challenges used on PVPDay
 		public HashSet<string> Friends = new HashSet<string>(), Applies = new HashSet<string>(), GiftsSent = new HashSet<string>(), GiftsIn = new HashSet<string>(), Claimed = new HashSet<string>();
 	}
 	class Conn { public TcpClient Tcp; public Stream S; public bool Policy, Chat; public Account Acc; public Role Role; }
@@ -375,7 +376,13 @@ public partial class GameServer
 			Role[] others = Roles().Where(x => x != role).ToArray();
 			if (others.Length > 0) PVPData(c, others[m_Rand.Next(others.Length)], I(r, "emPVPType") == 1 ? 7 : 0, 0, 0);
 		});
-		On(ENUM_JSONPG_CtoChS_StartPVP, (c, role, r) => { Role t = RoleOf(I(r, "TargetRoleDBID")); if (t != null) EnterDungeon(GameConn(c), role, I(r, "emPVPType") == 1 ? PetPVPArena : PVPArena, t, I(r, "emPVPType")); });
+		On(ENUM_JSONPG_CtoChS_StartPVP, (c, role, r) =>
+		{
+			Role t = RoleOf(I(r, "TargetRoleDBID"));
+			if (t == null) return;
+			SyncPVPCounts(GameConn(c), role, I(r, "PracticeMode") == 0 ? I(r, "emPVPType") : -1);   // practice with a friend uses none
+			EnterDungeon(GameConn(c), role, I(r, "emPVPType") == 1 ? PetPVPArena : PVPArena, t, I(r, "emPVPType"));
+		});
 		// Practice fights the role's own copy.
 		On(ENUM_JSONPG_CtoS_StartPVPPractice, (c, role, r) => EnterDungeon(c, role, PVPArena, role, 0));
 		Quiet(ENUM_JSONPG_CtoS_RequestChangePVPTarget);
@@ -771,10 +778,22 @@ public partial class GameServer
 			foreach (int id in role.Dungeons.Keys) SyncDungeon(c, role, id);
 			foreach (int pos in role.Quests.Keys) SyncQuest(c, role, pos);
 			for (int t = 0; t < role.FreeLotto.Length; t++) SyncColdDown(c, role, t);
+			SyncPVPCounts(c, role, -1);
 			int size = role.Settings.Count == 0 ? 0 : role.Settings.Keys.Max() + 1;
 			Send(c, ENUM_JSONPG_StoC_RoleSync_ClientSetting, new { ClientSetting = Enumerable.Range(0, size).Select(i => role.Settings.GetValueOrDefault(i)).ToArray() });
 		}
 		Send(c, ENUM_JSONPG_StoC_RoleSync_Done, new { emRoleType = roleType, GameObjID = role.ObjId });
+	}
+
+	// The day's PVP counts the client subtracts from its daily maximum (ENUM_GameRefreshEvent PVPChallengeCount 0, PVPRefreshCount 1,
+	// PetPVPChallengeCount 16, PetPVPRefreshCount 17): the challenges used today, counting one more of pvpType (0 role, 1 pet) when one starts;
+	// no paid refresh is ever bought.
+	void SyncPVPCounts(Conn c, Role role, int pvpType)
+	{
+		if (role.PVPDay != DateTime.Today) { role.PVPDay = DateTime.Today; role.PVPUsed = new int[2]; }
+		if (pvpType == 0 || pvpType == 1) role.PVPUsed[pvpType]++;
+		foreach (int ev in new[] { 0, 1, 16, 17 })
+			Send(c, ENUM_JSONPG_StoC_RoleSyncGameRefreshEvent, new { Pos = ev, emType = ev, ParamID = 0, ParamCount = ev == 0 ? role.PVPUsed[0] : ev == 16 ? role.PVPUsed[1] : 0 });
 	}
 
 	List<int> SyncHeroes(Conn c, Role role, int roleType)

@@ -19,8 +19,8 @@ public class PVPTests
 
 	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
-	// The arena's board on show, with the hero armed.
-	static void ToArenaBoard()
+	// The arena's board on show, with the hero armed, and its entry clicked (0 the role battle, 1 the pet battle).
+	static void ToArenaBoard(int entry = 0)
 	{
 		// The arena opens with the first stage (FunctionSwitch PVPMain) and the hero fights armed: where this run has neither yet,
 		// the client's test-menu GM commands record the stage and give a bow, and the client's equip request puts it on.
@@ -44,24 +44,40 @@ public class PVPTests
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(PVPBtn), 5), "the map did not open");
 		CloseNotices();
 
-		// The arena's board: its first entry is the role battle.
 		GameSession.Click(PVPBtn);
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Slot), 5), "the arena's board did not open");
-		GameSession.Click(Slot);
+		ClickNth(Board + "BoardViewPlane(ClippedView)/BoardViewGrid", entry, null);
 	}
 
-	// Back from the arena the lobby opens the challenge screen; its back buttons lead through the boards to the map.
+	// The back buttons lead through the arena's screens and boards to the map.
 	static void BackToMap()
 	{
-		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "PVPChallengeGUI(Clone)"), 20), "the challenge screen did not open after the fight");
 		for (int i = 0; i < 5 && !GameSession.Shown(PVPBtn); i++)
 		{
 			GameSession.Click(GameSession.Shown(Board + "Title(Clone)(Clone)/BackBtn") ? Board + "Title(Clone)(Clone)/BackBtn" : Root + "Title(Clone)(Clone)/BackBtn");
 			GameSession.RunFor(0.5f);
 		}
 		Assert.True(GameSession.Shown(PVPBtn), "the map did not come back");
-		foreach (string screen in new[] { "PVPChallengeGUI", "PVPTargetGUI", "BoardViewGUI", "DungeonEnterGUI", "DungeonStateGUI", "DungeonScoreGUI", "OkCancelBoxGUI" })
+		foreach (string screen in new[] { "PVPChallengeGUI", "PVPTargetGUI", "PVPPetTargetGUI", "PVPPetTeamGUI", "PackageBaseNewGUI", "BoardViewGUI", "DungeonEnterGUI", "DungeonStateGUI", "DungeonScoreGUI", "OkCancelBoxGUI" })
 			Assert.False(GameSession.Shown(Root + screen + "(Clone)"), screen + " stayed open");
+	}
+
+	// Another person signs up and makes a role over the game server's own connection: the ladder's rival.
+	static void JoinRival()
+	{
+		XmlDocument config = new XmlDocument();
+		config.Load(Path.Combine(Path.GetDirectoryName(Application.dataPath), "Resources", "Project1Config.xml"));
+		using (TcpClient rival = new TcpClient("127.0.0.1", int.Parse(config.DocumentElement["GameServer"].GetAttribute("Port"))))
+		{
+			foreach (string body in new[] { "\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_CreateAccount + ",\"AccontName\":\"rival@example.com\",\"Password\":\"x\"",
+				"\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_RequestLogin + ",\"Account\":\"rival@example.com\",\"Password\":\"x\"",
+				"\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_CreateRole + ",\"RoleName\":\"Rival1\"" })
+			{
+				byte[] packet = Encoding.UTF8.GetBytes("{" + body + "}\n\0");
+				rival.GetStream().Write(packet, 0, packet.Length);
+			}
+			GameSession.RunFor(1);
+		}
 	}
 
 	[Fact]
@@ -88,50 +104,90 @@ public class PVPTests
 		GameSession.Click(Root + "DungeonScoreGUI(Clone)/Page1/PressHereBtn");
 		Assert.True(GameSession.RunUntil(() => GameSession.StateName == "LobbyState", 30), "the lobby did not come back");
 
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "PVPChallengeGUI(Clone)"), 20), "the challenge screen did not open after the fight");
 		BackToMap();
 	}
 
 	[Fact]
 	public void ARankedChallengeAgainstAnotherPlayerIsWonAndCountsOneOfTheDaysChallenges()
 	{
-		// Another person signs up and makes a role, over the game server's own connection, so the ladder holds a rival.
-		string cfg = Path.Combine(Path.GetDirectoryName(Application.dataPath), "Resources", "Project1Config.xml");
-		XmlDocument doc = new XmlDocument();
-		doc.Load(cfg);
-		using (TcpClient rival = new TcpClient("127.0.0.1", int.Parse(doc.DocumentElement["GameServer"].GetAttribute("Port"))))
-		{
-			foreach (string body in new[] { "\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_CreateAccount + ",\"AccontName\":\"rival@example.com\",\"Password\":\"x\"",
-				"\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_RequestLogin + ",\"Account\":\"rival@example.com\",\"Password\":\"x\"",
-				"\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_CreateRole + ",\"RoleName\":\"Rival1\"" })
-			{
-				byte[] packet = Encoding.UTF8.GetBytes("{" + body + "}\n\0");
-				rival.GetStream().Write(packet, 0, packet.Length);
-			}
-			GameSession.RunFor(1);
-		}
+		JoinRival();
 
 		// The role battle's second entry is the ranked challenge: the server picks the rival; the day's count is shown.
 		ToArenaBoard();
-		GameSession.RunFor(0.5f);
-		UICamera.Click(GameObject.Find(Board + "BoardViewPlane(ClippedView)/BoardViewGrid").transform.Cast<Transform>().Where(t => t.gameObject.activeInHierarchy).ElementAt(1).gameObject);
+		ClickNth(Board + "BoardViewPlane(ClippedView)/BoardViewGrid", 1, null);
 		const string Challenge = Root + "PVPChallengeGUI(Clone)/";
-		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Challenge + "FuncBtn") && GameObject.Find(Challenge).GetComponentsInChildren<UILabel>().Any(l => l.name == "TargetNameLab" && l.text == "Rival1"), 5), "the rival did not show");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Challenge + "FuncBtn") && GameObject.Find(Root + "PVPChallengeGUI(Clone)").GetComponentsInChildren<UILabel>().Any(l => l.name == "TargetNameLab" && l.text == "Rival1"), 5), "the rival did not show");
 		int left = Project1App.RoleSys().GetPVPChallengeCount();
 		Assert.True(left > 0);
 		Assert.Equal(string.Format(GameDataDB.StrID(639), left, 5), Text(Challenge + "TargetObject/ChallengeTimesLab"));
+		// Once friends can assist (FunctionSwitch FriendAssist) the way in passes the friend list; no helper is picked there.
 		GameSession.Click(Challenge + "FuncBtn");
-		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "DungeonEnterBarGUI(Clone)/EnterBtn"), 5), "the enter screen did not open");
-		GameSession.Click(Root + "DungeonEnterBarGUI(Clone)/EnterBtn");
+		const string Enter = Root + "DungeonEnterBarGUI(Clone)/EnterBtn", Go = Root + "DungeonEnterGUI(Clone)/Title(Clone)(Clone)/NextBtn";
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Enter) || GameSession.Shown(Go), 5), "the enter screen did not open");
+		if (!GameSession.Shown(Enter)) GameSession.Click(Go);
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Enter), 5), "the friend list did not offer the way in");
+		GameSession.Click(Enter);
 		GameSession.RunFor(0.5f);
-		if (GameSession.Shown(Box + "OkBtn")) GameSession.Click(Box + "OkBtn");
+		GameSession.Click(Box + "OkBtn");
 		Assert.True(GameSession.RunUntil(() => GameSession.StateName == "DungeonState" && Project1App.instance.DungeonSystem.IsPVPMode(), 10), "the arena was not entered");
 		Assert.Equal(left - 1, Project1App.RoleSys().GetPVPChallengeCount());
 
 		// The rival's heroes fall; the score, then the lobby and the challenge screen with one challenge fewer.
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "DungeonScoreGUI(Clone)/Page1/PressHereBtn"), 60), "the fight was not won");
 		GameSession.Click(Root + "DungeonScoreGUI(Clone)/Page1/PressHereBtn");
+		// The client offers to befriend the rival; declined.
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "FriendInfoBoxGUI(Clone)/CancelBtn"), 10), "befriending the rival was not offered");
+		Assert.Equal("Rival1", Text(Root + "FriendInfoBoxGUI(Clone)/FriendNameLab"));
+		GameSession.Click(Root + "FriendInfoBoxGUI(Clone)/CancelBtn");
 		Assert.True(GameSession.RunUntil(() => GameSession.StateName == "LobbyState" && GameSession.Shown(Challenge + "TargetObject/ChallengeTimesLab"), 30), "the challenge screen did not come back");
 		Assert.Equal(string.Format(GameDataDB.StrID(639), left - 1, 5), Text(Challenge + "TargetObject/ChallengeTimesLab"));
 		BackToMap();
+	}
+
+	// Pet PVP's attack teams are set on the pet arena's screens, from the role's pets (two, from the client's test-menu GM command).
+	[Fact]
+	public void PetArenaSetsTheAttackTeamsFromTheRolesPets()
+	{
+		RoleSystem role = Project1App.RoleSys();
+		for (int i = role.GetPetData().Count; i < 2; i++) JsonSlot_SystemCmd.SendGMCommand("/givepet 1");
+		Assert.True(GameSession.RunUntil(() => role.GetPetData().Count >= 2, 5), "the pets did not come");
+		JoinRival();
+
+		// The arena's second entry is the pet battle: the rival the server picks, and the day's pet challenges.
+		const string Target = Root + "PVPPetTargetGUI(Clone)/", Teams = Root + "PVPPetTeamGUI(Clone)/PVPPetPackagePlane(ClippedView)/PVPPetPackageGrid";
+		ToArenaBoard(1);
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Target + "EnterBtn") && Text(Target + "TargetInfo/TitleLab") == "Rival1", 5), "the rival did not show");
+		Assert.Equal(string.Format(GameDataDB.StrID(639), role.GetPetPVPChallengeCount(), 5), Text(Target + "ChallengeTimesLab"));
+		Assert.True(role.GetPetPVPChallengeCount() > 0);
+
+		// The player's edit button opens the attack teams; each team's edit picks a pet from the role's pets.
+		GameSession.Click(Target + "PlayerInfo/EditBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Teams), 5), "the teams did not open");
+		for (int team = 0; team < 2; team++)
+		{
+			ClickNth(Teams, team, "EditTeamBtn");
+			Assert.True(GameSession.RunUntil(() => GameSession.Shown(PetList), 5), "the pet list did not open");
+			ClickNth(PetList, team, null);
+			GameSession.Click(Root + "PackageBaseNewGUI(Clone)/BtnGrid/ExecuteBtn");
+			int t = team;
+			Assert.True(GameSession.RunUntil(() => role.GetPetPVPTeam().GetPetPVPTeamByTeamType(ENUM_PetPVPTeamType.Attack, t).Pets.Count == 1, 5), "team " + (t + 1) + " was not set");
+		}
+		Assert.NotEqual(role.GetPetPVPTeam().GetPetPVPTeamByTeamType(ENUM_PetPVPTeamType.Attack, 0).Pets[0].iPos, role.GetPetPVPTeam().GetPetPVPTeamByTeamType(ENUM_PetPVPTeamType.Attack, 1).Pets[0].iPos);
+
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Teams) && GameSession.Shown(Root + "Title(Clone)(Clone)/BackBtn"), 5), "the teams did not come back");
+		GameSession.Back();
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Target + "EnterBtn"), 5), "the pet battle screen did not come back");
+		BackToMap();
+	}
+
+	const string PetList = Root + "PackageBaseNewGUI(Clone)/PackageViewNewGUI(Clone)/PackageViewPlane(ClippedView)/PackageViewGrid";
+
+	// The n-th shown entry of a list, or its child.
+	static void ClickNth(string grid, int n, string child)
+	{
+		Transform t = GameObject.Find(grid).transform.Cast<Transform>().Where(x => x.gameObject.activeInHierarchy).ElementAt(n);
+		UICamera.Click((child == null ? t : t.Find(child)).gameObject);
+		GameSession.RunFor(0.5f);
 	}
 }

@@ -10,16 +10,16 @@ namespace UnityEngine
 		static readonly List<GameObject> s_Objects = new List<GameObject>();
 		static readonly List<Object> s_PendingDestroy = new List<Object>();
 		static readonly List<KeyValuePair<float, Object>> s_TimedDestroy = new List<KeyValuePair<float, Object>>();
-		static string s_PendingScene;
-		static bool s_PendingAdditive;
-		static AsyncOperation s_PendingOp;
+		// Scene loads asked for in a frame, loaded in order at its end (a LoadLevel then a LoadLevelAdditive both load).
+		static readonly List<KeyValuePair<string, bool>> s_PendingScenes = new List<KeyValuePair<string, bool>>();
+		static readonly List<AsyncOperation> s_PendingOps = new List<AsyncOperation>();
 
 		// Plug-ins that need a tick each frame (after Update and coroutines, before LateUpdate).
 		public static event Action FrameCallbacks;
 		// Set by Application.Quit(); the host should then call Quit().
 		public static bool QuitRequested { get; internal set; }
 		public static string LoadedSceneName { get; private set; } = "";
-		internal static bool IsLoadingScene { get { return s_PendingScene != null; } }
+		internal static bool IsLoadingScene { get { return s_PendingScenes.Count > 0; } }
 
 		public static void RegisterScene(string name, Action build) { s_Scenes[name] = build; }
 
@@ -42,10 +42,9 @@ namespace UnityEngine
 		}
 		internal static AsyncOperation RequestLoad(string name, bool additive)
 		{
-			s_PendingScene = name;
-			s_PendingAdditive = additive;
-			s_PendingOp = new AsyncOperation();
-			return s_PendingOp;
+			s_PendingScenes.Add(new KeyValuePair<string, bool>(name, additive));
+			s_PendingOps.Add(new AsyncOperation());
+			return s_PendingOps[s_PendingOps.Count - 1];
 		}
 
 		public static void RunFrame(float deltaTime)
@@ -77,7 +76,8 @@ namespace UnityEngine
 			s_Invokes.Clear();
 			Coroutine.Clear();
 			Resources.Clear();
-			s_PendingScene = null;
+			s_PendingScenes.Clear();
+			s_PendingOps.Clear();
 			LoadedSceneName = "";
 			QuitRequested = false;
 			Time.Reset();
@@ -98,13 +98,14 @@ namespace UnityEngine
 				s_PendingDestroy.Clear();
 				foreach (Object o in batch) DestroyNow(o);
 			}
-			if (s_PendingScene != null)
+			KeyValuePair<string, bool>[] scenes = s_PendingScenes.ToArray();
+			AsyncOperation[] ops = s_PendingOps.ToArray();
+			s_PendingScenes.Clear();
+			s_PendingOps.Clear();
+			for (int i = 0; i < scenes.Length; i++)
 			{
-				string name = s_PendingScene;
-				AsyncOperation op = s_PendingOp;
-				s_PendingScene = null;
-				LoadScene(name, s_PendingAdditive);
-				op.m_Done = true;
+				LoadScene(scenes[i].Key, scenes[i].Value);
+				ops[i].m_Done = true;
 			}
 		}
 
