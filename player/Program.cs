@@ -34,6 +34,30 @@ public static class Program
 		EngineLoop.RegisterScene("Dungeon", () => { });
 		// The PVP arena's map, the same markers.
 		EngineLoop.RegisterScene("PVPMap", () => { MainCamera(); new GameObject("PlayerPos"); });
+		// The pet arena: its map holds the opening camera's points and each side's pet markers, facing across the middle.
+		EngineLoop.RegisterScene("PetPVP", () => { });
+		EngineLoop.RegisterScene("PetPVPMap", () =>
+		{
+			MainCamera();
+			GameObject target = new GameObject("CameraTarget");
+			Marker(target, "LookAtTarget", 0, 0);
+			Marker(target, "CameraOpeningPosPathOrigin", 0, -12);
+			Marker(target, "CameraOpeningPosPath0", -6, -10);
+			Marker(target, "CameraOpeningPosPath1", 0, -10);
+			GameObject mine = new GameObject("MyPetGroup"), theirs = new GameObject("TargetPetGroup");
+			for (int i = 0; i < 3; i++)
+			{
+				Marker(mine, "MyPetPos" + i, -2, i - 1);
+				Marker(theirs, "TargetPetPos" + i, 2, i - 1);
+			}
+		});
+	}
+
+	static void Marker(GameObject parent, string name, float x, float z)
+	{
+		GameObject marker = new GameObject(name);
+		marker.transform.SetParent(parent.transform, false);
+		marker.transform.position = new Vector3(x, 0, z);
 	}
 
 	// The Start scene: the application object, the main camera and the NGUI root with its camera.

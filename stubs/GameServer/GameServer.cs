@@ -394,11 +394,13 @@ public partial class GameServer
 		{
 			Run run = role.Run;
 			if (run == null || run.Done || run.PVPType != 1) return;
+			// A pet of the round's own teams only: one that falls after its round has ended does not count for the next.
+			if (!(I(r, "Target") == 0 ? role.PetTeams[run.Stage] : run.Target.PetTeams[3 + run.Stage]).Contains(I(r, "PetPos"))) return;
 			if (I(r, "Target") == 0) run.MyAlive--; else run.TargetAlive--;
 			if (run.MyAlive > 0 && run.TargetAlive > 0) return;
 			bool won = I(r, "Target") != 0;
 			if (won) run.MyWins++; else run.TargetWins++;
-			Send(c, ENUM_JSONPG_StoC_PetPVP_StageFinish, new { StageID = run.Stage, run.MyWins, run.TargetWins, WinnerRoleDBID = won ? role.Id : run.Target.Id });
+			Send(c, ENUM_JSONPG_StoC_PetPVP_StageFinish, new { StageID = run.Stage, MyWinCount = run.MyWins, TargetWinCount = run.TargetWins, WinnerRoleDBID = won ? role.Id : run.Target.Id });
 			NextRound(role, run);
 			if (run.MyWins < 2 && run.TargetWins < 2) return;
 			run.Done = true;

@@ -1,7 +1,9 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Xml;
 using UnityEngine;
 using Xunit;
@@ -62,21 +64,34 @@ public class PVPTests
 			Assert.False(GameSession.Shown(Root + screen + "(Clone)"), screen + " stayed open");
 	}
 
-	// Another person signs up and makes a role over the game server's own connection: the ladder's rival.
+	// Another person signs up and makes a role over the game server's own connection: the ladder's rival. It then logs the
+	// role in (its id from the server's role list), gets three pets by GM command and puts one in each defending team.
 	static void JoinRival()
 	{
 		XmlDocument config = new XmlDocument();
 		config.Load(Path.Combine(Path.GetDirectoryName(Application.dataPath), "Resources", "Project1Config.xml"));
 		using (TcpClient rival = new TcpClient("127.0.0.1", int.Parse(config.DocumentElement["GameServer"].GetAttribute("Port"))))
 		{
-			foreach (string body in new[] { "\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_CreateAccount + ",\"AccontName\":\"rival@example.com\",\"Password\":\"x\"",
+			Send(rival, "\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_CreateAccount + ",\"AccontName\":\"rival@example.com\",\"Password\":\"x\"",
 				"\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_RequestLogin + ",\"Account\":\"rival@example.com\",\"Password\":\"x\"",
-				"\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_CreateRole + ",\"RoleName\":\"Rival1\"" })
-			{
-				byte[] packet = Encoding.UTF8.GetBytes("{" + body + "}\n\0");
-				rival.GetStream().Write(packet, 0, packet.Length);
-			}
+				"\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_CreateRole + ",\"RoleName\":\"Rival1\"");
+			StreamReader replies = new StreamReader(rival.GetStream());
+			Match role;
+			do role = Regex.Match(replies.ReadLine(), "\"RoleDBID\":(\\d+),\"RoleName\":\"Rival1\""); while (!role.Success);
+			Send(rival, "\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_LoginRole + ",\"RoleDBID\":" + role.Groups[1].Value);
+			for (int i = 0; i < 3; i++)
+				Send(rival, "\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_GMCommand + ",\"CMCommand\":\"/givepet 1\"",
+					"\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_SetPetPVPTeam + ",\"TeamPos\":" + (3 + i) + ",\"PetPos\":[" + i + "]");
 			GameSession.RunFor(1);
+		}
+	}
+
+	static void Send(TcpClient to, params string[] bodies)
+	{
+		foreach (string body in bodies)
+		{
+			byte[] packet = Encoding.UTF8.GetBytes("{" + body + "}\n\0");
+			to.GetStream().Write(packet, 0, packet.Length);
 		}
 	}
 
@@ -145,13 +160,14 @@ public class PVPTests
 		BackToMap();
 	}
 
-	// Pet PVP's attack teams are set on the pet arena's screens, from the role's pets (two, from the client's test-menu GM command).
+	// Pet PVP's attack teams are set on the pet arena's screens, from the role's pets (three, from the client's test-menu GM command),
+	// and the fight against the rival's defending teams is played to its end.
 	[Fact]
-	public void PetArenaSetsTheAttackTeamsFromTheRolesPets()
+	public void PetArenaTeamsAreSetFromTheRolesPetsAndFightTheRivalsTeamsToAResult()
 	{
 		RoleSystem role = Project1App.RoleSys();
-		for (int i = role.GetPetData().Count; i < 2; i++) JsonSlot_SystemCmd.SendGMCommand("/givepet 1");
-		Assert.True(GameSession.RunUntil(() => role.GetPetData().Count >= 2, 5), "the pets did not come");
+		for (int i = role.GetPetData().Count; i < 3; i++) JsonSlot_SystemCmd.SendGMCommand("/givepet 1");
+		Assert.True(GameSession.RunUntil(() => role.GetPetData().Count >= 3, 5), "the pets did not come");
 		JoinRival();
 
 		// The arena's second entry is the pet battle: the rival the server picks, and the day's pet challenges.
@@ -164,7 +180,7 @@ public class PVPTests
 		// The player's edit button opens the attack teams; each team's edit picks a pet from the role's pets.
 		GameSession.Click(Target + "PlayerInfo/EditBtn");
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Teams), 5), "the teams did not open");
-		for (int team = 0; team < 2; team++)
+		for (int team = 0; team < 3; team++)
 		{
 			ClickNth(Teams, team, "EditTeamBtn");
 			Assert.True(GameSession.RunUntil(() => GameSession.Shown(PetList), 5), "the pet list did not open");
@@ -178,6 +194,21 @@ public class PVPTests
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Teams) && GameSession.Shown(Root + "Title(Clone)(Clone)/BackBtn"), 5), "the teams did not come back");
 		GameSession.Back();
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Target + "EnterBtn"), 5), "the pet battle screen did not come back");
+
+		// Enter (one of the day's pet challenges): the rounds are fought until one side has won two; the fight's result
+		// effect, the winner's two lights on the pet fight's screen, then the map again.
+		int left = role.GetPetPVPChallengeCount();
+		GameSession.Click(Target + "EnterBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.StateName == "PetPVPState", 10), "the pet arena was not entered");
+		Assert.Equal(left - 1, role.GetPetPVPChallengeCount());
+		Assert.True(GameSession.RunUntil(() => UI_DungeonEffect.Instance.IsShowEffect(ENUM_DungeonUIEffect.PetPVPFinialWin) || UI_DungeonEffect.Instance.IsShowEffect(ENUM_DungeonUIEffect.PetPVPFinialLose), 120), "the pet fight did not end");
+		string winner = Root + "DungeonStatePetPVPGUI(Clone)/" + (UI_DungeonEffect.Instance.IsShowEffect(ENUM_DungeonUIEffect.PetPVPFinialWin) ? "PlayerInfo" : "TargetInfo");
+		for (int i = 1; i <= 2; i++) Assert.Equal("fight_light_on", GameObject.Find(winner + "/WinItem" + i + "/LightIconSprite").GetComponent<UISprite>().spriteName);
+		// The server sends the player back once its pause for the end effects (real seconds) has passed.
+		System.Diagnostics.Stopwatch wait = System.Diagnostics.Stopwatch.StartNew();
+		Func<bool> back = () => GameSession.StateName == "LobbyState" && GameSession.Shown(Target + "EnterBtn");
+		GameSession.RunUntil(() => back() || wait.Elapsed.TotalSeconds > 30, 100000);
+		Assert.True(back(), "the pet battle screen did not come back");
 		BackToMap();
 	}
 
