@@ -29,9 +29,24 @@ public static class Program
 		// The game's other scenes on the way to the lobby; their scene files are not in the repo, so each holds only its camera.
 		foreach (string scene in new[] { "Loading", "opening", "story", "Login", "SelectRole", "Lobby" })
 			EngineLoop.RegisterScene(scene, () => MainCamera());
-		// A dungeon: its map scene (Dungeon.txt MapName) holds the camera and the player's start marker; the dungeon scene loaded over it adds nothing the code looks up.
-		EngineLoop.RegisterScene("Chapter1", () => { MainCamera(); new GameObject("PlayerPos"); });
-		EngineLoop.RegisterScene("Dungeon", () => { });
+		// A dungeon: its map scene (Dungeon.txt MapName) holds the camera, the player's start marker and the mobs' group (MobPos markers
+		// around the middle, a BossPos beyond them); the dungeon scene loaded over it holds the move and attack sticks.
+		EngineLoop.RegisterScene("Chapter1", () =>
+		{
+			MainCamera();
+			new GameObject("PlayerPos");
+			GameObject mobs = new GameObject("MobGroup");
+			for (int i = 0; i < 4; i++) Marker(mobs, "MobPos" + i, i % 2 == 0 ? -3 : 3, 3 + i);
+			Marker(mobs, "BossPos", 0, 8);
+		});
+		EngineLoop.RegisterScene("Dungeon", () =>
+		{
+			foreach (string stick in new[] { "joystick_move", "joystick_attack" })
+			{
+				EasyJoystick joystick = new GameObject(stick).AddComponent<EasyJoystick>();
+				joystick.zoneRadius = joystick.TouchSize = 100;
+			}
+		});
 		// The PVP arena's map, the same markers.
 		EngineLoop.RegisterScene("PVPMap", () => { MainCamera(); new GameObject("PlayerPos"); });
 		// The pet arena: its map holds the opening camera's points and each side's pet markers, facing across the middle.
@@ -162,6 +177,9 @@ public static class Program
 		GameObject root = GameObject.Find("UI Root (2D)");
 		if (root == null) Console.WriteLine("ui: no UI Root (2D)");
 		else PrintUI(root.transform, root.name);
+		// The scene's sticks sit outside the UI root; a drag on one deflects it.
+		foreach (EasyJoystick stick in UnityEngine.Object.FindObjectsOfType<EasyJoystick>())
+			Console.WriteLine("ui: " + stick.name + " [stick" + (stick.enable ? "" : ", off") + "]");
 	}
 
 	static void PrintUI(Transform t, string path)

@@ -693,6 +693,7 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoChS_RequestAssertFriendPetList, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_AssertedFriendPetList, new { AccountName = new string[0] }));
 		Quiet(ENUM_JSONPG_CtoChS_SetUseFriendPet);
 		On(ENUM_JSONPG_CtoChS_SetFriendTalk, (c, role, r) => role.Talk = S(r, "strTalk"));
+		RegisterDungeon();
 	}
 
 	// A lotto draw's payment. A free single draw (bFree) is taken when the lotto's free time has come (ENUM_ColdDownType by lotto
@@ -968,16 +969,17 @@ public partial class GameServer
 		}
 		else
 		{
-			// A story dungeon's mobs: the Mob_0..Mob_4 of its deploy rows (Dungeon.txt MobDeployID1..5, DungeonDeploy.txt), a stage a row.
+			// A story dungeon's mobs: the Mob_0..Mob_4 and Boss_0 of its deploy rows (Dungeon.txt MobDeployID1..5, DungeonDeploy.txt), a stage (wave) a row.
 			JsonNode d = Row("Dungeon", dungeon) ?? new JsonObject();
 			for (int i = 1; i <= 5 && I(d, "MobDeployID" + i) > 0; i++)
 			{
 				JsonNode deploy = Row("DungeonDeploy", I(d, "MobDeployID" + i));
-				for (int m = 0; deploy != null && m < 5; m++)
-					if (I(deploy, "Mob_" + m) > 0)
+				foreach (string slot in new[] { "Mob_0", "Mob_1", "Mob_2", "Mob_3", "Mob_4", "Boss_0" })
+					if (deploy != null && I(deploy, slot) > 0)
 					{
 						run.Mobs.Add(m_NextId);
-						Send(c, ENUM_JSONPG_StoC_DungeonMobData, new { StageID = i - 1, DeployDBFID = I(deploy, "GUID"), GameObjID = m_NextId++, MobDBFID = I(deploy, "Mob_" + m), bBoss = 0 });
+						m_MobOf[m_NextId] = I(deploy, slot);
+						Send(c, ENUM_JSONPG_StoC_DungeonMobData, new { StageID = i - 1, DeployDBFID = I(deploy, "GUID"), GameObjID = m_NextId++, MobDBFID = I(deploy, slot), bBoss = slot == "Boss_0" ? 1 : 0 });
 					}
 			}
 		}

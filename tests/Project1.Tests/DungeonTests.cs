@@ -5,9 +5,9 @@ using Xunit;
 [Collection("Game")]
 public class DungeonTests
 {
-	const string Root = GameSession.Root, Notify = Root + "FunctionBarNotifyGUI(Clone)/OkBtn", Chapter = Root + "DungeonMapGUI(Clone)/MapPlane(ClippedView)/ScaleController/DungeonInfos/a1/";
+	const string Root = GameSession.Root, Notify = Root + "FunctionBarNotifyGUI(Clone)/OkBtn", Chapter = Root + "DungeonMapGUI(Clone)/MapPlane(ClippedView)/ScaleController/DungeonInfos/";
 	const string Score = Root + "DungeonScoreGUI(Clone)/Page1/PressHereBtn", Upgrade = Root + "DungeonRewardUpgradeGUI(Clone)/PressHereBtn", Reward = Root + "PackageBaseGUI(Clone)/";
-	const int Bow = 2001;   // Weapon.txt; the drop of both stages of chapter 1 (Dungeon.txt DungeonDropID 1, DungeonDropItem.txt)
+	const int Bow = 2001;   // Weapon.txt; the drop of stages 101, 102 and 201 (Dungeon.txt DungeonDropID 1, DungeonDropItem.txt)
 
 	public DungeonTests(GameSession game) { Assert.True(game.LobbyReached); }
 
@@ -30,11 +30,13 @@ public class DungeonTests
 
 		CloseNotices();
 		GameSession.Click(Root + "FunctionBarGUI(Clone)/Plane(ClippedView)/Grid/FunBtn_01/FunBtn_01");
-		// The "進入" button sits on the stage after the last one cleared (101 first, then 102).
-		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Chapter + "101(Clone)/EnterDungeonBtn") || GameSession.Shown(Chapter + "102(Clone)/EnterDungeonBtn"), 5), "the map shows no stage to enter");
+		// The "進入" button sits on the stage after the last one cleared (101 first, then 102, then chapter 2's 201).
+		string[] stages = { "a1/101", "a1/102", "a2/201" };
+		Assert.True(GameSession.RunUntil(() => stages.Any(s => GameSession.Shown(Chapter + s + "(Clone)/EnterDungeonBtn")), 5), "the map shows no stage to enter");
 		CloseNotices();
-		int stage = GameSession.Shown(Chapter + "101(Clone)/EnterDungeonBtn") ? 101 : 102;
-		GameSession.Click(Chapter + stage + "(Clone)/EnterDungeonBtn");
+		string slot = stages.First(s => GameSession.Shown(Chapter + s + "(Clone)/EnterDungeonBtn"));
+		int stage = int.Parse(slot.Substring(3));
+		GameSession.Click(Chapter + slot + "(Clone)/EnterDungeonBtn");
 		const string Bar = Root + "DungeonEnterBarGUI(Clone)/EnterBtn", Go = Root + "DungeonEnterGUI(Clone)/Title(Clone)(Clone)/NextBtn";
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Bar) || GameSession.Shown(Go), 5), "the dungeon's enter screen did not open");
 		// Once friends can assist (FunctionSwitch FriendAssist, after stage 101) the way in passes the friend list; no helper is picked there.
@@ -48,7 +50,7 @@ public class DungeonTests
 		GameSession.Click(Root + "OkCancelBoxGUI(Clone)/OkBtn");
 		Assert.True(GameSession.RunUntil(() => GameSession.StateName == "DungeonState", 10), "the dungeon was not entered");
 
-		// Both stages deploy one mob (Dungeon.txt MobDeployID1, DungeonDeploy.txt); the hero's auto attack kills it, the client reports it and the server
+		// Each of these stages deploys one mob (Dungeon.txt MobDeployID1, DungeonDeploy.txt); the hero's auto attack kills it, the client reports it and the server
 		// clears the stage: the victory effect, then the score, the reward level and the drops.
 		GameObjectSprite mob = null;
 		Assert.True(GameSession.RunUntil(() => (mob = Project1App.instance.GameObjSystem.GetAllGameObjectSprites().FirstOrDefault(

@@ -1,4 +1,6 @@
 // Stand-in for EasyTouch's EasyJoystick: no touch input here, so the axis is what the player (test driver) sets, zero otherwise; a disabled joystick reads zero.
+// A drag on the stick's object deflects it by the drag's delta over zoneRadius (at most 1) and the stick stays there, as a held thumb would,
+// until a drag of 0 0 lets it go back to the middle.
 using UnityEngine;
 
 public class EasyJoystick : MonoBehaviour
@@ -18,6 +20,13 @@ public class EasyJoystick : MonoBehaviour
 	{
 		get { return enable ? axis : Vector2.zero; }
 		set { axis = value; }
+	}
+
+	// NGUI's drag message (UICamera.Drag).
+	void OnDrag(Vector2 delta)
+	{
+		Vector2 a = zoneRadius > 0 ? delta / zoneRadius : delta;
+		axis = a.sqrMagnitude > 1 ? a.normalized : a;
 	}
 
 	// The axis scaled by speed.

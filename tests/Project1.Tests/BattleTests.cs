@@ -1,0 +1,184 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// A dungeon's battle as a person plays it: the chapter's elite stages (Dungeon.txt 114, 124) from the map's elite node.
+[Collection("Game")]
+public class BattleTests
+{
+	const string Root = GameSession.Root, Notify = Root + "FunctionBarNotifyGUI(Clone)/OkBtn";
+	const string Chapter = Root + "DungeonMapGUI(Clone)/MapPlane(ClippedView)/ScaleController/DungeonInfos/a1/";
+	const string State = Root + "DungeonStateGUI(Clone)/", Pause = Root + "DungeonPauseGUI(Clone)/";
+	const string List = Root + "PackageBaseNewGUI(Clone)/PackageViewNewGUI(Clone)/PackageViewPlane(ClippedView)/PackageViewGrid/PackageViewSlot(Clone)/";
+	const int Bow = 2001;   // Weapon.txt
+
+	public BattleTests(GameSession game) { Assert.True(game.LobbyReached); }
+
+	static void CloseNotices() { for (int i = 0; i < 10 && GameSession.Shown(Notify); i++) { GameSession.Click(Notify); GameSession.RunFor(0.5f); } }
+
+	static void Check(bool ok, string what = "") { if (!ok) Dump("fail"); Assert.True(ok, what); }
+
+	public static void Dump(string name)
+	{
+		using (StreamWriter w = new StreamWriter("/tmp/i14/dump-" + name + ".txt"))
+		{
+			void Walk(Transform t, string path)
+			{
+				if (!t.gameObject.activeInHierarchy) return;
+				UILabel l = t.GetComponent<UILabel>();
+				w.WriteLine(path + (l != null ? " \"" + l.text + "\"" : ""));
+				foreach (Transform c in t) Walk(c, path + "/" + c.name);
+			}
+			Walk(GameObject.Find("UI Root (2D)").transform, "UI Root (2D)");
+		}
+	}
+
+	// The hero armed and chapter 1 cleared, as a person has them after its two stages: where this run has neither yet, the client's
+	// test-menu GM commands give a bow and record the stages, and the client's equip request puts the bow on.
+	static void Ready()
+	{
+		RoleSystem role = Project1App.RoleSys();
+		if (role.GetNowHeroData().GeWeaponItem() == null)
+		{
+			if (role.GetItemBodyCount_ByDBFID(Bow) == 0) JsonSlot_SystemCmd.SendGMCommand("/giveitem " + Bow);
+			Check(GameSession.RunUntil(() => role.GetItemBodyCount_ByDBFID(Bow) > 0, 5));
+			JsonSlot_Equip.EquipItem(role.GetNowHeroID(), role.GetItemBodyDatas().Find(i => i.iItemDBFID == Bow).ItemPos, false);
+			Check(GameSession.RunUntil(() => role.GetNowHeroData().GeWeaponItem() != null, 5));
+		}
+		foreach (int stage in new[] { 101, 102 })
+			if (role.GetDungeonData_ByDungeonID(stage) == null)
+			{
+				JsonSlot_SystemCmd.SendGMCommand("/setdungeondata " + stage);
+				Check(GameSession.RunUntil(() => role.GetDungeonData_ByDungeonID(stage) != null, 5));
+			}
+		GameSession.RunFor(1);
+		CloseNotices();
+	}
+
+	// The chapter's elite list: the map's elite node, then its hard (噩夢) choice.
+	static void ToEliteList()
+	{
+		Ready();
+		if (!GameSession.Shown(Chapter + "114(Clone)"))
+		{
+			GameSession.Click(Root + "FunctionBarGUI(Clone)/Plane(ClippedView)/Grid/FunBtn_01/FunBtn_01");
+			GameSession.RunFor(0.5f);
+			if (GameSession.Shown(Root + "BillBoardGUI(Clone)")) GameSession.Click(Root + "Title(Clone)(Clone)/BackBtn");   // the first login's notice board comes first
+			if (GameSession.Shown(List + "DungeonInfo:SlotPos[0]")) GameSession.Back();   // the map's button opens the list last shown
+			CloseNotices();
+		}
+		Check(GameSession.RunUntil(() => GameSession.Shown(Chapter + "114(Clone)"), 5), "the map shows no elite node");
+		GameSession.Click(Chapter + "114(Clone)");
+		GameSession.Click(Chapter + "114(Clone)/ChoiceDungeonType/ChoiceDungeonHardBtn");
+		Check(GameSession.RunUntil(() => GameSession.Shown(List + "DungeonInfo:SlotPos[0]"), 5), "the elite list did not open");
+	}
+
+	// The list's slot at pos clicked (each slot holds its place's DungeonInfo).
+	static void ClickSlot(int pos)
+	{
+		UICamera.Click(GameObject.Find(List + "DungeonInfo:SlotPos[" + pos + "]").transform.parent.gameObject);
+		GameSession.RunFor(0.5f);
+	}
+
+	// The elite list's stage at pos entered: its enter screen, the friend list's way in, the enter bar and its confirmation.
+	static void EnterStage(int pos)
+	{
+		ToEliteList();
+		ClickSlot(pos);
+		// The friend list's way in (出發) sits on the enter screen's title bar, in it or beside it under the UI root.
+		const string Bar = Root + "DungeonEnterBarGUI(Clone)/EnterBtn", Go = Root + "DungeonEnterGUI(Clone)/Title(Clone)(Clone)/NextBtn", Go2 = Root + "Title(Clone)(Clone)/NextBtn";
+		Check(GameSession.RunUntil(() => GameSession.Shown(Bar) || GameSession.Shown(Go) || GameSession.Shown(Go2), 5), "the dungeon's enter screen did not open");
+		if (!GameSession.Shown(Bar))
+		{
+			GameSession.Click(GameSession.Shown(Go) ? Go : Go2);
+			Check(GameSession.RunUntil(() => GameSession.Shown(Bar), 5), "the friend list did not offer the way in");
+		}
+		GameSession.Click(Bar);
+		GameSession.RunFor(0.5f);
+		GameSession.Click(Root + "OkCancelBoxGUI(Clone)/OkBtn");
+		Check(GameSession.RunUntil(() => GameSession.StateName == "DungeonState" && GameSession.Shown(State + "PauseBtn"), 10), "the dungeon was not entered");
+	}
+
+	// The stage given up from the pause screen (結束, then OK): back in the lobby.
+	static void GiveUp()
+	{
+		if (!GameSession.Shown(Pause + "FinishBtn")) GameSession.Click(State + "PauseBtn");
+		GameSession.Click(Pause + "FinishBtn");
+		GameSession.Click(Root + "OkCancelBoxGUI(Clone)/OkBtn");
+		Check(GameSession.RunUntil(() => GameSession.StateName == "LobbyState", 30), "the lobby did not come back");
+		BackToMap();
+	}
+
+	// A stage left brings the elite list back; its back button leads to the map.
+	static void BackToMap()
+	{
+		GameSession.RunFor(3);
+		CloseNotices();
+		if (GameSession.Shown(List + "DungeonInfo:SlotPos[0]")) GameSession.Back();
+		Check(GameSession.RunUntil(() => GameSession.Shown(Chapter + "114(Clone)"), 5), "the map did not come back");
+	}
+
+	static GameObjectSprite Hero() { return Project1App.RoleSys().GetMainPlayerGameObjectSprite(); }
+
+	static int HP(GameObjectSprite s) { C_GameObjData d = Project1App.instance.ClientMagicSys.GetRoleExByGameObjID(s.GetGameObjID()); return d == null ? 0 : d.GetHP(); }
+
+	static GameObjectSprite[] Mobs()
+	{
+		return Project1App.instance.GameObjSystem.GetAllGameObjectSprites().Where(s => s.GetPlayerGraph().emGameObjType == ENUM_ObjectType.Mob && !s.IsDead()).ToArray();
+	}
+
+	[Fact]
+	public void ABattleIsPausedAndGoesOn()
+	{
+		EnterStage(0);
+		Check(GameSession.RunUntil(() => Mobs().Sum(m => HP(m)) > 0, 10), "no mob was deployed");
+		GameSession.Click(State + "PauseBtn");
+		Assert.True(GameSession.Shown(Pause + "ContinueBtn"), "the pause screen did not show");
+		// Paused, the battle stands still: no mob is hurt nor moves.
+		int hp = Mobs().Sum(m => HP(m));
+		GameSession.RunFor(2);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal(hp, Mobs().Sum(m => HP(m)));
+		GameSession.Click(Pause + "ContinueBtn");
+		Assert.False(GameSession.Shown(Pause + "ContinueBtn"));
+		Assert.Equal(1f, Time.timeScale);
+		Check(GameSession.RunUntil(() => Mobs().Sum(m => HP(m)) < hp, 10), "the battle did not go on");
+		GiveUp();
+	}
+
+	// The attack stick held to a side a while, then let go: where the hero faces.
+	static Vector3 Aim(Vector2 side)
+	{
+		UICamera.Drag(GameObject.Find("joystick_attack"), side);
+		GameSession.RunFor(0.5f);
+		UICamera.Drag(GameObject.Find("joystick_attack"), Vector2.zero);
+		return Hero().GetDirection();
+	}
+
+	[Fact]
+	public void TheMoveStickWalksTheHeroAndTheAttackStickAims()
+	{
+		EnterStage(0);
+		Check(GameSession.RunUntil(() => Mobs().Sum(m => HP(m)) > 0, 10), "no mob was deployed");
+		GameSession.Click(State + "PauseBtn");   // the mobs wait while the sticks are tried
+		GameSession.Click(Pause + "ContinueBtn");
+		// The move stick held to one side: the hero walks, and stands once it is let go.
+		Vector3 start = Hero().GetPosition();
+		UICamera.Drag(GameObject.Find("joystick_move"), new Vector2(-100, 0));
+		GameSession.RunFor(0.5f);
+		UICamera.Drag(GameObject.Find("joystick_move"), Vector2.zero);
+		Vector3 moved = Hero().GetPosition();
+		Assert.True(Vector3.Distance(start, moved) > 1, "the hero did not walk: " + start + " -> " + moved);
+		GameSession.RunFor(0.5f);
+		Assert.True(Vector3.Distance(moved, Hero().GetPosition()) < 0.5f, "the hero walked on with the stick let go");
+		// The F key shows the attack stick; held down, then up, the hero turns to shoot each way.
+		Assert.False(GameObject.Find("joystick_attack").GetComponent<EasyJoystick>().enable);
+		Input.SetKeyUp(KeyCode.F);
+		GameSession.RunFor(0.1f);
+		Assert.True(GameSession.Shown(State + "AttackAxisPosition"), "the attack stick did not show");
+		Vector3 down = Aim(new Vector2(0, -100)), up = Aim(new Vector2(0, 100));
+		Assert.True(Vector3.Dot(down, up) < -0.9f, "the hero did not turn with the attack stick: " + down + ", " + up);
+		GiveUp();
+	}
+}
