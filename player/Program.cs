@@ -1,6 +1,7 @@
 // The player: builds the Start scene, runs the frame loop at the game's frame rate and plays a person's actions read from standard input.
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
 using UnityEngine;
@@ -101,8 +102,34 @@ public static class Program
 
 	static void Frames(int count) { for (int i = 0; i < count && !EngineLoop.QuitRequested; i++) Frame(); }
 
-	// A path names an object from its scene root, names joined by '/'.
-	static GameObject Find(string path) { return path.Length == 0 ? null : GameObject.Find(path); }
+	// A path names an object from its scene root, names joined by '/'; among active siblings of one name, "Name#n" names the
+	// n-th (the first needs no number), as `ui` prints them.
+	public static GameObject Find(string path)
+	{
+		if (path.Length == 0) return null;
+		if (!path.Contains("#")) return GameObject.Find(path);
+		string[] parts = path.Trim('/').Split('/');
+		GameObject root = GameObject.Find(parts[0]);
+		Transform found = root != null && root.transform.parent == null ? Find(root.transform, parts, 1) : null;
+		return found != null ? found.gameObject : null;
+	}
+
+	// Without a number the path goes on through whichever active sibling of that name leads to the rest, as GameObject.Find does.
+	static Transform Find(Transform t, string[] parts, int i)
+	{
+		if (i == parts.Length) return t;
+		string name = parts[i];
+		int nth = 0, mark = name.LastIndexOf('#');
+		if (mark > 0 && int.TryParse(name.Substring(mark + 1), out nth)) name = name.Substring(0, mark);
+		int seen = 0;
+		foreach (Transform child in t)
+		{
+			if (child.name != name || !child.gameObject.activeSelf || nth > 0 && ++seen != nth) continue;
+			Transform found = Find(child, parts, i + 1);
+			if (found != null || nth > 0) return found;
+		}
+		return null;
+	}
 
 	static bool Run(string line)
 	{
@@ -157,7 +184,7 @@ public static class Program
 	}
 
 	// Every active object under the UI root: its path, its label text, and whether it is a button or an input (with its text).
-	static void PrintUI()
+	public static void PrintUI()
 	{
 		GameObject root = GameObject.Find("UI Root (2D)");
 		if (root == null) Console.WriteLine("ui: no UI Root (2D)");
@@ -171,6 +198,12 @@ public static class Program
 		UIInput input = t.GetComponent<UIInput>();
 		Console.WriteLine("ui: " + path + (label != null ? " \"" + label.text.Replace("\n", "\\n") + "\"" : "")
 			+ (t.GetComponent<UIButton>() != null ? " [button]" : "") + (input != null ? " [input \"" + input.text + "\"]" : ""));
-		foreach (Transform child in t) PrintUI(child, path + "/" + child.name);
+		Dictionary<string, int> seen = new Dictionary<string, int>();
+		foreach (Transform child in t)
+		{
+			if (!child.gameObject.activeInHierarchy) continue;
+			seen[child.name] = seen.TryGetValue(child.name, out int n) ? n + 1 : 1;
+			PrintUI(child, path + "/" + child.name + (seen[child.name] > 1 ? "#" + seen[child.name] : ""));
+		}
 	}
 }

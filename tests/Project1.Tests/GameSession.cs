@@ -70,18 +70,30 @@ public class GameSession : IDisposable
 
 	public static void RunFor(float seconds) { RunUntil(() => false, seconds); }
 
-	public static void Click(string path) { UICamera.Click(GameObject.Find(path)); EngineLoop.RunFrame(1f / 30); }
+	// Paths as the player takes them (Program.Find): "Name#n" for the n-th shown one of a name, as `ui` prints it.
+	public static void Click(string path) { UICamera.Click(Program.Find(path)); EngineLoop.RunFrame(1f / 30); }
 
 	public static void Type(string path, string text)
 	{
-		UIInput input = GameObject.Find(path).GetComponent<UIInput>();
+		UIInput input = Program.Find(path).GetComponent<UIInput>();
 		input.text = text;
 		input.Submit();
 	}
 
-	public static bool Shown(string path) { return GameObject.Find(path) != null; }
+	public static bool Shown(string path) { return Program.Find(path) != null; }
 
-	public static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+	public static string Text(string path) { return Program.Find(path).GetComponent<UILabel>().text; }
+
+	// What the player's `ui` prints.
+	public static string UI()
+	{
+		TextWriter console = Console.Out;
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		try { Program.PrintUI(); }
+		finally { Console.SetOut(console); }
+		return output.ToString();
+	}
 
 	// The map, with its function bar shown and the notices of newly opened functions closed, as a person would.
 	public static void ToMap(string button = "FunBtn_01")
@@ -101,11 +113,15 @@ public class GameSession : IDisposable
 		RunFor(0.5f);
 	}
 
-	// A board screen lists its entries as copies of one slot (one name): the shown one whose name reads name.
-	public static GameObject BoardSlot(string name)
+	// The path `ui` prints for the n-th shown copy of a slot (from 1): "Name#n" after the first.
+	public static string Nth(string path, int n) { return n > 1 ? path + "#" + n : path; }
+
+	// A board screen lists its entries as copies of one slot (one name): the path of the shown one whose name reads name.
+	public static string BoardSlot(string name)
 	{
-		foreach (Transform slot in GameObject.Find(Root + "BoardViewGUI(Clone)/BoardViewPlane(ClippedView)/BoardViewGrid").transform)
-			if (slot.gameObject.activeInHierarchy && slot.Find("NameLab").GetComponent<UILabel>().text == name) return slot.gameObject;
+		string slot = Root + "BoardViewGUI(Clone)/BoardViewPlane(ClippedView)/BoardViewGrid/BoardViewSlot(Clone)";
+		for (int n = 1; Shown(Nth(slot, n)); n++)
+			if (Text(Nth(slot, n) + "/NameLab") == name) return Nth(slot, n);
 		return null;
 	}
 

@@ -11,9 +11,7 @@ public class LottoTests
 	// The board's n-th entry on show.
 	static void ClickEntry(int n)
 	{
-		int i = 0;
-		foreach (Transform slot in GameObject.Find(Board.TrimEnd('/')).transform)
-			if (slot.gameObject.activeInHierarchy && i++ == n) { UICamera.Click(slot.gameObject); break; }
+		GameSession.Click(GameSession.Nth(Board + "BoardViewSlot(Clone)", n + 1));
 		GameSession.RunFor(0.5f);
 	}
 

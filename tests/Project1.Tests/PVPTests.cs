@@ -48,7 +48,7 @@ public class PVPTests
 
 		GameSession.Click(PVPBtn);
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Slot), 5), "the arena's board did not open");
-		ClickNth(Board + "BoardViewPlane(ClippedView)/BoardViewGrid", entry, null);
+		ClickNth(Slot, entry, null);
 	}
 
 	// The back buttons lead through the arena's screens and boards to the map.
@@ -130,7 +130,7 @@ public class PVPTests
 
 		// The role battle's second entry is the ranked challenge: the server picks the rival; the day's count is shown.
 		ToArenaBoard();
-		ClickNth(Board + "BoardViewPlane(ClippedView)/BoardViewGrid", 1, null);
+		ClickNth(Slot, 1, null);
 		const string Challenge = Root + "PVPChallengeGUI(Clone)/";
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Challenge + "FuncBtn") && GameObject.Find(Root + "PVPChallengeGUI(Clone)").GetComponentsInChildren<UILabel>().Any(l => l.name == "TargetNameLab" && l.text == "Rival1"), 5), "the rival did not show");
 		int left = Project1App.RoleSys().GetPVPChallengeCount();
@@ -182,9 +182,9 @@ public class PVPTests
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Teams), 5), "the teams did not open");
 		for (int team = 0; team < 3; team++)
 		{
-			ClickNth(Teams, team, "EditTeamBtn");
+			ClickNth(Teams + "/PVPPetSlot(Clone)", team, "EditTeamBtn");
 			Assert.True(GameSession.RunUntil(() => GameSession.Shown(PetList), 5), "the pet list did not open");
-			ClickNth(PetList, team, null);
+			ClickNth(PetList + "/PackageViewSlot(Clone)", team, null);
 			GameSession.Click(Root + "PackageBaseNewGUI(Clone)/BtnGrid/ExecuteBtn");
 			int t = team;
 			Assert.True(GameSession.RunUntil(() => role.GetPetPVPTeam().GetPetPVPTeamByTeamType(ENUM_PetPVPTeamType.Attack, t).Pets.Count == 1, 5), "team " + (t + 1) + " was not set");
@@ -214,11 +214,10 @@ public class PVPTests
 
 	const string PetList = Root + "PackageBaseNewGUI(Clone)/PackageViewNewGUI(Clone)/PackageViewPlane(ClippedView)/PackageViewGrid";
 
-	// The n-th shown entry of a list, or its child.
-	static void ClickNth(string grid, int n, string child)
+	// The n-th shown entry of a list (from 0), or its child, by the path `ui` prints.
+	static void ClickNth(string slot, int n, string child)
 	{
-		Transform t = GameObject.Find(grid).transform.Cast<Transform>().Where(x => x.gameObject.activeInHierarchy).ElementAt(n);
-		UICamera.Click((child == null ? t : t.Find(child)).gameObject);
+		GameSession.Click(GameSession.Nth(slot, n + 1) + (child == null ? "" : "/" + child));
 		GameSession.RunFor(0.5f);
 	}
 }

@@ -19,9 +19,8 @@ public class PetTests
 		Assert.True(GameSession.RunUntil(() => role.GetPetData().Exists(p => p.iPetID == 1), 5), "the server's pet never reached the role");
 
 		GameSession.OpenFunction("FunBtn_04");
-		int entry = 0;   // the board's entries: hero 1's pet, hero 2's pet, all pets, the pet book
-		foreach (Transform slot in GameObject.Find(Board + "/PetBoardViewPlane(ClippedView)/PetBoardViewGrid").transform)
-			if (slot.gameObject.activeInHierarchy && entry++ == 2) UICamera.Click(slot.gameObject);
+		// The board's entries: hero 1's pet, hero 2's pet, all pets, the pet book.
+		GameSession.Click(Board + "/PetBoardViewPlane(ClippedView)/PetBoardViewGrid/PetBoardViewSlot(Clone)#3");
 		GameSession.RunFor(0.5f);
 		Assert.Contains("幼龍", GameObject.Find(List + "/GameDataViewNewGUI(Clone)/DataViewSlot/CommonInfo/NameLab").GetComponent<UILabel>().text);
 

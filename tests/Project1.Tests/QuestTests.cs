@@ -30,7 +30,7 @@ public class QuestTests
 
 		GameSession.Click(RewardBtn);
 		GameSession.RunFor(0.5f);
-		UICamera.Click(GameSession.BoardSlot("活動任務"));
+		GameSession.Click(GameSession.BoardSlot("活動任務"));
 		GameSession.RunFor(0.5f);
 		Assert.Equal("開服活動", GameSession.Text(Quest + "NameLab"));
 		Assert.Equal("可領取", GameSession.Text(Quest + "QuestRewardLab"));

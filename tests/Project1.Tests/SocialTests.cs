@@ -1,4 +1,5 @@
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -12,11 +13,12 @@ public class SocialTests
 
 	public SocialTests(GameSession game) { Assert.True(game.LobbyReached); }
 
-	// The friend screen lists its entries as copies of one slot: the n-th shown one.
+	// The friend screen lists its entries as copies of one slot: the n-th shown one, by the path that `ui` prints for it.
 	static void ClickBoardSlot(int n)
 	{
-		foreach (Transform slot in GameObject.Find(Board + "BoardViewPlane(ClippedView)/BoardViewGrid").transform)
-			if (slot.gameObject.activeInHierarchy && n-- == 0) UICamera.Click(slot.gameObject);
+		string path = Board + "BoardViewPlane(ClippedView)/BoardViewGrid/BoardViewSlot(Clone)" + (n > 1 ? "#" + n : "");
+		Assert.Matches(new Regex("^ui: " + Regex.Escape(path) + "( |\r?$)", RegexOptions.Multiline), GameSession.UI());
+		GameSession.Click(path);
 		GameSession.RunFor(1);
 	}
 
@@ -36,7 +38,7 @@ public class SocialTests
 		if (!UI_FunctionBar.CheckGameFunctionOpen("FriendMain")) JsonSlot_SystemCmd.SendGMCommand("/setdungeondata 101");
 		GameSession.OpenFunction("FunBtn_08");
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Board + "BoardViewPlane(ClippedView)"), 2));
-		ClickBoardSlot(2);  // ID search
+		ClickBoardSlot(3);  // ID search
 		string myId = GameSession.Text(Query + "PlayerIDLab");
 		Assert.Matches("^[0-9]{3} [0-9]{3} [0-9]{3}$", myId);
 
@@ -52,7 +54,7 @@ public class SocialTests
 		Assert.False(GameSession.Shown(Info + "OkBtn"));
 
 		ClickBack();
-		ClickBoardSlot(1);  // game friends
+		ClickBoardSlot(2);  // game friends
 		Assert.Equal(GameDataDB.StrID(852), GameSession.Text(Root + "PackageBaseNewGUI(Clone)/PackageViewNewGUI(Clone)/NoItemLab"));
 		Assert.Equal(0, Project1App.instance.FriendSys.GetGameFriendCount());
 

@@ -17,7 +17,7 @@ public class StoreTests
 		JsonSlot_SystemCmd.SendGMCommand("/setdungeondata 101");
 		GameSession.RunFor(0.5f);
 		GameSession.OpenFunction("FunBtn_07");
-		UICamera.Click(GameSession.BoardSlot(name));
+		GameSession.Click(GameSession.BoardSlot(name));
 		GameSession.RunFor(0.5f);
 		Assert.Equal(name, GameSession.Text(Root + "Title/TitleLab"));
 	}
@@ -25,13 +25,13 @@ public class StoreTests
 	// Taps the goods in turn, as a person reads each one's info, and keeps the one whose info reads the name ticked.
 	static void Pick(string name)
 	{
-		foreach (Transform slot in GameObject.Find(Goods + "PackageViewSlot(Clone)").transform.parent)
+		for (int n = 1; GameSession.Shown(GameSession.Nth(Goods + "PackageViewSlot(Clone)", n)); n++)
 		{
-			if (!slot.gameObject.activeInHierarchy) continue;
-			UICamera.Click(slot.gameObject);
+			string slot = GameSession.Nth(Goods + "PackageViewSlot(Clone)", n);
+			GameSession.Click(slot);
 			GameSession.RunFor(0.2f);
 			if (GameSession.Text(List + "GameDataViewNewGUI(Clone)/DataViewSlot/CommonInfo/NameLab") == name) return;
-			UICamera.Click(slot.gameObject);
+			GameSession.Click(slot);
 			GameSession.RunFor(0.2f);
 		}
 		Assert.Fail("the store lists no " + name);
