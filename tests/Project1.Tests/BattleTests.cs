@@ -19,20 +19,7 @@ public class BattleTests
 
 	static void Check(bool ok, string what = "") { if (!ok) Dump("fail"); Assert.True(ok, what); }
 
-	public static void Dump(string name)
-	{
-		using (StreamWriter w = new StreamWriter("/tmp/i14/dump-" + name + ".txt"))
-		{
-			void Walk(Transform t, string path)
-			{
-				if (!t.gameObject.activeInHierarchy) return;
-				UILabel l = t.GetComponent<UILabel>();
-				w.WriteLine(path + (l != null ? " \"" + l.text + "\"" : ""));
-				foreach (Transform c in t) Walk(c, path + "/" + c.name);
-			}
-			Walk(GameObject.Find("UI Root (2D)").transform, "UI Root (2D)");
-		}
-	}
+	static void Dump(string name) { File.WriteAllText("/tmp/i14/dump-" + name + ".txt", GameSession.UI()); }
 
 	// The hero armed and chapter 1 cleared, as a person has them after its two stages: where this run has neither yet, the client's
 	// test-menu GM commands give a bow and record the stages, and the client's equip request puts the bow on.
@@ -74,18 +61,18 @@ public class BattleTests
 		Check(GameSession.RunUntil(() => GameSession.Shown(List + "DungeonInfo:SlotPos[0]"), 5), "the elite list did not open");
 	}
 
-	// The list's slot at pos clicked (each slot holds its place's DungeonInfo).
-	static void ClickSlot(int pos)
+	// The list's n-th slot clicked.
+	static void ClickSlot(int n)
 	{
-		UICamera.Click(GameObject.Find(List + "DungeonInfo:SlotPos[" + pos + "]").transform.parent.gameObject);
+		GameSession.Click(GameSession.Nth(List.TrimEnd('/'), n));
 		GameSession.RunFor(0.5f);
 	}
 
-	// The elite list's stage at pos entered: its enter screen, the friend list's way in, the enter bar and its confirmation.
-	static void EnterStage(int pos)
+	// The elite list's n-th stage entered: its enter screen, the friend list's way in, the enter bar and its confirmation.
+	static void EnterStage(int n)
 	{
 		ToEliteList();
-		ClickSlot(pos);
+		ClickSlot(n);
 		// The friend list's way in (出發) sits on the enter screen's title bar, in it or beside it under the UI root.
 		const string Bar = Root + "DungeonEnterBarGUI(Clone)/EnterBtn", Go = Root + "DungeonEnterGUI(Clone)/Title(Clone)(Clone)/NextBtn", Go2 = Root + "Title(Clone)(Clone)/NextBtn";
 		Check(GameSession.RunUntil(() => GameSession.Shown(Bar) || GameSession.Shown(Go) || GameSession.Shown(Go2), 5), "the dungeon's enter screen did not open");
@@ -131,7 +118,7 @@ public class BattleTests
 	[Fact]
 	public void ABattleIsPausedAndGoesOn()
 	{
-		EnterStage(0);
+		EnterStage(1);
 		Check(GameSession.RunUntil(() => Mobs().Sum(m => HP(m)) > 0, 10), "no mob was deployed");
 		GameSession.Click(State + "PauseBtn");
 		Assert.True(GameSession.Shown(Pause + "ContinueBtn"), "the pause screen did not show");
@@ -159,7 +146,7 @@ public class BattleTests
 	[Fact]
 	public void TheMoveStickWalksTheHeroAndTheAttackStickAims()
 	{
-		EnterStage(0);
+		EnterStage(1);
 		Check(GameSession.RunUntil(() => Mobs().Sum(m => HP(m)) > 0, 10), "no mob was deployed");
 		GameSession.Click(State + "PauseBtn");   // the mobs wait while the sticks are tried
 		GameSession.Click(Pause + "ContinueBtn");
