@@ -289,6 +289,8 @@ public class DungeonState : SceneState
         if (bResetUI)
         {
             UI_DungeonState.Instance.ResetUI();
+            // 新的關卡: 戰利品等級從頭算起
+            UI_DungeonRewardUpgrade.Instance.ResetData();
         }
     }
 

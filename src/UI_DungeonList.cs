@@ -113,7 +113,8 @@ public class UI_DungeonList : UI_IPackagebaseNew
 
         // 噩夢關卡的解鎖條件達成時(列表的欄位記下), 請伺服器解鎖; 解鎖後的關卡資料帶出解鎖資訊
         foreach (int DungeonDBFID in new System.Collections.Generic.List<int>(cUIPackageSlot_DungeonPart.NeedUnlockEliteDungeon.Keys))
-            JsonSlot_Dungeon.UnlockEliteDungeon(DungeonDBFID);
+            if (Project1App.RoleSys().GetDungeonData_ByDungeonID(DungeonDBFID) == null)
+                JsonSlot_Dungeon.UnlockEliteDungeon(DungeonDBFID);
     }
 
     /// <summary>

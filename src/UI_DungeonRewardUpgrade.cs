@@ -241,6 +241,8 @@ public class UI_DungeonRewardUpgrade : NGUIChild
         m_RewardExpForProgressBar = 0;
         m_bAcceptReward = false;
         m_DungeonRewardUpgradeTimesBeforeAccept = 0;
+        if (m_PressHereBtn != null)
+            m_PressHereBtn.SetEnabled(true);
     }
 
     public override void Show()

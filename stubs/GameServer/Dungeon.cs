@@ -1,5 +1,5 @@
-// Part of the stand-in for the game's game server: a story dungeon's rewards (the killed mobs' money and exp, Mob.txt), the hero's
-// level and exp (LevelUp.txt), the reward level's upgrade, and the requests of the dungeon's revive screen.
+// Part of the stand-in for the game's game server: a story dungeon's rewards (the killed mobs' money and exp, Mob.txt, raised by the
+// stars the score reaches, Dungeon.txt StarScore_2..5), the hero's level and exp (LevelUp.txt), and the reward level's upgrade.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,9 +8,72 @@ using static PacketID;
 
 public partial class GameServer
 {
-	readonly Dictionary<int, int> m_MobOf = new Dictionary<int, int>();   // a deployed mob's GameObjID -> its Mob.txt GUID
+	static readonly int[] StarRate = { 10, 25, 40, 65, 100 };   // the bonus (%) of 1..5 stars, as the score screen shows it
+	const int MoneyRateVIP = 9;   // VIPSetting.txt GUID of ENUM_VIPType.DungeonMoneyRate: whole 100%s added to the money's bonus
+
+	readonly Dictionary<Run, List<int>> m_Deployed = new Dictionary<Run, List<int>>();   // a story dungeon's deployed mobs' Mob.txt GUIDs
+	readonly Dictionary<Run, int[]> m_Rewards = new Dictionary<Run, int[]>();   // a won dungeon's rank, money and exp
+	readonly HashSet<Run> m_Given = new HashSet<Run>();   // the won dungeons whose reward the role has had
+	readonly Dictionary<Role, int[]> m_HeroExp = new Dictionary<Role, int[]>();   // each hero's exp within its level
 
 	void RegisterDungeon()
 	{
+	}
+
+	int[] HeroExp(Role role)
+	{
+		if (!m_HeroExp.TryGetValue(role, out int[] exp)) m_HeroExp[role] = exp = new int[role.HeroLv.Length];
+		return exp;
+	}
+
+	// The stars a score reaches: one, and one more for each of the row's StarScore_2..5 it reaches.
+	static int Rank(JsonNode dungeon, int score)
+	{
+		int rank = 1;
+		for (int s = 2; s <= 5; s++) if (I(dungeon, "StarScore_" + s) > 0 && score >= I(dungeon, "StarScore_" + s)) rank = s;
+		return rank;
+	}
+
+	List<int> Deployed(Run run)
+	{
+		if (!m_Deployed.TryGetValue(run, out List<int> mobs)) m_Deployed[run] = mobs = new List<int>();
+		return mobs;
+	}
+
+	// A won story dungeon's rank, its money and exp (the sums of its mobs', all killed, iDropMoney and iExp), and these with the rank's
+	// bonus (the money's also with the VIP level's whole 100%s), as the score screen shows them.
+	int[] Reward(Run run)
+	{
+		if (m_Rewards.TryGetValue(run, out int[] reward)) return reward;
+		int rank = Rank(Row("Dungeon", run.Id) ?? new JsonObject(), run.Kills);
+		int money = 0, exp = 0;
+		foreach (int mob in Deployed(run))
+		{
+			JsonNode row = Row("Mob", mob);
+			if (row != null) { money += I(row, "iDropMoney"); exp += I(row, "iExp"); }
+		}
+		int vip = I(Row("VIPSetting", MoneyRateVIP) ?? new JsonObject(), "VIP0");
+		return m_Rewards[run] = new[] { rank, money, exp, money + money * (StarRate[rank - 1] + vip * 100) / 100, exp + exp * StarRate[rank - 1] / 100 };
+	}
+
+	// The reward reaches the role once: the money, then the playing hero's exp, a level for each of LevelUp.txt's iMaxExp it fills
+	// while a next level's row exists.
+	void GiveReward(Conn c, Role role, Run run)
+	{
+		if (!m_Given.Add(run)) return;
+		int[] reward = Reward(run);
+		role.Money += reward[3];
+		Value(c, ENUM_RoleSyncType.BodyMoney, role.Money);
+		int h = role.Hero - 1;
+		int[] exp = HeroExp(role);
+		exp[h] += reward[4];
+		JsonNode level;
+		while ((level = Row("LevelUp", role.Hero * 1000 + role.HeroLv[h])) != null && Row("LevelUp", role.Hero * 1000 + role.HeroLv[h] + 1) != null && exp[h] >= I(level, "iMaxExp"))
+		{
+			exp[h] -= I(level, "iMaxExp");
+			role.HeroLv[h]++;
+			Send(c, ENUM_JSONPG_StoC_RoleSync_Hero_Value, new { emHeroSyncType = 1, HeroID = role.Hero, IntValue = role.HeroLv[h] });  // ENUM_HeroSyncType.Lv
+		}
+		Send(c, ENUM_JSONPG_StoC_RoleSync_Hero_Value, new { emHeroSyncType = 2, HeroID = role.Hero, IntValue = exp[h] });  // ENUM_HeroSyncType.Exp
 	}
 }

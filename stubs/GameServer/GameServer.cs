@@ -338,7 +338,7 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoS_StoryMode_PlayerDead, (c, role, r) => { if (role.Run != null && role.Run.Target != null && !role.Run.Done) FinishDungeon(c, role, false); });
 		On(ENUM_JSONPG_CtoS_PlayerRequestRevive, (c, role, r) => Send(c, ENUM_JSONPG_StoC_PlayerRevive, new { GameObjID = role.ObjId, emReviveType = I(r, "emReviveType") }));
 		On(ENUM_JSONPG_CtoS_PlayerContinueDungeon, (c, role, r) => Send(c, ENUM_JSONPG_StoC_PlayerContinueDungeonResult, new { iResult = I(r, "bContinue") }));
-		On(ENUM_JSONPG_CtoS_RequestCalDungeonReward, (c, role, r) => { if (role.Run != null) SendReward(c, role.Run); });
+		On(ENUM_JSONPG_CtoS_RequestCalDungeonReward, (c, role, r) => { if (role.Run != null) SendReward(c, role, role.Run); });
 		On(ENUM_JSONPG_CtoS_RequestDungeonRewardGainExp, (c, role, r) => Send(c, ENUM_JSONPG_StoC_DungeonRewardGainExpResult, new { Result = 2, emGainType = 0, emNextGainType = 0 }));  // NoRewardItem
 		// The cleared dungeon's drops go to the reward screen (ENUM_ItemBagType.DungeonReward, ItemPos = the drop's index); the ones picked there reach the bag.
 		On(ENUM_JSONPG_CtoS_RequestCalDungeonRewardForRealDropItem, (c, role, r) =>
@@ -806,7 +806,7 @@ public partial class GameServer
 		{
 			int obj = roleType == PVPDungeon ? m_NextId++ : -1;
 			objIds.Add(obj);
-			Send(c, ENUM_JSONPG_StoC_RoleSync_Hero, new { iHeroID = h + 1, iExp = 0, iLevel = role.HeroLv[h], iHP = 0, iMP = 0, emRoleType = roleType, iPVPGameObjID = obj });
+			Send(c, ENUM_JSONPG_StoC_RoleSync_Hero, new { iHeroID = h + 1, iExp = HeroExp(role)[h], iLevel = role.HeroLv[h], iHP = 0, iMP = 0, emRoleType = roleType, iPVPGameObjID = obj });
 		}
 		return objIds;
 	}
@@ -978,7 +978,7 @@ public partial class GameServer
 					if (deploy != null && I(deploy, slot) > 0)
 					{
 						run.Mobs.Add(m_NextId);
-						m_MobOf[m_NextId] = I(deploy, slot);
+						Deployed(run).Add(I(deploy, slot));
 						Send(c, ENUM_JSONPG_StoC_DungeonMobData, new { StageID = i - 1, DeployDBFID = I(deploy, "GUID"), GameObjID = m_NextId++, MobDBFID = I(deploy, slot), bBoss = slot == "Boss_0" ? 1 : 0 });
 					}
 			}
@@ -994,14 +994,14 @@ public partial class GameServer
 		run.Done = true;
 		if (!won) { Send(c, ENUM_JSONPG_StoC_PVPDungeonFail); return; }
 		Send(c, ENUM_JSONPG_StoC_DungeonFinish);
-		Send(c, ENUM_JSONPG_StoC_DungeonScore, new { DungeonDBFID = run.Id, Score = run.Kills, Rank = 1, ConqureTime = (int)(DateTime.UtcNow - run.Start).TotalSeconds });
+		Send(c, ENUM_JSONPG_StoC_DungeonScore, new { DungeonDBFID = run.Id, Score = run.Kills, Rank = run.Target != null ? 1 : Reward(run)[0], ConqureTime = (int)(DateTime.UtcNow - run.Start).TotalSeconds });
 		if (run.Target != null) role.PVPWins++;
 		else
 		{
 			Dungeon d;
 			if (!role.Dungeons.TryGetValue(run.Id, out d)) role.Dungeons[run.Id] = d = new Dungeon();
 			d.Times++;
-			d.Class = 1;
+			d.Class = Math.Max(d.Class, Reward(run)[0]);
 			d.Score = Math.Max(d.Score, run.Kills);
 			SyncDungeon(c, role, run.Id);
 			// The drops: the items of the dungeon's DungeonDropID row (DungeonDropItem.txt), in the order the client lists them.
@@ -1010,13 +1010,16 @@ public partial class GameServer
 				"DropArmor_Gloves", "DropArmor_Pants", "DropArmor_Shoes", "DropArmor_Necklace", "DropArmor_Belt" })
 				if (drop != null && I(drop, col) > 0) run.Drops.Add(new Item { Id = I(drop, col), Serial = m_NextId++, Created = Now() });
 		}
-		SendReward(c, run);
+		SendReward(c, role, run);
 	}
 
-	// The score screen's totals: no money or exp (the server has no such tables), the drops' count.
-	void SendReward(Conn c, Run run)
+	// The score screen's totals: a story dungeon's money and exp (Dungeon.cs Reward), the drops' count; the role gets the money and
+	// exp between these and their end mark, the screen comparing the hero's level before and after.
+	void SendReward(Conn c, Role role, Run run)
 	{
-		Send(c, ENUM_JSONPG_StoC_DungeonReward, new { Money = 0, Exp = 0, PetExp = 0, ItemCount = run.Drops.Count, CardCount = 0 });
+		int[] reward = run.Target == null ? Reward(run) : new int[3];
+		Send(c, ENUM_JSONPG_StoC_DungeonReward, new { Money = reward[1], Exp = reward[2], PetExp = 0, ItemCount = run.Drops.Count, CardCount = 0 });
+		if (run.Target == null) GiveReward(c, role, run);
 		Send(c, ENUM_JSONPG_StoC_DungeonReward_WeaponCard, new { CardDBFID = new int[0], CardLv = new int[0] });
 		Send(c, ENUM_JSONPG_StoC_DungeonReward_Done);
 		// The reward level's exp comes after the score screen opens (its Show clears the list's end mark): the clear itself, then Null ends the list.

@@ -10,6 +10,8 @@ public class BattleTests
 	const string Root = GameSession.Root, Notify = Root + "FunctionBarNotifyGUI(Clone)/OkBtn";
 	const string Chapter = Root + "DungeonMapGUI(Clone)/MapPlane(ClippedView)/ScaleController/DungeonInfos/a1/";
 	const string State = Root + "DungeonStateGUI(Clone)/", Pause = Root + "DungeonPauseGUI(Clone)/";
+	const string LevelUp = Root + "LevelUpGUI(Clone)/";
+	const string Score = Root + "DungeonScoreGUI(Clone)/Page1/", Upgrade = Root + "DungeonRewardUpgradeGUI(Clone)/";
 	const string List = Root + "PackageBaseNewGUI(Clone)/PackageViewNewGUI(Clone)/PackageViewPlane(ClippedView)/PackageViewGrid/PackageViewSlot(Clone)/";
 	const int Bow = 2001;   // Weapon.txt
 
@@ -17,7 +19,7 @@ public class BattleTests
 
 	static void CloseNotices() { for (int i = 0; i < 10 && GameSession.Shown(Notify); i++) { GameSession.Click(Notify); GameSession.RunFor(0.5f); } }
 
-	static void Check(bool ok, string what = "") { if (!ok) Dump("fail"); Assert.True(ok, what); }
+	static void Check(bool ok, string what = "") { File.AppendAllText("/tmp/i14/trace.txt", ok + " " + what + "\n"); if (!ok) Dump("fail"); Assert.True(ok, what); }
 
 	static void Dump(string name) { File.WriteAllText("/tmp/i14/dump-" + name + ".txt", GameSession.UI()); }
 
@@ -167,5 +169,40 @@ public class BattleTests
 		Vector3 down = Aim(new Vector2(0, -100)), up = Aim(new Vector2(0, 100));
 		Assert.True(Vector3.Dot(down, up) < -0.9f, "the hero did not turn with the attack stick: " + down + ", " + up);
 		GiveUp();
+	}
+
+	static int Kind(GameObjectSprite s) { return s.GetPlayerGraph().iRoleTemplateID; }
+
+	[Fact]
+	public void TwoWavesEndInABossAndTheRewardRaisesTheHero()
+	{
+		Ready();
+		RoleSystem role = Project1App.RoleSys();
+		int level = role.GetNowHeroData().iLevel, exp = role.GetNowHeroData().iExp, money = role.GetRoleData().GetBodyMoney();
+		EnterStage(1);
+		// The first wave: a dummy and goblins (Mob.txt 1, 2; DungeonDeploy.txt 2); the second, when few of the first are left: goblins and
+		// the goblin king, a boss (DungeonDeploy.txt 3).
+		Check(GameSession.RunUntil(() => Mobs().Select(Kind).Distinct().Count() == 2, 10), "the first wave did not come");
+		Assert.DoesNotContain(3, Mobs().Select(Kind));
+		Check(GameSession.RunUntil(() => Mobs().Any(m => m.GetPlayerGraph().bBossObj), 60), "the boss did not come");
+		Check(GameSession.RunUntil(() => GameSession.Shown(Score + "PressHereBtn"), 120), "the score screen never showed");
+		// The mobs' money and exp (Mob.txt iDropMoney, iExp: 4 goblins, the king) with the bonus of the stars reached (6 kills: 3 stars, 40%).
+		GameSession.RunFor(3);
+		Assert.Equal("$40 + 16(40%)", GameSession.Text(Score + "MoneyAndExp/MoneyLabel"));
+		Assert.Equal("81 + 32(40%)", GameSession.Text(Score + "MoneyAndExp/HeroExpLabel"));
+		GameSession.Click(Score + "PressHereBtn");
+		Check(GameSession.RunUntil(() => GameSession.Shown(Upgrade + "PressHereBtn"), 10), "the reward level screen never showed");
+		GameSession.Click(Upgrade + "PressHereBtn");
+		Check(GameSession.RunUntil(() => GameSession.Shown(Root + "PackageBaseGUI(Clone)/ExecuteBtn"), 10), "the drops never showed");
+		GameSession.Click(Root + "PackageBaseGUI(Clone)/ExecuteBtn");
+		// 113 exp fill level 1's 100 (LevelUp.txt 1001): the level-up screen shows the hero's values before and after.
+		Check(GameSession.RunUntil(() => GameSession.Shown(LevelUp + "Title(Clone)(Clone)/NextBtn"), 10), "the level-up screen never showed");
+		Assert.Equal(level + 1, role.GetNowHeroData().iLevel);
+		Assert.NotEqual(GameSession.Text(LevelUp + "AttrBeforeLab"), GameSession.Text(LevelUp + "AttrAfterLab"));
+		GameSession.Click(LevelUp + "Title(Clone)(Clone)/NextBtn");
+		Check(GameSession.RunUntil(() => GameSession.StateName == "LobbyState", 30), "the lobby did not come back");
+		Assert.Equal(money + 56, role.GetRoleData().GetBodyMoney());
+		Assert.Equal(exp + 113 - 100, role.GetNowHeroData().iExp);
+		BackToMap();
 	}
 }
