@@ -27,8 +27,15 @@ public static class Program
 	{
 		EngineLoop.RegisterScene("Start", BuildStart);
 		// The game's other scenes on the way to the lobby; their scene files are not in the repo, so each holds only its camera.
-		foreach (string scene in new[] { "Loading", "opening", "story", "Login", "SelectRole", "Lobby" })
+		foreach (string scene in new[] { "Loading", "opening", "story", "Login", "SelectRole" })
 			EngineLoop.RegisterScene(scene, () => MainCamera());
+		// The lobby: where the hero stands (and faces) under each screen that shows it (LobbySystem.SetupLobby_RolePos).
+		EngineLoop.RegisterScene("Lobby", () =>
+		{
+			MainCamera();
+			foreach (string pos in new[] { "RolePos_RoleUI", "RolePos_ItemEnchangeUI", "RolePos_PetUI", "RolePos_HeroPetEnterDungeonUI", "RolePos_FriendPetEnterDungeonUI" })
+				new GameObject(pos);
+		});
 		// A dungeon: its map scene (Dungeon.txt MapName) holds the camera and the player's start marker; the dungeon scene loaded over it adds nothing the code looks up.
 		EngineLoop.RegisterScene("Chapter1", () => { MainCamera(); new GameObject("PlayerPos"); });
 		EngineLoop.RegisterScene("Dungeon", () => { });

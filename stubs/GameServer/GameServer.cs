@@ -30,7 +30,7 @@ public partial class GameServer
 	static readonly JsonSerializerOptions Json = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
 	class Card { public int Id, Lv = 1, Serial; public string Created; }
-	class Item { public int Id, Count = 1, Lv = 1, Hero, Serial; public string Created; public Card[] Slots = new Card[3]; }
+	class Item { public int Id, Count = 1, Lv = 1, Hero, Serial, Enchance; public string Created; public Card[] Slots = new Card[3]; }
 	class Pet { public int Id, Lv = 1, Locked, Hero; }
 	class Dungeon { public int Class, Score, Times; }
 	class Quest { public int Id, Count; public bool Finish; }
@@ -429,29 +429,10 @@ public partial class GameServer
 			SyncItem(c, role, to);
 		});
 		On(ENUM_JSONPG_CtoS_DeleteItemBody, (c, role, r) => { role.Items.Remove(I(r, "ItemBodyPos")); SyncItem(c, role, I(r, "ItemBodyPos")); });
-		On(ENUM_JSONPG_CtoS_Store_SellBackpackItem, (c, role, r) => { foreach (int pos in A(r, "ItemBodyPos")) { role.Items.Remove(pos); SyncItem(c, role, pos); } });
-		On(ENUM_JSONPG_CtoS_EquipItem, (c, role, r) =>
-		{
-			Item it;
-			if (!role.Items.TryGetValue(I(r, "ItemPos"), out it)) return;
-			it.Hero = it.Hero == I(r, "HeroID") ? 0 : I(r, "HeroID");
-			SyncItem(c, role, I(r, "ItemPos"));
-		});
-		On(ENUM_JSONPG_CtoS_ItemEnchance, (c, role, r) =>
-		{
-			Item it;
-			bool ok = role.Items.TryGetValue(I(r, "ItemPos"), out it);
-			if (ok) { it.Lv++; SyncItem(c, role, I(r, "ItemPos")); }
-			Send(c, ENUM_JSONPG_StoC_ItemEnchanceResult, new { Result = ok ? Ok : 0 });
-		});
-		On(ENUM_JSONPG_CtoS_UseItemByDBFID, (c, role, r) =>
-		{
-			KeyValuePair<int, Item> e = role.Items.FirstOrDefault(x => x.Value.Id == I(r, "ItemDBFID"));
-			if (e.Value == null) return;
-			if (--e.Value.Count <= 0) role.Items.Remove(e.Key);
-			SyncItem(c, role, e.Key);
-			Send(c, ENUM_JSONPG_StoC_UseItemResult, new { GameObjID = role.ObjId, ItemDBFID = I(r, "ItemDBFID") });
-		});
+		On(ENUM_JSONPG_CtoS_Store_SellBackpackItem, (c, role, r) => Sell(c, role, A(r, "ItemBodyPos")));
+		On(ENUM_JSONPG_CtoS_EquipItem, (c, role, r) => Equip(c, role, I(r, "ItemPos"), I(r, "HeroID"), I(r, "ChangeWeaponCard") == 1));
+		On(ENUM_JSONPG_CtoS_ItemEnchance, (c, role, r) => Send(c, ENUM_JSONPG_StoC_ItemEnchanceResult, new { Result = Enchance(c, role, I(r, "ItemPos")) }));
+		On(ENUM_JSONPG_CtoS_UseItemByDBFID, (c, role, r) => UseItem(c, role, I(r, "ItemDBFID")));
 		// Drops and healing balls come from the server; this one deploys none, so there is nothing to pick up.
 		On(ENUM_JSONPG_CtoS_PickUpItem, (c, role, r) => Send(c, ENUM_JSONPG_StoC_PickUpItemResult, new { PickUpResult = 0 }));
 		Quiet(ENUM_JSONPG_CtoS_StoryMode_GetHealing);
@@ -693,6 +674,7 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoChS_RequestAssertFriendPetList, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_AssertedFriendPetList, new { AccountName = new string[0] }));
 		Quiet(ENUM_JSONPG_CtoChS_SetUseFriendPet);
 		On(ENUM_JSONPG_CtoChS_SetFriendTalk, (c, role, r) => role.Talk = S(r, "strTalk"));
+		RegisterItems();
 	}
 
 	// A lotto draw's payment. A free single draw (bFree) is taken when the lotto's free time has come (ENUM_ColdDownType by lotto
@@ -817,7 +799,7 @@ public partial class GameServer
 		{
 			GameObjID = role.ObjId, HeroID = it == null ? 0 : it.Hero, ItemPos = pos, emType = bagType, iCreateTime = it == null ? Now() : it.Created, iCoolDown = 0,
 			iCount = it == null ? 0 : it.Count, iDurable = 0, iLv = it == null ? 0 : it.Lv, iEquipHeroID = it == null ? 0 : it.Hero, iItemDBFID = it == null ? 0 : it.Id,
-			iSerial = it == null ? 0 : it.Serial, iStone = new int[0], szName = string.Empty, NewItem = isNew ? 1 : 0
+			iSerial = it == null ? 0 : it.Serial, iStone = it == null ? new int[0] : new[] { 0, 0, 0, 0, it.Enchance }, szName = string.Empty, NewItem = isNew ? 1 : 0
 		}, Json).AsObject();
 		for (int i = 0; it != null && i < it.Slots.Length; i++)
 		{
@@ -894,7 +876,7 @@ public partial class GameServer
 		SyncItem(c, role, pos, 1, true);
 	}
 
-	// The gift box's money (ENUM_GiftType.Money1) and items reach the role; false if there is no such box or no room for its items.
+	// The gift box's money (ENUM_GiftType.Money1), items, stones and pets reach the role; false if there is no such box or no room for its items.
 	bool GiveGiftBox(Conn c, Role role, int id)
 	{
 		JsonNode box = Row("GiftBox", id);
@@ -904,6 +886,8 @@ public partial class GameServer
 		foreach (var g in gifts)
 		{
 			if (g.Type == 3) { role.Money += g.Count; Value(c, ENUM_RoleSyncType.BodyMoney, role.Money); }
+			else if (g.Type == 2) for (int n = 0; n < g.Count; n++) { int pos = FreePos(role.Cards); role.Cards[pos] = new Card { Id = g.Id, Serial = m_NextId++, Created = Now() }; SyncCard(c, role, pos, true); }
+			else if (g.Type == 8) for (int n = 0; n < g.Count; n++) GivePet(c, role, g.Id, 2);   // ENUM_PetLogType.GiftBox
 			else if (g.Type == 1)
 			{
 				int pos = FreePos(role.Items);

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIInput: keeps the typed text (shown on its label); onChange runs on each change, onSubmit on Submit.
+// Stand-in for NGUI's UIInput: keeps the typed text (shown on its label, by default the first one under it); onChange runs on each change, onSubmit on Submit.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -26,6 +26,9 @@ public class UIInput : MonoBehaviour
 			EventDelegate.Execute(onChange);
 		}
 	}
+
+	// As NGUI's input does when it starts: without a label set, the first label under it shows the text.
+	void Awake() { if (label == null) { label = GetComponentInChildren<UILabel>(); if (label != null) label.text = mText; } }
 
 	// What pressing Enter in the field does.
 	public void Submit() { EventDelegate.Execute(onSubmit); }

@@ -1,0 +1,145 @@
+// Part of the plain stand-in for the game's servers (GameServer.cs): items, pets and weapon stones as the client's
+// screens use them, read from the game's data tables (Item, Weapon, Armor, GiftBox, RandGiftBox, Pet and the like).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+using static PacketID;
+
+public partial class GameServer
+{
+	const int EnchanceRate = 203, EnchanceCost = 204;   // VIPSetting.txt: ItemEnchange_NormalRate, ItemEnchange_NormalCost by the next level
+
+	void RegisterItems()
+	{
+	}
+
+	// An item's row: items, weapons and armour share the id space (ItemType 0, 1, 2).
+	JsonNode ItemRow(int id) { return Row("Item", id) ?? Row("Weapon", id) ?? Row("Armor", id); }
+
+	// Where an item is worn: "w" for any weapon, "a" and the armour type for armour; null for what is not worn.
+	string EquipPlace(int id)
+	{
+		JsonNode row = ItemRow(id);
+		int type = row == null ? 0 : I(row, "ItemType");
+		return type == 1 ? "w" : type == 2 ? "a" + I(row, "emArmorType") : null;
+	}
+
+	/// <summary>
+	/// The hero puts on it in place of what it wore there. With moveStones the old weapon's stones go into the new one's
+	/// holes (its own stones back to the stone bag first) for the fee the client showed: the new weapon's EquipLv * 50 and
+	/// each moved stone's quality * 1000 + level * 100.
+	/// </summary>
+	void Equip(Conn c, Role role, int pos, int hero, bool moveStones)
+	{
+		Item it;
+		if (!role.Items.TryGetValue(pos, out it) || EquipPlace(it.Id) == null) return;
+		foreach (KeyValuePair<int, Item> worn in role.Items.Where(x => x.Value != it && x.Value.Hero == hero && EquipPlace(x.Value.Id) == EquipPlace(it.Id)).ToList())
+		{
+			worn.Value.Hero = 0;
+			if (moveStones && worn.Value.Slots.Any(s => s != null))
+			{
+				int cost = I(ItemRow(it.Id), "EquipLv") * 50 + worn.Value.Slots.Where(s => s != null).Sum(s => StoneQuality(s.Id) * 1000 + s.Lv * 100);
+				if (cost > role.Money) return;
+				role.Money -= cost;
+				Value(c, ENUM_RoleSyncType.BodyMoney, role.Money);
+				for (int i = 0; i < it.Slots.Length; i++)
+					if (it.Slots[i] != null) { int bag = FreePos(role.Cards); role.Cards[bag] = it.Slots[i]; it.Slots[i] = null; SyncCard(c, role, bag, false); }
+				int holes = Math.Min(it.Slots.Length, I(ItemRow(it.Id), "SlotCount"));
+				List<Card> moved = worn.Value.Slots.Where(s => s != null).ToList();
+				worn.Value.Slots = new Card[worn.Value.Slots.Length];
+				for (int i = 0; i < moved.Count; i++)
+					if (i < holes) it.Slots[i] = moved[i];
+					else { int bag = FreePos(role.Cards); role.Cards[bag] = moved[i]; SyncCard(c, role, bag, false); }
+			}
+			SyncItem(c, role, worn.Key);
+		}
+		it.Hero = hero;
+		SyncItem(c, role, pos);
+	}
+
+	int StoneQuality(int id) { int q = I(Row("WeaponCard", id) ?? new JsonObject(), "emQuality"); return q >= 0 && q <= 4 ? q : 0; }   // ENUM_Quality Normal..Orange; souls count 0
+
+	// The items at the bag positions are sold for their SellCost each (a stack for each of its items).
+	void Sell(Conn c, Role role, int[] positions)
+	{
+		foreach (int pos in positions)
+		{
+			Item it;
+			if (!role.Items.TryGetValue(pos, out it)) continue;
+			role.Money += I(ItemRow(it.Id) ?? new JsonObject(), "SellCost") * it.Count;
+			role.Items.Remove(pos);
+			SyncItem(c, role, pos);
+		}
+		Value(c, ENUM_RoleSyncType.BodyMoney, role.Money);
+	}
+
+	/// <summary>
+	/// A costume's enchant to its next level (0-8, kept in the item's iStone[4]), for game money: the next level's cost and
+	/// success rate in percent come from VIPSetting (ItemEnchange_NormalCost, _NormalRate, VIP0 + level); without those rows it
+	/// is free and sure. ItemEnchanceType: 0 Success, 1 NoItemPos, 2 Fail.
+	/// </summary>
+	int Enchance(Conn c, Role role, int pos)
+	{
+		Item it;
+		if (!role.Items.TryGetValue(pos, out it) || it.Enchance >= 8) return 1;
+		JsonNode costRow = Row("VIPSetting", EnchanceCost), rateRow = Row("VIPSetting", EnchanceRate);
+		int cost = costRow == null ? 0 : I(costRow, "VIP" + (it.Enchance + 1)), rate = rateRow == null ? 100 : I(rateRow, "VIP" + (it.Enchance + 1));
+		if (cost > role.Money) return 1;
+		role.Money -= cost;
+		Value(c, ENUM_RoleSyncType.BodyMoney, role.Money);
+		if (m_Rand.Next(100) >= rate) return 2;
+		it.Enchance++;
+		SyncItem(c, role, pos);
+		return 0;
+	}
+
+	/// <summary>
+	/// One of the role's items by its id is used up (its CostItemCount) for what its row says (emNormalItemType): a pet (3,
+	/// PetDBFID), a gift box (4, GiftBoxDBFID: OpenGiftBox), a random gift box (5, RandGiftBoxDBFID: Count items drawn by
+	/// their rates, OpenRandGiftBox); other kinds are used (UseItemResult).
+	/// </summary>
+	void UseItem(Conn c, Role role, int id)
+	{
+		JsonNode row = Row("Item", id);
+		int need = row == null ? 1 : Math.Max(1, I(row, "CostItemCount"));
+		if (row == null || role.Items.Values.Where(x => x.Id == id).Sum(x => x.Count) < need) return;
+		int type = I(row, "emNormalItemType");
+		List<int> drawn = new List<int>();
+		if (type == 4 && !GiveGiftBox(c, role, I(row, "GiftBoxDBFID"))) return;
+		if (type == 5)
+		{
+			JsonNode box = Row("RandGiftBox", I(row, "RandGiftBoxDBFID"));
+			if (box == null || role.Items.Count + I(box, "Count") > MaxBag) return;
+			int[] ids = Enumerable.Range(1, 10).Select(i => I(box, "ID" + i)).ToArray(), rates = Enumerable.Range(1, 10).Select(i => I(box, "Rate" + i)).ToArray();
+			for (int n = 0; n < I(box, "Count") && rates.Sum() > 0; n++)
+			{
+				int roll = m_Rand.Next(rates.Sum()), i = 0;
+				while (roll >= rates[i]) roll -= rates[i++];
+				drawn.Add(ids[i]);
+				GiveItem(c, role, ids[i], 1);
+			}
+		}
+		if (type == 3) GivePet(c, role, I(row, "PetDBFID"), 3);   // ENUM_PetLogType.Item
+		for (int left = need; left > 0;)
+		{
+			KeyValuePair<int, Item> e = role.Items.First(x => x.Value.Id == id);
+			int n = Math.Min(left, e.Value.Count);
+			left -= n;
+			if ((e.Value.Count -= n) <= 0) role.Items.Remove(e.Key);
+			SyncItem(c, role, e.Key);
+		}
+		if (type == 4) Send(c, ENUM_JSONPG_StoC_OpenGiftBox, new { OpenFromItemID = id, GiftBoxID = I(row, "GiftBoxDBFID") });
+		else if (type == 5) Send(c, ENUM_JSONPG_StoC_OpenRandGiftBox, new { OpenFromItemID = id, RandGiftBoxID = I(row, "RandGiftBoxDBFID"), ItemIDs = drawn.ToArray() });
+		else Send(c, ENUM_JSONPG_StoC_UseItemResult, new { GameObjID = role.ObjId, ItemDBFID = id });
+	}
+
+	void GivePet(Conn c, Role role, int id, int logType)
+	{
+		if (Row("Pet", id) == null || role.Pets.Count >= MaxBag) return;
+		int pos = FreePos(role.Pets);
+		role.Pets[pos] = new Pet { Id = id };
+		Send(c, ENUM_JSONPG_StoC_AddNewPet, new { PetID = id, emType = logType, FromID = 0 });
+		SyncPet(c, role, pos, Own);
+	}
+}
