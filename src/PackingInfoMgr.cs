@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Holds the packing info of the running build: the plain build signs in with its own accounts,
-/// shows the test login and the Traditional Chinese loading screen, and has no store channel.
+/// shows the test login and the Traditional Chinese loading screen, and pays through Google Play.
 /// </summary>
 public static class PackingInfoMgr
 {
@@ -14,6 +14,7 @@ public static class PackingInfoMgr
         Info.LoginUI = UI_LoginTest.Instance;
         Info.OnLoadingUI = UI_OnLoadingTW.Instance;
         Info.OpeningLogo = "opening_logo_tw";
+        Info.bGooglePlay = true;
         m_NowPackingInfo = Info;
     }
 

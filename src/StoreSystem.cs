@@ -1028,7 +1028,7 @@ public class StoreSystem
             case ENUM_PaymentType.Wasabii:
                 {
 		 #if UNITY_ANDROID
-                    PaymentSystem.WasabiiPayment(Project1App.RoleSys().GetAccountName());
+                    PaymentSystem.ZalvanorPayment(Project1App.RoleSys().GetAccountName());
                     JsonSlot_UseItemMallMoney.UseItemMallMoney(ENUM_UseMoney.QueryItemMallMoney);
 		#endif
                 }

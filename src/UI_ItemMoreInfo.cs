@@ -713,10 +713,10 @@ public class UI_ItemMoreInfo : NGUIChild
         //如果是要顯示一整份數值表的話
         if (pVIPData.emType == ENUM_VIPType.VIPLevelValue)
         {
-            // This walks every VIP type from VIPLevelValue up to Max and appends one line for
-            // each. Types with an empty description are skipped.
+            // This walks every shown VIP type from VIPLevelValue up to Show_Max and appends one line
+            // for each. Types with an empty description are skipped.
             for (ENUM_VIPType emType = ENUM_VIPType.VIPLevelValue;
-                emType < ENUM_VIPType.Max; ++emType )
+                emType < ENUM_VIPType.Show_Max; ++emType )
             {
                 string strVIPDest = S_VIPSetting_Tmp.GetVIPDest(emType, pVIPData.VIPLevel);
                 if (strVIPDest.Length == 0)

@@ -37,7 +37,7 @@ public partial class GameServer
 	/// <summary>One dungeon or PVP fight: the objects the client has to defeat and what it has reported.</summary>
 	class Run { public int Id, Kills, Stage, MyWins, TargetWins, MyAlive, TargetAlive, PVPType = -1; public Role Target; public HashSet<int> Mobs = new HashSet<int>(); public DateTime Start = DateTime.UtcNow; public bool Done; public List<Item> Drops = new List<Item>(); }
 	class Account { public int Id; public string Name, Key; public List<Role> Roles = new List<Role>(); }
-	class Role
+	partial class Role
 	{
 		public int Id, ObjId, WorldID = 1, Hero = 1, AP = NewRoleAP, Money = NewRoleMoney, PVPWins, PVPPetPos = -1, Channel = 1;
 		public string Name, Talk = string.Empty; public Account Acc; public Run Run;
@@ -552,19 +552,19 @@ public partial class GameServer
 			ENUM_JSONPG_CtoS_PetTrainingResetAllPet, ENUM_JSONPG_CtoS_PetTrainingUnlockPetSlot, ENUM_JSONPG_CtoS_PetTrainingSetPet })
 			On(t, (c, role, r) => Send(c, ENUM_JSONPG_StoC_RoleSyncPetTraining, new { Pos = I(r, "PetTrainingPos"), Type = -1, State = 0, PetPos = A(r, "PetPos"), FinishTime = 0, GiftBoxID = 0, RefreshCount = 0 }));
 
-		// ---- store and payment: nothing is ever paid in and the item-mall balance stays 0, so only goods (Store.txt,
-		// emStoreItemType NormalItem) priced in game money (emMoneyType NormalMoney) can be bought, all or none ----
+		// ---- store and payment: goods (Store.txt, emStoreItemType NormalItem) are bought, all or none, with game money
+		// (emMoneyType NormalMoney, MoneyCost) or gems (ItemMallMoney, ItemMallCost); nothing is ever paid in (Store.cs) ----
 		On(ENUM_JSONPG_CtoS_Store_GetStoreItemList, (c, role, r) => Send(c, ENUM_JSONPG_StoC_Store_AllStoreItemList, new { StoreItemIDs = new int[0], StoreItemBuyCount = new int[0] }));
 		On(ENUM_JSONPG_CtoS_Store_BuyItem, (c, role, r) =>
 		{
 			int[] ids = A(r, "StoreItemDBFID");
 			JsonNode[] goods = ids.Select(id => Row("Store", id)).ToArray();
-			bool ok = ids.Length > 0 && I(r, "emMoneyType") == 0 && goods.All(g => g != null && I(g, "emStoreItemType") == 1 && I(g, "MoneyCost") > 0)
-				&& goods.Sum(g => I(g, "MoneyCost")) <= role.Money && role.Items.Count + goods.Length <= MaxBag;
+			int money = I(r, "emMoneyType");
+			string price = money == 1 ? "ItemMallCost" : "MoneyCost";
+			bool ok = ids.Length > 0 && (money == 0 || money == 1) && goods.All(g => g != null && I(g, "emStoreItemType") == 1 && I(g, price) > 0)
+				&& role.Items.Count + goods.Length <= MaxBag && Pay(c, role, money, goods.Sum(g => I(g, price)));
 			if (ok)
 			{
-				role.Money -= goods.Sum(g => I(g, "MoneyCost"));
-				Value(c, ENUM_RoleSyncType.BodyMoney, role.Money);
 				foreach (JsonNode g in goods) GiveItem(c, role, I(g, "ItemID"), I(g, "BuyCount"));
 			}
 			foreach (int id in ids) Send(c, ENUM_JSONPG_StoC_Store_BuyItemDone, new { StoreItemDBFID = id, Success = ok ? Ok : 0 });
@@ -572,7 +572,7 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoS_Store_RedeemDataRequest, (c, role, r) => Send(c, ENUM_JSONPG_StoC_Store_RedeemDataUpdateFlag));
 		On(ENUM_JSONPG_CtoS_Store_RedeemItem, (c, role, r) => Send(c, ENUM_JSONPG_StoC_Store_RedeemDataUpdateFlag));
 		On(ENUM_JSONPG_CtoS_CheckPurchase, (c, role, r) => Value(c, ENUM_RoleSyncType.ItemMallMoney, 0));
-		On(ENUM_JSONPG_CtoS_UseItemMallMoney, (c, role, r) => Value(c, ENUM_RoleSyncType.ItemMallMoney, 0));
+		On(ENUM_JSONPG_CtoS_UseItemMallMoney, (c, role, r) => UseItemMallMoney(c, role, r));
 
 		// ---- quests and rewards: a claim is granted once (-1 marks a refused one); gift boxes are game data, so 0 ----
 		On(ENUM_JSONPG_CtoS_GetQuestReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetQuestRewardFinish, new { QuestID = I(r, "QuestID"), GiftCount = Claim(role, "quest", I(r, "QuestID")) ? 1 : 0 }));
@@ -592,11 +592,8 @@ public partial class GameServer
 		// The month card and the daily top-up treasure pay out what was bought, and nothing was.
 		On(ENUM_JSONPG_CtoS_GetItemMallCardReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetItemMallCardRewardResult, new { emType = I(r, "emType"), GetIncome = 0 }));
 		Quiet(ENUM_JSONPG_CtoS_GetDailyTargetTreasure);
-		// The reward list holds nothing this server has put there.
-		On(ENUM_JSONPG_CtoS_ReceiveReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_ReceiveReward_Result, new { RewardPos = I(r, "RewardPos"), GiftBoxID = -1 }));
 		On(ENUM_JSONPG_CtoS_CheckAccountReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_AccountReward, new { RewardCount = 0 }));
 		On(ENUM_JSONPG_CtoS_ReceiveAccountReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_ReceiveAccountReward_Result, new { RewardID = I(r, "RewardID"), Result = 4 }));  // RewardNotExist
-		On(ENUM_JSONPG_CtoS_ReceiveSerialReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_ReceiveSerialReward_Result, new { SerialNo = S(r, "SerialNo"), GiftBoxID = 0, Result = 5 }));  // SerialNotExist
 
 		// ---- chat ----
 		On(ENUM_JSONPG_CtoChS_GetChannelState, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_ChannelState, new { ChannelNo = role.Channel, emState = 0 }));  // Green
@@ -693,12 +690,13 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoChS_RequestAssertFriendPetList, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_AssertedFriendPetList, new { AccountName = new string[0] }));
 		Quiet(ENUM_JSONPG_CtoChS_SetUseFriendPet);
 		On(ENUM_JSONPG_CtoChS_SetFriendTalk, (c, role, r) => role.Talk = S(r, "strTalk"));
+		RegisterStore();
 	}
 
 	// A lotto draw's payment. A free single draw (bFree) is taken when the lotto's free time has come (ENUM_ColdDownType by lotto
 	// and money) and sets the next one (VIPSetting.txt Lotto_FreeTime at the role's VIP level 0); else the draw costs the client's
 	// Lotto_Cost row (VIPSetting.txt: 1-2 stone by fame, 3-4 stone by gems, 5-6 pet by fame, 7-8 pet by gems, one draw then ten)
-	// in fame or gems, and a role here has neither (SyncRole sends 0), so a draw that costs anything is refused.
+	// in fame or gems, taken when the role has that much and refused else.
 	bool LottoPaid(Conn c, Role role, JsonNode r, bool pet)
 	{
 		bool fame = I(r, "emMoneyType") == 4, one = I(r, "LottoCount") == 1;  // ENUM_MoneyType.Fame
@@ -709,7 +707,7 @@ public partial class GameServer
 			SyncColdDown(c, role, type);
 			return true;
 		}
-		return I(Row("VIPSetting", 302) ?? new JsonObject(), "VIP" + ((pet ? 4 : 0) + (fame ? 0 : 2) + (one ? 1 : 2))) <= 0;
+		return Pay(c, role, fame ? 4 : 1, I(Row("VIPSetting", 302) ?? new JsonObject(), "VIP" + ((pet ? 4 : 0) + (fame ? 0 : 2) + (one ? 1 : 2))));
 	}
 
 	void SyncColdDown(Conn c, Role role, int type)
@@ -759,7 +757,7 @@ public partial class GameServer
 			if (!role.Dungeons.ContainsKey(n)) role.Dungeons[n] = new Dungeon();
 			SyncDungeon(c, role, n);
 		}
-		else Send(c, ENUM_JSONPG_StoC_SystemMsg, new { SystemMsg = "GM command not available: " + cmd });
+		else if (!StoreGMCommand(c, role, a)) Send(c, ENUM_JSONPG_StoC_SystemMsg, new { SystemMsg = "GM command not available: " + cmd });
 	}
 
 	void Value(Conn c, ENUM_RoleSyncType type, int value) { Send(c, ENUM_JSONPG_StoC_RoleSync_Value, new { emType = (int)type, IntValue = value, FloatValue = 0 }); }
@@ -769,7 +767,7 @@ public partial class GameServer
 	{
 		if (roleType == Own)
 			Send(c, ENUM_JSONPG_StoC_RoleSync_BaseRoleData, new { RoleName = role.Name, NowSelectedHeroID = role.Hero, role.AP, SP = 0, MaxItemBody = MaxBag, MaxWeaponCard = MaxBag, MaxPet = MaxBag,
-				BodyMoney = role.Money, ItemMallMoneyGift = 0, ItemMallMoney = 0, ItemMallMoneySum = 0, VIPLevel = 0, GMVIPLevel = 0, PVPScore = role.PVPWins, Fame = 0, role.PVPPetPos });
+				BodyMoney = role.Money, ItemMallMoneyGift = 0, ItemMallMoney = role.Gems, ItemMallMoneySum = 0, VIPLevel = 0, GMVIPLevel = 0, PVPScore = role.PVPWins, role.Fame, role.PVPPetPos });
 		SyncHeroes(c, role, roleType);
 		foreach (int pos in role.Items.Keys) SyncItem(c, role, pos, roleType == Own ? 1 : 3);  // ENUM_ItemBagType.Body, OtherRoleEquip
 		foreach (int pos in role.Pets.Keys) SyncPet(c, role, pos, roleType);
@@ -781,6 +779,7 @@ public partial class GameServer
 			foreach (int pos in role.Quests.Keys) SyncQuest(c, role, pos);
 			for (int t = 0; t < role.FreeLotto.Length; t++) SyncColdDown(c, role, t);
 			SyncPVPCounts(c, role, -1);
+			SyncStore(c, role);
 			int size = role.Settings.Count == 0 ? 0 : role.Settings.Keys.Max() + 1;
 			Send(c, ENUM_JSONPG_StoC_RoleSync_ClientSetting, new { ClientSetting = Enumerable.Range(0, size).Select(i => role.Settings.GetValueOrDefault(i)).ToArray() });
 		}
@@ -894,7 +893,7 @@ public partial class GameServer
 		SyncItem(c, role, pos, 1, true);
 	}
 
-	// The gift box's money (ENUM_GiftType.Money1) and items reach the role; false if there is no such box or no room for its items.
+	// The gift box's items, and its other gifts (Gift, Store.cs), reach the role; false if there is no such box or no room for its items.
 	bool GiveGiftBox(Conn c, Role role, int id)
 	{
 		JsonNode box = Row("GiftBox", id);
@@ -903,8 +902,8 @@ public partial class GameServer
 		if (role.Items.Count + gifts.Count(g => g.Type == 1) > MaxBag) return false;
 		foreach (var g in gifts)
 		{
-			if (g.Type == 3) { role.Money += g.Count; Value(c, ENUM_RoleSyncType.BodyMoney, role.Money); }
-			else if (g.Type == 1)
+			if (g.Type != 1) Gift(c, role, g.Type, g.Id, g.Count);
+			else
 			{
 				int pos = FreePos(role.Items);
 				role.Items[pos] = new Item { Id = g.Id, Count = g.Count, Serial = m_NextId++, Created = Now() };

@@ -6,7 +6,7 @@ public class QuestTests
 {
 	const string Root = GameSession.Root, RewardBtn = Root + "RewardBarGUI(Clone)/BtnGrid/1RewardBtn";
 	const string Quest = Root + "QuestGUI(Clone)/QuestPackagePlane(ClippedView)/QuestPackageGrid/QuestSlot(Clone)/", Gift = Root + "ShowGiftBoxGUI(Clone)/";
-	const int EventQuest = 4001;   // Quest.txt: an event quest done at count 1; its gift box 4001 holds 500 of the role's money (Money1)
+	const int EventQuest = 4001;   // Quest.txt: an event quest done at count 1; its gift box 4001 holds 500 of the role's money (Money2)
 
 	public QuestTests(GameSession game) { Assert.True(game.LobbyReached); }
 

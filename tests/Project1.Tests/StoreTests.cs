@@ -6,7 +6,7 @@ public class StoreTests
 {
 	const string Root = GameSession.Root;
 	const string Box = Root + "OkCancelBoxGUI(Clone)/", List = Root + "PackageBaseNewGUI(Clone)/", Goods = List + "PackageViewNewGUI(Clone)/PackageViewPlane(ClippedView)/PackageViewGrid/";
-	const int Potion = 3001;   // Item.txt; Store.txt: 101 sells one for 100 gold, 102 five for 5 gems
+	const int Potion = 3001;   // Item.txt; Store.txt: 101 sells one for 100 gold, 102 five for 5 gems, 116 fifty for 5000 gems
 
 	public StoreTests(GameSession game) { Assert.True(game.LobbyReached); }
 
@@ -68,15 +68,15 @@ public class StoreTests
 		LeaveStore();
 	}
 
-	// Gem-priced goods: the role has no gems, so the client refuses them; the title bar's gem button opens the item mall,
-	// whose payment is off (FunctionSwitch 102), so nothing can be bought there.
+	// Gem-priced goods cost more gems than the role holds, so the client refuses them; the title bar's gem button opens the
+	// item mall, whose goods are paid through Google Play (the billing stand-in), and the purchase ends unpaid, giving nothing.
 	[Fact]
-	public void GoodsPricedInGemsAreRefusedAndTheItemMallIsNotAvailable()
+	public void GoodsPricedInGemsAreRefusedAndAnItemMallPurchaseEndsUnpaid()
 	{
 		RoleSystem role = Project1App.RoleSys();
-		int money = role.GetRoleData().GetBodyMoney(), potions = role.GetItemBodyCount_ByDBFID(Potion);
+		int money = role.GetRoleData().GetBodyMoney(), potions = role.GetItemBodyCount_ByDBFID(Potion), gems = role.GetItemMallMoney();
 		OpenStore("道具商店");
-		Pick("體力藥水x5");
+		Pick("體力藥水x50");
 		GameSession.Click(List + "BtnGrid/ExecuteBtn");
 		Assert.Equal("幻晶石不足", GameSession.Text(Box + "ContentLab"));
 		GameSession.Click(Box + "CancelBtn");
@@ -85,13 +85,15 @@ public class StoreTests
 		GameSession.Click(Root + "TitleBarGUI(Clone)/DiamondBuyBtn");
 		GameSession.RunFor(0.5f);
 		Assert.Equal("商城", GameSession.Text(Root + "Title/TitleLab"));
-		Assert.Equal("儲值功能未開放", GameSession.Text(List + "BtnGrid/ExecuteBtn/Label"));
+		Pick("60幻晶石x60");
 		GameSession.Click(List + "BtnGrid/ExecuteBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Box + "OkBtn"), 5), "the purchase never ended");
+		Assert.Equal(new[] { UnibillError.PURCHASE_NOT_APPROVED }, Unibiller.Errors);
+		GameSession.Click(Box + "OkBtn");
 		GameSession.RunFor(1);
-		if (GameSession.Shown(Box + "ContentLab")) GameSession.Click(Box + "OkBtn");
 		Assert.Equal(potions, role.GetItemBodyCount_ByDBFID(Potion));
 		Assert.Equal(money, role.GetRoleData().GetBodyMoney());
-		Assert.Equal(0, role.GetItemMallMoney());
+		Assert.Equal(gems, role.GetItemMallMoney());
 		LeaveStore();
 	}
 }

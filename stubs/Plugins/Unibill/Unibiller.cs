@@ -1,6 +1,11 @@
-// Stand-in for the Unibill billing plugin: no store here, so initialisation reports CRITICAL_ERROR and a purchase fails through onPurchaseFailed; only a test's own Unibiller.TestSetStore / TestApproveNextPurchase calls let the biller start or a purchase succeed.
+// Stand-in for the Unibill billing plugin on Google Play: it initialises with the products of the game's inventory
+// (Resources/unibillInventory.json: purchasableItems, each with its id, name and Google Play id), and no payment is
+// ever made here, so a purchase fails through onPurchaseFailed (PURCHASE_NOT_APPROVED); without an inventory it reports
+// CRITICAL_ERROR. Only a test's own Unibiller.TestSetStore / TestApproveNextPurchase calls set another store or let a purchase succeed.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
 using Unibill;
 using Unibill.Impl;
 
@@ -66,6 +71,15 @@ public static class Unibiller
 	public static void Initialise(List<PurchasableItem> runtimeProducts)
 	{
 		s_Errors.Clear();
+		UnityEngine.TextAsset inventory = s_HasStore ? null : UnityEngine.Resources.Load("unibillInventory") as UnityEngine.TextAsset;
+		if (inventory != null)
+		{
+			JsonArray items = JsonNode.Parse(inventory.text)["purchasableItems"] as JsonArray;
+			s_Items = items == null ? new PurchasableItem[0] : items.Select(n => new PurchasableItem { Id = (string)n["id"], LocalId = (string)n["GooglePlay"], name = (string)n["name"],
+				platformBundles = { [BillingPlatform.GooglePlay] = (string)n["GooglePlay"] } }).ToArray();
+			BillingPlatform = BillingPlatform.GooglePlay;
+			s_HasStore = s_Items.Length > 0;
+		}
 		if (!s_HasStore) s_Errors.Add(UnibillError.BILLING_NOT_AVAILABLE);
 		onBillerReady?.Invoke(s_HasStore ? UnibillState.SUCCESS : UnibillState.CRITICAL_ERROR);
 	}
