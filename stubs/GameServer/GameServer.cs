@@ -494,11 +494,11 @@ public partial class GameServer
 			SyncCard(c, role, I(r, "TargetCardPos"), false);
 		});
 
-		// ---- lotto: the drawn ids are rows of the stone or pet table picked at random ----
+		// ---- lotto: the drawn ids are picked from the lotto's pool (LottoPool, Store.cs) ----
 		On(ENUM_JSONPG_CtoS_WeaponCardLotto, (c, role, r) =>
 		{
 			List<int> ids = new List<int>();
-			int[] stones = LottoPaid(c, role, r, false) ? Rows("WeaponCard").Select(n => I(n, "GUID")).ToArray() : new int[0];
+			int[] stones = LottoPaid(c, role, r, false) ? LottoPool(r, false) : new int[0];
 			for (int i = 0; stones.Length > 0 && i < Math.Max(1, I(r, "LottoCount")) && role.Cards.Count < MaxBag; i++)
 			{
 				int pos = FreePos(role.Cards);
@@ -511,7 +511,7 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoS_PetLotto, (c, role, r) =>
 		{
 			List<int> ids = new List<int>();
-			int[] pets = LottoPaid(c, role, r, true) ? Rows("Pet").Select(n => I(n, "GUID")).ToArray() : new int[0];
+			int[] pets = LottoPaid(c, role, r, true) ? LottoPool(r, true) : new int[0];
 			for (int i = 0; pets.Length > 0 && i < Math.Max(1, I(r, "LottoCount")) && role.Pets.Count < MaxBag; i++)
 			{
 				int pos = FreePos(role.Pets);

@@ -151,6 +151,18 @@ public partial class GameServer
 		Send(c, ENUM_JSONPG_StoC_Store_BuyItemDone, new { StoreItemDBFID = goods, Success = ok ? Ok : 0 });
 	}
 
+	// A lotto's prizes (Lotto.txt rows of its content, ENUM_LottoContentType Pet 1 or WeaponCard 2, and cost, ENUM_LottoCostType
+	// Friend 1 for fame or ItemMall 2, open now), each id as many times as its chance for that cost (Pet.txt, WeaponCard.txt
+	// Friend_Probability or Store_Probability), so a pick at random from it draws by those chances.
+	int[] LottoPool(JsonNode r, bool pet)
+	{
+		bool fame = I(r, "emMoneyType") == 4;
+		return Rows("Lotto").Where(l => I(l, "ContentType") == (pet ? 1 : 2) && I(l, "CostType") == (fame ? 1 : 2)
+				&& !(S(l, "BeginDate").Length > 0 && DateTime.Parse(S(l, "BeginDate")) >= DateTime.Now) && !(S(l, "EndData").Length > 0 && DateTime.Parse(S(l, "EndData")) <= DateTime.Now))
+			.SelectMany(l => Enumerable.Range(0, 50).Select(i => I(l, "ID_" + i)))
+			.SelectMany(id => Enumerable.Repeat(id, id > 0 ? Math.Max(0, I(Row(pet ? "Pet" : "WeaponCard", id) ?? new JsonObject(), fame ? "Friend_Probability" : "Store_Probability")) : 0)).ToArray();
+	}
+
 	// The GM commands of this part: /additemmallmoney <n> (the client's GM item sends it) and /addfame <n>.
 	bool StoreGMCommand(Conn c, Role role, string[] a)
 	{
