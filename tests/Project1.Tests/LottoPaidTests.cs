@@ -14,9 +14,7 @@ public class LottoPaidTests
 	// The board's n-th entry on show.
 	static void ClickEntry(int n)
 	{
-		int i = 0;
-		foreach (Transform slot in GameObject.Find(Board).transform)
-			if (slot.gameObject.activeInHierarchy && i++ == n) { UICamera.Click(slot.gameObject); break; }
+		GameSession.Click(GameSession.Nth(Board + "/BoardViewSlot(Clone)", n + 1));
 		GameSession.RunFor(0.5f);
 	}
 
@@ -27,9 +25,7 @@ public class LottoPaidTests
 		GameSession.OpenFunction("FunBtn_06");
 		if (more)
 		{
-			int i = 0;
-			foreach (Transform slot in GameObject.Find(Board).transform)
-				if (slot.gameObject.activeInHierarchy && i++ == lotto) UICamera.Click(slot.Find("ViewBtn").gameObject);
+			GameSession.Click(GameSession.Nth(Board + "/BoardViewSlot(Clone)", lotto + 1) + "/ViewBtn");
 			GameSession.RunFor(0.5f);
 			Assert.Contains(lotto == 0 ? "火之石" : "幼龍", GameSession.Text(More + "InfoPlane(ClippedView)/ItemDescLab"));
 			GameSession.Click(More + "BoardViewBtn");
@@ -42,10 +38,7 @@ public class LottoPaidTests
 		UICamera.Drag(GameObject.Find(Perform), new Vector2(0, 200));
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Result + "NextBtn"), 30), "no drawn result was shown");
 		for (int i = 0; i < 20 && GameSession.Shown(Result + "NextBtn"); i++) { GameSession.Click(Result + "NextBtn"); GameSession.RunFor(0.5f); }
-		Transform back = null;
-		foreach (Transform t in GameObject.Find("UI Root (2D)").transform)
-			if (t.gameObject.activeInHierarchy && t.name.StartsWith("PackageBase") && t.Find("Title/BackBtn") != null) back = t.Find("Title/BackBtn");
-		UICamera.Click(back.gameObject);
+		GameSession.Click(Root + "PackageBaseGUI(Clone)/Title/BackBtn");
 		GameSession.RunFor(0.5f);
 		for (int i = 0; i < 3 && GameSession.Shown(Root + "BoardViewGUI(Clone)"); i++) Back();
 		GameSession.ToMap("FunBtn_06");
@@ -54,10 +47,8 @@ public class LottoPaidTests
 	// The board's title bar back button: under the board while it slides in, beside it under the UI root after.
 	static void Back()
 	{
-		Transform title = GameObject.Find(Root + "BoardViewGUI(Clone)").transform.Find("Title(Clone)(Clone)");
-		foreach (Transform t in GameObject.Find("UI Root (2D)").transform)
-			if (title == null && t.gameObject.activeInHierarchy && t.name == "Title(Clone)(Clone)") title = t;
-		UICamera.Click(title.Find("BackBtn").gameObject);
+		string under = Root + "BoardViewGUI(Clone)/Title(Clone)(Clone)/BackBtn";
+		GameSession.Click(GameSession.Shown(under) ? under : Root + "Title(Clone)(Clone)/BackBtn");
 		GameSession.RunFor(0.5f);
 	}
 

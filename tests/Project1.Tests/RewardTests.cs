@@ -17,17 +17,15 @@ public class RewardTests
 		GameSession.ToMap();
 		GameSession.Click(RewardBtn);
 		GameSession.RunFor(0.5f);
-		UICamera.Click(GameSession.BoardSlot(name));
+		GameSession.Click(GameSession.BoardSlot(name));
 		GameSession.RunFor(0.5f);
 	}
 
 	// The back button of the screen's title bar: under the screen while it slides in, beside it under the UI root after.
 	static void Back(string screen)
 	{
-		Transform title = GameObject.Find(Root + screen).transform.Find("Title(Clone)(Clone)");
-		foreach (Transform t in GameObject.Find("UI Root (2D)").transform)
-			if (title == null && t.gameObject.activeInHierarchy && t.name == "Title(Clone)(Clone)") title = t;
-		UICamera.Click(title.Find("BackBtn").gameObject);
+		string under = Root + screen + "/Title(Clone)(Clone)/BackBtn";
+		GameSession.Click(GameSession.Shown(under) ? under : Root + "Title(Clone)(Clone)/BackBtn");
 		GameSession.RunFor(0.5f);
 	}
 
@@ -58,7 +56,7 @@ public class RewardTests
 		Assert.Equal(rewards + 1, role.GetRewardCount());
 
 		Back("RewardIDInputGUI(Clone)");
-		UICamera.Click(GameSession.BoardSlot("獎勵單"));
+		GameSession.Click(GameSession.BoardSlot("獎勵單"));
 		GameSession.RunFor(0.5f);
 		Assert.Equal("WELCOME16", GameSession.Text(Slot + "NameLab"));
 		GameSession.Click(Slot + "GetRewardBtn");
