@@ -652,7 +652,7 @@ public partial class GameServer
 			string name = S(r, "AccountName");
 			Role t = RoleOfAccount(name);
 			int result = t == null ? 3 : t == role ? 9 : role.Friends.Contains(name) ? 8 : t.Applies.Contains(role.Acc.Name) ? 7 : Ok;  // TargetNotExist, TargetIsSelf, HavsBeenFriend, AlreadyInApplyList
-			if (result == Ok) t.Applies.Add(role.Acc.Name);
+			if (result == Ok) { t.Applies.Add(role.Acc.Name); ToChat(t, x => FriendList(x, 4, new[] { role.Acc.Name })); }  // the target sees it at once
 			Send(c, ENUM_JSONPG_ChStoC_ApplyToBeAFriendResult, new { AccountName = name, Result = result });
 		});
 		On(ENUM_JSONPG_CtoChS_AggreeBeAFriend, (c, role, r) =>
@@ -662,13 +662,14 @@ public partial class GameServer
 			int result = t == null ? 3 : role.Friends.Contains(name) ? 6 : !role.Applies.Contains(name) ? 7 : Ok;  // TargetNotExist, HavsBeenFriend, NotInApplyList
 			if (result == Ok) { role.Applies.Remove(name); role.Friends.Add(name); t.Friends.Add(role.Acc.Name); }
 			Send(c, ENUM_JSONPG_ChStoC_AggreeBeAFriendResult, new { AccountName = name, Result = result });
+			if (result == Ok) { FriendList(c, 1, new[] { name }); ToChat(t, x => FriendList(x, 1, new[] { role.Acc.Name })); }  // both game friend lists gain the other
 		});
 		On(ENUM_JSONPG_CtoChS_DelApplyToBeAFriend, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_DelApplyToBeAFriendResult, new { AccountName = S(r, "AccountName"), Result = role.Applies.Remove(S(r, "AccountName")) ? Ok : 0 }));
 		On(ENUM_JSONPG_CtoChS_DelGameFriend, (c, role, r) =>
 		{
 			string name = S(r, "AccountName");
 			Role t = RoleOfAccount(name);
-			if (t != null) t.Friends.Remove(role.Acc.Name);
+			if (t != null && t.Friends.Remove(role.Acc.Name)) ToChat(t, x => Send(x, ENUM_JSONPG_ChStoC_DelGameFriendResult, new { AccountName = role.Acc.Name, Result = Ok }));
 			Send(c, ENUM_JSONPG_ChStoC_DelGameFriendResult, new { AccountName = name, Result = role.Friends.Remove(name) ? Ok : 0 });
 		});
 		// A gift from a friend is one AP.

@@ -1,0 +1,149 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Xml;
+using UnityEngine;
+using Xunit;
+
+// Friends between two players: the game's own player (Hero1) on its screens, and a second person signed up over the game
+// and chat servers' own connections as its client would, who applies, gives and takes back over its chat connection.
+[Collection("Game")]
+public class FriendTests
+{
+	const string Root = GameSession.Root, Board = Root + "BoardViewGUI(Clone)/", List = Root + "PackageBaseNewGUI(Clone)/", Box = Root + "OkCancelBoxGUI(Clone)/";
+	const string Grid = List + "PackageViewNewGUI(Clone)/PackageViewPlane(ClippedView)/PackageViewGrid";
+
+	public FriendTests(GameSession game) { Assert.True(game.LobbyReached); }
+
+	// The second person: account, role, role login on the game server, then the chat login with the code the game server gave.
+	class Other : IDisposable
+	{
+		readonly TcpClient m_Game, m_Chat;
+		readonly List<string> m_Heard = new List<string>();
+		public readonly string Account;
+
+		public Other(string account, string roleName)
+		{
+			Account = account;
+			XmlDocument config = new XmlDocument();
+			config.Load(Path.Combine(Path.GetDirectoryName(Application.dataPath), "Resources", "Project1Config.xml"));
+			int port = int.Parse(config.DocumentElement["GameServer"].GetAttribute("Port"));
+			m_Game = new TcpClient("127.0.0.1", port);
+			Listen(m_Game);
+			Send(m_Game, "\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_CreateAccount + ",\"AccontName\":\"" + account + "\",\"Password\":\"x\"",
+				"\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_RequestLogin + ",\"Account\":\"" + account + "\",\"Password\":\"x\"",
+				"\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_CreateRole + ",\"RoleName\":\"" + roleName + "\"");
+			string role = WaitFor("\"RoleDBID\":(\\d+),\"RoleName\":\"" + roleName + "\"").Groups[1].Value;
+			Send(m_Game, "\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_LoginRole + ",\"RoleDBID\":" + role);
+			string code = WaitFor("\"PKID\":" + (int)PacketID.ENUM_JSONPG_StoC_LoginChatServer + ",.*\"AuthCode\":\"(\\w+)\"").Groups[1].Value;
+			m_Chat = new TcpClient("127.0.0.1", port);
+			Listen(m_Chat);
+			Send(m_Chat, "\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_ChangeServerLogin + ",\"RoleDBID\":" + role + ",\"AccountName\":\"" + account + "\",\"AuthCode\":\"" + code + "\"");
+			WaitFor("\"PKID\":" + (int)PacketID.ENUM_JSONPG_StoC_ChangeServerLoginResult + ",\"LoginResult\":1");
+		}
+
+		void Listen(TcpClient tcp)
+		{
+			StreamReader replies = new StreamReader(tcp.GetStream());
+			new Thread(() =>
+			{
+				try { string line; while ((line = replies.ReadLine()) != null) lock (m_Heard) m_Heard.Add(line); } catch (IOException) { } catch (ObjectDisposedException) { }
+			}) { IsBackground = true }.Start();
+		}
+
+		static void Send(TcpClient to, params string[] bodies)
+		{
+			foreach (string body in bodies)
+			{
+				byte[] packet = Encoding.UTF8.GetBytes("{" + body + "}\n\0");
+				to.GetStream().Write(packet, 0, packet.Length);
+			}
+		}
+
+		public void Game(string body) { Send(m_Game, body); }
+		public void Chat(string body) { Send(m_Chat, body); }
+
+		// The first packet heard that matches, while the game runs on.
+		public Match WaitFor(string pattern)
+		{
+			Match m = Match.Empty;
+			GameSession.RunUntil(() => { lock (m_Heard) return (m = m_Heard.Select(l => Regex.Match(l, pattern)).FirstOrDefault(x => x.Success) ?? Match.Empty).Success; }, 10);
+			Assert.True(m.Success, "not heard: " + pattern);
+			return m;
+		}
+
+		public void Dispose() { if (m_Chat != null) m_Chat.Close(); m_Game.Close(); }
+	}
+
+	static void Ui()
+	{
+		TextWriter o = Console.Out; StringWriter w = new StringWriter(); Console.SetOut(w);
+		typeof(Program).GetMethod("PrintUI", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static, null, Type.EmptyTypes, null).Invoke(null, null);
+		Console.SetOut(o); File.AppendAllText("/tmp/i17/ui.txt", "-----\n" + w.ToString());
+	}
+
+	static void ClickBoardSlot(int n)
+	{
+		foreach (Transform slot in GameObject.Find(Board + "BoardViewPlane(ClippedView)/BoardViewGrid").transform)
+			if (slot.gameObject.activeInHierarchy && n-- == 0) UICamera.Click(slot.gameObject);
+		GameSession.RunFor(1);
+	}
+
+	[Fact]
+	public void AnApplicationIsSeenAtOnceAcceptedOnBothSidesAGiftClaimedAndADeleteSeen()
+	{
+		if (!UI_FunctionBar.CheckGameFunctionOpen("FriendMain")) JsonSlot_SystemCmd.SendGMCommand("/setdungeondata 101");
+		FriendSystem friends = Project1App.instance.FriendSys;
+		using (Other other = new Other("friend17@example.com", "Friend17"))
+		{
+			GameSession.OpenFunction("FunBtn_08");
+			Assert.True(GameSession.RunUntil(() => GameSession.Shown(Board + "BoardViewPlane(ClippedView)"), 2));
+			other.Chat("\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoChS_ApplyToBeAFriend + ",\"AccountName\":\"tester@example.com\"");
+			Assert.True(GameSession.RunUntil(() => friends.GetApplyFriendCount() == 1, 5), "the application did not arrive");
+			ClickBoardSlot(3);  // the applications
+			Assert.True(GameSession.RunUntil(() => GameSession.Shown(List + "BtnGrid/ExecuteBtn") && GameSession.Text(List + "GameDataViewNewGUI(Clone)/DataViewSlot/CommonInfo/NameLab") == "Friend17", 5), "the application was not listed");
+			GameSession.Click(List + "BtnGrid/ExecuteBtn");  // 同意
+			Assert.True(GameSession.RunUntil(() => GameSession.Shown(Box + "OkBtn"), 5), "the acceptance was not answered");
+			Assert.Equal(string.Format(GameDataDB.StrID(826), "Friend17"), GameSession.Text(Box + "ContentLab"));
+			GameSession.Click(Box + "OkBtn");
+			// Both game friend lists gain the other without signing in again.
+			other.WaitFor("\"PKID\":" + (int)PacketID.ENUM_JSONPG_ChStoC_GameFriendList + ",\"emFriendType\":1,\"size\":1,\"FriendAccountNameList\":\\[\"tester@example.com\"\\]");
+			Assert.True(GameSession.RunUntil(() => friends.IsGameFriend(other.Account), 5), "the friend did not join the game friend list");
+
+			// The friend gives one AP before the list opens again; a click on the friend's entry claims it.
+			other.Chat("\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoChS_SendGiftToFriend + ",\"AccountName\":\"tester@example.com\"");
+			other.WaitFor("\"PKID\":" + (int)PacketID.ENUM_JSONPG_ChStoC_SendGiftToFriendResult + ",\"AccountName\":\"tester@example.com\",\"Result\":1");
+			GameSession.Back();
+			ClickBoardSlot(1);  // the game friends
+			string slot = Grid + "/PackageViewSlot(Clone)";
+			Assert.True(GameSession.RunUntil(() => GameSession.Shown(slot) && friends.CheckGiveMeGift(other.Account), 5), "the friend's gift was not listed");
+			int ap = Project1App.RoleSys().GetRoleAPSP();
+			GameSession.Click(slot);
+			Assert.True(GameSession.RunUntil(() => GameSession.Shown(Box + "OkBtn"), 5), "the claim was not answered");
+			Assert.StartsWith(string.Format(GameDataDB.StrID(881), "Friend17"), GameSession.Text(Box + "ContentLab"));
+			GameSession.Click(Box + "OkBtn");
+			Assert.True(GameSession.RunUntil(() => Project1App.RoleSys().GetRoleAPSP() == ap + 1, 5), "the gift's AP did not come");
+
+			// A gift back with the list's give button; the friend claims it.
+			GameSession.Click(List + "BtnGrid/ExecuteBtn");  // 贈送
+			Assert.True(GameSession.RunUntil(() => GameSession.Shown(Box + "OkBtn"), 5), "the gift was not answered");
+			Assert.Equal(string.Format(GameDataDB.StrID(798), "Friend17"), GameSession.Text(Box + "ContentLab"));
+			GameSession.Click(Box + "OkBtn");
+			other.Chat("\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoChS_ReceiveGiftFromFriend + ",\"AccountName\":\"tester@example.com\"");
+			other.WaitFor("\"PKID\":" + (int)PacketID.ENUM_JSONPG_ChStoC_ReceiveGiftFromFriendResult + ",\"AccountName\":\"tester@example.com\",\"Result\":1");
+
+			// The friend deletes the friendship: the entry leaves the list on show.
+			other.Chat("\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoChS_DelGameFriend + ",\"AccountName\":\"tester@example.com\"");
+			Assert.True(GameSession.RunUntil(() => !friends.IsGameFriend(other.Account) && !GameSession.Shown(slot), 5), "the deleted friend stayed");
+			Assert.Equal(GameDataDB.StrID(852), GameSession.Text(List + "PackageViewNewGUI(Clone)/NoItemLab"));
+
+			for (int i = 0; i < 3 && GameSession.StateName == "LobbyState" && (GameSession.Shown(List) || GameSession.Shown(Board + "BoardViewPlane(ClippedView)")); i++) GameSession.Back();
+			Assert.False(GameSession.Shown(List) || GameSession.Shown(Board + "BoardViewPlane(ClippedView)"));
+		}
+	}
+}
