@@ -42,7 +42,7 @@ namespace GameFramework
 
 		public void Connect(string host, int port, bool async)
 		{
-			Disconnect();
+			Close();
 			TcpClient client = new TcpClient();
 			m_Client = client;
 			if (async)
@@ -160,11 +160,13 @@ namespace GameFramework
 		}
 
 		/// <summary>
-		/// Closes the connection without raising OnConnectionLost.
+		/// Closes the connection; an open one reports OnConnectionLost, as a link the client ends itself (a sign-out goes back to the login).
 		/// </summary>
 		public void Disconnect()
 		{
+			bool wasConnected = m_bConnected;
 			Close();
+			if (wasConnected && OnConnectionLost != null) OnConnectionLost("disconnected");
 		}
 
 		void Close()

@@ -638,8 +638,9 @@ public partial class GameServer
 		Quiet(ENUM_JSONPG_CtoChS_AddFBFriendData);
 		On(ENUM_JSONPG_CtoChS_GetHelpRoleList, (c, role, r) =>
 		{
+			// Players who are not yet friends, with a pet to lend (the client lists its friends' pets itself and offers to befriend a helper).
 			int pos = 0;
-			foreach (string name in role.Friends) { Role f = RoleOfAccount(name); if (f != null) PVPData(c, f, 4, 0, pos++); }
+			foreach (Role f in Roles().Where(x => x != role && !role.Friends.Contains(x.Acc.Name) && HasPVPPet(x)).Take(3)) PVPData(c, f, 4, 0, pos++);
 		});
 		On(ENUM_JSONPG_CtoChS_QueryFriendExist, (c, role, r) =>
 		{
@@ -690,9 +691,9 @@ public partial class GameServer
 		});
 		On(ENUM_JSONPG_CtoChS_GetHaveSendGiftList, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_SendHaveSendGiftList, new { AccountName = role.GiftsSent.ToArray() }));
 		On(ENUM_JSONPG_CtoChS_GetMyGiftList, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_SendMyGiftList, new { AccountName = role.GiftsIn.ToArray() }));
-		On(ENUM_JSONPG_CtoChS_RequestFriendPet, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_RequestFriendPetResult, new { result = role.Friends.Contains(S(r, "AccountName")) ? Ok : 0, AccountName = S(r, "AccountName") }));
-		On(ENUM_JSONPG_CtoChS_RequestAssertFriendPetList, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_AssertedFriendPetList, new { AccountName = new string[0] }));
-		Quiet(ENUM_JSONPG_CtoChS_SetUseFriendPet);
+		On(ENUM_JSONPG_CtoChS_RequestFriendPet, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_RequestFriendPetResult, new { result = role.Friends.Contains(S(r, "AccountName")) && HasPVPPet(RoleOfAccount(S(r, "AccountName"))) ? Ok : 0, AccountName = S(r, "AccountName") }));
+		On(ENUM_JSONPG_CtoChS_RequestAssertFriendPetList, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_AssertedFriendPetList, new { AccountName = PetsUsed(role).ToArray() }));
+		On(ENUM_JSONPG_CtoChS_SetUseFriendPet, (c, role, r) => { if (I(r, "HelperFriend") == 0 && role.Friends.Contains(S(r, "AccountName"))) PetsUsed(role).Add(S(r, "AccountName")); });
 		On(ENUM_JSONPG_CtoChS_SetFriendTalk, (c, role, r) => role.Talk = S(r, "strTalk"));
 	}
 

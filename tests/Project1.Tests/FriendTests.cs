@@ -80,18 +80,24 @@ public class FriendTests
 		public void Dispose() { if (m_Chat != null) m_Chat.Close(); m_Game.Close(); }
 	}
 
-	static void Ui()
-	{
-		TextWriter o = Console.Out; StringWriter w = new StringWriter(); Console.SetOut(w);
-		typeof(Program).GetMethod("PrintUI", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static, null, Type.EmptyTypes, null).Invoke(null, null);
-		Console.SetOut(o); File.AppendAllText("/tmp/i17/ui.txt", "-----\n" + w.ToString());
-	}
-
 	static void ClickBoardSlot(int n)
 	{
 		foreach (Transform slot in GameObject.Find(Board + "BoardViewPlane(ClippedView)/BoardViewGrid").transform)
 			if (slot.gameObject.activeInHierarchy && n-- == 0) UICamera.Click(slot.gameObject);
 		GameSession.RunFor(1);
+	}
+
+	// The other applies; the player accepts on the friend screen's applications and closes the answer.
+	static void ApplyAndAccept(Other other, string roleName)
+	{
+		other.Chat("\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoChS_ApplyToBeAFriend + ",\"AccountName\":\"tester@example.com\"");
+		Assert.True(GameSession.RunUntil(() => Project1App.instance.FriendSys.GetApplyFriendData().Exists(f => f.GetAccountName() == other.Account), 5), "the application did not arrive");
+		ClickBoardSlot(3);  // the applications
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(List + "BtnGrid/ExecuteBtn") && GameSession.Text(List + "GameDataViewNewGUI(Clone)/DataViewSlot/CommonInfo/NameLab") == roleName, 5), "the application was not listed");
+		GameSession.Click(List + "BtnGrid/ExecuteBtn");  // 同意
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Box + "OkBtn"), 5), "the acceptance was not answered");
+		Assert.Equal(string.Format(GameDataDB.StrID(826), roleName), GameSession.Text(Box + "ContentLab"));
+		GameSession.Click(Box + "OkBtn");
 	}
 
 	[Fact]
@@ -103,14 +109,7 @@ public class FriendTests
 		{
 			GameSession.OpenFunction("FunBtn_08");
 			Assert.True(GameSession.RunUntil(() => GameSession.Shown(Board + "BoardViewPlane(ClippedView)"), 2));
-			other.Chat("\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoChS_ApplyToBeAFriend + ",\"AccountName\":\"tester@example.com\"");
-			Assert.True(GameSession.RunUntil(() => friends.GetApplyFriendCount() == 1, 5), "the application did not arrive");
-			ClickBoardSlot(3);  // the applications
-			Assert.True(GameSession.RunUntil(() => GameSession.Shown(List + "BtnGrid/ExecuteBtn") && GameSession.Text(List + "GameDataViewNewGUI(Clone)/DataViewSlot/CommonInfo/NameLab") == "Friend17", 5), "the application was not listed");
-			GameSession.Click(List + "BtnGrid/ExecuteBtn");  // 同意
-			Assert.True(GameSession.RunUntil(() => GameSession.Shown(Box + "OkBtn"), 5), "the acceptance was not answered");
-			Assert.Equal(string.Format(GameDataDB.StrID(826), "Friend17"), GameSession.Text(Box + "ContentLab"));
-			GameSession.Click(Box + "OkBtn");
+			ApplyAndAccept(other, "Friend17");
 			// Both game friend lists gain the other without signing in again.
 			other.WaitFor("\"PKID\":" + (int)PacketID.ENUM_JSONPG_ChStoC_GameFriendList + ",\"emFriendType\":1,\"size\":1,\"FriendAccountNameList\":\\[\"tester@example.com\"\\]");
 			Assert.True(GameSession.RunUntil(() => friends.IsGameFriend(other.Account), 5), "the friend did not join the game friend list");
@@ -146,4 +145,5 @@ public class FriendTests
 			Assert.False(GameSession.Shown(List) || GameSession.Shown(Board + "BoardViewPlane(ClippedView)"));
 		}
 	}
+
 }
