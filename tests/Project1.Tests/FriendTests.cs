@@ -80,10 +80,10 @@ public class FriendTests
 		public void Dispose() { if (m_Chat != null) m_Chat.Close(); m_Game.Close(); }
 	}
 
-	static void ClickBoardSlot(int n)
+	// The friend board's entry of that name (string id).
+	static void ClickBoardSlot(int nameId)
 	{
-		foreach (Transform slot in GameObject.Find(Board + "BoardViewPlane(ClippedView)/BoardViewGrid").transform)
-			if (slot.gameObject.activeInHierarchy && n-- == 0) UICamera.Click(slot.gameObject);
+		GameSession.Click(GameSession.BoardSlot(GameDataDB.StrID(nameId)));
 		GameSession.RunFor(1);
 	}
 
@@ -92,7 +92,7 @@ public class FriendTests
 	{
 		other.Chat("\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoChS_ApplyToBeAFriend + ",\"AccountName\":\"tester@example.com\"");
 		Assert.True(GameSession.RunUntil(() => Project1App.instance.FriendSys.GetApplyFriendData().Exists(f => f.GetAccountName() == other.Account), 5), "the application did not arrive");
-		ClickBoardSlot(3);  // the applications
+		ClickBoardSlot(816);  // the applications
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(List + "BtnGrid/ExecuteBtn") && GameSession.Text(List + "GameDataViewNewGUI(Clone)/DataViewSlot/CommonInfo/NameLab") == roleName, 5), "the application was not listed");
 		GameSession.Click(List + "BtnGrid/ExecuteBtn");  // 同意
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Box + "OkBtn"), 5), "the acceptance was not answered");
@@ -118,7 +118,7 @@ public class FriendTests
 			other.Chat("\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoChS_SendGiftToFriend + ",\"AccountName\":\"tester@example.com\"");
 			other.WaitFor("\"PKID\":" + (int)PacketID.ENUM_JSONPG_ChStoC_SendGiftToFriendResult + ",\"AccountName\":\"tester@example.com\",\"Result\":1");
 			GameSession.Back();
-			ClickBoardSlot(1);  // the game friends
+			ClickBoardSlot(814);  // the game friends
 			string slot = Grid + "/PackageViewSlot(Clone)";
 			Assert.True(GameSession.RunUntil(() => GameSession.Shown(slot) && friends.CheckGiveMeGift(other.Account), 5), "the friend's gift was not listed");
 			int ap = Project1App.RoleSys().GetRoleAPSP();
