@@ -616,8 +616,9 @@ public partial class GameServer
 		Quiet(ENUM_JSONPG_CtoChS_AddFBFriendData);
 		On(ENUM_JSONPG_CtoChS_GetHelpRoleList, (c, role, r) =>
 		{
+			// Players who are not yet friends, with a pet to lend (the client lists its friends' pets itself and offers to befriend a helper).
 			int pos = 0;
-			foreach (string name in role.Friends) { Role f = RoleOfAccount(name); if (f != null) PVPData(c, f, 4, 0, pos++); }
+			foreach (Role f in Roles().Where(x => x != role && !role.Friends.Contains(x.Acc.Name) && HasPVPPet(x)).Take(3)) PVPData(c, f, 4, 0, pos++);
 		});
 		On(ENUM_JSONPG_CtoChS_QueryFriendExist, (c, role, r) =>
 		{
@@ -630,7 +631,7 @@ public partial class GameServer
 			string name = S(r, "AccountName");
 			Role t = RoleOfAccount(name);
 			int result = t == null ? 3 : t == role ? 9 : role.Friends.Contains(name) ? 8 : t.Applies.Contains(role.Acc.Name) ? 7 : Ok;  // TargetNotExist, TargetIsSelf, HavsBeenFriend, AlreadyInApplyList
-			if (result == Ok) t.Applies.Add(role.Acc.Name);
+			if (result == Ok) { t.Applies.Add(role.Acc.Name); ToChat(t, x => FriendList(x, 4, new[] { role.Acc.Name })); }  // the target sees it at once
 			Send(c, ENUM_JSONPG_ChStoC_ApplyToBeAFriendResult, new { AccountName = name, Result = result });
 		});
 		On(ENUM_JSONPG_CtoChS_AggreeBeAFriend, (c, role, r) =>
@@ -640,13 +641,14 @@ public partial class GameServer
 			int result = t == null ? 3 : role.Friends.Contains(name) ? 6 : !role.Applies.Contains(name) ? 7 : Ok;  // TargetNotExist, HavsBeenFriend, NotInApplyList
 			if (result == Ok) { role.Applies.Remove(name); role.Friends.Add(name); t.Friends.Add(role.Acc.Name); }
 			Send(c, ENUM_JSONPG_ChStoC_AggreeBeAFriendResult, new { AccountName = name, Result = result });
+			if (result == Ok) { FriendList(c, 1, new[] { name }); ToChat(t, x => FriendList(x, 1, new[] { role.Acc.Name })); }  // both game friend lists gain the other
 		});
 		On(ENUM_JSONPG_CtoChS_DelApplyToBeAFriend, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_DelApplyToBeAFriendResult, new { AccountName = S(r, "AccountName"), Result = role.Applies.Remove(S(r, "AccountName")) ? Ok : 0 }));
 		On(ENUM_JSONPG_CtoChS_DelGameFriend, (c, role, r) =>
 		{
 			string name = S(r, "AccountName");
 			Role t = RoleOfAccount(name);
-			if (t != null) t.Friends.Remove(role.Acc.Name);
+			if (t != null && t.Friends.Remove(role.Acc.Name)) ToChat(t, x => Send(x, ENUM_JSONPG_ChStoC_DelGameFriendResult, new { AccountName = role.Acc.Name, Result = Ok }));
 			Send(c, ENUM_JSONPG_ChStoC_DelGameFriendResult, new { AccountName = name, Result = role.Friends.Remove(name) ? Ok : 0 });
 		});
 		// A gift from a friend is one AP.
@@ -667,9 +669,9 @@ public partial class GameServer
 		});
 		On(ENUM_JSONPG_CtoChS_GetHaveSendGiftList, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_SendHaveSendGiftList, new { AccountName = role.GiftsSent.ToArray() }));
 		On(ENUM_JSONPG_CtoChS_GetMyGiftList, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_SendMyGiftList, new { AccountName = role.GiftsIn.ToArray() }));
-		On(ENUM_JSONPG_CtoChS_RequestFriendPet, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_RequestFriendPetResult, new { result = role.Friends.Contains(S(r, "AccountName")) ? Ok : 0, AccountName = S(r, "AccountName") }));
-		On(ENUM_JSONPG_CtoChS_RequestAssertFriendPetList, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_AssertedFriendPetList, new { AccountName = new string[0] }));
-		Quiet(ENUM_JSONPG_CtoChS_SetUseFriendPet);
+		On(ENUM_JSONPG_CtoChS_RequestFriendPet, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_RequestFriendPetResult, new { result = role.Friends.Contains(S(r, "AccountName")) && HasPVPPet(RoleOfAccount(S(r, "AccountName"))) ? Ok : 0, AccountName = S(r, "AccountName") }));
+		On(ENUM_JSONPG_CtoChS_RequestAssertFriendPetList, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_AssertedFriendPetList, new { AccountName = PetsUsed(role).ToArray() }));
+		On(ENUM_JSONPG_CtoChS_SetUseFriendPet, (c, role, r) => { if (I(r, "HelperFriend") == 0 && role.Friends.Contains(S(r, "AccountName"))) PetsUsed(role).Add(S(r, "AccountName")); });
 		On(ENUM_JSONPG_CtoChS_SetFriendTalk, (c, role, r) => role.Talk = S(r, "strTalk"));
 		RegisterDungeon();
 		RegisterItems();
