@@ -88,6 +88,7 @@ public static class Program
 	}
 
 	static readonly Stopwatch s_Clock = Stopwatch.StartNew();
+	static UIInput s_Selected;
 
 	// One frame at the game's frame rate (30 until the game sets it), waiting out the rest of the frame's time.
 	static void Frame()
@@ -148,7 +149,8 @@ public static class Program
 					input = target != null ? target.GetComponent<UIInput>() : null;
 					if (input != null) text = i < args.Length ? args.Substring(i + 1) : "";
 				}
-			if (input != null) { input.text = text; input.Submit(); }
+			// Typing into a field selects it, as a touch on it does (the one selected before is let go), then Enter submits.
+			if (input != null) { if (s_Selected != null) s_Selected.selected = false; s_Selected = input; input.selected = true; input.text = text; input.Submit(); }
 			else Console.WriteLine("type: no active UIInput at the start of " + args);
 			break;
 		default: Console.WriteLine("commands: click <path> | drag <path> <dx> <dy> | type <path> <text> | key <KeyCode> | wait <seconds> | ui | quit"); break;

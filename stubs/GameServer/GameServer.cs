@@ -40,6 +40,7 @@ public partial class GameServer
 	class Role
 	{
 		public int Id, ObjId, WorldID = 1, Hero = 1, AP = NewRoleAP, Money = NewRoleMoney, PVPWins, PVPPetPos = -1, Channel = 1;
+		public int ItemMallMoney, VIPLevel;   // gems and VIP level: only a GM command gives them
 		public string Name, Talk = string.Empty; public Account Acc; public Run Run;
 		public int[] HeroLv = { 1, 1 };
 		public int[][] PetTeams = { new int[0], new int[0], new int[0], new int[0], new int[0], new int[0] };  // pet PVP: 0-2 attack, 3-5 defend
@@ -294,6 +295,7 @@ public partial class GameServer
 			role.ObjId = m_NextId++;
 			role.Run = null;
 			Send(c, ENUM_JSONPG_StoC_PlayerRoleGameObjID, new { PlayerRoleGameObjID = role.ObjId });
+			SendGMCommands(c, role);
 			SyncRole(c, role, Own);
 			Send(c, ENUM_JSONPG_StoC_LoginChatServer, new { ChatServerIP = GameHost, Port = GamePort, AuthCode = AuthCode(role) });
 		});
@@ -314,9 +316,8 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoS_ClientSetSelectedHeroID, (c, role, r) => { role.Hero = I(r, "HeroID"); Value(c, ENUM_RoleSyncType.NowSelectedHeroID, role.Hero); });
 		On(ENUM_JSONPG_CtoS_QueryRoleInfo, (c, role, r) => { Role other = Roles().FirstOrDefault(x => x.ObjId == I(r, "GameObjID")); if (other != null) SyncRole(c, other, RoleQuery); });
 		On(ENUM_JSONPG_CtoS_GetRoleFullData, (c, role, r) => { Role other = RoleOf(I(r, "RoleDBID")); if (other != null) SyncRole(c, other, RoleQuery); });
-		// No account holds GM rights here (the server never sends the GM command list), but /giveitem, /setherovalue and
-		// /setdungeondata, the commands of the client's test menu that create items, levels and dungeons, are carried out,
-		// and /givepet and /givestone, a GM's gift of a pet (ENUM_PetLogType.GmGive) or of a stone; /setquest <QuestID> <count> sets a quest's count.
+		// The GM commands (GM.cs) are carried out for every account, as the client's test menu sends them; the GM accounts of the
+		// server's setting get the command list at sign-in, which gives them the GM tool.
 		// The role's refresh-event counters (challenges used and the like) are kept at none, and it holds no bank.
 		Quiet(ENUM_JSONPG_CtoS_GetGameRefreshEvent, ENUM_JSONPG_CtoS_ItemBankApart);
 		On(ENUM_JSONPG_CtoS_GMCommand, (c, role, r) => GMCommand(c, role, S(r, "CMCommand")));
@@ -571,8 +572,8 @@ public partial class GameServer
 		});
 		On(ENUM_JSONPG_CtoS_Store_RedeemDataRequest, (c, role, r) => Send(c, ENUM_JSONPG_StoC_Store_RedeemDataUpdateFlag));
 		On(ENUM_JSONPG_CtoS_Store_RedeemItem, (c, role, r) => Send(c, ENUM_JSONPG_StoC_Store_RedeemDataUpdateFlag));
-		On(ENUM_JSONPG_CtoS_CheckPurchase, (c, role, r) => Value(c, ENUM_RoleSyncType.ItemMallMoney, 0));
-		On(ENUM_JSONPG_CtoS_UseItemMallMoney, (c, role, r) => Value(c, ENUM_RoleSyncType.ItemMallMoney, 0));
+		On(ENUM_JSONPG_CtoS_CheckPurchase, (c, role, r) => Value(c, ENUM_RoleSyncType.ItemMallMoney, role.ItemMallMoney));
+		On(ENUM_JSONPG_CtoS_UseItemMallMoney, (c, role, r) => Value(c, ENUM_RoleSyncType.ItemMallMoney, role.ItemMallMoney));
 
 		// ---- quests and rewards: a claim is granted once (-1 marks a refused one); gift boxes are game data, so 0 ----
 		On(ENUM_JSONPG_CtoS_GetQuestReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetQuestRewardFinish, new { QuestID = I(r, "QuestID"), GiftCount = Claim(role, "quest", I(r, "QuestID")) ? 1 : 0 }));
@@ -759,7 +760,7 @@ public partial class GameServer
 			if (!role.Dungeons.ContainsKey(n)) role.Dungeons[n] = new Dungeon();
 			SyncDungeon(c, role, n);
 		}
-		else Send(c, ENUM_JSONPG_StoC_SystemMsg, new { SystemMsg = "GM command not available: " + cmd });
+		else if (!MoreGMCommand(c, role, a)) GMRefuse(c, role, cmd);
 	}
 
 	void Value(Conn c, ENUM_RoleSyncType type, int value) { Send(c, ENUM_JSONPG_StoC_RoleSync_Value, new { emType = (int)type, IntValue = value, FloatValue = 0 }); }
@@ -769,7 +770,7 @@ public partial class GameServer
 	{
 		if (roleType == Own)
 			Send(c, ENUM_JSONPG_StoC_RoleSync_BaseRoleData, new { RoleName = role.Name, NowSelectedHeroID = role.Hero, role.AP, SP = 0, MaxItemBody = MaxBag, MaxWeaponCard = MaxBag, MaxPet = MaxBag,
-				BodyMoney = role.Money, ItemMallMoneyGift = 0, ItemMallMoney = 0, ItemMallMoneySum = 0, VIPLevel = 0, GMVIPLevel = 0, PVPScore = role.PVPWins, Fame = 0, role.PVPPetPos });
+				BodyMoney = role.Money, ItemMallMoneyGift = 0, role.ItemMallMoney, ItemMallMoneySum = 0, role.VIPLevel, GMVIPLevel = 0, PVPScore = role.PVPWins, Fame = 0, role.PVPPetPos });
 		SyncHeroes(c, role, roleType);
 		foreach (int pos in role.Items.Keys) SyncItem(c, role, pos, roleType == Own ? 1 : 3);  // ENUM_ItemBagType.Body, OtherRoleEquip
 		foreach (int pos in role.Pets.Keys) SyncPet(c, role, pos, roleType);

@@ -17,6 +17,8 @@ public class GameSession : IDisposable
 	public GameSession()
 	{
 		Environment.SetEnvironmentVariable("PROJECT1_DATA", m_Data);
+		// The server's setting of GM accounts: the test's account is one (the GM tool, the magic debug panel).
+		Environment.SetEnvironmentVariable("PROJECT1_GM", "tester@example.com");
 		m_Server = GameServer.Start(Path.Combine(Path.GetDirectoryName(Application.dataPath), "Resources", "Project1Config.xml"));
 		// Tests of other collections may have filled the tables' static caches: cleared as the game clears them before it
 		// loads again (Project1App.ChangeLanguage).
@@ -53,6 +55,7 @@ public class GameSession : IDisposable
 		EngineLoop.Quit();
 		m_Server.Stop();
 		Environment.SetEnvironmentVariable("PROJECT1_DATA", null);
+		Environment.SetEnvironmentVariable("PROJECT1_GM", null);
 		if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true);
 	}
 

@@ -32,7 +32,7 @@ public class QuestTests
 		GameSession.RunFor(0.5f);
 		UICamera.Click(GameSession.BoardSlot("活動任務"));
 		GameSession.RunFor(0.5f);
-		Assert.Equal("開服活動", GameSession.Text(Quest + "NameLab"));
+		Assert.StartsWith("開服活動", GameSession.Text(Quest + "NameLab"));   // a GM (the test's account) sees the quest's position and id after it
 		Assert.Equal("可領取", GameSession.Text(Quest + "QuestRewardLab"));
 
 		GameSession.Click(Quest + "GetRewardBtn");
