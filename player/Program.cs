@@ -9,8 +9,12 @@ public static class Program
 {
 	static readonly BlockingCollection<string> s_Lines = new BlockingCollection<string>();
 
-	static void Main()
+	// The player's command line: the Application object's debug settings (SetDebugSetting).
+	static string[] s_DebugFlags = new string[0];
+
+	static void Main(string[] args)
 	{
+		s_DebugFlags = args;
 		RegisterScenes();
 		EngineLoop.LoadScene("Start");
 		new Thread(ReadInput) { IsBackground = true }.Start();
@@ -51,26 +55,81 @@ public static class Program
 				Marker(theirs, "TargetPetPos" + i, 2, i - 1);
 			}
 		});
+		// The debug test modes' scenes (Project1App_DebugSetting's flags): the magic test's mob markers (Mob1, Mob2, ...), the A* test's
+		// floor and the cubes it draws a path with; the NPC skill, avatar and download tests build what they show themselves.
+		EngineLoop.RegisterScene("MagicSystemTest", () => { MainCamera(); Marker(null, "Mob1", 0, 4); });
+		EngineLoop.RegisterScene("AStarSystemTest", () =>
+		{
+			MainCamera();
+			new GameObject("Floor");
+			foreach (string cube in new[] { "CubeWall", "CubeStar", "CubeEnd", "CubePath" }) Marker(null, cube, 0, -10);
+		});
+		foreach (string scene in new[] { "NpcSkillSystemTest", "AvatarSystemTest", "DownLoadTest" })
+			EngineLoop.RegisterScene(scene, () => MainCamera());
 	}
 
 	static void Marker(GameObject parent, string name, float x, float z)
 	{
 		GameObject marker = new GameObject(name);
-		marker.transform.SetParent(parent.transform, false);
+		if (parent != null) marker.transform.SetParent(parent.transform, false);
 		marker.transform.position = new Vector3(x, 0, z);
 	}
 
-	// The Start scene: the application object, the main camera and the NGUI root with its camera.
+	// The Start scene: the application object with its debug settings, the main camera, and the NGUI root with its camera and
+	// the HUD root that the sprites' overhead displays go under.
 	static void BuildStart()
 	{
 		MainCamera();
-		new GameObject("Application").AddComponent<Project1App>();
+		GameObject app = new GameObject("Application");
+		Project1App_DebugSetting debug = app.AddComponent<Project1App_DebugSetting>();
+		// As the inspector keeps them: an empty list, and the NPC skill test's mob and skill (Mob.txt, WeaponSkill.txt).
+		debug.MagicSetting.AddWeaponSkillIDs = new int[0];
+		debug.NpcSkillSetting.MobDBID = 1;
+		debug.NpcSkillSetting.SkillID = 501;
+		foreach (string flag in s_DebugFlags) SetDebugSetting(debug, flag);
+		app.AddComponent<Project1App>();
 		GameObject root = new GameObject("UI Root (2D)");
 		root.AddComponent<UIRoot>();
 		GameObject camera = new GameObject("Camera");
 		camera.transform.SetParent(root.transform, false);
 		camera.AddComponent<Camera>();
 		camera.AddComponent<UICamera>();
+		GameObject hud = new GameObject("HUD");
+		hud.transform.SetParent(root.transform, false);
+		hud.AddComponent<HUDRoot>();
+	}
+
+	/// <summary>
+	/// Sets the debug setting a flag names, as the engine's inspector would: "MagicUnitTest" or "HudSetting.ShowRoleAttr" turns a
+	/// switch on, "Name=value" (e.g. "NpcSkillSetting.MobDBID=1", "MagicSetting.AddWeaponSkillIDs=1,2") sets a value.
+	/// </summary>
+	public static void SetDebugSetting(Project1App_DebugSetting debug, string flag)
+	{
+		int eq = flag.IndexOf('=');
+		string[] names = (eq < 0 ? flag : flag.Substring(0, eq)).Split('.');
+		string value = eq < 0 ? "true" : flag.Substring(eq + 1);
+		object target = debug;
+		System.Reflection.FieldInfo field = null;
+		for (int i = 0; i < names.Length && target != null; i++)
+		{
+			if (field != null) target = field.GetValue(target);
+			field = target == null ? null : target.GetType().GetField(names[i]);
+			if (field == null) { Console.WriteLine("player: no debug setting " + flag); return; }
+		}
+		Type t = field.FieldType;
+		IFormatProvider inv = System.Globalization.CultureInfo.InvariantCulture;
+		try
+		{
+			if (t.IsArray)
+			{
+				string[] parts = value.Split(',', StringSplitOptions.RemoveEmptyEntries);
+				Array a = Array.CreateInstance(t.GetElementType(), parts.Length);
+				for (int i = 0; i < parts.Length; i++) a.SetValue(Convert.ChangeType(parts[i], t.GetElementType(), inv), i);
+				field.SetValue(target, a);
+			}
+			else field.SetValue(target, Convert.ChangeType(value, t, inv));
+		}
+		catch (FormatException) { Console.WriteLine("player: not a " + t.Name + ": " + flag); }
 	}
 
 	static void MainCamera()
