@@ -1,3 +1,5 @@
+using System.Linq;
+using UnityEngine;
 using Xunit;
 
 [Collection("Game")]
@@ -37,5 +39,62 @@ public class GMToolTests
 
 		GameSession.Click(Tool + "CloseBtn");
 		Assert.False(GameSession.Shown(Tool + "Input"));
+	}
+
+	// Started with the flag HudSetting.ShowRoleAttr (the player's command line sets it on the Application object's debug settings),
+	// a GM fights with the magic debug panel on and each opponent's magic debug info over it; the G key opens the GM tool there.
+	// The fight is the arena's practice against the role's own copy, which can be fought again and again.
+	[Fact]
+	public void AGMsFightShowsTheMagicDebugPanelAndTheGKeyOpensTheGMTool()
+	{
+		const string Notify = Root + "FunctionBarNotifyGUI(Clone)/OkBtn", PVPBtn = Root + "DungeonMapGUI(Clone)/PVPBtn";
+		const string Slot = Root + "BoardViewGUI(Clone)/BoardViewPlane(ClippedView)/BoardViewGrid/BoardViewSlot(Clone)", Score = Root + "DungeonScoreGUI(Clone)/Page1/PressHereBtn";
+		Project1App_DebugSetting debug = Project1App.instance.GetDebugSetting();
+		Program.SetDebugSetting(debug, "HudSetting.ShowRoleAttr");
+		try
+		{
+			// The arena opens with the first stage's record (the GM tool's /setdungeondata).
+			if (!UI_FunctionBar.CheckGameFunctionOpen("PVPMain")) JsonSlot_SystemCmd.SendGMCommand("/setdungeondata 101");
+			Assert.True(GameSession.RunUntil(() => UI_FunctionBar.CheckGameFunctionOpen("PVPMain"), 5));
+			for (int i = 0; i < 10 && GameSession.Shown(Notify); i++) { GameSession.Click(Notify); GameSession.RunFor(0.5f); }
+			GameSession.Click(GameSession.Bar + "FunBtn_01/FunBtn_01");
+			if (GameSession.RunUntil(() => GameSession.Shown(Root + "BillBoardGUI(Clone)"), 1)) GameSession.Click(Root + "Title(Clone)(Clone)/BackBtn");
+			Assert.True(GameSession.RunUntil(() => GameSession.Shown(PVPBtn), 5), "the map did not open");
+			for (int i = 0; i < 10 && GameSession.Shown(Notify); i++) { GameSession.Click(Notify); GameSession.RunFor(0.5f); }
+			GameSession.Click(PVPBtn);
+			// The role battle, then its practice.
+			for (int i = 0; i < 2; i++) { Assert.True(GameSession.RunUntil(() => GameSession.Shown(Slot), 5), "the arena's board did not open"); GameSession.Click(Slot); GameSession.RunFor(0.5f); }
+			GameSession.Click(Root + "PVPTargetGUI(Clone)/FuncBtn");
+			Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "DungeonEnterBarGUI(Clone)/EnterBtn"), 5), "the enter screen did not open");
+			GameSession.Click(Root + "DungeonEnterBarGUI(Clone)/EnterBtn");
+			GameSession.RunFor(0.5f);
+			GameSession.Click(Root + "OkCancelBoxGUI(Clone)/OkBtn");
+			Assert.True(GameSession.RunUntil(() => GameSession.StateName == "DungeonState", 10), "the arena was not entered");
+
+			Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "MagicDebugGUI(Clone)/MsgText"), 5), "no magic debug panel");
+			GameObjectSprite foe = null;
+			Assert.True(GameSession.RunUntil(() => (foe = Project1App.instance.GameObjSystem.GetAllGameObjectSprites().FirstOrDefault(s => s.GetPlayerGraph().emGameObjType == ENUM_ObjectType.PVPTargetHero)) != null, 10));
+			string info = Root + "HUD/MagicDebugMobInfoGUI(Clone)" + foe.GetGameObjID() + "/MobInfoLab";
+			Assert.True(GameSession.RunUntil(() => GameSession.Shown(info) && GameSession.Text(info).Contains("HP:"), 30), "no magic debug info over the opponent");
+			Input.SetKeyDown(KeyCode.G);
+			EngineLoop.RunFrame(1f / 30);
+			Input.SetKeyUp(KeyCode.G);
+			Assert.True(GameSession.RunUntil(() => GameSession.Shown(Tool + "Input"), 2), "the G key did not open the GM tool");
+			GameSession.Click(Tool + "CloseBtn");
+
+			Assert.True(GameSession.RunUntil(() => GameSession.Shown(Score), 60), "the fight was not won");
+			GameSession.Click(Score);
+			Assert.True(GameSession.RunUntil(() => GameSession.StateName == "LobbyState", 30), "the lobby did not come back");
+		}
+		finally { Program.SetDebugSetting(debug, "HudSetting.ShowRoleAttr=false"); }
+		// The arena's screens back to the map.
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "PVPChallengeGUI(Clone)"), 20), "the arena did not come back after the fight");
+		for (int i = 0; i < 5 && !GameSession.Shown(PVPBtn); i++)
+		{
+			string board = Root + "BoardViewGUI(Clone)/Title(Clone)(Clone)/BackBtn";
+			GameSession.Click(GameSession.Shown(board) ? board : Root + "Title(Clone)(Clone)/BackBtn");
+			GameSession.RunFor(0.5f);
+		}
+		Assert.True(GameSession.Shown(PVPBtn), "the map did not come back");
 	}
 }
