@@ -11,12 +11,20 @@ public static class Program
 
 	// The player's command line: the Application object's debug settings (SetDebugSetting).
 	static string[] s_DebugFlags = new string[0];
+	// The debug test modes' flags and scenes, in the order Project1App.Start tries them.
+	static readonly string[][] s_TestModes = { new[] { "MagicUnitTest", "MagicSystemTest" }, new[] { "AvatarUnitTest", "AvatarSystemTest" },
+		new[] { "AStarUnitTest", "AStarSystemTest" }, new[] { "NpcSkillUnitTest", "NpcSkillSystemTest" }, new[] { "DownLoadUnitTest", "DownLoadTest" } };
 
 	static void Main(string[] args)
 	{
 		s_DebugFlags = args;
 		RegisterScenes();
-		EngineLoop.LoadScene("Start");
+		// A debug test mode is played in its own scene, which holds the Start scene's objects too (as it is opened in the engine's
+		// editor); the first mode flag in Project1App.Start's order picks it.
+		string first = "Start";
+		foreach (string[] mode in s_TestModes)
+			if (first == "Start" && Array.IndexOf(args, mode[0]) >= 0) first = mode[1];
+		EngineLoop.LoadScene(first);
 		new Thread(ReadInput) { IsBackground = true }.Start();
 		while (!EngineLoop.QuitRequested)
 		{
@@ -55,17 +63,18 @@ public static class Program
 				Marker(theirs, "TargetPetPos" + i, 2, i - 1);
 			}
 		});
-		// The debug test modes' scenes (Project1App_DebugSetting's flags): the magic test's mob markers (Mob1, Mob2, ...), the A* test's
-		// floor and the cubes it draws a path with; the NPC skill, avatar and download tests build what they show themselves.
-		EngineLoop.RegisterScene("MagicSystemTest", () => { MainCamera(); Marker(null, "Mob1", 0, 4); });
+		// The debug test modes' scenes (Project1App_DebugSetting's flags), each the Start scene's objects and what the mode finds:
+		// the magic test's mob markers (Mob1, Mob2, ...), the A* test's floor and the cubes it draws a path with; the NPC skill,
+		// avatar and download tests build what they show themselves.
+		EngineLoop.RegisterScene("MagicSystemTest", () => { BuildStart(); Marker(null, "Mob1", 0, 4); });
 		EngineLoop.RegisterScene("AStarSystemTest", () =>
 		{
-			MainCamera();
+			BuildStart();
 			new GameObject("Floor");
 			foreach (string cube in new[] { "CubeWall", "CubeStar", "CubeEnd", "CubePath" }) Marker(null, cube, 0, -10);
 		});
 		foreach (string scene in new[] { "NpcSkillSystemTest", "AvatarSystemTest", "DownLoadTest" })
-			EngineLoop.RegisterScene(scene, () => MainCamera());
+			EngineLoop.RegisterScene(scene, BuildStart);
 	}
 
 	static void Marker(GameObject parent, string name, float x, float z)
