@@ -68,7 +68,7 @@ public partial class GameServer
 		Send(c, ENUM_JSONPG_StoC_RoleSync_RewardData, new { Pos = pos, Name = w == null ? string.Empty : w.Name, AddTime = w == null ? Now() : w.Added, Type = w == null ? 0 : w.Type, GiftBoxID = w == null ? 0 : w.GiftBox });
 	}
 
-	// The role's value at its VIP level (0: nothing here is ever paid in) in a VIPSetting.txt row, as the client reads it: a level
+	// The role's value at its VIP level (a GM command sets it) in a VIPSetting.txt row, as the client reads it: a level
 	// past the row's last positive one takes that one's value; -1 for no row.
 	int VIPValue(int guid, int level)
 	{
@@ -141,7 +141,7 @@ public partial class GameServer
 		bool ap = type == 7;
 		int ev = ap ? BuyAPEvent : BuyNormalMoneyEvent, goods = ap ? BuyAPGoods : BuyMoneyGoods;
 		int used = Used(role)[ev];
-		bool ok = used < VIPValue(ap ? 2 : 1, 0) && Pay(c, role, 1, VIPValue(ap ? 102 : 101, used + 1));
+		bool ok = used < VIPValue(ap ? 2 : 1, role.VIPLevel) && Pay(c, role, 1, VIPValue(ap ? 102 : 101, used + 1));
 		if (ok)
 		{
 			Used(role)[ev]++;
