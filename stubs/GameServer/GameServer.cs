@@ -23,7 +23,7 @@ public partial class GameServer
 	const int MaxRoles = 4, MaxBag = 100;
 	const int NewRoleAP = 60, NewRoleMoney = 1000;   // enough for the client's own checks before a dungeon or a shop
 	const int EmptyDungeonMs = 1000;   // how long after entering a dungeon with nothing deployed it is cleared
-	const int PVPSeconds = 180, PetPVPEndMs = 8000;   // a PVP fight's time limit (a role fight still on then is lost); the pause before a finished pet fight returns to the lobby
+	const int PVPSeconds = 180, PetPVPEndMs = 8000;   // a PVP fight's time limit (PVPTimeUp); the pause before a finished pet fight returns to the lobby
 	const int PVPArena = 9001, PetPVPArena = 9002;    // the dungeons (Dungeon.txt) a role fight and a pet fight are played in
 	const int FriendIDBase = 100000000;               // the code players type to find a friend has nine digits: this plus the role id
 	static readonly byte[] End = { 0x0A, 0x00 };
@@ -35,9 +35,9 @@ public partial class GameServer
 	class Dungeon { public int Class, Score, Times; }
 	class Quest { public int Id, Count; public bool Finish; }
 	/// <summary>One dungeon or PVP fight: the objects the client has to defeat and what it has reported.</summary>
-	class Run { public int Id, Kills, Stage, MyWins, TargetWins, MyAlive, TargetAlive, PVPType = -1; public Role Target; public HashSet<int> Mobs = new HashSet<int>(); public DateTime Start = DateTime.UtcNow; public bool Done; public List<Item> Drops = new List<Item>(); }
+	partial class Run { public int Id, Kills, Stage, MyWins, TargetWins, MyAlive, TargetAlive, PVPType = -1; public Role Target; public HashSet<int> Mobs = new HashSet<int>(); public DateTime Start = DateTime.UtcNow; public bool Done; public List<Item> Drops = new List<Item>(); }
 	class Account { public int Id; public string Name, Key; public List<Role> Roles = new List<Role>(); }
-	class Role
+	partial class Role
 	{
 		public int Id, ObjId, WorldID = 1, Hero = 1, AP = NewRoleAP, Money = NewRoleMoney, PVPWins, PVPPetPos = -1, Channel = 1;
 		public string Name, Talk = string.Empty; public Account Acc; public Run Run;
@@ -360,33 +360,29 @@ public partial class GameServer
 			ENUM_JSONPG_CtoS_CastMagic, ENUM_JSONPG_CtoS_CancelCastMagic, ENUM_JSONPG_CtoS_UpdateCastMagic, ENUM_JSONPG_CtoS_RoleDataSetPosition, ENUM_JSONPG_CtoS_CastWeaponStoneSkill, ENUM_JSONPG_CtoS_GameRatingFinish);
 		// ENUM_RolePVPData_GameSystem tells the client which screen asked: 0 PickupPVPTarget, 1 PVPRank, 2 QueryByAccountName,
 		// 3 QueryByFriendID, 4 HelpRole, 5 Self, 6 PetPVPRank, 7 PickupPetPVPTarget.
-		On(ENUM_JSONPG_CtoChS_RequestRolePVPData, (c, role, r) => { Role other = RoleOf(I(r, "RoleDBID")); if (other != null) PVPData(c, other, other == role ? 5 : 2, 0, 0); });
+		On(ENUM_JSONPG_CtoChS_RequestRolePVPData, (c, role, r) => { Role other = RoleOf(I(r, "RoleDBID")); if (other != null) PVPData(c, other, other == role ? 5 : 2, 0); });
 		On(ENUM_JSONPG_CtoChS_QueryRolePVPDataByAccountName, (c, role, r) =>
 		{
 			JsonArray names = r["AccountName"] as JsonArray;
-			if (names != null) foreach (JsonNode n in names) { Role other = RoleOfAccount((string)n); if (other != null) PVPData(c, other, 2, 0, 0); }
+			if (names != null) foreach (JsonNode n in names) { Role other = RoleOfAccount((string)n); if (other != null) PVPData(c, other, 2, 0); }
 		});
-		On(ENUM_JSONPG_CtoChS_GetPVPRank, (c, role, r) =>
-		{
-			int rank = 1;
-			foreach (Role x in Roles().OrderByDescending(x => x.PVPWins).Skip(20 * I(r, "PageNo")).Take(20)) PVPData(c, x, I(r, "emPVPType") == 1 ? 6 : 1, rank++, 0);
-		});
+		On(ENUM_JSONPG_CtoChS_GetPVPRank, (c, role, r) => PVPRankPage(c, role, I(r, "emPVPType"), I(r, "PageNo")));
 		On(ENUM_JSONPG_CtoChS_PickupPVPTarget, (c, role, r) =>
 		{
 			Role[] others = Roles().Where(x => x != role).ToArray();
-			if (others.Length > 0) PVPData(c, others[m_Rand.Next(others.Length)], I(r, "emPVPType") == 1 ? 7 : 0, 0, 0);
+			if (others.Length > 0) PVPData(c, others[m_Rand.Next(others.Length)], I(r, "emPVPType") == 1 ? 7 : 0, 0);
 		});
 		On(ENUM_JSONPG_CtoChS_StartPVP, (c, role, r) =>
 		{
 			Role t = RoleOf(I(r, "TargetRoleDBID"));
 			if (t == null) return;
 			SyncPVPCounts(GameConn(c), role, I(r, "PracticeMode") == 0 ? I(r, "emPVPType") : -1);   // practice with a friend uses none
-			EnterDungeon(GameConn(c), role, I(r, "emPVPType") == 1 ? PetPVPArena : PVPArena, t, I(r, "emPVPType"));
+			EnterDungeon(GameConn(c), role, I(r, "emPVPType") == 1 ? PetPVPArena : PVPArena, t, I(r, "emPVPType"), I(r, "PracticeMode") == 0);
 		});
 		// Practice fights the role's own copy.
 		On(ENUM_JSONPG_CtoS_StartPVPPractice, (c, role, r) => EnterDungeon(c, role, PVPArena, role, 0));
 		Quiet(ENUM_JSONPG_CtoS_RequestChangePVPTarget);
-		On(ENUM_JSONPG_CtoChS_GetPVPRankReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetPVPRankReward, new { PVPRank = Roles().Count(x => x.PVPWins > role.PVPWins) + 1, GiftBoxID = 0 }));
+		On(ENUM_JSONPG_CtoChS_GetPVPRankReward, (c, role, r) => PVPRankReward(c, role));
 		// Pet PVP: round n is the player's attack team n against the opponent's defend team n; a round ends when one
 		// side has no pet left (Target 0 is one of the player's pets), and the fight when one side has two rounds; the
 		// client then waits for the server to send it back, which comes after its end effects have had time to play.
@@ -397,15 +393,7 @@ public partial class GameServer
 			// A pet of the round's own teams only: one that falls after its round has ended does not count for the next.
 			if (!(I(r, "Target") == 0 ? role.PetTeams[run.Stage] : run.Target.PetTeams[3 + run.Stage]).Contains(I(r, "PetPos"))) return;
 			if (I(r, "Target") == 0) run.MyAlive--; else run.TargetAlive--;
-			if (run.MyAlive > 0 && run.TargetAlive > 0) return;
-			bool won = I(r, "Target") != 0;
-			if (won) run.MyWins++; else run.TargetWins++;
-			Send(c, ENUM_JSONPG_StoC_PetPVP_StageFinish, new { StageID = run.Stage, MyWinCount = run.MyWins, TargetWinCount = run.TargetWins, WinnerRoleDBID = won ? role.Id : run.Target.Id });
-			NextRound(role, run);
-			if (run.MyWins < 2 && run.TargetWins < 2) return;
-			run.Done = true;
-			if (run.MyWins >= 2) role.PVPWins++;
-			System.Threading.Tasks.Task.Delay(PetPVPEndMs).ContinueWith(_ => { lock (this) if (role.Run == run) { role.Run = null; Send(c, ENUM_JSONPG_StoC_ReturnLobby); } });
+			if (run.MyAlive <= 0 || run.TargetAlive <= 0) EndRound(c, role, run, I(r, "Target") != 0);
 		});
 		On(ENUM_JSONPG_CtoS_SetPetPVPTeam, (c, role, r) =>
 		{
@@ -639,13 +627,13 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoChS_GetHelpRoleList, (c, role, r) =>
 		{
 			int pos = 0;
-			foreach (string name in role.Friends) { Role f = RoleOfAccount(name); if (f != null) PVPData(c, f, 4, 0, pos++); }
+			foreach (string name in role.Friends) { Role f = RoleOfAccount(name); if (f != null) PVPData(c, f, 4, pos++); }
 		});
 		On(ENUM_JSONPG_CtoChS_QueryFriendExist, (c, role, r) =>
 		{
 			Role f = RoleOf(I(r, "FriendID") - FriendIDBase);
 			Send(c, ENUM_JSONPG_ChStoC_QueryFriendExistResult, new { FriendID = I(r, "FriendID"), Result = f != null ? Ok : 0 });
-			if (f != null) PVPData(c, f, 3, 0, 0);
+			if (f != null) PVPData(c, f, 3, 0);
 		});
 		On(ENUM_JSONPG_CtoChS_ApplyToBeAFriend, (c, role, r) =>
 		{
@@ -933,12 +921,13 @@ public partial class GameServer
 		SyncItem(c, role, to);
 	}
 
-	void PVPData(Conn c, Role r, int gameSystem, int rank, int pos)
+	// A role's PVP data for the screen that asked (ENUM_RolePVPData_GameSystem), with its places on both ladders.
+	void PVPData(Conn c, Role r, int gameSystem, int pos)
 	{
 		Pet pet = r.PVPPetPos >= 0 && r.Pets.ContainsKey(r.PVPPetPos) ? r.Pets[r.PVPPetPos] : null;
 		Send(c, ENUM_JSONPG_ChStoC_RolePVPData, new { FriendID = FriendIDBase + r.Id, r.WorldID, RoleDBID = r.Id, RoleName = r.Name, AccountName = r.Acc.Name, PVPScore = r.PVPWins, Hero1Lv = r.HeroLv[0],
-			Hero2Lv = r.HeroLv[1], PetCount = r.Pets.Count, iPetID = pet == null ? 0 : pet.Id, iExpLv = pet == null ? 0 : pet.Lv, emGameSystem = gameSystem, Rank = rank, GetPVPReward = 0,
-			Talk = r.Talk, Pos = pos, PetPVPRank = rank });
+			Hero2Lv = r.HeroLv[1], PetCount = r.Pets.Count, iPetID = pet == null ? 0 : pet.Id, iExpLv = pet == null ? 0 : pet.Lv, emGameSystem = gameSystem, Rank = RankOf(r, 0),
+			GetPVPReward = r.Claimed.Contains("pvprank 0") ? 1 : 0, Talk = r.Talk, Pos = pos, PetPVPRank = RankOf(r, 1), PetPVPTotalWinCount = r.PetPVPWins });
 	}
 
 	/// <summary>
@@ -946,9 +935,9 @@ public partial class GameServer
 	/// The client fights the mobs the server deploys and the dungeon ends when the last is reported dead; a story dungeon
 	/// with none deployed is cleared once the client has had time to load its map (EmptyDungeonMs).
 	/// </summary>
-	void EnterDungeon(Conn c, Role role, int dungeon, Role target, int pvpType)
+	void EnterDungeon(Conn c, Role role, int dungeon, Role target, int pvpType, bool ranked = false)
 	{
-		Run run = role.Run = new Run { Id = dungeon, Target = target, PVPType = pvpType };
+		Run run = role.Run = new Run { Id = dungeon, Target = target, PVPType = pvpType, Ranked = ranked };
 		Send(c, ENUM_JSONPG_StoC_CreateDungeonResult);
 		Send(c, ENUM_JSONPG_StoC_DungeonMap_Info, new { DungeonDBFID = dungeon });
 		if (target != null)
@@ -961,10 +950,9 @@ public partial class GameServer
 			foreach (int pos in target.Pets.Keys) SyncPet(c, target, pos, PVPDungeon);
 			for (int t = 0; t < target.PetTeams.Length; t++) SyncPetTeam(c, target, t, PVPDungeon);
 			run.Stage = -1;
-			NextRound(role, run);
+			StartRound(c, role, run);
 			Send(c, ENUM_JSONPG_StoC_SetPVPDungeonTime, new { PVPTime = PVPSeconds, emPVPType = pvpType });
-			if (pvpType != 1)
-				System.Threading.Tasks.Task.Delay(PVPSeconds * 1000).ContinueWith(t => { lock (this) if (role.Run == run && !run.Done) FinishDungeon(c, role, false); });
+			System.Threading.Tasks.Task.Delay(PVPSeconds * 1000).ContinueWith(t => { lock (this) if (role.Run == run && !run.Done) PVPTimeUp(c, role, run); });
 		}
 		else
 		{
@@ -993,7 +981,7 @@ public partial class GameServer
 		if (!won) { Send(c, ENUM_JSONPG_StoC_PVPDungeonFail); return; }
 		Send(c, ENUM_JSONPG_StoC_DungeonFinish);
 		Send(c, ENUM_JSONPG_StoC_DungeonScore, new { DungeonDBFID = run.Id, Score = run.Kills, Rank = 1, ConqureTime = (int)(DateTime.UtcNow - run.Start).TotalSeconds });
-		if (run.Target != null) role.PVPWins++;
+		if (run.Target != null) { if (run.Ranked) PVPWon(c, role, 0); }
 		else
 		{
 			Dungeon d;
