@@ -360,7 +360,11 @@ public class UI_Commercial : GameFramework.NGUIChild
         if (CreateCount == 0 || IsInHideTime() == true )
             CloseCommercial();
         else
-            ShowCommercial(0);
+        {
+            // The screen opens on the first one (its Show shows the entry at m_NowNowIndex).
+            m_NowNowIndex = 0;
+            UI_FunctionBar.Instance.OpenFunctionBarUI(GetFunction());
+        }
     }
     /// <summary>
     /// Purchases of other StoreIDs are ignored. Reaching the purchase limit moves on to the next

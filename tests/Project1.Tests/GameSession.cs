@@ -46,6 +46,23 @@ public class GameSession : IDisposable
 		Click(SetName + "/OkButton");
 		LobbyReached = RunUntil(() => StateName == "LobbyState", 20);
 		RunFor(2);
+		if (LobbyReached) FirstMapVisit();
+	}
+
+	// The first login's first visit to the map, as a person passes it: the notice board (back), then the commercials (next, past
+	// the last), then the map.
+	static void FirstMapVisit()
+	{
+		const string Board = Root + "BillBoardGUI(Clone)", Next = Root + "CommercialGUI(Clone)/Title(Clone)(Clone)/NextBtn";
+		Click(Bar + "FunBtn_01/FunBtn_01");
+		for (int i = 0; i < 20 && !Shown(Root + "DungeonMapGUI(Clone)"); i++)
+		{
+			RunUntil(() => Shown(Board) || Shown(Next) || Shown(Notify) || Shown(Root + "DungeonMapGUI(Clone)"), 5);
+			if (Shown(Notify)) Click(Notify + "/OkBtn");
+			else if (Shown(Board)) Click(Root + "Title(Clone)(Clone)/BackBtn");
+			else if (Shown(Next)) Click(Next);
+			RunFor(0.5f);
+		}
 	}
 
 	public void Dispose()
@@ -86,6 +103,7 @@ public class GameSession : IDisposable
 	// The map, with its function bar shown and the notices of newly opened functions closed, as a person would.
 	public static void ToMap(string button = "FunBtn_01")
 	{
+		if (!Shown(Notify)) { Click(Bar + "FunBtn_01/FunBtn_01"); RunFor(0.5f); }
 		for (int i = 0; i < 20 && !(Shown(Bar + button + "/" + button) && !Shown(Notify)); i++)
 		{
 			Click(Shown(Notify) ? Notify + "/OkBtn" : Bar + "FunBtn_01/FunBtn_01");

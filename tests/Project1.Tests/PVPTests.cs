@@ -155,8 +155,9 @@ public class PVPTests
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "FriendInfoBoxGUI(Clone)/CancelBtn"), 10), "befriending the rival was not offered");
 		Assert.Equal("Rival1", Text(Root + "FriendInfoBoxGUI(Clone)/FriendNameLab"));
 		GameSession.Click(Root + "FriendInfoBoxGUI(Clone)/CancelBtn");
-		Assert.True(GameSession.RunUntil(() => GameSession.StateName == "LobbyState" && GameSession.Shown(Challenge + "TargetObject/ChallengeTimesLab"), 30), "the challenge screen did not come back");
-		Assert.Equal(string.Format(GameDataDB.StrID(639), left - 1, 5), Text(Challenge + "TargetObject/ChallengeTimesLab"));
+		// The win puts the role on the ladder: where it is first now, the screen shows that in place of the next target.
+		Assert.True(GameSession.RunUntil(() => GameSession.StateName == "LobbyState" && (GameSession.Shown(Challenge + "TargetObject/ChallengeTimesLab") || GameSession.Shown(Challenge + "No1Object")), 30), "the challenge screen did not come back");
+		Assert.Equal(left - 1, Project1App.RoleSys().GetPVPChallengeCount());
 		BackToMap();
 	}
 
@@ -206,7 +207,7 @@ public class PVPTests
 		for (int i = 1; i <= 2; i++) Assert.Equal("fight_light_on", GameObject.Find(winner + "/WinItem" + i + "/LightIconSprite").GetComponent<UISprite>().spriteName);
 		// The server sends the player back once its pause for the end effects (real seconds) has passed.
 		System.Diagnostics.Stopwatch wait = System.Diagnostics.Stopwatch.StartNew();
-		Func<bool> back = () => GameSession.StateName == "LobbyState" && GameSession.Shown(Target + "EnterBtn");
+		Func<bool> back = () => GameSession.StateName == "LobbyState" && (GameSession.Shown(Target + "EnterBtn") || GameSession.Shown(Target + "No1Object"));
 		GameSession.RunUntil(() => back() || wait.Elapsed.TotalSeconds > 30, 100000);
 		Assert.True(back(), "the pet battle screen did not come back");
 		BackToMap();
