@@ -18,7 +18,7 @@ public class BillBoardTests
 	{
 		// The system menu's third entry is the notice board.
 		GameSession.OpenFunction("FunBtn_09");
-		UICamera.Click(GameSession.BoardSlot(GameDataDB.StrID(712)));
+		GameSession.Click(GameSession.BoardSlot(GameDataDB.StrID(712)));
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Board + "BillBoardListPlane(ClippedView)/BillBoardListGrid/BillBoardSlot(Clone)"), 5), "the notice board did not open");
 		Transform[] notices = Shown(Board + "BillBoardListPlane(ClippedView)/BillBoardListGrid");
 		Assert.Equal(new[] { Notice1, Notice2 }, notices.Select(t => t.Find("DescLab").GetComponent<UILabel>().text));
