@@ -17,6 +17,8 @@ public class GameSession : IDisposable
 	public GameSession()
 	{
 		Environment.SetEnvironmentVariable("PROJECT1_DATA", m_Data);
+		// The server's setting of GM accounts: the test's account is one (the GM tool, the magic debug panel).
+		Environment.SetEnvironmentVariable("PROJECT1_GM", "tester@example.com");
 		m_Server = GameServer.Start(Path.Combine(Path.GetDirectoryName(Application.dataPath), "Resources", "Project1Config.xml"));
 		// Tests of other collections may have filled the tables' static caches: cleared as the game clears them before it
 		// loads again (Project1App.ChangeLanguage).
@@ -46,6 +48,23 @@ public class GameSession : IDisposable
 		Click(SetName + "/OkButton");
 		LobbyReached = RunUntil(() => StateName == "LobbyState", 20);
 		RunFor(2);
+		if (LobbyReached) FirstMapVisit();
+	}
+
+	// The first login's first visit to the map, as a person passes it: the notice board (back), then the commercials (next, past
+	// the last), then the map.
+	static void FirstMapVisit()
+	{
+		const string Board = Root + "BillBoardGUI(Clone)", Next = Root + "CommercialGUI(Clone)/Title(Clone)(Clone)/NextBtn";
+		Click(Bar + "FunBtn_01/FunBtn_01");
+		for (int i = 0; i < 20 && !Shown(Root + "DungeonMapGUI(Clone)"); i++)
+		{
+			RunUntil(() => Shown(Board) || Shown(Next) || Shown(Notify) || Shown(Root + "DungeonMapGUI(Clone)"), 5);
+			if (Shown(Notify)) Click(Notify + "/OkBtn");
+			else if (Shown(Board)) Click(Root + "Title(Clone)(Clone)/BackBtn");
+			else if (Shown(Next)) Click(Next);
+			RunFor(0.5f);
+		}
 	}
 
 	public void Dispose()
@@ -53,6 +72,7 @@ public class GameSession : IDisposable
 		EngineLoop.Quit();
 		m_Server.Stop();
 		Environment.SetEnvironmentVariable("PROJECT1_DATA", null);
+		Environment.SetEnvironmentVariable("PROJECT1_GM", null);
 		if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true);
 	}
 
@@ -98,6 +118,7 @@ public class GameSession : IDisposable
 	// The map, with its function bar shown and the notices of newly opened functions closed, as a person would.
 	public static void ToMap(string button = "FunBtn_01")
 	{
+		if (!Shown(Notify)) { Click(Bar + "FunBtn_01/FunBtn_01"); RunFor(0.5f); }
 		for (int i = 0; i < 20 && !(Shown(Bar + button + "/" + button) && !Shown(Notify)); i++)
 		{
 			Click(Shown(Notify) ? Notify + "/OkBtn" : Bar + "FunBtn_01/FunBtn_01");
