@@ -286,6 +286,8 @@ public class ClientMagicSystem
 
 		m_MagicSys.CreateMagicObj_ForRoleData(GameObjID, DUNGEON_ID, TeamID, Pos.x, Pos.y, Pos.z, CollisionSize);
 		m_AISys.CreateAIObj(GameObjID, emAIType, ParamID, DUNGEON_ID, TeamID, Pos.x, Pos.y, Pos.z, Param.iMaxHP);
+		// AI物件以角色的移動速度行動
+		m_AISys.UpdateAIObjectSpeed_ForRoleData(GameObjID, Attr.sFinial.fMoveSpeed);
 	}
 
 	//---------------- AI ----------------

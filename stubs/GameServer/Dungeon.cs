@@ -1,5 +1,5 @@
 // Part of the stand-in for the game's game server: a story dungeon's rewards (the killed mobs' money and exp, Mob.txt, raised by the
-// stars the score reaches, Dungeon.txt StarScore_2..5), the hero's level and exp (LevelUp.txt), and the reward level's upgrade.
+// stars the score reaches, Dungeon.txt StarScore_2..5), the hero's level and exp (LevelUp.txt), the hero's revive, and the reward level's upgrade.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,15 +9,32 @@ using static PacketID;
 public partial class GameServer
 {
 	static readonly int[] StarRate = { 10, 25, 40, 65, 100 };   // the bonus (%) of 1..5 stars, as the score screen shows it
-	const int MoneyRateVIP = 9;   // VIPSetting.txt GUID of ENUM_VIPType.DungeonMoneyRate: whole 100%s added to the money's bonus
+	const int MoneyRateVIP = 9, ReviveCostVIP = 205;   // VIPSetting.txt GUIDs of ENUM_VIPType.DungeonMoneyRate, DungeonReviveCost
+	const int InDeadPlace = 1;   // ENUM_ReviveType
 
 	readonly Dictionary<Run, List<int>> m_Deployed = new Dictionary<Run, List<int>>();   // a story dungeon's deployed mobs' Mob.txt GUIDs
 	readonly Dictionary<Run, int[]> m_Rewards = new Dictionary<Run, int[]>();   // a won dungeon's rank, money and exp
+	readonly Dictionary<Run, int> m_Deaths = new Dictionary<Run, int>();   // the hero's revives in a dungeon
 	readonly HashSet<Run> m_Given = new HashSet<Run>();   // the won dungeons whose reward the role has had
 	readonly Dictionary<Role, int[]> m_HeroExp = new Dictionary<Role, int[]>();   // each hero's exp within its level
 
 	void RegisterDungeon()
 	{
+	}
+
+	// The hero revived where it fell costs the gems of the dungeon's nth death (DungeonReviveCost VIP{n}, the last one set beyond
+	// that), as the revive screen asks; leaving the dungeon (ExitDungeon) is free.
+	void Revive(Conn c, Role role, int type)
+	{
+		if (type == InDeadPlace && role.Run != null)
+		{
+			int n = m_Deaths[role.Run] = m_Deaths.GetValueOrDefault(role.Run) + 1;
+			JsonNode costs = Row("VIPSetting", ReviveCostVIP) ?? new JsonObject();
+			while (n > 0 && I(costs, "VIP" + n) == 0) n--;
+			role.Gems = Math.Max(0, role.Gems - I(costs, "VIP" + n));
+			Value(c, ENUM_RoleSyncType.ItemMallMoney, role.Gems);
+		}
+		Send(c, ENUM_JSONPG_StoC_PlayerRevive, new { GameObjID = role.ObjId, emReviveType = type });
 	}
 
 	int[] HeroExp(Role role)

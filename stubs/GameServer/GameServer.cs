@@ -337,7 +337,7 @@ public partial class GameServer
 			if (run.Mobs.Count == 0) FinishDungeon(c, role, true);
 		});
 		On(ENUM_JSONPG_CtoS_StoryMode_PlayerDead, (c, role, r) => { if (role.Run != null && role.Run.Target != null && !role.Run.Done) FinishDungeon(c, role, false); });
-		On(ENUM_JSONPG_CtoS_PlayerRequestRevive, (c, role, r) => Send(c, ENUM_JSONPG_StoC_PlayerRevive, new { GameObjID = role.ObjId, emReviveType = I(r, "emReviveType") }));
+		On(ENUM_JSONPG_CtoS_PlayerRequestRevive, (c, role, r) => Revive(c, role, I(r, "emReviveType")));
 		On(ENUM_JSONPG_CtoS_PlayerContinueDungeon, (c, role, r) => Send(c, ENUM_JSONPG_StoC_PlayerContinueDungeonResult, new { iResult = I(r, "bContinue") }));
 		On(ENUM_JSONPG_CtoS_RequestCalDungeonReward, (c, role, r) => { if (role.Run != null) SendReward(c, role, role.Run); });
 		On(ENUM_JSONPG_CtoS_RequestDungeonRewardGainExp, (c, role, r) => Send(c, ENUM_JSONPG_StoC_DungeonRewardGainExpResult, new { Result = 2, emGainType = 0, emNextGainType = 0 }));  // NoRewardItem

@@ -10,6 +10,7 @@ public class BattleTests
 	const string Root = GameSession.Root, Notify = Root + "FunctionBarNotifyGUI(Clone)/OkBtn";
 	const string Chapter = Root + "DungeonMapGUI(Clone)/MapPlane(ClippedView)/ScaleController/DungeonInfos/a1/";
 	const string State = Root + "DungeonStateGUI(Clone)/", Pause = Root + "DungeonPauseGUI(Clone)/";
+	const string Revive = Root + "DungeonReviveGUI(Clone)/";
 	const string LevelUp = Root + "LevelUpGUI(Clone)/";
 	const string Score = Root + "DungeonScoreGUI(Clone)/Page1/", Upgrade = Root + "DungeonRewardUpgradeGUI(Clone)/";
 	const string List = Root + "PackageBaseNewGUI(Clone)/PackageViewNewGUI(Clone)/PackageViewPlane(ClippedView)/PackageViewGrid/PackageViewSlot(Clone)/";
@@ -61,6 +62,9 @@ public class BattleTests
 		GameSession.Click(Chapter + "114(Clone)");
 		GameSession.Click(Chapter + "114(Clone)/ChoiceDungeonType/ChoiceDungeonHardBtn");
 		Check(GameSession.RunUntil(() => GameSession.Shown(List + "DungeonInfo:SlotPos[0]"), 5), "the elite list did not open");
+		// The list asks the server to unlock the stages whose conditions are met (114 and 124 have none).
+		Check(GameSession.RunUntil(() => Project1App.RoleSys().GetDungeonData_ByDungeonID(124) != null, 5), "the elite stages were not unlocked");
+		GameSession.RunFor(0.5f);
 	}
 
 	// The list's n-th slot clicked.
@@ -204,5 +208,26 @@ public class BattleTests
 		Assert.Equal(money + 56, role.GetRoleData().GetBodyMoney());
 		Assert.Equal(exp + 113 - 100, role.GetNowHeroData().iExp);
 		BackToMap();
+	}
+
+	[Fact]
+	public void TheHeroFallsInTheHardStageRevivesForGemsAndLeaves()
+	{
+		// The revive costs gems (VIPSetting.txt DungeonReviveCost); a person buys them, the test has them from the client's test-menu GM command.
+		RoleSystem role = Project1App.RoleSys();
+		JsonSlot_SystemCmd.SendGMCommand("/additemmallmoney 100");
+		Check(GameSession.RunUntil(() => role.GetRoleData().GetItemMallMoney() >= 100, 5), "no gems came");
+		int gems = role.GetRoleData().GetItemMallMoney();
+		EnterStage(2);
+		// The troll (Mob.txt 14) fells the hero; the revive screen offers to go on where it fell.
+		Check(GameSession.RunUntil(() => Hero().IsDead(), 60), "the hero did not fall");
+		Check(GameSession.RunUntil(() => GameSession.Shown(Revive + "ContinueBtn"), 10), "the revive screen did not show");
+		GameSession.Click(Revive + "ContinueBtn");
+		GameSession.Click(Root + "OkCancelBoxGUI(Clone)/OkBtn");
+		Check(GameSession.RunUntil(() => !Hero().IsDead(), 10), "the hero did not revive");
+		Assert.False(GameSession.Shown(Revive + "ContinueBtn"));
+		Assert.True(role.GetRoleData().GetItemMallMoney() < gems, "the revive cost no gems");
+		// Revived, the hero leaves from the pause screen.
+		GiveUp();
 	}
 }
