@@ -10,6 +10,7 @@ public class BattleTests
 	const string Root = GameSession.Root, Notify = Root + "FunctionBarNotifyGUI(Clone)/OkBtn";
 	const string Chapter = Root + "DungeonMapGUI(Clone)/MapPlane(ClippedView)/ScaleController/DungeonInfos/a1/";
 	const string State = Root + "DungeonStateGUI(Clone)/", Pause = Root + "DungeonPauseGUI(Clone)/";
+	const string Lock = Root + "DungeonLockInfoGUI(Clone)/";
 	const string Revive = Root + "DungeonReviveGUI(Clone)/";
 	const string LevelUp = Root + "LevelUpGUI(Clone)/";
 	const string Score = Root + "DungeonScoreGUI(Clone)/Page1/", Upgrade = Root + "DungeonRewardUpgradeGUI(Clone)/";
@@ -229,5 +230,20 @@ public class BattleTests
 		Assert.True(role.GetRoleData().GetItemMallMoney() < gems, "the revive cost no gems");
 		// Revived, the hero leaves from the pause screen.
 		GiveUp();
+	}
+
+	[Fact]
+	public void TheEliteListShowsItsStagesAndALockedOnesCondition()
+	{
+		ToEliteList();
+		// The chapter's elite stages in table order (Dungeon.txt 114, 124, 134); the third opens once the second is cleared.
+		Assert.True(GameSession.Shown(GameSession.Nth(List.TrimEnd('/'), 3) + "/DungeonInfo:SlotPos[2]/DungeonLockSprite"), "the third stage shows no lock");
+		Assert.False(GameSession.Shown(List + "DungeonInfo:SlotPos[0]/DungeonLockSprite"));
+		ClickSlot(3);
+		Check(GameSession.RunUntil(() => GameSession.Shown(Lock + "OkBtn"), 5), "the lock screen did not show");
+		Assert.Contains("精英二", GameSession.Text(Lock + "DungeonContentLab"));
+		GameSession.Click(Lock + "OkBtn");
+		Assert.False(GameSession.Shown(Lock + "OkBtn"));
+		BackToMap();
 	}
 }
