@@ -10,6 +10,8 @@ public class BattleTests
 	const string Root = GameSession.Root, Notify = Root + "FunctionBarNotifyGUI(Clone)/OkBtn";
 	const string Chapter = Root + "DungeonMapGUI(Clone)/MapPlane(ClippedView)/ScaleController/DungeonInfos/a1/";
 	const string State = Root + "DungeonStateGUI(Clone)/", Pause = Root + "DungeonPauseGUI(Clone)/";
+	const string Story = Root + "StoryListGUI(Clone)/StoryListPlane(ClippedView)/StoryListGrid/";
+	const string Dialogue = Root + "DialogueGUI(Clone)/";
 	const string Lock = Root + "DungeonLockInfoGUI(Clone)/";
 	const string Revive = Root + "DungeonReviveGUI(Clone)/";
 	const string LevelUp = Root + "LevelUpGUI(Clone)/";
@@ -80,6 +82,12 @@ public class BattleTests
 	{
 		ToEliteList();
 		ClickSlot(n);
+		Enter();
+	}
+
+	// The stage's enter screen on show: the friend list's way in, the enter bar and its confirmation.
+	static void Enter()
+	{
 		// The friend list's way in (出發) sits on the enter screen's title bar, in it or beside it under the UI root.
 		const string Bar = Root + "DungeonEnterBarGUI(Clone)/EnterBtn", Go = Root + "DungeonEnterGUI(Clone)/Title(Clone)(Clone)/NextBtn", Go2 = Root + "Title(Clone)(Clone)/NextBtn";
 		Check(GameSession.RunUntil(() => GameSession.Shown(Bar) || GameSession.Shown(Go) || GameSession.Shown(Go2), 5), "the dungeon's enter screen did not open");
@@ -245,5 +253,49 @@ public class BattleTests
 		GameSession.Click(Lock + "OkBtn");
 		Assert.False(GameSession.Shown(Lock + "OkBtn"));
 		BackToMap();
+	}
+
+	[Fact]
+	public void TheStoryListReplaysACompletedStagesDialogue()
+	{
+		// Stage 101's end dialogue (Dungeon.txt EndDialogueID, Dialogue.txt 1014 then 1024) is listed once the stage is cleared.
+		Ready();
+		GameSession.OpenFunction("FunBtn_05");
+		GameSession.Click(GameSession.BoardSlot(GameDataDB.StrID(564)));
+		Check(GameSession.RunUntil(() => GameSession.Shown(Story + "StorySlot(Clone)#2/PlayStoryBtn"), 5), "the story list did not open");
+		Assert.Equal("第一關結束", GameSession.Text(Story + "StorySlot(Clone)#2/NameLab"));
+		GameSession.Click(Story + "StorySlot(Clone)#2/PlayStoryBtn");
+		// Each line's label is named by its row as it shows.
+		Check(GameSession.RunUntil(() => GameSession.Shown(Dialogue + "DialogueGUI(Clone)Label_GUID_1014"), 5), "the dialogue did not show");
+		Assert.Equal("第一個對手倒下了。", GameSession.Text(Dialogue + "DialogueGUI(Clone)Label_GUID_1014"));
+		GameSession.Click(Dialogue + "NextBtn");
+		Check(GameSession.RunUntil(() => GameSession.Shown(Dialogue + "DialogueGUI(Clone)Label_GUID_1024"), 5), "the second line did not show");
+		Assert.Equal("前方還有更強的敵人。", GameSession.Text(Dialogue + "DialogueGUI(Clone)Label_GUID_1024"));
+		GameSession.Click(Dialogue + "NextBtn");
+		Check(GameSession.RunUntil(() => GameSession.Shown(Story + "StorySlot(Clone)#2/PlayStoryBtn"), 5), "the story list did not come back");
+		GameSession.Click(Root + "FunctionBarGUI(Clone)/Plane(ClippedView)/Grid/FunBtn_01/FunBtn_01");
+		GameSession.RunFor(0.5f);
+	}
+
+	[Fact]
+	public void AStagesFirstPlayOpensWithItsDialogue()
+	{
+		// Chapter 2's first stage (Dungeon.txt 201, BeginDialogueID 2014) from the map's enter button after chapter 1; left unfinished, it
+		// stays the next stage.
+		Ready();
+		GameSession.ToMap();
+		if (GameSession.Shown(List + "DungeonInfo:SlotPos[0]")) GameSession.Back();
+		CloseNotices();
+		const string Stage = Root + "DungeonMapGUI(Clone)/MapPlane(ClippedView)/ScaleController/DungeonInfos/a2/201(Clone)/EnterDungeonBtn";
+		Check(GameSession.RunUntil(() => GameSession.Shown(Stage), 5), "the map shows no chapter 2");
+		GameSession.Click(Stage);
+		Enter();
+		// Each line's label is named by its row as it shows.
+		Check(GameSession.RunUntil(() => GameSession.Shown(Dialogue + "DialogueGUI(Clone)Label_GUID_2014"), 10), "the stage's dialogue did not show");
+		Assert.Equal("新的土地，新的敵人。", GameSession.Text(Dialogue + "DialogueGUI(Clone)Label_GUID_2014"));
+		Assert.Equal("英雄一", GameSession.Text(Dialogue + "NameLeftLab"));
+		GameSession.Click(Dialogue + "NextBtn");
+		Check(GameSession.RunUntil(() => !GameSession.Shown(Dialogue + "NextBtn") && GameSession.Shown(State + "PauseBtn"), 5), "the dialogue did not give way to the battle");
+		GiveUp();
 	}
 }
