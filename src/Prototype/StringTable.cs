@@ -1,8 +1,8 @@
 namespace Prototype
 {
     /// <summary>
-    /// Ids into the language table (GameDataDB.StrID). Temp_NoN is id N. The ids of the eSTR_ names and
-    /// StrID_iPackage_CheckBoxItem are not known from their callers: they are 0, which StrID shows as empty text.
+    /// Ids into the language table (GameDataDB.StrID). Temp_NoN is id N; the eSTR_ names and
+    /// StrID_iPackage_CheckBoxItem have their rows in the language files too.
     /// </summary>
     public static class StringTable
     {
@@ -21,19 +21,19 @@ namespace Prototype
             Temp_No1304 = 1304,
             Temp_No1305 = 1305,
             Temp_No1306 = 1306,
-            eSTR_MORE_CAN_SELECT = 0,
-            eSTR_PETMERGER_COST = 0,
-            eSTR_PETTRINING_DIALOG_03 = 0,
-            eSTR_PETTRINING_DIALOG_04 = 0,
-            eSTR_PET_SELECT = 0,
-            eSTR_PICKUP_MATERIAL = 0,
-            eSTR_PVP_REMOVE_PET = 0,
-            eSTR_PVP_SELECT_PET_TITLE = 0,
-            eSTR_SELECT_PET = 0,
-            eSTR_SURE = 0,
-            eSTR_TRAINING_DIALOG_01 = 0,
-            eSTR_TRAINING_DIALOG_02 = 0,
-            StrID_iPackage_CheckBoxItem = 0,
+            eSTR_MORE_CAN_SELECT = 540,
+            eSTR_PETMERGER_COST = 5013,
+            eSTR_PETTRINING_DIALOG_03 = 5113,
+            eSTR_PETTRINING_DIALOG_04 = 5213,
+            eSTR_PET_SELECT = 5313,
+            eSTR_PICKUP_MATERIAL = 5413,
+            eSTR_PVP_REMOVE_PET = 5513,
+            eSTR_PVP_SELECT_PET_TITLE = 5613,
+            eSTR_SELECT_PET = 5713,
+            eSTR_SURE = 50,
+            eSTR_TRAINING_DIALOG_01 = 5813,
+            eSTR_TRAINING_DIALOG_02 = 5913,
+            StrID_iPackage_CheckBoxItem = 6013,
         }
     }
 }
