@@ -8,7 +8,7 @@ using Xunit;
 public class ItemJobTests
 {
 	const string Root = GameSession.Root;
-	const string Package = Root + "PackageBaseNewGUI(Clone)/", Grid = Package + "PackageViewNewGUI(Clone)/PackageViewPlane(ClippedView)/PackageViewGrid", Name = Package + "GameDataViewNewGUI(Clone)/DataViewSlot/CommonInfo/NameLab";
+	const string Package = Root + "PackageBaseNewGUI(Clone)/", Slot = Package + "PackageViewNewGUI(Clone)/PackageViewPlane(ClippedView)/PackageViewGrid/PackageViewSlot(Clone)", Name = Package + "GameDataViewNewGUI(Clone)/DataViewSlot/CommonInfo/NameLab";
 	const int HunterBow = 2015, Costume = 1015, GiftBox = 3015;   // Weapon.txt, Armor.txt, Item.txt (GiftBox.txt 4015: the hunter's bow and 100 gold)
 
 	public ItemJobTests(GameSession game) { Assert.True(game.LobbyReached); }
@@ -33,18 +33,17 @@ public class ItemJobTests
 		GameSession.RunFor(0.5f);
 	}
 
-	// The first entry not worn whose name reads name.
+	// The first entry not worn (the slot shows no hero's mark) whose name reads name, as the bag's detail shows it once picked.
 	static void Pick(string name)
 	{
-		foreach (Transform slot in GameObject.Find(Grid).transform)
-			if (slot.gameObject.activeInHierarchy)
-			{
-				UICamera.Click(slot.gameObject);
-				GameSession.RunFor(0.2f);
-				bool worn = false;   // the slot's mark of an item a hero wears
-				foreach (Transform part in slot) { Transform mark = part.Find("OnEquipHeroSprite"); worn |= mark != null && mark.gameObject.activeInHierarchy; }
-				if (GameSession.Text(Name).Contains(name) && !worn) return;
-			}
+		for (int n = 1; GameSession.Shown(GameSession.Nth(Slot, n)); n++)
+		{
+			GameSession.Click(GameSession.Nth(Slot, n));
+			GameSession.RunFor(0.2f);
+			bool worn = false;
+			foreach (Transform part in Program.Find(GameSession.Nth(Slot, n)).transform) { Transform mark = part.Find("OnEquipHeroSprite"); worn |= mark != null && mark.gameObject.activeInHierarchy; }
+			if (GameSession.Text(Name).Contains(name) && !worn) return;
+		}
 		Assert.Fail("the bag lists no " + name + " to pick");
 	}
 
@@ -91,5 +90,47 @@ public class ItemJobTests
 		Assert.True(GameSession.RunUntil(() => Worn(ENUM_EquipPosition.Weapon)?.iItemDBFID == first.iItemDBFID, 5), "the first weapon did not go back on");
 		Assert.Equal(0, Role.GetItemBodyData_ByPos(second.ItemPos).iEquipHeroID);
 		BackToMap(2);
+	}
+
+	[Fact]
+	public void AnItemSoldPaysItsPrice()
+	{
+		Give(HunterBow);
+		int money = Role.GetRoleData().GetBodyMoney(), bows = Role.GetItemBodyCount_ByDBFID(HunterBow);
+		OpenBag("EquipBtn01");
+		Pick("獵人弓");
+		Assert.Equal("30", GameSession.Text(Package + "ExecuteBtnExtPart/MoneyCostLab"));   // Weapon.txt SellCost
+		GameSession.Click(Package + "BtnGrid/ExecuteBtn3");
+		GameSession.RunFor(0.5f);
+		GameSession.Click(Root + "OkCancelBoxGUI(Clone)/OkBtn");
+		Assert.True(GameSession.RunUntil(() => Role.GetItemBodyCount_ByDBFID(HunterBow) == bows - 1, 5), "the bow was not sold");
+		Assert.True(GameSession.RunUntil(() => Role.GetRoleData().GetBodyMoney() == money + 30, 5), "the sale paid " + (Role.GetRoleData().GetBodyMoney() - money));
+		GameSession.RunFor(0.5f);
+		Assert.Equal((money + 30).ToString(), GameSession.Text(Root + "TitleBarGUI(Clone)/CoinBtn/Label/Label"));
+		BackToMap(2);
+	}
+
+	[Fact]
+	public void AGiftBoxUsedFromTheBagIsOpened()
+	{
+		Give(GiftBox);
+		Give(GiftBox);   // two, so the bag asks how many to open
+		int boxes = Role.GetItemBodyCount_ByDBFID(GiftBox), bows = Role.GetItemBodyCount_ByDBFID(HunterBow), money = Role.GetRoleData().GetBodyMoney();
+		OpenBag("EquipBtn00");
+		Pick("獵人禮盒");
+		GameSession.Click(Package + "BtnGrid/ExecuteBtn");
+		GameSession.RunFor(0.5f);
+		// How many to open: one.
+		const string Batch = Root + "ItemBatchUseGUI(Clone)/";
+		Assert.Equal("1", GameSession.Text(Batch + "NumInput/Label"));
+		GameSession.Click(Batch + "OKBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "ShowGiftBoxGUI(Clone)"), 5), "the gift box's contents were not shown");
+		Assert.Equal(boxes - 1, Role.GetItemBodyCount_ByDBFID(GiftBox));
+		Assert.Equal(bows + 1, Role.GetItemBodyCount_ByDBFID(HunterBow));
+		Assert.Equal(money + 100, Role.GetRoleData().GetBodyMoney());
+		GameSession.Click(Root + "ShowGiftBoxGUI(Clone)/BackBtn");
+		GameSession.RunFor(0.5f);
+		BackToMap(2);
+		Assert.False(GameSession.Shown(Root + "ShowGiftBoxGUI(Clone)") || GameSession.Shown(Batch), "a gift box screen stayed open");
 	}
 }
