@@ -763,6 +763,7 @@ public partial class GameServer
 			foreach (int pos in role.Quests.Keys) SyncQuest(c, role, pos);
 			for (int t = 0; t < role.FreeLotto.Length; t++) SyncColdDown(c, role, t);
 			SyncPVPCounts(c, role, -1);
+			SyncBooks(c, role);
 			int size = role.Settings.Count == 0 ? 0 : role.Settings.Keys.Max() + 1;
 			Send(c, ENUM_JSONPG_StoC_RoleSync_ClientSetting, new { ClientSetting = Enumerable.Range(0, size).Select(i => role.Settings.GetValueOrDefault(i)).ToArray() });
 		}
@@ -817,7 +818,7 @@ public partial class GameServer
 	void SyncCard(Conn c, Role role, int pos, bool isNew)
 	{
 		Card k;
-		role.Cards.TryGetValue(pos, out k);
+		if (role.Cards.TryGetValue(pos, out k)) BookFlag(c, role, false, k.Id);
 		Send(c, ENUM_JSONPG_StoC_RoleSync_CardData, new { emBagType = 1, HeroID = 0, CardPos = pos, emCardType = 1, iCardDBFID = k == null ? 0 : k.Id, iCreateTime = k == null ? Now() : k.Created,
 			iExp = 0, iLv = k == null ? 0 : k.Lv, iSerial = k == null ? 0 : k.Serial, iRoleAttrPlusID1 = 0, iRoleAttrPlusID2 = 0, NewCard = isNew ? 1 : 0 });  // ENUM_CardType.WeaponCard
 	}
@@ -825,7 +826,7 @@ public partial class GameServer
 	void SyncPet(Conn c, Role role, int pos, int roleType)
 	{
 		Pet p;
-		role.Pets.TryGetValue(pos, out p);
+		if (role.Pets.TryGetValue(pos, out p) && roleType == Own) BookFlag(c, role, true, p.Id);
 		Send(c, ENUM_JSONPG_StoC_RoleSync_Pet, new
 		{
 			PetPos = pos, iPetID = p == null ? 0 : p.Id, bLocked = p == null ? 0 : p.Locked, iExp = 0, iExpLv = p == null ? 0 : p.Lv, iStoneExp = 0, iStoneExpLv = 0,

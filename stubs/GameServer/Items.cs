@@ -10,8 +10,39 @@ public partial class GameServer
 {
 	const int EnchanceRate = 203, EnchanceCost = 204;   // VIPSetting.txt: ItemEnchange_NormalRate, ItemEnchange_NormalCost by the next level
 
+	// The pet and stone books' flags each role has earned (PetBook.txt, WeaponCardBook.txt GUIDs): a pet or stone once held.
+	readonly Dictionary<Role, HashSet<int>> m_PetBook = new Dictionary<Role, HashSet<int>>(), m_StoneBook = new Dictionary<Role, HashSet<int>>();
+	const int BookFlags = 256;   // the client's flag array: 8 ints of 32 flags
+
 	void RegisterItems()
 	{
+	}
+
+	HashSet<int> Book(Role role, bool pet)
+	{
+		Dictionary<Role, HashSet<int>> books = pet ? m_PetBook : m_StoneBook;
+		if (!books.ContainsKey(role)) books[role] = new HashSet<int>();
+		return books[role];
+	}
+
+	// Both books' flags as the client reads them at sign-in: flag n is bit n % 32 of int n / 32.
+	void SyncBooks(Conn c, Role role)
+	{
+		foreach (bool pet in new[] { true, false })
+		{
+			int[] bits = new int[BookFlags / 32];
+			foreach (int flag in Book(role, pet).Where(f => f < BookFlags)) bits[flag / 32] |= 1 << (flag % 32);
+			if (pet) Send(c, ENUM_JSONPG_StoC_RoleSyncPetBook, new { PetBook = bits });
+			else Send(c, ENUM_JSONPG_StoC_RoleSyncWeaponCardBook, new { WeaponCardBook = bits });
+		}
+	}
+
+	// A pet or stone the role now holds sets its book's flag, once.
+	void BookFlag(Conn c, Role role, bool pet, int id)
+	{
+		foreach (JsonNode row in Rows(pet ? "PetBook" : "WeaponCardBook").Where(b => I(b, pet ? "PetGUID" : "WeaponCardGUID") == id))
+			if (Book(role, pet).Add(I(row, "GUID")))
+				Send(c, pet ? ENUM_JSONPG_StoC_RoleSyncPetBookFlag : ENUM_JSONPG_StoC_RoleSyncWeaponCardBookFlag, new { FlagID = I(row, "GUID"), Value = 1 });
 	}
 
 	// An item's row: items, weapons and armour share the id space (ItemType 0, 1, 2).
