@@ -32,7 +32,7 @@ public partial class GameServer
 	class Card { public int Id, Lv = 1, Serial; public string Created; }
 	class Item { public int Id, Count = 1, Lv = 1, Hero, Serial; public string Created; public Card[] Slots = new Card[3]; }
 	class Pet { public int Id, Lv = 1, Locked, Hero; }
-	class Dungeon { public int Class, Score, Times; }
+	class Dungeon { public int Class, Score, Times, Reward; }   // Reward: the main quest paid for it
 	class Quest { public int Id, Count; public bool Finish; }
 	/// <summary>One dungeon or PVP fight: the objects the client has to defeat and what it has reported.</summary>
 	class Run { public int Id, Kills, Stage, MyWins, TargetWins, MyAlive, TargetAlive, PVPType = -1; public Role Target; public HashSet<int> Mobs = new HashSet<int>(); public DateTime Start = DateTime.UtcNow; public bool Done; public List<Item> Drops = new List<Item>(); }
@@ -331,6 +331,7 @@ public partial class GameServer
 			Run run = role.Run;
 			if (run == null || run.Done || !run.Mobs.Remove(I(r, "GameObjID"))) return;
 			run.Kills++;
+			if (run.Target == null) MobKilled(c, role);
 			// The dungeon's score is its kills; no combo is kept.
 			if (run.Target == null) Send(c, ENUM_JSONPG_StoC_DungeonScore_KillMob, new { MobGameObjID = I(r, "GameObjID"), ComboRate = 0, ComboCount = 0, DungeonScore = run.Kills });
 			if (run.Mobs.Count == 0) FinishDungeon(c, role, true);
@@ -498,7 +499,7 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoS_WeaponCardLotto, (c, role, r) =>
 		{
 			List<int> ids = new List<int>();
-			int[] stones = LottoPaid(c, role, r, false) ? LottoPool(r, false) : new int[0];
+			int[] stones = LottoPaid(c, role, r, false) ? LottoPool(c, role, r, false) : new int[0];
 			for (int i = 0; stones.Length > 0 && i < Math.Max(1, I(r, "LottoCount")) && role.Cards.Count < MaxBag; i++)
 			{
 				int pos = FreePos(role.Cards);
@@ -511,7 +512,7 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoS_PetLotto, (c, role, r) =>
 		{
 			List<int> ids = new List<int>();
-			int[] pets = LottoPaid(c, role, r, true) ? LottoPool(r, true) : new int[0];
+			int[] pets = LottoPaid(c, role, r, true) ? LottoPool(c, role, r, true) : new int[0];
 			for (int i = 0; pets.Length > 0 && i < Math.Max(1, I(r, "LottoCount")) && role.Pets.Count < MaxBag; i++)
 			{
 				int pos = FreePos(role.Pets);
@@ -574,10 +575,7 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoS_CheckPurchase, (c, role, r) => Value(c, ENUM_RoleSyncType.ItemMallMoney, 0));
 		On(ENUM_JSONPG_CtoS_UseItemMallMoney, (c, role, r) => UseItemMallMoney(c, role, r));
 
-		// ---- quests and rewards: a claim is granted once (-1 marks a refused one); gift boxes are game data, so 0 ----
-		On(ENUM_JSONPG_CtoS_GetQuestReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetQuestRewardFinish, new { QuestID = I(r, "QuestID"), GiftCount = Claim(role, "quest", I(r, "QuestID")) ? 1 : 0 }));
-		// Daily quests and the achievement package are handed out by the server, and this one hands out none.
-		On(ENUM_JSONPG_CtoS_GetDailyQuestReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetDailyQuestRewardFinish, new { QuestID = -1 }));
+		// ---- quests and rewards: a claim is granted once (-1 marks a refused one); quests' claims are in Store.cs ----
 		// An achievement or event quest at QuestPos pays its gift box once its count reaches the Quest row's AchievementCount.
 		On(ENUM_JSONPG_CtoS_GetAchievementReward, (c, role, r) =>
 		{
@@ -591,7 +589,6 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoS_GetPetBookReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetPetBookRewardResult, new { GroupID = I(r, "GroupID"), GiftboxID = Claim(role, "petbook", I(r, "GroupID")) ? 0 : -1 }));
 		// The month card and the daily top-up treasure pay out what was bought, and nothing was.
 		On(ENUM_JSONPG_CtoS_GetItemMallCardReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetItemMallCardRewardResult, new { emType = I(r, "emType"), GetIncome = 0 }));
-		Quiet(ENUM_JSONPG_CtoS_GetDailyTargetTreasure);
 		On(ENUM_JSONPG_CtoS_CheckAccountReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_AccountReward, new { RewardCount = 0 }));
 		On(ENUM_JSONPG_CtoS_ReceiveAccountReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_ReceiveAccountReward_Result, new { RewardID = I(r, "RewardID"), Result = 4 }));  // RewardNotExist
 
@@ -916,7 +913,7 @@ public partial class GameServer
 	void SyncDungeon(Conn c, Role role, int id)
 	{
 		Dungeon d = role.Dungeons[id];
-		Send(c, ENUM_JSONPG_StoC_RoleSync_DungeonData, new { iD = id, iC = d.Class, iS = d.Score, iR = 0, iF = 0, iT = d.Times });
+		Send(c, ENUM_JSONPG_StoC_RoleSync_DungeonData, new { iD = id, iC = d.Class, iS = d.Score, iR = d.Reward, iF = 0, iT = d.Times });
 	}
 
 	void MoveItem(Conn c, Role role, int from, int to)
@@ -1001,6 +998,7 @@ public partial class GameServer
 			d.Class = 1;
 			d.Score = Math.Max(d.Score, run.Kills);
 			SyncDungeon(c, role, run.Id);
+			StageCleared(c, role, run.Id);
 			// The drops: the items of the dungeon's DungeonDropID row (DungeonDropItem.txt), in the order the client lists them.
 			JsonNode drop = Row("DungeonDropItem", I(Row("Dungeon", run.Id) ?? new JsonObject(), "DungeonDropID"));
 			foreach (string col in new[] { "DropWeapon_LightBow", "DropWeapon_HeaveBow", "DropWeapon_LightStaff", "DropWeapon_HeaveStaff", "DropArmor_Head", "DropArmor_Clothes",

@@ -11,18 +11,22 @@ public partial class GameServer
 {
 	const int BuyMoneyGoods = 1, BuyAPGoods = 5;   // the Store.txt rows whose BuyCount a gem purchase of gold or AP gives (StoreSystem.DirectBuyMoneyID, DirectBuyAPID)
 	const int BuyNormalMoneyEvent = 5, BuyAPEvent = 6;   // ENUM_GameRefreshEvent: the day's counts the client checks against its VIP maximum
+	const int LoginEvent = 2, TreasureEvent = 19;          // ENUM_GameRefreshEvent DailyQuest (days logged in, the last login quest paid), DailyTargetQuest (the day's treasures taken, a bit each)
+	const int MainQuest = 0, Extension = 1, Achievement = 2, LoginQuest = 3, Active = 4, DailyTargetQuest = 6;   // ENUM_QuestType
 
 	const int MaxRewards = 200;   // the client's reward list (RoleData.RewardDatas)
 	// The reward codes this server has been given, each with the gift box it pays; a role redeems each once.
-	static readonly Dictionary<string, int> SerialCodes = new Dictionary<string, int> { ["WELCOME16"] = 16001, ["PETFRIEND16"] = 16002 };
+	static readonly Dictionary<string, int> SerialCodes = new Dictionary<string, int> { ["WELCOME16"] = 9016, ["PETFRIEND16"] = 9116 };
 
 	class Reward { public int Type, GiftBox; public string Name, Added; }
 	partial class Role
 	{
 		public int Gems, Fame;
 		public int[] Used = new int[20]; public DateTime UsedDay;   // the day's uses by ENUM_GameRefreshEvent
+		public int Treasures;   // the day's daily target treasures taken, a bit by index
 		public SortedDictionary<int, Reward> Rewards = new SortedDictionary<int, Reward>();
 		public HashSet<string> Serials = new HashSet<string>();
+		public int LoginDays, LoginClaimed; public DateTime LoginDay, QuestDay;   // days logged in and the last login quest paid; the day the daily targets are for
 	}
 
 	void RegisterStore()
@@ -52,6 +56,122 @@ public partial class GameServer
 			role.Rewards.Remove(pos);
 			SyncReward(c, role, pos);
 		});
+
+		// A main quest (Dungeon.txt QuestID) pays once its stage is cleared and records the payment on the stage (RewardID);
+		// an extension or daily target quest pays when its count is reached and leaves the role's quests.
+		On(ENUM_JSONPG_CtoS_GetQuestReward, (c, role, r) =>
+		{
+			int id = I(r, "QuestID");
+			JsonNode row = Row("Quest", id);
+			KeyValuePair<int, Dungeon> stage = role.Dungeons.FirstOrDefault(d => d.Value.Reward == 0 && I(Row("Dungeon", d.Key) ?? new JsonObject(), "QuestID") == id);
+			KeyValuePair<int, Quest> pack = role.Quests.FirstOrDefault(q => q.Value.Id == id && q.Value.Finish);
+			int type = row == null ? -1 : I(row, "emQuestType");
+			bool ok = row != null && (type == MainQuest ? stage.Value != null : (type == Extension || type == DailyTargetQuest) && pack.Value != null) && GiveGiftBox(c, role, I(row, "RewardGiftBoxID"));
+			if (ok && type == MainQuest) { stage.Value.Reward = id; SyncDungeon(c, role, stage.Key); }
+			else if (ok)
+			{
+				role.Quests.Remove(pack.Key);
+				role.Claimed.Add("quest " + id);
+				Send(c, ENUM_JSONPG_StoC_QuestPackUpdate, new { QuestID = 0, QuestPos = pack.Key, Count = 0, Finish = 0 });
+			}
+			Send(c, ENUM_JSONPG_StoC_GetQuestRewardFinish, new { QuestID = id, GiftCount = ok ? 1 : 0 });
+		});
+		// A login quest (LoginDays n) pays on the role's n-th day of login, in order: day 1 first, then the quest after the last one paid.
+		On(ENUM_JSONPG_CtoS_GetDailyQuestReward, (c, role, r) =>
+		{
+			int n = I(r, "QuestCount");
+			JsonNode row = Rows("Quest").FirstOrDefault(q => I(q, "emQuestType") == LoginQuest && I(q, "LoginDays") == n);
+			bool ok = row != null && n <= role.LoginDays && (role.LoginClaimed == 0 ? n == 1 : I(row, "GUID") == role.LoginClaimed + 1) && GiveGiftBox(c, role, I(row, "RewardGiftBoxID"));
+			if (ok) { role.LoginClaimed = I(row, "GUID"); SyncLogin(c, role); }
+			Send(c, ENUM_JSONPG_StoC_GetDailyQuestRewardFinish, new { QuestID = ok ? role.LoginClaimed : -1 });
+		});
+		// The daily target treasure at iIndex (DailyTargetTreasure.txt in order) pays once a day when the day's targets done
+		// reach its Percent of their weights.
+		On(ENUM_JSONPG_CtoS_GetDailyTargetTreasure, (c, role, r) =>
+		{
+			int index = I(r, "iIndex");
+			JsonNode treasure = Rows("DailyTargetTreasure").ElementAtOrDefault(index);
+			Used(role);
+			if (treasure == null || index < 0 || (role.Treasures & (1 << index)) != 0 || DailyTargetPercent(role) < I(treasure, "Percent") || !GiveGiftBox(c, role, I(treasure, "GiftBoxID"))) return;
+			role.Treasures |= 1 << index;
+			SyncUsed(c, role, TreasureEvent);
+			Send(c, ENUM_JSONPG_StoC_GetDailyTargetTreasureFinish, new { index });
+		});
+	}
+
+	// At login: a new day of login counts, and the day's daily targets start again; the role holds each extension,
+	// achievement, event and daily target quest (Quest.txt) it has not been paid for.
+	void Login(Conn c, Role role)
+	{
+		if (role.LoginDay != DateTime.Today) { role.LoginDay = DateTime.Today; role.LoginDays++; }
+		SyncLogin(c, role);
+		if (role.QuestDay != DateTime.Today)
+		{
+			role.QuestDay = DateTime.Today;
+			role.Claimed.RemoveWhere(k => Rows("Quest").Any(q => I(q, "emQuestType") == DailyTargetQuest && k == "quest " + I(q, "GUID")));
+			foreach (KeyValuePair<int, Quest> q in role.Quests.Where(q => I(Row("Quest", q.Value.Id) ?? new JsonObject(), "emQuestType") == DailyTargetQuest).ToList())
+				role.Quests.Remove(q.Key);
+		}
+		foreach (JsonNode row in Rows("Quest").Where(q => new[] { Extension, Achievement, Active, DailyTargetQuest }.Contains(I(q, "emQuestType"))))
+		{
+			int id = I(row, "GUID");
+			if (role.Quests.Values.Any(q => q.Id == id) || role.Claimed.Contains("quest " + id)) continue;
+			int pos = FreePos(role.Quests);
+			role.Quests[pos] = new Quest { Id = id };
+			SyncQuest(c, role, pos);
+		}
+	}
+
+	void SyncLogin(Conn c, Role role)
+	{
+		Send(c, ENUM_JSONPG_StoC_RoleSyncGameRefreshEvent, new { Pos = LoginEvent, emType = LoginEvent, ParamID = role.LoginClaimed, ParamCount = role.LoginDays });
+	}
+
+	static bool DailyTarget(JsonNode q, int type) { return I(q, "emQuestType") == DailyTargetQuest && I(q, "emDailyTargetType") == type; }
+
+	// One more of what the quest rows that match count, for each of the role's quests not yet done: an extension quest is done
+	// at its QuestCount, a daily target at its TargetQuestCount (both then wait for their claim), an achievement or event quest
+	// counts to its AchievementCount and is marked done when paid.
+	void CountQuests(Conn c, Role role, Func<JsonNode, bool> matches)
+	{
+		foreach (KeyValuePair<int, Quest> e in role.Quests.ToList())
+		{
+			JsonNode row = Row("Quest", e.Value.Id);
+			if (row == null || e.Value.Finish || !matches(row)) continue;
+			int type = I(row, "emQuestType");
+			int target = type == Extension ? I(row, "QuestCount") : type == DailyTargetQuest ? I(row, "TargetQuestCount") : I(row, "AchievementCount");
+			if (e.Value.Count >= target) continue;
+			e.Value.Count++;
+			if (type == Extension || type == DailyTargetQuest) e.Value.Finish = e.Value.Count >= target;
+			SyncQuest(c, role, e.Key);
+		}
+	}
+
+	// A story stage cleared: extension quests to finish it (ENUM_QuestExtensionType FinishDungeon 12, FinishDungeon_Normal 25;
+	// QuestTargetID the stage or 0 for any), the achievement of stages entered (ENUM_QuestAchievementType Dungeon_Enter 3)
+	// and the daily stage target (ENUM_QuestDailyTargetType DungeonCount 4).
+	void StageCleared(Conn c, Role role, int dungeon)
+	{
+		CountQuests(c, role, q => (I(q, "emQuestType") == Extension && (I(q, "emExtensionType") == 12 || I(q, "emExtensionType") == 25) && (I(q, "QuestTargetID") == 0 || I(q, "QuestTargetID") == dungeon))
+			|| ((I(q, "emQuestType") == Achievement || I(q, "emQuestType") == Active) && I(q, "emAchievementType") == 3) || DailyTarget(q, 4));
+	}
+
+	// A mob killed in a story stage: extension quests to kill mobs (ENUM_QuestExtensionType KillMob 2) and the achievements of
+	// mobs killed (ENUM_QuestAchievementType Fight_KillMob 12).
+	void MobKilled(Conn c, Role role)
+	{
+		CountQuests(c, role, q => (I(q, "emQuestType") == Extension && I(q, "emExtensionType") == 2)
+			|| ((I(q, "emQuestType") == Achievement || I(q, "emQuestType") == Active) && I(q, "emAchievementType") == 12));
+	}
+
+	// The day's targets done, in percent of their weights as the client reckons it: a target is done once paid (it has left
+	// the role's quests).
+	int DailyTargetPercent(Role role)
+	{
+		JsonNode[] targets = Rows("Quest").Where(q => I(q, "emQuestType") == DailyTargetQuest).ToArray();
+		int total = targets.Sum(q => I(q, "DailyTargetWeight"));
+		int done = targets.Where(q => !role.Quests.Values.Any(x => x.Id == I(q, "GUID"))).Sum(q => I(q, "DailyTargetWeight"));
+		return total == 0 ? 0 : (int)Math.Round(100.0 * done / total, MidpointRounding.AwayFromZero);
 	}
 
 	void AddReward(Conn c, Role role, int type, int box, string name)
@@ -80,19 +200,20 @@ public partial class GameServer
 
 	int[] Used(Role role)
 	{
-		if (role.UsedDay != DateTime.Today) { role.UsedDay = DateTime.Today; role.Used = new int[20]; }
+		if (role.UsedDay != DateTime.Today) { role.UsedDay = DateTime.Today; role.Used = new int[20]; role.Treasures = 0; }
 		return role.Used;
 	}
 
 	void SyncUsed(Conn c, Role role, int ev)
 	{
-		Send(c, ENUM_JSONPG_StoC_RoleSyncGameRefreshEvent, new { Pos = ev, emType = ev, ParamID = 0, ParamCount = Used(role)[ev] });
+		Send(c, ENUM_JSONPG_StoC_RoleSyncGameRefreshEvent, new { Pos = ev, emType = ev, ParamID = ev == TreasureEvent ? role.Treasures : 0, ParamCount = Used(role)[ev] });
 	}
 
 	// The day's counts of this file's uses, at login.
 	void SyncStore(Conn c, Role role)
 	{
-		foreach (int ev in new[] { BuyNormalMoneyEvent, BuyAPEvent }) SyncUsed(c, role, ev);
+		Login(c, role);
+		foreach (int ev in new[] { BuyNormalMoneyEvent, BuyAPEvent, TreasureEvent }) SyncUsed(c, role, ev);
 		foreach (int pos in role.Rewards.Keys) SyncReward(c, role, pos);
 	}
 
@@ -146,6 +267,7 @@ public partial class GameServer
 		{
 			Used(role)[ev]++;
 			SyncUsed(c, role, ev);
+			CountQuests(c, role, q => DailyTarget(q, ap ? 2 : 3));   // ENUM_QuestDailyTargetType BuyAP, BuyMoney
 			Gift(c, role, ap ? 5 : 4, 0, I(Row("Store", goods) ?? new JsonObject(), "BuyCount"));
 		}
 		Send(c, ENUM_JSONPG_StoC_Store_BuyItemDone, new { StoreItemDBFID = goods, Success = ok ? Ok : 0 });
@@ -153,10 +275,12 @@ public partial class GameServer
 
 	// A lotto's prizes (Lotto.txt rows of its content, ENUM_LottoContentType Pet 1 or WeaponCard 2, and cost, ENUM_LottoCostType
 	// Friend 1 for fame or ItemMall 2, open now), each id as many times as its chance for that cost (Pet.txt, WeaponCard.txt
-	// Friend_Probability or Store_Probability), so a pick at random from it draws by those chances.
-	int[] LottoPool(JsonNode r, bool pet)
+	// Friend_Probability or Store_Probability), so a pick at random from it draws by those chances. A draw by fame counts
+	// for the day's friendship-draw target.
+	int[] LottoPool(Conn c, Role role, JsonNode r, bool pet)
 	{
 		bool fame = I(r, "emMoneyType") == 4;
+		if (fame) CountQuests(c, role, q => DailyTarget(q, 9));   // ENUM_QuestDailyTargetType.FriendLotto
 		return Rows("Lotto").Where(l => I(l, "ContentType") == (pet ? 1 : 2) && I(l, "CostType") == (fame ? 1 : 2)
 				&& !(S(l, "BeginDate").Length > 0 && DateTime.Parse(S(l, "BeginDate")) >= DateTime.Now) && !(S(l, "EndData").Length > 0 && DateTime.Parse(S(l, "EndData")) <= DateTime.Now))
 			.SelectMany(l => Enumerable.Range(0, 50).Select(i => I(l, "ID_" + i)))

@@ -18,20 +18,22 @@ public class GemTests
 		return GameSession.Text(Box + "ContentLab");
 	}
 
-	// Gems (the GM command of the client's GM item) buy the day's first AP and gold at the VIP table's price (VIPSetting.txt 102, 101:
-	// 10 gems each at VIP 0) and amount (Store.txt 5, 1); with the gems spent (the role holds none of its own: each test spends the gems it adds), the next buy is refused for want of gems.
+	// Gems (the GM command of the client's GM item) buy the day's first AP and the next gold at the VIP table's price (VIPSetting.txt
+	// 102, 101: 10 gems for the first of the day at VIP 0, 20 for the second) and amount (Store.txt 5, 1); with the gems spent (the role holds none of its own: each test spends the gems it adds), the next buy is refused for want of gems.
 	[Fact]
 	public void APAndGoldAreBoughtWithGemsUntilTheGemsRunOut()
 	{
 		RoleSystem role = Project1App.RoleSys();
 		int gems = role.GetItemMallMoney(), ap = role.GetRoleAPSP(), money = role.GetRoleData().GetBodyMoney();
-		JsonSlot_SystemCmd.SendGMCommand("/additemmallmoney 20");
-		Assert.True(GameSession.RunUntil(() => role.GetItemMallMoney() == gems + 20, 5), "the gems never came");
+		int apCost = role.GetVIPInfo_CostCount(ENUM_VIPType.BuyAPCount), goldCost = role.GetVIPInfo_CostCount(ENUM_VIPType.BuyNormalMoneyCount);
+		Assert.Equal(10, apCost);
+		JsonSlot_SystemCmd.SendGMCommand("/additemmallmoney " + (apCost + goldCost));
+		Assert.True(GameSession.RunUntil(() => role.GetItemMallMoney() == gems + apCost + goldCost, 5), "the gems never came");
 		GameSession.ToMap();
 
 		Assert.Equal("購買體力 *100 成功", Buy("ApBuyBtn"));
 		Assert.Equal(ap + 100, role.GetRoleAPSP());
-		Assert.Equal(gems + 10, role.GetItemMallMoney());
+		Assert.Equal(gems + goldCost, role.GetItemMallMoney());
 		Assert.Equal(1, role.GetGameRefreshEventCount(ENUM_GameRefreshEvent.BuyAP));
 		GameSession.Click(Box + "OkBtn");
 

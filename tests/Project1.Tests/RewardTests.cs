@@ -64,8 +64,7 @@ public class RewardTests
 		Assert.Contains("x 1000", GameSession.Text(Gift + "InfoPlane(ClippedView)/ItemDescLab"));
 		Assert.Equal(money + 500, role.GetRoleData().GetBodyMoney());
 		Assert.Equal(fame + 1000, role.GetFame());
-		Assert.Equal(rewards, role.GetRewardCount());
-		Assert.False(GameSession.Shown(Slot + "GetRewardBtn"), "a claimed reward is still listed");
+		Assert.True(GameSession.RunUntil(() => role.GetRewardCount() == rewards && !GameSession.Shown(Slot + "GetRewardBtn"), 5), "a claimed reward is still listed");
 
 		GameSession.Click(Gift + "BackBtn");
 		GameSession.RunFor(0.5f);
