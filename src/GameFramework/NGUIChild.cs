@@ -159,9 +159,10 @@ namespace GameFramework
 			m_bInitialize = false;
 		}
 
+		// A screen never set up has nothing to release (its ReleaseUI may reach parts only Initialize makes).
 		public void Destroy()
 		{
-			ReleaseUI();
+			if (IsInitialize()) ReleaseUI();
 		}
 
 		// Every screen is released when the scene changes.

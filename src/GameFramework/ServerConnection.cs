@@ -14,6 +14,7 @@ namespace GameFramework
 	{
 		public const string END_STR = "\n\0";
 		static readonly byte[] END_BYTES = System.Text.Encoding.ASCII.GetBytes(END_STR);
+		const int LOST_NOTICE_MS = 100;
 
 		public Action OnConnection;
 		public Action<string> OnConnectionLost;
@@ -160,13 +161,21 @@ namespace GameFramework
 		}
 
 		/// <summary>
-		/// Closes the connection; an open one reports OnConnectionLost, as a link the client ends itself (a sign-out goes back to the login).
+		/// Closes the connection. An open one then reports OnConnectionLost from its own thread, as a socket notices its end
+		/// (LOST_NOTICE_MS later, unless a newer Connect came first): a sign-out goes back to the login that way.
 		/// </summary>
 		public void Disconnect()
 		{
 			bool wasConnected = m_bConnected;
 			Close();
-			if (wasConnected && OnConnectionLost != null) OnConnectionLost("disconnected");
+			if (!wasConnected) return;
+			Thread notice = new Thread(() =>
+			{
+				Thread.Sleep(LOST_NOTICE_MS);
+				if (m_Client == null && OnConnectionLost != null) OnConnectionLost("closed");
+			});
+			notice.IsBackground = true;
+			notice.Start();
 		}
 
 		void Close()

@@ -95,10 +95,11 @@ public class GameSession : IDisposable
 		return output.ToString();
 	}
 
-	// The map, with its function bar shown and the notices of newly opened functions closed, as a person would.
+	// The map (opened at least once: the bar's buttons open with it), with its function bar shown and the notices of
+	// newly opened functions closed, as a person would.
 	public static void ToMap(string button = "FunBtn_01")
 	{
-		for (int i = 0; i < 20 && !(Shown(Bar + button + "/" + button) && !Shown(Notify)); i++)
+		for (int i = 0; i < 40 && (i == 0 || !(Shown(Bar + button + "/" + button) && !Shown(Notify))); i++)
 		{
 			Click(Shown(Notify) ? Notify + "/OkBtn" : Bar + "FunBtn_01/FunBtn_01");
 			RunFor(0.5f);

@@ -1,9 +1,14 @@
 // Stand-in for NGUI's UIToggle: keeps its checked state; a click flips it and each change sends OnActivate to eventReceiver.
+// Toggles of one group (not 0) are radio buttons: checking one unchecks the others, and a click does not uncheck the checked one.
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UIToggle : MonoBehaviour
 {
+	static readonly List<UIToggle> s_List = new List<UIToggle>();
+
 	public GameObject eventReceiver;
+	public int group;
 
 	bool mChecked;
 
@@ -14,9 +19,15 @@ public class UIToggle : MonoBehaviour
 		{
 			if (mChecked == value) return;
 			mChecked = value;
+			if (value && group != 0)
+				foreach (UIToggle other in s_List.ToArray())
+					if (other != this && other.group == group) other.isChecked = false;
 			if (eventReceiver != null) eventReceiver.SendMessage("OnActivate", value, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
-	void OnClick() { if (enabled) isChecked = !isChecked; }
+	void OnEnable() { s_List.Add(this); }
+	void OnDisable() { s_List.Remove(this); }
+
+	void OnClick() { if (enabled && !(group != 0 && mChecked)) isChecked = !isChecked; }
 }

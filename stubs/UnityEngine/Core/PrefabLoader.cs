@@ -1,5 +1,5 @@
 // Unity engine stand-in (core): builds a prefab template from its plain text form: "Name: Comp1, Comp2" a line, indentation (tab or 2 spaces) for children;
-// "Animation(clip1, clip2)" gives the Animation its clips by name (1 s each, the first is the default clip).
+// "Animation(clip1, clip2)" gives the Animation its clips by name (1 s each, the first is the default clip); "Comp(field=value)" sets another component's public field.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -51,6 +51,7 @@ namespace UnityEngine
 					if (t == null) Debug.LogError(file + ": no component type '" + typeName + "'");
 					else if (t == typeof(Transform)) continue;
 					else if (go.AddComponent(t) is Animation anim)
+					{
 						foreach (string clip in part.Groups[2].Value.Split(','))
 							if (clip.Trim().Length > 0)
 							{
@@ -58,6 +59,16 @@ namespace UnityEngine
 								if (anim.clip == null) anim.clip = c;
 								else anim.AddClip(c, c.name);
 							}
+					}
+					else
+						// "Comp(field=value, ...)": the component's public fields of a plain type, as the editor would have set them.
+						foreach (string setting in part.Groups[2].Value.Split(','))
+						{
+							string[] kv = setting.Split('=');
+							System.Reflection.FieldInfo f = kv.Length == 2 ? t.GetField(kv[0].Trim()) : null;
+							if (f == null) { if (setting.Trim().Length > 0) Debug.LogError(file + ": no field '" + setting.Trim() + "' on " + typeName); continue; }
+							f.SetValue(go.GetComponent(t), Convert.ChangeType(kv[1].Trim(), f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+						}
 				}
 			}
 			return root;
