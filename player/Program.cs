@@ -66,7 +66,20 @@ public static class Program
 		// The debug test modes' scenes (Project1App_DebugSetting's flags), each the Start scene's objects and what the mode finds:
 		// the magic test's mob markers (Mob1, Mob2, ...), the A* test's floor and the cubes it draws a path with; the NPC skill,
 		// avatar and download tests build what they show themselves.
-		EngineLoop.RegisterScene("MagicSystemTest", () => { BuildStart(); Marker(null, "Mob1", 0, 4); });
+		EngineLoop.RegisterScene("MagicSystemTest", () =>
+		{
+			BuildStart();
+			// A mob as placed in the scene: its body, controller (moving the mob itself) and motor, and the mob model (Mob.txt's)
+			// with its animation under it.
+			GameObject mob = Marker(null, "Mob1", 0, 4);
+			mob.AddComponent<Rigidbody>();
+			M_CharacterController controller = mob.AddComponent<M_CharacterController>();
+			controller.m_Character = mob;
+			controller.m_Motor = mob.AddComponent<M_MovementMotor>();
+			GameObject model = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Assetbundles/Monster/mob_dummy"));
+			model.transform.SetParent(mob.transform, false);
+			controller.m_Animation = model.AddComponent<M_MobAnimation>();
+		});
 		EngineLoop.RegisterScene("AStarSystemTest", () =>
 		{
 			BuildStart();
@@ -77,11 +90,12 @@ public static class Program
 			EngineLoop.RegisterScene(scene, BuildStart);
 	}
 
-	static void Marker(GameObject parent, string name, float x, float z)
+	static GameObject Marker(GameObject parent, string name, float x, float z)
 	{
 		GameObject marker = new GameObject(name);
 		if (parent != null) marker.transform.SetParent(parent.transform, false);
 		marker.transform.position = new Vector3(x, 0, z);
+		return marker;
 	}
 
 	// The Start scene: the application object with its debug settings, the main camera, and the NGUI root with its camera and
@@ -91,8 +105,9 @@ public static class Program
 		MainCamera();
 		GameObject app = new GameObject("Application");
 		Project1App_DebugSetting debug = app.AddComponent<Project1App_DebugSetting>();
-		// As the inspector keeps them: an empty list, and the NPC skill test's mob and skill (Mob.txt, WeaponSkill.txt).
+		// As the inspector keeps them: an empty list, the avatar test's hero, and the NPC skill test's mob and skill (Hero.txt, Mob.txt, WeaponSkill.txt).
 		debug.MagicSetting.AddWeaponSkillIDs = new int[0];
+		debug.AvatarSetting.HeroID = 1;
 		debug.NpcSkillSetting.MobDBID = 1;
 		debug.NpcSkillSetting.SkillID = 501;
 		foreach (string flag in s_DebugFlags) SetDebugSetting(debug, flag);

@@ -421,8 +421,8 @@ public class Project1App : NetGameApplication
 		ResourceMgr.Init();
 		//預先把DBF都下載下來
 		//遊戲設定檔
-		//讀取DBF檔
-		yield return StartCoroutine( ReadGameDB(ENUM_GameDB_Lv.AvatarUT) );
+		//讀取DBF檔 (英雄樣版在MagicUT這一級才載入, 成像要用)
+		yield return StartCoroutine( ReadGameDB(ENUM_GameDB_Lv.MagicUT) );
 		//初始化遊戲資源係統
 		yield return StartCoroutine( InitResourceSystem() );
 		//初始化遊戲系統

@@ -87,7 +87,7 @@ public class UTMagicState : SceneState
         Project1App_DebugSetting debugSetting = Project1App.instance.GetDebugSetting();
         S_HeroData heroData = new S_HeroData();
         heroData.iHeroID = debugSetting.MagicSetting.HeroID;
-        heroData.iLevel = 99;
+        heroData.iLevel = debugSetting.MagicSetting.HeroLv;
         Project1App.RoleSys().SyncHeroData(heroData);
         // The hero data must be synced before it is marked in use and before the role sync is
         // flagged done.

@@ -1,0 +1,49 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+// The debug test modes, each in its own run of the player started with the mode's flag on its command line (the Application object's
+// Project1App_DebugSetting, which the engine's inspector sets): the mode's state begins in the mode's scene and runs its frames,
+// with what it loads there (the hero, the mobs, the A* floor), through a key of its own, without an exception.
+public class DebugModeTests
+{
+	static string Play(string flag, string input)
+	{
+		string data = Path.Combine(Path.GetTempPath(), "project1-debug-" + Guid.NewGuid().ToString("N"));
+		ProcessStartInfo start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
+		start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "player.dll"));
+		start.ArgumentList.Add(flag);
+		start.Environment["PROJECT1_DATA"] = data;
+		try
+		{
+			using (Process player = Process.Start(start))
+			{
+				player.StandardInput.Write(input + "quit\n");
+				player.StandardInput.Close();
+				System.Threading.Tasks.Task<string> err = player.StandardError.ReadToEndAsync();
+				string output = player.StandardOutput.ReadToEnd();
+				Assert.True(player.WaitForExit(60000), "the player did not quit");
+				return output + err.Result;
+			}
+		}
+		finally { if (Directory.Exists(data)) Directory.Delete(data, true); }
+	}
+
+	[Theory]
+	[InlineData("MagicUnitTest", "UTMagicState", "MagicSystemTest", "key Keypad1\nkey Keypad6\n", "一共建立1個Mob")]   // the hero and the scene's mob Mob1
+	[InlineData("AvatarUnitTest", "UTAvatarState", "AvatarSystemTest", "key Alpha1\n", null)]
+	[InlineData("AStarUnitTest", "UTAStarState", "AStarSystemTest", "", null)]
+	[InlineData("NpcSkillUnitTest", "UTNpcSkillState", "NpcSkillSystemTest", "key Alpha1\n", null)]
+	[InlineData("DownLoadUnitTest", "UTDownLoadState", "DownLoadTest", "", null)]
+	public void EachDebugFlagRunsItsTestMode(string flag, string state, string scene, string keys, string shown)
+	{
+		string output = Play(flag, "wait 2\n" + keys + "wait 1\n");
+		Assert.Contains(state + ".begin scene:" + scene, output);
+		Assert.DoesNotContain("[Exception]", output);
+		if (shown != null) Assert.Contains(shown, output);
+		// What each mode looks for: the hero's template, the A* floor, the NPC skill mode's mob, the magic mode's mob in its scene.
+		foreach (string missing in new[] { "樣版不存在", "找不到地板物件", "沒有指定要載入的MobDBID", "無法取得測試用怪物樣版", "無法產生", "GameObjectSprite中無法取得" })
+			Assert.DoesNotContain(missing, output);
+	}
+}
