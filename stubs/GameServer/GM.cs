@@ -35,8 +35,8 @@ public partial class GameServer
 		}
 		else if (a.Length == 2 && a[0] == "additemmallmoney" && int.TryParse(a[1], out n))
 		{
-			role.ItemMallMoney = Math.Max(0, role.ItemMallMoney + n);
-			Value(c, ENUM_RoleSyncType.ItemMallMoney, role.ItemMallMoney);
+			role.Gems = Math.Max(0, role.Gems + n);
+			Value(c, ENUM_RoleSyncType.ItemMallMoney, role.Gems);
 		}
 		else if (a.Length == 3 && a[0] == "setvalue" && a[1] == "viplv" && int.TryParse(a[2], out n) && n >= 0)
 		{
