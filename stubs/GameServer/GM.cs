@@ -14,9 +14,9 @@ public partial class GameServer
 
 	// The commands GMCommand carries out, as the GM tool lists them: /giveitem <ItemID>, /givepet <PetID> (a GM's gift,
 	// ENUM_PetLogType.GmGive), /givestone <StoneID>, /setherovalue <HeroID> lv <Lv>, /setdungeondata <DungeonID>,
-	// /setquest <QuestID> <count>, and those of the client's GM item (ItemSystem.UseGMTool): /addbodymoney <count>,
-	// /additemmallmoney <count>, /setvalue viplv <Lv>.
-	static readonly string[] GMCommands = { "/giveitem", "/givepet", "/givestone", "/setherovalue", "/setdungeondata", "/setquest", "/addbodymoney", "/additemmallmoney", "/setvalue" };
+	// /setquest <QuestID> <count>, those of the client's GM item (ItemSystem.UseGMTool): /addbodymoney <count>,
+	// /additemmallmoney <count> (Store.cs), /setvalue viplv <Lv>, and /addfame <count> (Store.cs).
+	static readonly string[] GMCommands = { "/giveitem", "/givepet", "/givestone", "/setherovalue", "/setdungeondata", "/setquest", "/addbodymoney", "/additemmallmoney", "/setvalue", "/addfame" };
 
 	void SendGMCommands(Conn c, Role role)
 	{
@@ -24,7 +24,7 @@ public partial class GameServer
 		foreach (string cmd in GMCommands) Send(c, ENUM_JSONPG_StoC_GMCommand, new { GMCommand = cmd });
 	}
 
-	// The commands of GMCommands that GMCommand (GameServer.cs) leaves to this; false if a is none of them.
+	// The commands of GMCommands that GMCommand (GameServer.cs) and Store.cs leave to this; false if a is none of them.
 	bool MoreGMCommand(Conn c, Role role, string[] a)
 	{
 		int n;
@@ -32,11 +32,6 @@ public partial class GameServer
 		{
 			role.Money = Math.Max(0, role.Money + n);
 			Value(c, ENUM_RoleSyncType.BodyMoney, role.Money);
-		}
-		else if (a.Length == 2 && a[0] == "additemmallmoney" && int.TryParse(a[1], out n))
-		{
-			role.Gems = Math.Max(0, role.Gems + n);
-			Value(c, ENUM_RoleSyncType.ItemMallMoney, role.Gems);
 		}
 		else if (a.Length == 3 && a[0] == "setvalue" && a[1] == "viplv" && int.TryParse(a[2], out n) && n >= 0)
 		{
