@@ -316,7 +316,8 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoS_GetRoleFullData, (c, role, r) => { Role other = RoleOf(I(r, "RoleDBID")); if (other != null) SyncRole(c, other, RoleQuery); });
 		// No account holds GM rights here (the server never sends the GM command list), but /giveitem, /setherovalue and
 		// /setdungeondata, the commands of the client's test menu that create items, levels and dungeons, are carried out,
-		// and /givepet and /givestone, a GM's gift of a pet (ENUM_PetLogType.GmGive) or of a stone; /setquest <QuestID> <count> sets a quest's count.
+		// and /givepet and /givestone, a GM's gift of a pet (ENUM_PetLogType.GmGive) or of a stone; /setquest <QuestID> <count> sets a quest's count;
+		// /additemmallmoney <n> gives gems.
 		// The role's refresh-event counters (challenges used and the like) are kept at none, and it holds no bank.
 		Quiet(ENUM_JSONPG_CtoS_GetGameRefreshEvent, ENUM_JSONPG_CtoS_ItemBankApart);
 		On(ENUM_JSONPG_CtoS_GMCommand, (c, role, r) => GMCommand(c, role, S(r, "CMCommand")));
@@ -369,8 +370,8 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoChS_GetPVPRank, (c, role, r) => PVPRankPage(c, role, I(r, "emPVPType"), I(r, "PageNo")));
 		On(ENUM_JSONPG_CtoChS_PickupPVPTarget, (c, role, r) =>
 		{
-			Role[] others = Roles().Where(x => x != role).ToArray();
-			if (others.Length > 0) PVPData(c, others[m_Rand.Next(others.Length)], I(r, "emPVPType") == 1 ? 7 : 0, 0);
+			Role t = PickTarget(role, I(r, "emPVPType"));
+			if (t != null) PVPData(c, t, I(r, "emPVPType") == 1 ? 7 : 0, 0);
 		});
 		On(ENUM_JSONPG_CtoChS_StartPVP, (c, role, r) =>
 		{
@@ -560,7 +561,7 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoS_Store_RedeemDataRequest, (c, role, r) => Send(c, ENUM_JSONPG_StoC_Store_RedeemDataUpdateFlag));
 		On(ENUM_JSONPG_CtoS_Store_RedeemItem, (c, role, r) => Send(c, ENUM_JSONPG_StoC_Store_RedeemDataUpdateFlag));
 		On(ENUM_JSONPG_CtoS_CheckPurchase, (c, role, r) => Value(c, ENUM_RoleSyncType.ItemMallMoney, 0));
-		On(ENUM_JSONPG_CtoS_UseItemMallMoney, (c, role, r) => Value(c, ENUM_RoleSyncType.ItemMallMoney, 0));
+		On(ENUM_JSONPG_CtoS_UseItemMallMoney, (c, role, r) => { PVPRefresh(c, role, I(r, "emType")); Value(c, ENUM_RoleSyncType.ItemMallMoney, role.ItemMallMoney); });
 
 		// ---- quests and rewards: a claim is granted once (-1 marks a refused one); gift boxes are game data, so 0 ----
 		On(ENUM_JSONPG_CtoS_GetQuestReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetQuestRewardFinish, new { QuestID = I(r, "QuestID"), GiftCount = Claim(role, "quest", I(r, "QuestID")) ? 1 : 0 }));
@@ -729,6 +730,11 @@ public partial class GameServer
 			Send(c, ENUM_JSONPG_StoC_AddNewPet, new { PetID = n, emType = 1, FromID = 0 });  // ENUM_PetLogType.GmGive
 			SyncPet(c, role, pos, Own);
 		}
+		else if (a.Length == 2 && a[0] == "additemmallmoney" && int.TryParse(a[1], out n))
+		{
+			role.ItemMallMoney += n;
+			Value(c, ENUM_RoleSyncType.ItemMallMoney, role.ItemMallMoney);
+		}
 		else if (a.Length == 2 && a[0] == "givestone" && int.TryParse(a[1], out n) && role.Cards.Count < MaxBag)
 		{
 			int pos = FreePos(role.Cards);
@@ -757,7 +763,7 @@ public partial class GameServer
 	{
 		if (roleType == Own)
 			Send(c, ENUM_JSONPG_StoC_RoleSync_BaseRoleData, new { RoleName = role.Name, NowSelectedHeroID = role.Hero, role.AP, SP = 0, MaxItemBody = MaxBag, MaxWeaponCard = MaxBag, MaxPet = MaxBag,
-				BodyMoney = role.Money, ItemMallMoneyGift = 0, ItemMallMoney = 0, ItemMallMoneySum = 0, VIPLevel = 0, GMVIPLevel = 0, PVPScore = role.PVPWins, Fame = 0, role.PVPPetPos });
+				BodyMoney = role.Money, ItemMallMoneyGift = 0, role.ItemMallMoney, ItemMallMoneySum = 0, VIPLevel = 0, GMVIPLevel = 0, PVPScore = role.PVPWins, Fame = 0, role.PVPPetPos });
 		SyncHeroes(c, role, roleType);
 		foreach (int pos in role.Items.Keys) SyncItem(c, role, pos, roleType == Own ? 1 : 3);  // ENUM_ItemBagType.Body, OtherRoleEquip
 		foreach (int pos in role.Pets.Keys) SyncPet(c, role, pos, roleType);
@@ -776,14 +782,14 @@ public partial class GameServer
 	}
 
 	// The day's PVP counts the client subtracts from its daily maximum (ENUM_GameRefreshEvent PVPChallengeCount 0, PVPRefreshCount 1,
-	// PetPVPChallengeCount 16, PetPVPRefreshCount 17): the challenges used today, counting one more of pvpType (0 role, 1 pet) when one starts;
-	// no paid refresh is ever bought.
+	// PetPVPChallengeCount 16, PetPVPRefreshCount 17): the challenges used today, counting one more of pvpType (0 role, 1 pet) when one starts,
+	// and the paid refreshes (PVPRefresh).
 	void SyncPVPCounts(Conn c, Role role, int pvpType)
 	{
-		if (role.PVPDay != DateTime.Today) { role.PVPDay = DateTime.Today; role.PVPUsed = new int[2]; }
+		if (role.PVPDay != DateTime.Today) { role.PVPDay = DateTime.Today; role.PVPUsed = new int[2]; role.PVPRefreshed = new int[2]; }
 		if (pvpType == 0 || pvpType == 1) role.PVPUsed[pvpType]++;
 		foreach (int ev in new[] { 0, 1, 16, 17 })
-			Send(c, ENUM_JSONPG_StoC_RoleSyncGameRefreshEvent, new { Pos = ev, emType = ev, ParamID = 0, ParamCount = ev == 0 ? role.PVPUsed[0] : ev == 16 ? role.PVPUsed[1] : 0 });
+			Send(c, ENUM_JSONPG_StoC_RoleSyncGameRefreshEvent, new { Pos = ev, emType = ev, ParamID = 0, ParamCount = ev == 0 ? role.PVPUsed[0] : ev == 1 ? role.PVPRefreshed[0] : ev == 16 ? role.PVPUsed[1] : role.PVPRefreshed[1] });
 	}
 
 	List<int> SyncHeroes(Conn c, Role role, int roleType)

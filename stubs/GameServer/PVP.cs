@@ -11,7 +11,11 @@ public partial class GameServer
 {
 	const int PetRoundMs = 4000;   // how long a pet fight's round with an empty team waits (the client reaching it, its effects) before it goes to the other side
 
-	partial class Role { public int PetPVPWins; }
+	partial class Role
+	{
+		public int PetPVPWins, ItemMallMoney;   // pet fights won; gems
+		public int[] PVPRefreshed = new int[2]; public Role[] Picked = new Role[2];   // role and pet PVP: paid refreshes on PVPDay; the target last picked
+	}
 	partial class Run { public bool Ranked; }   // a challenge (not practice): its win counts on the ladder
 
 	// A ladder (pvpType 0 role fights, 1 pet fights): the roles with a win of its kind, most wins first, equal wins in the order
@@ -26,6 +30,35 @@ public partial class GameServer
 		if (pvpType == 1) role.PetPVPWins++;
 		else { role.PVPWins++; Value(c, ENUM_RoleSyncType.PVPScore, role.PVPWins); }
 		foreach (Conn x in ChatConns()) PVPData(x, x.Role, 5, 0);
+	}
+
+	// A challenge's target (pvpType 0 role, 1 pet): another role, not the one picked last where there are others.
+	Role PickTarget(Role role, int pvpType)
+	{
+		Role[] others = Roles().Where(x => x != role).ToArray();
+		Role[] fresh = others.Where(x => x != role.Picked[pvpType]).ToArray();
+		if (fresh.Length > 0) others = fresh;
+		return others.Length == 0 ? null : role.Picked[pvpType] = others[m_Rand.Next(others.Length)];
+	}
+
+	// A paid refresh (ENUM_UseMoney RefreshPVPChallengeCount 1, RefreshPetPVPChallengeCount 9): while the day's refreshes last
+	// (VIPSetting PVPRefreshCount 11, PetPVPRefreshCount 14, at VIP level 0) and the role has the gems for it (PVPRefresh_CostCount 112,
+	// PetPVPRefresh_CostCount 113: VIP<n> the n-th refresh of the day, the last one set for any after), the day's challenges come back
+	// and another target is picked.
+	void PVPRefresh(Conn c, Role role, int useType)
+	{
+		int type = useType == 1 ? 0 : useType == 9 ? 1 : -1;
+		if (type < 0) return;
+		SyncPVPCounts(c, role, -1);
+		JsonNode costs = Row("VIPSetting", type == 0 ? 112 : 113) ?? new JsonObject();
+		int top = Enumerable.Range(0, 16).LastOrDefault(i => I(costs, "VIP" + i) > 0), cost = I(costs, "VIP" + Math.Min(role.PVPRefreshed[type] + 1, top));
+		if (role.PVPRefreshed[type] >= I(Row("VIPSetting", type == 0 ? 11 : 14) ?? new JsonObject(), "VIP0") || role.ItemMallMoney < cost) return;
+		role.ItemMallMoney -= cost;
+		role.PVPRefreshed[type]++;
+		role.PVPUsed[type] = 0;
+		SyncPVPCounts(c, role, -1);
+		Role t = PickTarget(role, type);
+		if (t != null) PVPData(c, t, type == 1 ? 7 : 0, 0);
 	}
 
 	// A page of 20 of the ladder asked for (emGameSystem PVPRank 1 or PetPVPRank 6), the role's own row if it is not on it, then the
