@@ -1,6 +1,7 @@
 // The player: builds the Start scene, runs the frame loop at the game's frame rate and plays a person's actions read from standard input.
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
 using UnityEngine;
@@ -9,10 +10,22 @@ public static class Program
 {
 	static readonly BlockingCollection<string> s_Lines = new BlockingCollection<string>();
 
-	static void Main()
+	// The player's command line: the Application object's debug settings (SetDebugSetting).
+	static string[] s_DebugFlags = new string[0];
+	// The debug test modes' flags and scenes, in the order Project1App.Start tries them.
+	static readonly string[][] s_TestModes = { new[] { "MagicUnitTest", "MagicSystemTest" }, new[] { "AvatarUnitTest", "AvatarSystemTest" },
+		new[] { "AStarUnitTest", "AStarSystemTest" }, new[] { "NpcSkillUnitTest", "NpcSkillSystemTest" }, new[] { "DownLoadUnitTest", "DownLoadTest" } };
+
+	static void Main(string[] args)
 	{
+		s_DebugFlags = args;
 		RegisterScenes();
-		EngineLoop.LoadScene("Start");
+		// A debug test mode is played in its own scene, which holds the Start scene's objects too (as it is opened in the engine's
+		// editor); the first mode flag in Project1App.Start's order picks it.
+		string first = "Start";
+		foreach (string[] mode in s_TestModes)
+			if (first == "Start" && Array.IndexOf(args, mode[0]) >= 0) first = mode[1];
+		EngineLoop.LoadScene(first);
 		new Thread(ReadInput) { IsBackground = true }.Start();
 		while (!EngineLoop.QuitRequested)
 		{
@@ -27,11 +40,33 @@ public static class Program
 	{
 		EngineLoop.RegisterScene("Start", BuildStart);
 		// The game's other scenes on the way to the lobby; their scene files are not in the repo, so each holds only its camera.
-		foreach (string scene in new[] { "Loading", "opening", "story", "Login", "SelectRole", "Lobby" })
+		foreach (string scene in new[] { "Loading", "opening", "story", "Login", "SelectRole" })
 			EngineLoop.RegisterScene(scene, () => MainCamera());
-		// A dungeon: its map scene (Dungeon.txt MapName) holds the camera and the player's start marker; the dungeon scene loaded over it adds nothing the code looks up.
-		EngineLoop.RegisterScene("Chapter1", () => { MainCamera(); new GameObject("PlayerPos"); });
-		EngineLoop.RegisterScene("Dungeon", () => { });
+		// The lobby: where the hero stands (and faces) under each screen that shows it (LobbySystem.SetupLobby_RolePos).
+		EngineLoop.RegisterScene("Lobby", () =>
+		{
+			MainCamera();
+			foreach (string pos in new[] { "RolePos_RoleUI", "RolePos_ItemEnchangeUI", "RolePos_PetUI", "RolePos_HeroPetEnterDungeonUI", "RolePos_FriendPetEnterDungeonUI" })
+				new GameObject(pos);
+		});
+		// A dungeon: its map scene (Dungeon.txt MapName) holds the camera, the player's start marker and the mobs' group (MobPos markers
+		// around the middle, a BossPos beyond them); the dungeon scene loaded over it holds the move and attack sticks.
+		EngineLoop.RegisterScene("Chapter1", () =>
+		{
+			MainCamera();
+			new GameObject("PlayerPos");
+			GameObject mobs = new GameObject("MobGroup");
+			for (int i = 0; i < 4; i++) Marker(mobs, "MobPos" + i, i % 2 == 0 ? -3 : 3, 3 + i);
+			Marker(mobs, "BossPos", 0, 8);
+		});
+		EngineLoop.RegisterScene("Dungeon", () =>
+		{
+			foreach (string stick in new[] { "joystick_move", "joystick_attack" })
+			{
+				EasyJoystick joystick = new GameObject(stick).AddComponent<EasyJoystick>();
+				joystick.zoneRadius = joystick.TouchSize = 100;
+			}
+		});
 		// The PVP arena's map, the same markers.
 		EngineLoop.RegisterScene("PVPMap", () => { MainCamera(); new GameObject("PlayerPos"); });
 		// The pet arena: its map holds the opening camera's points and each side's pet markers, facing across the middle.
@@ -51,26 +86,82 @@ public static class Program
 				Marker(theirs, "TargetPetPos" + i, 2, i - 1);
 			}
 		});
+		// The debug test modes' scenes (Project1App_DebugSetting's flags), each the Start scene's objects and what the mode finds:
+		// the magic test's mob markers (Mob1, Mob2, ...), the A* test's floor and the cubes it draws a path with; the NPC skill,
+		// avatar and download tests build what they show themselves.
+		EngineLoop.RegisterScene("MagicSystemTest", () => { BuildStart(); Marker(null, "Mob1", 0, 4); });
+		EngineLoop.RegisterScene("AStarSystemTest", () =>
+		{
+			BuildStart();
+			new GameObject("Floor");
+			foreach (string cube in new[] { "CubeWall", "CubeStar", "CubeEnd", "CubePath" }) Marker(null, cube, 0, -10);
+		});
+		foreach (string scene in new[] { "NpcSkillSystemTest", "AvatarSystemTest", "DownLoadTest" })
+			EngineLoop.RegisterScene(scene, BuildStart);
 	}
 
 	static void Marker(GameObject parent, string name, float x, float z)
 	{
 		GameObject marker = new GameObject(name);
-		marker.transform.SetParent(parent.transform, false);
+		if (parent != null) marker.transform.SetParent(parent.transform, false);
 		marker.transform.position = new Vector3(x, 0, z);
 	}
 
-	// The Start scene: the application object, the main camera and the NGUI root with its camera.
+	// The Start scene: the application object with its debug settings, the main camera, and the NGUI root with its camera and
+	// the HUD root that the sprites' overhead displays go under.
 	static void BuildStart()
 	{
 		MainCamera();
-		new GameObject("Application").AddComponent<Project1App>();
+		GameObject app = new GameObject("Application");
+		Project1App_DebugSetting debug = app.AddComponent<Project1App_DebugSetting>();
+		// As the inspector keeps them: an empty list, and the NPC skill test's mob and skill (Mob.txt, WeaponSkill.txt).
+		debug.MagicSetting.AddWeaponSkillIDs = new int[0];
+		debug.NpcSkillSetting.MobDBID = 1;
+		debug.NpcSkillSetting.SkillID = 501;
+		foreach (string flag in s_DebugFlags) SetDebugSetting(debug, flag);
+		app.AddComponent<Project1App>();
 		GameObject root = new GameObject("UI Root (2D)");
 		root.AddComponent<UIRoot>();
 		GameObject camera = new GameObject("Camera");
 		camera.transform.SetParent(root.transform, false);
 		camera.AddComponent<Camera>();
 		camera.AddComponent<UICamera>();
+		GameObject hud = new GameObject("HUD");
+		hud.transform.SetParent(root.transform, false);
+		hud.AddComponent<HUDRoot>();
+	}
+
+	/// <summary>
+	/// Sets the debug setting a flag names, as the engine's inspector would: "MagicUnitTest" or "HudSetting.ShowRoleAttr" turns a
+	/// switch on, "Name=value" (e.g. "NpcSkillSetting.MobDBID=1", "MagicSetting.AddWeaponSkillIDs=1,2") sets a value.
+	/// </summary>
+	public static void SetDebugSetting(Project1App_DebugSetting debug, string flag)
+	{
+		int eq = flag.IndexOf('=');
+		string[] names = (eq < 0 ? flag : flag.Substring(0, eq)).Split('.');
+		string value = eq < 0 ? "true" : flag.Substring(eq + 1);
+		object target = debug;
+		System.Reflection.FieldInfo field = null;
+		for (int i = 0; i < names.Length && target != null; i++)
+		{
+			if (field != null) target = field.GetValue(target);
+			field = target == null ? null : target.GetType().GetField(names[i]);
+			if (field == null) { Console.WriteLine("player: no debug setting " + flag); return; }
+		}
+		Type t = field.FieldType;
+		IFormatProvider inv = System.Globalization.CultureInfo.InvariantCulture;
+		try
+		{
+			if (t.IsArray)
+			{
+				string[] parts = value.Split(',', StringSplitOptions.RemoveEmptyEntries);
+				Array a = Array.CreateInstance(t.GetElementType(), parts.Length);
+				for (int i = 0; i < parts.Length; i++) a.SetValue(Convert.ChangeType(parts[i], t.GetElementType(), inv), i);
+				field.SetValue(target, a);
+			}
+			else field.SetValue(target, Convert.ChangeType(value, t, inv));
+		}
+		catch (FormatException) { Console.WriteLine("player: not a " + t.Name + ": " + flag); }
 	}
 
 	static void MainCamera()
@@ -88,6 +179,7 @@ public static class Program
 	}
 
 	static readonly Stopwatch s_Clock = Stopwatch.StartNew();
+	static UIInput s_Selected;
 
 	// One frame at the game's frame rate (30 until the game sets it), waiting out the rest of the frame's time.
 	static void Frame()
@@ -101,8 +193,34 @@ public static class Program
 
 	static void Frames(int count) { for (int i = 0; i < count && !EngineLoop.QuitRequested; i++) Frame(); }
 
-	// A path names an object from its scene root, names joined by '/'.
-	static GameObject Find(string path) { return path.Length == 0 ? null : GameObject.Find(path); }
+	// A path names an object from its scene root, names joined by '/'; among active siblings of one name, "Name#n" names the
+	// n-th (the first needs no number), as `ui` prints them.
+	public static GameObject Find(string path)
+	{
+		if (path.Length == 0) return null;
+		if (!path.Contains("#")) return GameObject.Find(path);
+		string[] parts = path.Trim('/').Split('/');
+		GameObject root = GameObject.Find(parts[0]);
+		Transform found = root != null && root.transform.parent == null ? Find(root.transform, parts, 1) : null;
+		return found != null ? found.gameObject : null;
+	}
+
+	// Without a number the path goes on through whichever active sibling of that name leads to the rest, as GameObject.Find does.
+	static Transform Find(Transform t, string[] parts, int i)
+	{
+		if (i == parts.Length) return t;
+		string name = parts[i];
+		int nth = 0, mark = name.LastIndexOf('#');
+		if (mark > 0 && int.TryParse(name.Substring(mark + 1), out nth)) name = name.Substring(0, mark);
+		int seen = 0;
+		foreach (Transform child in t)
+		{
+			if (child.name != name || !child.gameObject.activeSelf || nth > 0 && ++seen != nth) continue;
+			Transform found = Find(child, parts, i + 1);
+			if (found != null || nth > 0) return found;
+		}
+		return null;
+	}
 
 	static bool Run(string line)
 	{
@@ -148,7 +266,8 @@ public static class Program
 					input = target != null ? target.GetComponent<UIInput>() : null;
 					if (input != null) text = i < args.Length ? args.Substring(i + 1) : "";
 				}
-			if (input != null) { input.text = text; input.Submit(); }
+			// Typing into a field selects it, as a touch on it does (the one selected before is let go), then Enter submits.
+			if (input != null) { if (s_Selected != null) s_Selected.selected = false; s_Selected = input; input.selected = true; input.text = text; input.Submit(); }
 			else Console.WriteLine("type: no active UIInput at the start of " + args);
 			break;
 		default: Console.WriteLine("commands: click <path> | drag <path> <dx> <dy> | type <path> <text> | key <KeyCode> | wait <seconds> | ui | quit"); break;
@@ -157,11 +276,14 @@ public static class Program
 	}
 
 	// Every active object under the UI root: its path, its label text, and whether it is a button or an input (with its text).
-	static void PrintUI()
+	public static void PrintUI()
 	{
 		GameObject root = GameObject.Find("UI Root (2D)");
 		if (root == null) Console.WriteLine("ui: no UI Root (2D)");
 		else PrintUI(root.transform, root.name);
+		// The scene's sticks sit outside the UI root; a drag on one deflects it.
+		foreach (EasyJoystick stick in UnityEngine.Object.FindObjectsOfType<EasyJoystick>())
+			Console.WriteLine("ui: " + stick.name + " [stick" + (stick.enable ? "" : ", off") + "]");
 	}
 
 	static void PrintUI(Transform t, string path)
@@ -171,6 +293,12 @@ public static class Program
 		UIInput input = t.GetComponent<UIInput>();
 		Console.WriteLine("ui: " + path + (label != null ? " \"" + label.text.Replace("\n", "\\n") + "\"" : "")
 			+ (t.GetComponent<UIButton>() != null ? " [button]" : "") + (input != null ? " [input \"" + input.text + "\"]" : ""));
-		foreach (Transform child in t) PrintUI(child, path + "/" + child.name);
+		Dictionary<string, int> seen = new Dictionary<string, int>();
+		foreach (Transform child in t)
+		{
+			if (!child.gameObject.activeInHierarchy) continue;
+			seen[child.name] = seen.TryGetValue(child.name, out int n) ? n + 1 : 1;
+			PrintUI(child, path + "/" + child.name + (seen[child.name] > 1 ? "#" + seen[child.name] : ""));
+		}
 	}
 }

@@ -30,7 +30,7 @@ public partial class GameServer
 	static readonly JsonSerializerOptions Json = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
 	class Card { public int Id, Lv = 1, Serial; public string Created; }
-	class Item { public int Id, Count = 1, Lv = 1, Hero, Serial; public string Created; public Card[] Slots = new Card[3]; }
+	class Item { public int Id, Count = 1, Lv = 1, Hero, Serial, Enchance; public string Created; public Card[] Slots = new Card[3]; }
 	class Pet { public int Id, Lv = 1, Locked, Hero; }
 	class Dungeon { public int Class, Score, Times; }
 	class Quest { public int Id, Count; public bool Finish; }
@@ -40,6 +40,7 @@ public partial class GameServer
 	partial class Role
 	{
 		public int Id, ObjId, WorldID = 1, Hero = 1, AP = NewRoleAP, Money = NewRoleMoney, PVPWins, PVPPetPos = -1, Channel = 1;
+		public int VIPLevel;   // only a GM command gives it
 		public string Name, Talk = string.Empty; public Account Acc; public Run Run;
 		public int[] HeroLv = { 1, 1 };
 		public int[][] PetTeams = { new int[0], new int[0], new int[0], new int[0], new int[0], new int[0] };  // pet PVP: 0-2 attack, 3-5 defend
@@ -294,6 +295,7 @@ public partial class GameServer
 			role.ObjId = m_NextId++;
 			role.Run = null;
 			Send(c, ENUM_JSONPG_StoC_PlayerRoleGameObjID, new { PlayerRoleGameObjID = role.ObjId });
+			SendGMCommands(c, role);
 			SyncRole(c, role, Own);
 			Send(c, ENUM_JSONPG_StoC_LoginChatServer, new { ChatServerIP = GameHost, Port = GamePort, AuthCode = AuthCode(role) });
 		});
@@ -314,10 +316,8 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoS_ClientSetSelectedHeroID, (c, role, r) => { role.Hero = I(r, "HeroID"); Value(c, ENUM_RoleSyncType.NowSelectedHeroID, role.Hero); });
 		On(ENUM_JSONPG_CtoS_QueryRoleInfo, (c, role, r) => { Role other = Roles().FirstOrDefault(x => x.ObjId == I(r, "GameObjID")); if (other != null) SyncRole(c, other, RoleQuery); });
 		On(ENUM_JSONPG_CtoS_GetRoleFullData, (c, role, r) => { Role other = RoleOf(I(r, "RoleDBID")); if (other != null) SyncRole(c, other, RoleQuery); });
-		// No account holds GM rights here (the server never sends the GM command list), but /giveitem, /setherovalue and
-		// /setdungeondata, the commands of the client's test menu that create items, levels and dungeons, are carried out,
-		// and /givepet and /givestone, a GM's gift of a pet (ENUM_PetLogType.GmGive) or of a stone; /setquest <QuestID> <count> sets a quest's count;
-		// /additemmallmoney <n> gives gems.
+		// The GM commands (GM.cs) are carried out for every account, as the client's test menu sends them; the GM accounts of the
+		// server's setting get the command list at sign-in, which gives them the GM tool.
 		// The role's refresh-event counters (challenges used and the like) are kept at none, and it holds no bank.
 		Quiet(ENUM_JSONPG_CtoS_GetGameRefreshEvent, ENUM_JSONPG_CtoS_ItemBankApart);
 		On(ENUM_JSONPG_CtoS_GMCommand, (c, role, r) => GMCommand(c, role, S(r, "CMCommand")));
@@ -418,29 +418,10 @@ public partial class GameServer
 			SyncItem(c, role, to);
 		});
 		On(ENUM_JSONPG_CtoS_DeleteItemBody, (c, role, r) => { role.Items.Remove(I(r, "ItemBodyPos")); SyncItem(c, role, I(r, "ItemBodyPos")); });
-		On(ENUM_JSONPG_CtoS_Store_SellBackpackItem, (c, role, r) => { foreach (int pos in A(r, "ItemBodyPos")) { role.Items.Remove(pos); SyncItem(c, role, pos); } });
-		On(ENUM_JSONPG_CtoS_EquipItem, (c, role, r) =>
-		{
-			Item it;
-			if (!role.Items.TryGetValue(I(r, "ItemPos"), out it)) return;
-			it.Hero = it.Hero == I(r, "HeroID") ? 0 : I(r, "HeroID");
-			SyncItem(c, role, I(r, "ItemPos"));
-		});
-		On(ENUM_JSONPG_CtoS_ItemEnchance, (c, role, r) =>
-		{
-			Item it;
-			bool ok = role.Items.TryGetValue(I(r, "ItemPos"), out it);
-			if (ok) { it.Lv++; SyncItem(c, role, I(r, "ItemPos")); }
-			Send(c, ENUM_JSONPG_StoC_ItemEnchanceResult, new { Result = ok ? Ok : 0 });
-		});
-		On(ENUM_JSONPG_CtoS_UseItemByDBFID, (c, role, r) =>
-		{
-			KeyValuePair<int, Item> e = role.Items.FirstOrDefault(x => x.Value.Id == I(r, "ItemDBFID"));
-			if (e.Value == null) return;
-			if (--e.Value.Count <= 0) role.Items.Remove(e.Key);
-			SyncItem(c, role, e.Key);
-			Send(c, ENUM_JSONPG_StoC_UseItemResult, new { GameObjID = role.ObjId, ItemDBFID = I(r, "ItemDBFID") });
-		});
+		On(ENUM_JSONPG_CtoS_Store_SellBackpackItem, (c, role, r) => Sell(c, role, A(r, "ItemBodyPos")));
+		On(ENUM_JSONPG_CtoS_EquipItem, (c, role, r) => Equip(c, role, I(r, "ItemPos"), I(r, "HeroID"), I(r, "ChangeWeaponCard") == 1));
+		On(ENUM_JSONPG_CtoS_ItemEnchance, (c, role, r) => Send(c, ENUM_JSONPG_StoC_ItemEnchanceResult, new { Result = Enchance(c, role, I(r, "ItemPos")) }));
+		On(ENUM_JSONPG_CtoS_UseItemByDBFID, (c, role, r) => UseItem(c, role, I(r, "ItemDBFID")));
 		// Drops and healing balls come from the server; this one deploys none, so there is nothing to pick up.
 		On(ENUM_JSONPG_CtoS_PickUpItem, (c, role, r) => Send(c, ENUM_JSONPG_StoC_PickUpItemResult, new { PickUpResult = 0 }));
 		Quiet(ENUM_JSONPG_CtoS_StoryMode_GetHealing);
@@ -483,11 +464,11 @@ public partial class GameServer
 			SyncCard(c, role, I(r, "TargetCardPos"), false);
 		});
 
-		// ---- lotto: the drawn ids are rows of the stone or pet table picked at random ----
+		// ---- lotto: the drawn ids are picked from the lotto's pool (LottoPool, Store.cs) ----
 		On(ENUM_JSONPG_CtoS_WeaponCardLotto, (c, role, r) =>
 		{
 			List<int> ids = new List<int>();
-			int[] stones = LottoPaid(c, role, r, false) ? Rows("WeaponCard").Select(n => I(n, "GUID")).ToArray() : new int[0];
+			int[] stones = LottoPaid(c, role, r, false) ? LottoPool(r, false) : new int[0];
 			for (int i = 0; stones.Length > 0 && i < Math.Max(1, I(r, "LottoCount")) && role.Cards.Count < MaxBag; i++)
 			{
 				int pos = FreePos(role.Cards);
@@ -500,7 +481,7 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoS_PetLotto, (c, role, r) =>
 		{
 			List<int> ids = new List<int>();
-			int[] pets = LottoPaid(c, role, r, true) ? Rows("Pet").Select(n => I(n, "GUID")).ToArray() : new int[0];
+			int[] pets = LottoPaid(c, role, r, true) ? LottoPool(r, true) : new int[0];
 			for (int i = 0; pets.Length > 0 && i < Math.Max(1, I(r, "LottoCount")) && role.Pets.Count < MaxBag; i++)
 			{
 				int pos = FreePos(role.Pets);
@@ -541,27 +522,27 @@ public partial class GameServer
 			ENUM_JSONPG_CtoS_PetTrainingResetAllPet, ENUM_JSONPG_CtoS_PetTrainingUnlockPetSlot, ENUM_JSONPG_CtoS_PetTrainingSetPet })
 			On(t, (c, role, r) => Send(c, ENUM_JSONPG_StoC_RoleSyncPetTraining, new { Pos = I(r, "PetTrainingPos"), Type = -1, State = 0, PetPos = A(r, "PetPos"), FinishTime = 0, GiftBoxID = 0, RefreshCount = 0 }));
 
-		// ---- store and payment: nothing is ever paid in and the item-mall balance stays 0, so only goods (Store.txt,
-		// emStoreItemType NormalItem) priced in game money (emMoneyType NormalMoney) can be bought, all or none ----
+		// ---- store and payment: goods (Store.txt, emStoreItemType NormalItem) are bought, all or none, with game money
+		// (emMoneyType NormalMoney, MoneyCost) or gems (ItemMallMoney, ItemMallCost); nothing is ever paid in (Store.cs) ----
 		On(ENUM_JSONPG_CtoS_Store_GetStoreItemList, (c, role, r) => Send(c, ENUM_JSONPG_StoC_Store_AllStoreItemList, new { StoreItemIDs = new int[0], StoreItemBuyCount = new int[0] }));
 		On(ENUM_JSONPG_CtoS_Store_BuyItem, (c, role, r) =>
 		{
 			int[] ids = A(r, "StoreItemDBFID");
 			JsonNode[] goods = ids.Select(id => Row("Store", id)).ToArray();
-			bool ok = ids.Length > 0 && I(r, "emMoneyType") == 0 && goods.All(g => g != null && I(g, "emStoreItemType") == 1 && I(g, "MoneyCost") > 0)
-				&& goods.Sum(g => I(g, "MoneyCost")) <= role.Money && role.Items.Count + goods.Length <= MaxBag;
+			int money = I(r, "emMoneyType");
+			string price = money == 1 ? "ItemMallCost" : "MoneyCost";
+			bool ok = ids.Length > 0 && (money == 0 || money == 1) && goods.All(g => g != null && I(g, "emStoreItemType") == 1 && I(g, price) > 0)
+				&& role.Items.Count + goods.Length <= MaxBag && Pay(c, role, money, goods.Sum(g => I(g, price)));
 			if (ok)
 			{
-				role.Money -= goods.Sum(g => I(g, "MoneyCost"));
-				Value(c, ENUM_RoleSyncType.BodyMoney, role.Money);
 				foreach (JsonNode g in goods) GiveItem(c, role, I(g, "ItemID"), I(g, "BuyCount"));
 			}
 			foreach (int id in ids) Send(c, ENUM_JSONPG_StoC_Store_BuyItemDone, new { StoreItemDBFID = id, Success = ok ? Ok : 0 });
 		});
 		On(ENUM_JSONPG_CtoS_Store_RedeemDataRequest, (c, role, r) => Send(c, ENUM_JSONPG_StoC_Store_RedeemDataUpdateFlag));
 		On(ENUM_JSONPG_CtoS_Store_RedeemItem, (c, role, r) => Send(c, ENUM_JSONPG_StoC_Store_RedeemDataUpdateFlag));
-		On(ENUM_JSONPG_CtoS_CheckPurchase, (c, role, r) => Value(c, ENUM_RoleSyncType.ItemMallMoney, 0));
-		On(ENUM_JSONPG_CtoS_UseItemMallMoney, (c, role, r) => { PVPRefresh(c, role, I(r, "emType")); Value(c, ENUM_RoleSyncType.ItemMallMoney, role.ItemMallMoney); });
+		On(ENUM_JSONPG_CtoS_CheckPurchase, (c, role, r) => Value(c, ENUM_RoleSyncType.ItemMallMoney, role.Gems));
+		On(ENUM_JSONPG_CtoS_UseItemMallMoney, (c, role, r) => UseItemMallMoney(c, role, r));
 
 		// ---- quests and rewards: a claim is granted once (-1 marks a refused one); gift boxes are game data, so 0 ----
 		On(ENUM_JSONPG_CtoS_GetQuestReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetQuestRewardFinish, new { QuestID = I(r, "QuestID"), GiftCount = Claim(role, "quest", I(r, "QuestID")) ? 1 : 0 }));
@@ -581,11 +562,8 @@ public partial class GameServer
 		// The month card and the daily top-up treasure pay out what was bought, and nothing was.
 		On(ENUM_JSONPG_CtoS_GetItemMallCardReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetItemMallCardRewardResult, new { emType = I(r, "emType"), GetIncome = 0 }));
 		Quiet(ENUM_JSONPG_CtoS_GetDailyTargetTreasure);
-		// The reward list holds nothing this server has put there.
-		On(ENUM_JSONPG_CtoS_ReceiveReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_ReceiveReward_Result, new { RewardPos = I(r, "RewardPos"), GiftBoxID = -1 }));
 		On(ENUM_JSONPG_CtoS_CheckAccountReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_AccountReward, new { RewardCount = 0 }));
 		On(ENUM_JSONPG_CtoS_ReceiveAccountReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_ReceiveAccountReward_Result, new { RewardID = I(r, "RewardID"), Result = 4 }));  // RewardNotExist
-		On(ENUM_JSONPG_CtoS_ReceiveSerialReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_ReceiveSerialReward_Result, new { SerialNo = S(r, "SerialNo"), GiftBoxID = 0, Result = 5 }));  // SerialNotExist
 
 		// ---- chat ----
 		On(ENUM_JSONPG_CtoChS_GetChannelState, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_ChannelState, new { ChannelNo = role.Channel, emState = 0 }));  // Green
@@ -627,8 +605,9 @@ public partial class GameServer
 		Quiet(ENUM_JSONPG_CtoChS_AddFBFriendData);
 		On(ENUM_JSONPG_CtoChS_GetHelpRoleList, (c, role, r) =>
 		{
+			// Players who are not yet friends, with a pet to lend (the client lists its friends' pets itself and offers to befriend a helper).
 			int pos = 0;
-			foreach (string name in role.Friends) { Role f = RoleOfAccount(name); if (f != null) PVPData(c, f, 4, pos++); }
+			foreach (Role f in Roles().Where(x => x != role && !role.Friends.Contains(x.Acc.Name) && HasPVPPet(x)).Take(3)) PVPData(c, f, 4, pos++);
 		});
 		On(ENUM_JSONPG_CtoChS_QueryFriendExist, (c, role, r) =>
 		{
@@ -641,7 +620,7 @@ public partial class GameServer
 			string name = S(r, "AccountName");
 			Role t = RoleOfAccount(name);
 			int result = t == null ? 3 : t == role ? 9 : role.Friends.Contains(name) ? 8 : t.Applies.Contains(role.Acc.Name) ? 7 : Ok;  // TargetNotExist, TargetIsSelf, HavsBeenFriend, AlreadyInApplyList
-			if (result == Ok) t.Applies.Add(role.Acc.Name);
+			if (result == Ok) { t.Applies.Add(role.Acc.Name); ToChat(t, x => FriendList(x, 4, new[] { role.Acc.Name })); }  // the target sees it at once
 			Send(c, ENUM_JSONPG_ChStoC_ApplyToBeAFriendResult, new { AccountName = name, Result = result });
 		});
 		On(ENUM_JSONPG_CtoChS_AggreeBeAFriend, (c, role, r) =>
@@ -651,13 +630,14 @@ public partial class GameServer
 			int result = t == null ? 3 : role.Friends.Contains(name) ? 6 : !role.Applies.Contains(name) ? 7 : Ok;  // TargetNotExist, HavsBeenFriend, NotInApplyList
 			if (result == Ok) { role.Applies.Remove(name); role.Friends.Add(name); t.Friends.Add(role.Acc.Name); }
 			Send(c, ENUM_JSONPG_ChStoC_AggreeBeAFriendResult, new { AccountName = name, Result = result });
+			if (result == Ok) { FriendList(c, 1, new[] { name }); ToChat(t, x => FriendList(x, 1, new[] { role.Acc.Name })); }  // both game friend lists gain the other
 		});
 		On(ENUM_JSONPG_CtoChS_DelApplyToBeAFriend, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_DelApplyToBeAFriendResult, new { AccountName = S(r, "AccountName"), Result = role.Applies.Remove(S(r, "AccountName")) ? Ok : 0 }));
 		On(ENUM_JSONPG_CtoChS_DelGameFriend, (c, role, r) =>
 		{
 			string name = S(r, "AccountName");
 			Role t = RoleOfAccount(name);
-			if (t != null) t.Friends.Remove(role.Acc.Name);
+			if (t != null && t.Friends.Remove(role.Acc.Name)) ToChat(t, x => Send(x, ENUM_JSONPG_ChStoC_DelGameFriendResult, new { AccountName = role.Acc.Name, Result = Ok }));
 			Send(c, ENUM_JSONPG_ChStoC_DelGameFriendResult, new { AccountName = name, Result = role.Friends.Remove(name) ? Ok : 0 });
 		});
 		// A gift from a friend is one AP.
@@ -678,16 +658,19 @@ public partial class GameServer
 		});
 		On(ENUM_JSONPG_CtoChS_GetHaveSendGiftList, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_SendHaveSendGiftList, new { AccountName = role.GiftsSent.ToArray() }));
 		On(ENUM_JSONPG_CtoChS_GetMyGiftList, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_SendMyGiftList, new { AccountName = role.GiftsIn.ToArray() }));
-		On(ENUM_JSONPG_CtoChS_RequestFriendPet, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_RequestFriendPetResult, new { result = role.Friends.Contains(S(r, "AccountName")) ? Ok : 0, AccountName = S(r, "AccountName") }));
-		On(ENUM_JSONPG_CtoChS_RequestAssertFriendPetList, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_AssertedFriendPetList, new { AccountName = new string[0] }));
-		Quiet(ENUM_JSONPG_CtoChS_SetUseFriendPet);
+		On(ENUM_JSONPG_CtoChS_RequestFriendPet, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_RequestFriendPetResult, new { result = role.Friends.Contains(S(r, "AccountName")) && HasPVPPet(RoleOfAccount(S(r, "AccountName"))) ? Ok : 0, AccountName = S(r, "AccountName") }));
+		On(ENUM_JSONPG_CtoChS_RequestAssertFriendPetList, (c, role, r) => Send(c, ENUM_JSONPG_ChStoC_AssertedFriendPetList, new { AccountName = PetsUsed(role).ToArray() }));
+		On(ENUM_JSONPG_CtoChS_SetUseFriendPet, (c, role, r) => { if (I(r, "HelperFriend") == 0 && role.Friends.Contains(S(r, "AccountName"))) PetsUsed(role).Add(S(r, "AccountName")); });
 		On(ENUM_JSONPG_CtoChS_SetFriendTalk, (c, role, r) => role.Talk = S(r, "strTalk"));
+		RegisterDungeon();
+		RegisterItems();
+		RegisterStore();
 	}
 
 	// A lotto draw's payment. A free single draw (bFree) is taken when the lotto's free time has come (ENUM_ColdDownType by lotto
 	// and money) and sets the next one (VIPSetting.txt Lotto_FreeTime at the role's VIP level 0); else the draw costs the client's
 	// Lotto_Cost row (VIPSetting.txt: 1-2 stone by fame, 3-4 stone by gems, 5-6 pet by fame, 7-8 pet by gems, one draw then ten)
-	// in fame or gems, and a role here has neither (SyncRole sends 0), so a draw that costs anything is refused.
+	// in fame or gems, taken when the role has that much and refused else.
 	bool LottoPaid(Conn c, Role role, JsonNode r, bool pet)
 	{
 		bool fame = I(r, "emMoneyType") == 4, one = I(r, "LottoCount") == 1;  // ENUM_MoneyType.Fame
@@ -698,7 +681,7 @@ public partial class GameServer
 			SyncColdDown(c, role, type);
 			return true;
 		}
-		return I(Row("VIPSetting", 302) ?? new JsonObject(), "VIP" + ((pet ? 4 : 0) + (fame ? 0 : 2) + (one ? 1 : 2))) <= 0;
+		return Pay(c, role, fame ? 4 : 1, I(Row("VIPSetting", 302) ?? new JsonObject(), "VIP" + ((pet ? 4 : 0) + (fame ? 0 : 2) + (one ? 1 : 2))));
 	}
 
 	void SyncColdDown(Conn c, Role role, int type)
@@ -730,11 +713,6 @@ public partial class GameServer
 			Send(c, ENUM_JSONPG_StoC_AddNewPet, new { PetID = n, emType = 1, FromID = 0 });  // ENUM_PetLogType.GmGive
 			SyncPet(c, role, pos, Own);
 		}
-		else if (a.Length == 2 && a[0] == "additemmallmoney" && int.TryParse(a[1], out n))
-		{
-			role.ItemMallMoney += n;
-			Value(c, ENUM_RoleSyncType.ItemMallMoney, role.ItemMallMoney);
-		}
 		else if (a.Length == 2 && a[0] == "givestone" && int.TryParse(a[1], out n) && role.Cards.Count < MaxBag)
 		{
 			int pos = FreePos(role.Cards);
@@ -753,7 +731,7 @@ public partial class GameServer
 			if (!role.Dungeons.ContainsKey(n)) role.Dungeons[n] = new Dungeon();
 			SyncDungeon(c, role, n);
 		}
-		else Send(c, ENUM_JSONPG_StoC_SystemMsg, new { SystemMsg = "GM command not available: " + cmd });
+		else if (!StoreGMCommand(c, role, a) && !MoreGMCommand(c, role, a)) GMRefuse(c, role, cmd);
 	}
 
 	void Value(Conn c, ENUM_RoleSyncType type, int value) { Send(c, ENUM_JSONPG_StoC_RoleSync_Value, new { emType = (int)type, IntValue = value, FloatValue = 0 }); }
@@ -763,7 +741,7 @@ public partial class GameServer
 	{
 		if (roleType == Own)
 			Send(c, ENUM_JSONPG_StoC_RoleSync_BaseRoleData, new { RoleName = role.Name, NowSelectedHeroID = role.Hero, role.AP, SP = 0, MaxItemBody = MaxBag, MaxWeaponCard = MaxBag, MaxPet = MaxBag,
-				BodyMoney = role.Money, ItemMallMoneyGift = 0, role.ItemMallMoney, ItemMallMoneySum = 0, VIPLevel = 0, GMVIPLevel = 0, PVPScore = role.PVPWins, Fame = 0, role.PVPPetPos });
+				BodyMoney = role.Money, ItemMallMoneyGift = 0, ItemMallMoney = role.Gems, ItemMallMoneySum = 0, role.VIPLevel, GMVIPLevel = 0, PVPScore = role.PVPWins, role.Fame, role.PVPPetPos });
 		SyncHeroes(c, role, roleType);
 		foreach (int pos in role.Items.Keys) SyncItem(c, role, pos, roleType == Own ? 1 : 3);  // ENUM_ItemBagType.Body, OtherRoleEquip
 		foreach (int pos in role.Pets.Keys) SyncPet(c, role, pos, roleType);
@@ -775,6 +753,7 @@ public partial class GameServer
 			foreach (int pos in role.Quests.Keys) SyncQuest(c, role, pos);
 			for (int t = 0; t < role.FreeLotto.Length; t++) SyncColdDown(c, role, t);
 			SyncPVPCounts(c, role, -1);
+			SyncStore(c, role);
 			int size = role.Settings.Count == 0 ? 0 : role.Settings.Keys.Max() + 1;
 			Send(c, ENUM_JSONPG_StoC_RoleSync_ClientSetting, new { ClientSetting = Enumerable.Range(0, size).Select(i => role.Settings.GetValueOrDefault(i)).ToArray() });
 		}
@@ -811,7 +790,7 @@ public partial class GameServer
 		{
 			GameObjID = role.ObjId, HeroID = it == null ? 0 : it.Hero, ItemPos = pos, emType = bagType, iCreateTime = it == null ? Now() : it.Created, iCoolDown = 0,
 			iCount = it == null ? 0 : it.Count, iDurable = 0, iLv = it == null ? 0 : it.Lv, iEquipHeroID = it == null ? 0 : it.Hero, iItemDBFID = it == null ? 0 : it.Id,
-			iSerial = it == null ? 0 : it.Serial, iStone = new int[0], szName = string.Empty, NewItem = isNew ? 1 : 0
+			iSerial = it == null ? 0 : it.Serial, iStone = it == null ? new int[0] : new[] { 0, 0, 0, 0, it.Enchance }, szName = string.Empty, NewItem = isNew ? 1 : 0
 		}, Json).AsObject();
 		for (int i = 0; it != null && i < it.Slots.Length; i++)
 		{
@@ -888,7 +867,7 @@ public partial class GameServer
 		SyncItem(c, role, pos, 1, true);
 	}
 
-	// The gift box's money (ENUM_GiftType.Money1) and items reach the role; false if there is no such box or no room for its items.
+	// The gift box's items, and its other gifts (Gift, Store.cs), reach the role; false if there is no such box or no room for its items.
 	bool GiveGiftBox(Conn c, Role role, int id)
 	{
 		JsonNode box = Row("GiftBox", id);
@@ -897,8 +876,8 @@ public partial class GameServer
 		if (role.Items.Count + gifts.Count(g => g.Type == 1) > MaxBag) return false;
 		foreach (var g in gifts)
 		{
-			if (g.Type == 3) { role.Money += g.Count; Value(c, ENUM_RoleSyncType.BodyMoney, role.Money); }
-			else if (g.Type == 1)
+			if (g.Type != 1) Gift(c, role, g.Type, g.Id, g.Count);
+			else
 			{
 				int pos = FreePos(role.Items);
 				role.Items[pos] = new Item { Id = g.Id, Count = g.Count, Serial = m_NextId++, Created = Now() };
@@ -962,16 +941,17 @@ public partial class GameServer
 		}
 		else
 		{
-			// A story dungeon's mobs: the Mob_0..Mob_4 of its deploy rows (Dungeon.txt MobDeployID1..5, DungeonDeploy.txt), a stage a row.
+			// A story dungeon's mobs: the Mob_0..Mob_4 and Boss_0 of its deploy rows (Dungeon.txt MobDeployID1..5, DungeonDeploy.txt), a stage (wave) a row.
 			JsonNode d = Row("Dungeon", dungeon) ?? new JsonObject();
 			for (int i = 1; i <= 5 && I(d, "MobDeployID" + i) > 0; i++)
 			{
 				JsonNode deploy = Row("DungeonDeploy", I(d, "MobDeployID" + i));
-				for (int m = 0; deploy != null && m < 5; m++)
-					if (I(deploy, "Mob_" + m) > 0)
+				foreach (string slot in new[] { "Mob_0", "Mob_1", "Mob_2", "Mob_3", "Mob_4", "Boss_0" })
+					if (deploy != null && I(deploy, slot) > 0)
 					{
 						run.Mobs.Add(m_NextId);
-						Send(c, ENUM_JSONPG_StoC_DungeonMobData, new { StageID = i - 1, DeployDBFID = I(deploy, "GUID"), GameObjID = m_NextId++, MobDBFID = I(deploy, "Mob_" + m), bBoss = 0 });
+						m_MobOf[m_NextId] = I(deploy, slot);
+						Send(c, ENUM_JSONPG_StoC_DungeonMobData, new { StageID = i - 1, DeployDBFID = I(deploy, "GUID"), GameObjID = m_NextId++, MobDBFID = I(deploy, slot), bBoss = slot == "Boss_0" ? 1 : 0 });
 					}
 			}
 		}

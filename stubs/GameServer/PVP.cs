@@ -13,7 +13,7 @@ public partial class GameServer
 
 	partial class Role
 	{
-		public int PetPVPWins, ItemMallMoney;   // pet fights won; gems
+		public int PetPVPWins;   // pet fights won
 		public int[] PVPRefreshed = new int[2]; public Role[] Picked = new Role[2];   // role and pet PVP: paid refreshes on PVPDay; the target last picked
 	}
 	partial class Run { public bool Ranked; }   // a challenge (not practice): its win counts on the ladder
@@ -42,18 +42,15 @@ public partial class GameServer
 	}
 
 	// A paid refresh (ENUM_UseMoney RefreshPVPChallengeCount 1, RefreshPetPVPChallengeCount 9): while the day's refreshes last
-	// (VIPSetting PVPRefreshCount 11, PetPVPRefreshCount 14, at VIP level 0) and the role has the gems for it (PVPRefresh_CostCount 112,
-	// PetPVPRefresh_CostCount 113: VIP<n> the n-th refresh of the day, the last one set for any after), the day's challenges come back
-	// and another target is picked.
+	// (VIPSetting PVPRefreshCount 11, PetPVPRefreshCount 14, at the role's VIP level) and the role has the gems for it (PVPRefresh_CostCount
+	// 112, PetPVPRefresh_CostCount 113: VIP<n> the n-th refresh of the day, the last one set for any after), the day's challenges come
+	// back and another target is picked.
 	void PVPRefresh(Conn c, Role role, int useType)
 	{
 		int type = useType == 1 ? 0 : useType == 9 ? 1 : -1;
 		if (type < 0) return;
 		SyncPVPCounts(c, role, -1);
-		JsonNode costs = Row("VIPSetting", type == 0 ? 112 : 113) ?? new JsonObject();
-		int top = Enumerable.Range(0, 16).LastOrDefault(i => I(costs, "VIP" + i) > 0), cost = I(costs, "VIP" + Math.Min(role.PVPRefreshed[type] + 1, top));
-		if (role.PVPRefreshed[type] >= I(Row("VIPSetting", type == 0 ? 11 : 14) ?? new JsonObject(), "VIP0") || role.ItemMallMoney < cost) return;
-		role.ItemMallMoney -= cost;
+		if (role.PVPRefreshed[type] >= VIPValue(type == 0 ? 11 : 14, role.VIPLevel) || !Pay(c, role, 1, VIPValue(type == 0 ? 112 : 113, role.PVPRefreshed[type] + 1))) return;
 		role.PVPRefreshed[type]++;
 		role.PVPUsed[type] = 0;
 		SyncPVPCounts(c, role, -1);
