@@ -371,8 +371,8 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoChS_GetPVPRank, (c, role, r) => PVPRankPage(c, role, I(r, "emPVPType"), I(r, "PageNo")));
 		On(ENUM_JSONPG_CtoChS_PickupPVPTarget, (c, role, r) =>
 		{
-			Role[] others = Roles().Where(x => x != role).ToArray();
-			if (others.Length > 0) PVPData(c, others[m_Rand.Next(others.Length)], I(r, "emPVPType") == 1 ? 7 : 0, 0);
+			Role t = PickTarget(role, I(r, "emPVPType"));
+			if (t != null) PVPData(c, t, I(r, "emPVPType") == 1 ? 7 : 0, 0);
 		});
 		On(ENUM_JSONPG_CtoChS_StartPVP, (c, role, r) =>
 		{
@@ -759,14 +759,14 @@ public partial class GameServer
 	}
 
 	// The day's PVP counts the client subtracts from its daily maximum (ENUM_GameRefreshEvent PVPChallengeCount 0, PVPRefreshCount 1,
-	// PetPVPChallengeCount 16, PetPVPRefreshCount 17): the challenges used today, counting one more of pvpType (0 role, 1 pet) when one starts;
-	// no paid refresh is ever bought.
+	// PetPVPChallengeCount 16, PetPVPRefreshCount 17): the challenges used today, counting one more of pvpType (0 role, 1 pet) when one starts,
+	// and the paid refreshes (PVPRefresh).
 	void SyncPVPCounts(Conn c, Role role, int pvpType)
 	{
-		if (role.PVPDay != DateTime.Today) { role.PVPDay = DateTime.Today; role.PVPUsed = new int[2]; }
+		if (role.PVPDay != DateTime.Today) { role.PVPDay = DateTime.Today; role.PVPUsed = new int[2]; role.PVPRefreshed = new int[2]; }
 		if (pvpType == 0 || pvpType == 1) role.PVPUsed[pvpType]++;
 		foreach (int ev in new[] { 0, 1, 16, 17 })
-			Send(c, ENUM_JSONPG_StoC_RoleSyncGameRefreshEvent, new { Pos = ev, emType = ev, ParamID = 0, ParamCount = ev == 0 ? role.PVPUsed[0] : ev == 16 ? role.PVPUsed[1] : 0 });
+			Send(c, ENUM_JSONPG_StoC_RoleSyncGameRefreshEvent, new { Pos = ev, emType = ev, ParamID = 0, ParamCount = ev == 0 ? role.PVPUsed[0] : ev == 1 ? role.PVPRefreshed[0] : ev == 16 ? role.PVPUsed[1] : role.PVPRefreshed[1] });
 	}
 
 	List<int> SyncHeroes(Conn c, Role role, int roleType)

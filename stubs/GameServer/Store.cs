@@ -253,12 +253,12 @@ public partial class GameServer
 
 	// Gems spent on the day's AP or gold (ENUM_UseMoney BuyAP 7, BuyMoney 8): while the day's uses are under the VIP count
 	// (VIPSetting BuyAPCount 2, BuyNormalMoneyCount 1), the next use's cost (BuyAP_CostCount 102, BuyNormalMoney_CostCount 101,
-	// indexed by uses + 1) buys the goods row's BuyCount; the reply is the goods row's purchase result. Other uses and the
-	// query answer the balance.
+	// indexed by uses + 1) buys the goods row's BuyCount; the reply is the goods row's purchase result. A PVP refresh is
+	// PVPRefresh's; other uses and the query answer the balance.
 	void UseItemMallMoney(Conn c, Role role, JsonNode r)
 	{
 		int type = I(r, "emType");
-		if (type != 7 && type != 8) { Value(c, ENUM_RoleSyncType.ItemMallMoney, role.Gems); return; }
+		if (type != 7 && type != 8) { PVPRefresh(c, role, type); Value(c, ENUM_RoleSyncType.ItemMallMoney, role.Gems); return; }
 		bool ap = type == 7;
 		int ev = ap ? BuyAPEvent : BuyNormalMoneyEvent, goods = ap ? BuyAPGoods : BuyMoneyGoods;
 		int used = Used(role)[ev];
