@@ -115,13 +115,14 @@ public class GameSession : IDisposable
 		return output.ToString();
 	}
 
-	// The map (opened at least once: the bar's buttons open with it), with its function bar shown and the notices of
-	// newly opened functions closed, as a person would.
+	// The map (opened at least once: the bar's buttons open with it), with its function bar shown, the notices of newly
+	// opened functions closed and the commercials passed, as a person would.
 	public static void ToMap(string button = "FunBtn_01")
 	{
-		for (int i = 0; i < 40 && (i == 0 || !(Shown(Bar + button + "/" + button) && !Shown(Notify))); i++)
+		const string Next = Root + "CommercialGUI(Clone)/Title(Clone)(Clone)/NextBtn";
+		for (int i = 0; i < 40 && (i == 0 || !(Shown(Bar + button + "/" + button) && !Shown(Notify) && !Shown(Next))); i++)
 		{
-			Click(Shown(Notify) ? Notify + "/OkBtn" : Bar + "FunBtn_01/FunBtn_01");
+			Click(Shown(Notify) ? Notify + "/OkBtn" : Shown(Next) ? Next : Bar + "FunBtn_01/FunBtn_01");
 			RunFor(0.5f);
 		}
 	}
