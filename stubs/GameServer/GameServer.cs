@@ -29,7 +29,7 @@ public partial class GameServer
 	static readonly byte[] End = { 0x0A, 0x00 };
 	static readonly JsonSerializerOptions Json = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
-	class Card { public int Id, Lv = 1, Serial; public string Created; }
+	class Card { public int Id, Lv = 1, Exp, Serial; public string Created; }
 	class Item { public int Id, Count = 1, Lv = 1, Hero, Serial, Enchance; public string Created; public Card[] Slots = new Card[3]; }
 	class Pet { public int Id, Lv = 1, Locked, Hero; }
 	class Dungeon { public int Class, Score, Times; }
@@ -437,7 +437,7 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoS_PickUpItem, (c, role, r) => Send(c, ENUM_JSONPG_StoC_PickUpItemResult, new { PickUpResult = 0 }));
 		Quiet(ENUM_JSONPG_CtoS_StoryMode_GetHealing);
 		// Stones (weapon cards). OpType 0 sets a stone from the stone bag into the weapon's slot, 1 merges the stones into
-		// the slot's stone, 2 takes the slot's stone back to the bag.
+		// the slot's stone (Merge), 2 takes the slot's stone back to the bag.
 		On(ENUM_JSONPG_CtoS_EquipCardToWeapon, (c, role, r) =>
 		{
 			Item it;
@@ -459,7 +459,7 @@ public partial class GameServer
 					Card card;
 					if (!role.Cards.TryGetValue(pos, out card)) continue;
 					role.Cards.Remove(pos);
-					if (op == 1 && it.Slots[slot] != null) it.Slots[slot].Lv++;
+					if (op == 1 && it.Slots[slot] != null) Merge(it.Slots[slot], card);
 					else it.Slots[slot] = card;
 					SyncCard(c, role, pos, false);
 				}
@@ -471,7 +471,10 @@ public partial class GameServer
 			Card target;
 			if (!role.Cards.TryGetValue(I(r, "TargetCardPos"), out target)) return;
 			foreach (int pos in A(r, "FromCardPos"))
-				if (pos != I(r, "TargetCardPos") && role.Cards.Remove(pos)) { target.Lv++; SyncCard(c, role, pos, false); }
+			{
+				Card from;
+				if (pos != I(r, "TargetCardPos") && role.Cards.TryGetValue(pos, out from) && role.Cards.Remove(pos)) { Merge(target, from); SyncCard(c, role, pos, false); }
+			}
 			SyncCard(c, role, I(r, "TargetCardPos"), false);
 		});
 
@@ -820,7 +823,7 @@ public partial class GameServer
 		Card k;
 		if (role.Cards.TryGetValue(pos, out k)) BookFlag(c, role, false, k.Id);
 		Send(c, ENUM_JSONPG_StoC_RoleSync_CardData, new { emBagType = 1, HeroID = 0, CardPos = pos, emCardType = 1, iCardDBFID = k == null ? 0 : k.Id, iCreateTime = k == null ? Now() : k.Created,
-			iExp = 0, iLv = k == null ? 0 : k.Lv, iSerial = k == null ? 0 : k.Serial, iRoleAttrPlusID1 = 0, iRoleAttrPlusID2 = 0, NewCard = isNew ? 1 : 0 });  // ENUM_CardType.WeaponCard
+			iExp = k == null ? 0 : k.Exp, iLv = k == null ? 0 : k.Lv, iSerial = k == null ? 0 : k.Serial, iRoleAttrPlusID1 = 0, iRoleAttrPlusID2 = 0, NewCard = isNew ? 1 : 0 });  // ENUM_CardType.WeaponCard
 	}
 
 	void SyncPet(Conn c, Role role, int pos, int roleType)

@@ -18,6 +18,24 @@ public partial class GameServer
 	{
 	}
 
+	/// <summary>
+	/// A stone merged into another gives it its exp, and of the same element (emCardAttr) also the exp a new stone of its
+	/// quality is worth (WeaponCardLv.txt row 0); the target's level is the highest whose row's exp for its quality it has
+	/// reached (the rows hold each level's total, by quality column).
+	/// </summary>
+	void Merge(Card target, Card from)
+	{
+		JsonNode to = Row("WeaponCard", target.Id) ?? new JsonObject(), src = Row("WeaponCard", from.Id) ?? new JsonObject();
+		target.Exp += from.Exp + (I(to, "emCardAttr") == I(src, "emCardAttr") ? StoneLvExp(0, I(src, "emQuality")) : 0);
+		for (int lv = target.Lv + 1; Row("WeaponCardLv", lv) != null && StoneLvExp(lv, I(to, "emQuality")) <= target.Exp; lv++) target.Lv = lv;
+	}
+
+	int StoneLvExp(int lv, int quality)
+	{
+		string[] columns = { "White", "Green", "Blue", "Purple", "Orange" };
+		return I(Row("WeaponCardLv", lv) ?? new JsonObject(), quality >= 0 && quality < columns.Length ? columns[quality] : "Soul_" + (quality - 100));
+	}
+
 	HashSet<int> Book(Role role, bool pet)
 	{
 		Dictionary<Role, HashSet<int>> books = pet ? m_PetBook : m_StoneBook;

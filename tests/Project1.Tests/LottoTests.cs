@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -21,7 +22,7 @@ public class LottoTests
 	public void TheFreeStoneDrawGivesAStoneAndStartsTheNextFreeTime()
 	{
 		RoleSystem role = Project1App.RoleSys();
-		int stones = role.GetWeaponCardDatas().Count;
+		int stones = role.GetWeaponCardDatas().Count(c => !c.IsEmpty());   // a merged or used stone leaves its place empty
 		JsonSlot_SystemCmd.SendGMCommand("/setdungeondata 101");
 		GameSession.OpenFunction("FunBtn_06");
 		ClickEntry(0);
@@ -32,13 +33,14 @@ public class LottoTests
 		UICamera.Drag(GameObject.Find(Root + "StoneLottoPerformGUI(Clone)/DropStone(ClippedView)"), new Vector2(0, 200));
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Result + "Infos/StoneNameLab") && GameSession.Text(Result + "Infos/StoneNameLab").Length > 0, 30), "no drawn stone was shown");
 		Assert.Contains("火之石", GameSession.Text(Result + "Infos/StoneNameLab"));
-		Assert.Equal(stones + 1, role.GetWeaponCardDatas().Count);
+		Assert.Equal(stones + 1, role.GetWeaponCardDatas().Count(c => !c.IsEmpty()));
 		Assert.Contains(role.GetWeaponCardDatas(), c => c.iCardDBFID == 501);
 
 		GameSession.Click(Result + "NextBtn");
 		GameSession.RunFor(0.5f);
 		Assert.Contains("火之石", GameSession.Text(Root + "PackageBaseGUI(Clone)/GameDataViewGUI(Clone)/DataViewSlot/CommonInfo/NameLab"));
-		GameSession.Click(Root + "PackageBaseGUI(Clone)/Title/BackBtn");
+		// The list's title bar sits in it while it slides in, beside it once a slide has ended (as after a stone merge).
+		GameSession.Click(GameSession.Shown(Root + "Title/BackBtn") ? Root + "Title/BackBtn" : Root + "PackageBaseGUI(Clone)/Title/BackBtn");
 		GameSession.RunFor(0.5f);
 		ClickEntry(0);
 		Assert.StartsWith("免費祈願倒數0:23:59:", GameSession.Text(Board + "BoardViewSlot(Clone)/TitleLab"));   // the next free draw is a day later
