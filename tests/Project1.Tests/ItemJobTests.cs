@@ -111,6 +111,33 @@ public class ItemJobTests
 	}
 
 	[Fact]
+	public void ACostumeIsEnchantedToItsNextLevel()
+	{
+		S_ItemData costume = Give(Costume);
+		int money = Role.GetRoleData().GetBodyMoney();
+		OpenBag("EquipBtn10");
+		Pick("騎士外衣");
+		GameSession.Click(Package + "BtnGrid/ExecuteBtn2");
+		GameSession.RunFor(0.5f);
+		const string Enchance = Root + "ItemEnchanceGUI(Clone)/";
+		Assert.Contains("騎士外衣", GameSession.Text(Enchance + "ItemInfo/ItemNameLab"));
+		// An enchant may fail at its rate (VIPSetting ItemEnchange_NormalRate); a person tries again.
+		for (int i = 0; i < 20 && Role.GetItemBodyData_ByPos(costume.ItemPos).GetNowArmorEnchangeLv() == 0; i++)
+		{
+			GameSession.Click(Enchance + "UselMoneyBtn");
+			GameSession.RunFor(0.5f);
+			if (GameSession.Shown(Root + "OkCancelBoxGUI(Clone)")) GameSession.Click(Root + "OkCancelBoxGUI(Clone)/CancelBtn");
+		}
+		Assert.Equal(1, Role.GetItemBodyData_ByPos(costume.ItemPos).GetNowArmorEnchangeLv());
+		Assert.True(money > Role.GetRoleData().GetBodyMoney(), "the enchant cost nothing");   // VIPSetting ItemEnchange_NormalCost
+		GameSession.Click(Enchance + "Title(Clone)(Clone)/BackBtn");   // the enchant screen's own title bar
+		GameSession.RunFor(0.5f);
+		Assert.True(GameSession.Shown(Package + "BtnGrid/ExecuteBtn2"), "the enchant screen did not lead back to the bag");
+		BackToMap(2);
+		Assert.False(GameSession.Shown(Root + "ItemEnchanceGUI(Clone)"), "the enchant screen stayed open");
+	}
+
+	[Fact]
 	public void AGiftBoxUsedFromTheBagIsOpened()
 	{
 		Give(GiftBox);
