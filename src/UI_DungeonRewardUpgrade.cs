@@ -644,6 +644,7 @@ public class UI_DungeonRewardUpgrade : NGUIChild
         if (m_RewardExpList.Count <= 0)
         {            
             m_PressHereBtn.SetVisible(true);
+            m_PressHereBtn.SetEnabled(true);
             return;
         }
 

@@ -325,7 +325,7 @@ public partial class GameServer
 
 		// ---- dungeons and PVP ----
 		On(ENUM_JSONPG_CtoS_CreateDungeon, (c, role, r) => EnterDungeon(c, role, I(r, "DungeonDBFID"), null, -1));
-		On(ENUM_JSONPG_CtoS_BeginCompaign, (c, role, r) => Send(c, ENUM_JSONPG_StoC_BeginCompaignResult, new { iResult = Ok }));
+		On(ENUM_JSONPG_CtoS_BeginCompaign, (c, role, r) => BeginCompaign(c, role, I(r, "CompaignDBFID")));
 		On(ENUM_JSONPG_CtoS_StoryMode_DelGameObjID, (c, role, r) =>
 		{
 			Run run = role.Run;

@@ -122,6 +122,34 @@ public partial class GameServer
 		}
 	}
 
+	// The campaigns (DungeonCompaign.txt) open now: the week's of today (emType Week 0, emWeekDay as DayOfWeek) and the
+	// limited-time ones (Day 1) between their BeginDate and the end of their EndData, on their weekday (-1 every day) and
+	// within their daily BeginTime-EndTime (HHMM, -1 for none).
+	IEnumerable<JsonNode> OpenCompaigns(int type)
+	{
+		DateTime now = DateTime.Now;
+		Func<int, DateTime> at = hhmm => now.Date.AddHours(hhmm / 100).AddMinutes(hhmm % 100);
+		return Rows("DungeonCompaign").Where(q => I(q, "emType") == type && (type == 0 ? I(q, "emWeekDay") == (int)now.DayOfWeek
+			: S(q, "BeginDate").Length > 0 && S(q, "EndData").Length > 0 && DateTime.Parse(S(q, "BeginDate")) <= now && now < DateTime.Parse(S(q, "EndData")).AddDays(1)
+				&& (I(q, "emWeekDay") == -1 || I(q, "emWeekDay") == (int)now.DayOfWeek) && (I(q, "BeginTime") == -1 || I(q, "EndTime") == -1 || (at(I(q, "BeginTime")) <= now && now <= at(I(q, "EndTime"))))));
+	}
+
+	void SyncCompaigns(Conn c)
+	{
+		Send(c, ENUM_JSONPG_StoC_WeekCompaignList, new { CompaignIDs = OpenCompaigns(0).Select(q => I(q, "GUID")).ToArray() });
+		Send(c, ENUM_JSONPG_StoC_DayCompaignList, new { CompaignIDs = OpenCompaigns(1).Select(q => I(q, "GUID")).ToArray() });
+	}
+
+	// An open campaign's stage is entered as a story stage, while the role's clears of it are under the day's count (VIPSetting
+	// ActiveDungeon 5); else the client is answered that the campaign did not begin.
+	void BeginCompaign(Conn c, Role role, int id)
+	{
+		JsonNode q = OpenCompaigns(0).Concat(OpenCompaigns(1)).FirstOrDefault(x => I(x, "GUID") == id);
+		Dungeon d;
+		if (q == null || (role.Dungeons.TryGetValue(I(q, "DungeonDBFID"), out d) && d.Times >= VIPValue(5, 0))) Send(c, ENUM_JSONPG_StoC_BeginCompaignResult, new { iResult = 0 });
+		else EnterDungeon(c, role, I(q, "DungeonDBFID"), null, -1);
+	}
+
 	void SyncLogin(Conn c, Role role)
 	{
 		Send(c, ENUM_JSONPG_StoC_RoleSyncGameRefreshEvent, new { Pos = LoginEvent, emType = LoginEvent, ParamID = role.LoginClaimed, ParamCount = role.LoginDays });
@@ -213,6 +241,7 @@ public partial class GameServer
 	void SyncStore(Conn c, Role role)
 	{
 		Login(c, role);
+		SyncCompaigns(c);
 		foreach (int ev in new[] { BuyNormalMoneyEvent, BuyAPEvent, TreasureEvent }) SyncUsed(c, role, ev);
 		foreach (int pos in role.Rewards.Keys) SyncReward(c, role, pos);
 	}
