@@ -16,7 +16,7 @@ public partial class GameServer
 
 	const int MaxRewards = 200;   // the client's reward list (RoleData.RewardDatas)
 	// The reward codes this server has been given, each with the gift box it pays; a role redeems each once.
-	static readonly Dictionary<string, int> SerialCodes = new Dictionary<string, int> { ["WELCOME16"] = 9016, ["PETFRIEND16"] = 9116 };
+	static readonly Dictionary<string, int> SerialCodes = new Dictionary<string, int> { ["WELCOME16"] = 9016, ["PETFRIEND16"] = 9116, ["GEMS16"] = 9216 };
 
 	class Reward { public int Type, GiftBox; public string Name, Added; }
 	partial class Role

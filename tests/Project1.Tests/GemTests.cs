@@ -49,4 +49,39 @@ public class GemTests
 		GameSession.RunFor(0.5f);
 		Assert.False(GameSession.Shown(Box + "ContentLab"), "a box stayed open");
 	}
+
+	// Goods priced in gems (Store.txt 102: five potions for 5 gems) are bought with gems in the item store; the gems are spent.
+	[Fact]
+	public void GoodsPricedInGemsAreBoughtWithGems()
+	{
+		const string List = Root + "PackageBaseNewGUI(Clone)/", Goods = List + "PackageViewNewGUI(Clone)/PackageViewPlane(ClippedView)/PackageViewGrid/PackageViewSlot(Clone)";
+		RoleSystem role = Project1App.RoleSys();
+		int gems = role.GetItemMallMoney(), potions = role.GetItemBodyCount_ByDBFID(3001);
+		JsonSlot_SystemCmd.SendGMCommand("/setdungeondata 101");
+		JsonSlot_SystemCmd.SendGMCommand("/additemmallmoney 5");
+		Assert.True(GameSession.RunUntil(() => role.GetItemMallMoney() == gems + 5, 5), "the gems never came");
+		GameSession.OpenFunction("FunBtn_07");
+		GameSession.Click(GameSession.BoardSlot("道具商店"));
+		GameSession.RunFor(0.5f);
+		for (int n = 1; GameSession.Shown(GameSession.Nth(Goods, n)); n++)
+		{
+			GameSession.Click(GameSession.Nth(Goods, n));
+			GameSession.RunFor(0.2f);
+			if (GameSession.Text(List + "GameDataViewNewGUI(Clone)/DataViewSlot/CommonInfo/NameLab") == "體力藥水x5") break;
+			GameSession.Click(GameSession.Nth(Goods, n));
+			GameSession.RunFor(0.2f);
+		}
+		Assert.Equal("5", GameSession.Text(List + "ExecuteBtnExtPart/MoneyCostLab"));
+		GameSession.Click(List + "BtnGrid/ExecuteBtn");
+		Assert.Equal("確定花費5幻晶石購買?", GameSession.Text(Box + "ContentLab"));
+		GameSession.Click(Box + "OkBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Box + "ContentLab") && GameSession.Text(Box + "ContentLab") == "購買體力藥水 *5 成功", 5), "the purchase was never confirmed");
+		Assert.Equal(potions + 5, role.GetItemBodyCount_ByDBFID(3001));
+		Assert.Equal(gems, role.GetItemMallMoney());
+		GameSession.Click(Box + "OkBtn");
+		GameSession.Back();
+		GameSession.Back();
+		GameSession.ToMap();
+		Assert.False(GameSession.Shown(List + "BtnGrid") || GameSession.Shown(Root + "BoardViewGUI(Clone)"), "a store screen stayed open");
+	}
 }
