@@ -146,7 +146,7 @@ public partial class GameServer
 	{
 		JsonNode q = OpenCompaigns(0).Concat(OpenCompaigns(1)).FirstOrDefault(x => I(x, "GUID") == id);
 		Dungeon d;
-		if (q == null || (role.Dungeons.TryGetValue(I(q, "DungeonDBFID"), out d) && d.Times >= VIPValue(5, 0))) Send(c, ENUM_JSONPG_StoC_BeginCompaignResult, new { iResult = 0 });
+		if (q == null || (role.Dungeons.TryGetValue(I(q, "DungeonDBFID"), out d) && d.Times >= VIPValue(5, role.VIPLevel))) Send(c, ENUM_JSONPG_StoC_BeginCompaignResult, new { iResult = 0 });
 		else EnterDungeon(c, role, I(q, "DungeonDBFID"), null, -1);
 	}
 

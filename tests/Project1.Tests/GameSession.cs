@@ -52,17 +52,18 @@ public class GameSession : IDisposable
 	}
 
 	// The first login's first visit to the map, as a person passes it: the notice board (back), then the commercials (next, past
-	// the last), then the map.
+	// the last), the day's login rewards (back), then the map.
 	static void FirstMapVisit()
 	{
-		const string Board = Root + "BillBoardGUI(Clone)", Next = Root + "CommercialGUI(Clone)/Title(Clone)(Clone)/NextBtn";
+		const string Board = Root + "BillBoardGUI(Clone)", Next = Root + "CommercialGUI(Clone)/Title(Clone)(Clone)/NextBtn", Logins = Root + "QuestGUI(Clone)";
 		Click(Bar + "FunBtn_01/FunBtn_01");
-		for (int i = 0; i < 20 && !Shown(Root + "DungeonMapGUI(Clone)"); i++)
+		for (int i = 0; i < 20 && !(Shown(Root + "DungeonMapGUI(Clone)") && !Shown(Logins)); i++)
 		{
-			RunUntil(() => Shown(Board) || Shown(Next) || Shown(Notify) || Shown(Root + "DungeonMapGUI(Clone)"), 5);
+			RunUntil(() => Shown(Board) || Shown(Next) || Shown(Notify) || Shown(Logins) || Shown(Root + "DungeonMapGUI(Clone)"), 5);
 			if (Shown(Notify)) Click(Notify + "/OkBtn");
 			else if (Shown(Board)) Click(Root + "Title(Clone)(Clone)/BackBtn");
 			else if (Shown(Next)) Click(Next);
+			else if (Shown(Logins)) Click(Shown(Logins + "/Title(Clone)(Clone)/BackBtn") ? Logins + "/Title(Clone)(Clone)/BackBtn" : Root + "Title(Clone)(Clone)/BackBtn");
 			RunFor(0.5f);
 		}
 	}

@@ -9,11 +9,11 @@ public class QuestCountTests
 
 	public QuestCountTests(GameSession game) { Assert.True(game.LobbyReached); }
 
-	// The shown copy of a list slot whose NameLab (under sub) reads name.
+	// The shown copy of a list slot whose NameLab (under sub) reads name (a GM also sees the quest's place after it).
 	static string Slot(string slot, string sub, string name)
 	{
 		for (int n = 1; GameSession.Shown(GameSession.Nth(slot, n)); n++)
-			if (GameSession.Text(GameSession.Nth(slot, n) + sub + "NameLab") == name) return GameSession.Nth(slot, n);
+			if (GameSession.Text(GameSession.Nth(slot, n) + sub + "NameLab").StartsWith(name)) return GameSession.Nth(slot, n);
 		return null;
 	}
 
