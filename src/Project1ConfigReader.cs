@@ -47,6 +47,8 @@ public class Project1ConfigReader
             Parse(Asset.text);
         }
         ApplyLanguage();
+        // What the build is packed with follows the operator and language now known.
+        PackingInfoMgr.Init();
         return new object[0].GetEnumerator();
     }
 

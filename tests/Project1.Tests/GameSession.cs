@@ -12,7 +12,7 @@ public class GameSession : IDisposable
 	public const string Root = "UI Root (2D)/", Bar = Root + "FunctionBarGUI(Clone)/Plane(ClippedView)/Grid/", Notify = Root + "FunctionBarNotifyGUI(Clone)";
 	readonly string m_Data = Path.Combine(Path.GetTempPath(), "project1-game-" + Guid.NewGuid().ToString("N"));
 	readonly GameServer m_Server;
-	public readonly bool LoginScreenShown, LoginInputsShown, RoleNameScreenShown, LobbyReached;
+	public readonly bool LoginScreenShown, LoginInputsShown, GameRulesShown, RoleNameScreenShown, LobbyReached;
 
 	public GameSession()
 	{
@@ -35,6 +35,8 @@ public class GameSession : IDisposable
 		Click(Login + "/RegisterLoginBtn");
 		LoginInputsShown = Shown(Login + "/NormalLogin/AccountInput") && Shown(Login + "/NormalLogin/PasswordInput");
 		Click(Login + "/NormalLogin/RegisterBtn");
+		GameRulesShown = RunUntil(() => Shown(Root + "GameRuleTWGUI(Clone)/OkBtn"), 5);   // the game rules come first; OK goes on
+		if (GameRulesShown) Click(Root + "GameRuleTWGUI(Clone)/OkBtn");
 		if (!RunUntil(() => Shown(Register + "/AccountInput"), 5)) return;
 		Type(Register + "/AccountInput", "tester@example.com");
 		Type(Register + "/PasswordInput", "secret1");
