@@ -87,7 +87,7 @@ public static class Program
 			}
 		});
 		// The debug test modes' scenes (Project1App_DebugSetting's flags), each the Start scene's objects and what the mode finds:
-		// the magic test's mob markers (Mob1, Mob2, ...), the A* test's floor and the cubes it draws a path with; the NPC skill,
+		// the magic test's mobs (Mob1, Mob2, ...), the A* test's floor and the cubes it draws a path with; the NPC skill,
 		// avatar and download tests build what they show themselves.
 		EngineLoop.RegisterScene("MagicSystemTest", () =>
 		{
