@@ -97,4 +97,45 @@ public class GMToolTests
 		}
 		Assert.True(GameSession.Shown(PVPBtn), "the map did not come back");
 	}
+
+	// The GM item (Item.txt 1000007, ItemSystem.GM_TOOL_ID), given through the GM tool, is used from the role screen's item bag: its menu
+	// of the client's GM commands; "取得金幣" sends /addbodymoney 1000000, which the server carries out. The item stays in the bag.
+	[Fact]
+	public void TheGMItemsMenuSendsItsCommandAndTheServerCarriesItOut()
+	{
+		const string Package = Root + "PackageBaseNewGUI(Clone)/", Box = Root + "SelectBoxGUI(Clone)/";
+		const int GMItem = 1000007;
+		RoleSystem role = Project1App.RoleSys();
+		if (role.GetItemBodyCount_ByDBFID(GMItem) == 0)
+		{
+			GameSession.OpenFunction("FunBtn_10");
+			Send("/setdungeondata 101");   // the role screen opens with the first stage
+			Send("/giveitem " + GMItem);
+			Assert.True(GameSession.RunUntil(() => role.GetItemBodyCount_ByDBFID(GMItem) == 1, 5), "the GM item was not given");
+			GameSession.Click(Tool + "CloseBtn");
+		}
+		int money = role.GetRoleData().GetBodyMoney();
+		GameSession.OpenFunction("FunBtn_02");
+		GameSession.Click(Root + "RoleGUI(Clone)/EquipSelectBtns/EquipBtn00");
+		GameSession.RunFor(0.5f);
+		// The bag's entry whose name reads the GM item's.
+		for (int n = 1; n <= 20 && !(GameSession.Shown(Package + "GameDataViewNewGUI(Clone)") && GameSession.Text(Package + "GameDataViewNewGUI(Clone)/DataViewSlot/CommonInfo/NameLab") == "GM工具"); n++)
+		{
+			GameSession.Click(Package + "PackageViewNewGUI(Clone)/PackageViewPlane(ClippedView)/PackageViewGrid/PackageViewSlot(Clone)#" + n);
+			GameSession.RunFor(0.2f);
+		}
+		Assert.Equal("GM工具", GameSession.Text(Package + "GameDataViewNewGUI(Clone)/DataViewSlot/CommonInfo/NameLab"));
+		GameSession.Click(Package + "BtnGrid/ExecuteBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Box + "OkBtn"), 2), "the GM item's menu did not open");
+		const string Option = Box + "SelectBoxPlane(ClippedView)/SelectBoxGrid/SelectBoxSlot(Clone)#3";
+		Assert.Equal("取得金幣", GameSession.Text(Option + "/NameLab"));
+		GameSession.Click(Option);
+		GameSession.Click(Box + "OkBtn");
+		Assert.True(GameSession.RunUntil(() => role.GetRoleData().GetBodyMoney() == money + 1000000, 5), "the money was not raised");
+		Assert.False(GameSession.Shown(Box + "OkBtn"));
+		Assert.Equal(1, role.GetItemBodyCount_ByDBFID(GMItem));
+		GameSession.Back();
+		GameSession.Back();
+		GameSession.ToMap();
+	}
 }
