@@ -46,6 +46,8 @@ public class UI_PVPRewardBase : NGUIChild
         // The numbers are text ids handed to SetLabel, not literal label text.
         NGUICustomTools.SetLabel(Labels, "RankLab", 619);
         NGUICustomTools.SetLabel(Labels, "RewardContentLab", 626);
+        // The claim button: the subclass claims the reward of the role's place.
+        NGUICustomTools.SetButton_withIgnoreLock(m_BaseGUI, "GetRewardBtn", OnGetRewardBtn_Click, null, 554, "sound002");
 
         InitTitle();
 

@@ -114,6 +114,41 @@ public class PVPRankTests
 		Assert.True(GameSession.Shown(PVPBtn), "the map did not come back");
 	}
 
+	// A ranked challenge from the challenge screen, fought to its win and back to the challenge screen.
+	static void WinAChallenge()
+	{
+		RoleSystem role = Project1App.RoleSys();
+		int left = role.GetPVPChallengeCount();
+		GameSession.Click(Challenge + "FuncBtn");
+		const string Enter = Root + "DungeonEnterBarGUI(Clone)/EnterBtn", Go = Root + "DungeonEnterGUI(Clone)/Title(Clone)(Clone)/NextBtn";
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Enter) || GameSession.Shown(Go), 5), "the enter screen did not open");
+		if (!GameSession.Shown(Enter)) GameSession.Click(Go);
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Enter), 5), "the friend list did not offer the way in");
+		GameSession.Click(Enter);
+		GameSession.RunFor(0.5f);
+		GameSession.Click(Box + "OkBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.StateName == "DungeonState" && Project1App.instance.DungeonSystem.IsPVPMode(), 10), "the arena was not entered");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "DungeonScoreGUI(Clone)/Page1/PressHereBtn"), 60), "the fight was not won");
+		GameSession.Click(Root + "DungeonScoreGUI(Clone)/Page1/PressHereBtn");
+		// Back on the challenge screen; an offer to befriend the rival is declined.
+		for (int i = 0; i < 60 && !(GameSession.StateName == "LobbyState" && GameSession.Shown(Challenge + "TargetObject/ChallengeTimesLab")); i++)
+		{
+			if (GameSession.Shown(Root + "FriendInfoBoxGUI(Clone)/CancelBtn")) GameSession.Click(Root + "FriendInfoBoxGUI(Clone)/CancelBtn");
+			GameSession.RunFor(0.5f);
+		}
+		Assert.True(GameSession.Shown(Challenge + "TargetObject/ChallengeTimesLab"), "the challenge screen did not come back");
+		Assert.Equal(left - 1, role.GetPVPChallengeCount());
+	}
+
+	// The role battle's challenge screen, from the map.
+	static void OpenChallenge()
+	{
+		OpenPVPMain(0);
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Grid) && ShownIn(Grid).Length == 2, 5), "the role battle's board did not open");
+		UICamera.Click(ShownIn(Grid)[1].gameObject);
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Challenge + "FuncBtn") && !UI_WaitRespone.Instance.IsVisible(), 5), "the challenge screen did not open");
+	}
+
 	// The names on a rank screen's rows, and their rank numbers, in the order shown (a row of dots marks a gap in the ranks).
 	static string[] Rows(string screen) { return ShownIn(screen + RankGrid).Select(t => t.Find("RankLab").GetComponent<UILabel>().text + " " + t.Find("NameLab").GetComponent<UILabel>().text).ToArray(); }
 
@@ -122,16 +157,18 @@ public class PVPRankTests
 	{
 		RivalLeads(0, 2);
 		RivalLeads(1);
-		RoleSystem role = Project1App.RoleSys();
 		// The role ladder: the rival first; the tester second, or after the gap while it has no role fight won.
 		OpenPVPMain(2);
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Rank + RankGrid + "/RankSlot(Clone)") && Rows(Rank).Any(r => r.EndsWith(" Hero1")), 5), "the role rank did not show");
-		Assert.Equal(role.GetPVPScore() > 0 ? new[] { "1 Rival1", "2 Hero1" } : new[] { "1 Rival1", " .......", " Hero1" }, Rows(Rank));
+		// (The screen asks again at most every ten minutes: the tester's place is the one it had when the list came.)
+		Assert.Equal("1 Rival1", Rows(Rank)[0]);
+		Assert.Contains(Rows(Rank)[1], new[] { "2 Hero1", " ......." });
 		Back();
 		// The pet ladder is its own: the rival's pet wins, the tester's pet wins.
 		OpenPVPMain(3);
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(PetRank + RankGrid + "/RankSlot(Clone)") && Rows(PetRank).Any(r => r.EndsWith(" Hero1")), 5), "the pet rank did not show");
-		Assert.Equal(role.GetRolePVPQueryData().PetPVPTotalWinCount > 0 ? new[] { "1 Rival1", "2 Hero1" } : new[] { "1 Rival1", " .......", " Hero1" }, Rows(PetRank));
+		Assert.Equal("1 Rival1", Rows(PetRank)[0]);
+		Assert.Contains(Rows(PetRank)[1], new[] { "2 Hero1", " ......." });
 		BackToMap();
 	}
 
@@ -159,6 +196,69 @@ public class PVPRankTests
 		GameSession.Click(View + "ShowAllPetBtn");
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(List) && ShownIn(List).Length > 0, 5), "the pets did not show");
 		Assert.Equal(UI_PVPRoleView.Instance.GetPetData().Count, ShownIn(List).Count(t => t.name.StartsWith("PackageViewSlot")));
+		BackToMap();
+	}
+
+	[Fact]
+	public void TheRoleRankRewardIsPaidOnceByTheRowOfTheRolesPlace()
+	{
+		RoleSystem role = Project1App.RoleSys();
+		RivalLeads(0, 2);
+		// A place on the ladder takes a won challenge.
+		if (role.GetPVPScore() == 0)
+		{
+			OpenChallenge();
+			WinAChallenge();
+			BackToMap();
+		}
+		OpenPVPMain(2);
+		GameSession.Click(Rank + "GetRewardBtn");
+		const string Reward = Root + "PVPRewardGUI(Clone)/";
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Reward + "GetRewardBtn"), 5), "the rewards did not open");
+		Assert.Equal(2, ShownIn(Reward + "RewardInfoPlane(ClippedView)/RewardInfoGrid").Length);
+
+		// Second to the rival: the row for places 2 to 100 (PVPReward.txt), its gift box's gold (GiftBox.txt 4219).
+		int place = role.GetRolePVPQueryData().Rank, gold = role.GetRoleData().GetBodyMoney();
+		Assert.Equal(2, place);
+		GameSession.Click(Reward + "GetRewardBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "ShowGiftBoxGUI(Clone)/BackBtn"), 5), "the reward was not paid");
+		Assert.True(GameSession.RunUntil(() => role.GetRoleData().GetBodyMoney() == gold + 1000, 5));
+		GameSession.Click(Root + "ShowGiftBoxGUI(Clone)/BackBtn");
+		// Once only.
+		GameSession.RunFor(0.5f);
+		GameSession.Click(Reward + "GetRewardBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Box + "ContentLab"), 5), "a second claim was not refused");
+		Assert.Equal(GameDataDB.StrID(624), GameSession.Text(Box + "ContentLab"));
+		GameSession.RunFor(1);
+		Assert.Equal(gold + 1000, role.GetRoleData().GetBodyMoney());
+		BackToMap();
+	}
+
+	// With the day's challenges used up, a refresh paid in gems (the GM item's) gives them back and picks a target.
+	[Fact]
+	public void ARefreshPaidInGemsGivesTheDaysChallengesBack()
+	{
+		RoleSystem role = Project1App.RoleSys();
+		RivalLeads(0, 7);   // ahead of the tester through all its wins: the tester is never first
+		OpenChallenge();
+		while (role.GetPVPChallengeCount() > 0) WinAChallenge();
+		int refreshes = role.GetPVPRefreshCount();
+		Assert.True(refreshes > 0);
+		// The refresh's gems, which it spends again.
+		int gems = role.GetItemMallMoney(), cost = role.GetVIPInfo_CostCount(ENUM_VIPType.PVPRefreshCount);
+		Assert.True(cost > 0);
+		JsonSlot_SystemCmd.SendGMCommand("/additemmallmoney " + cost);
+		Assert.True(GameSession.RunUntil(() => role.GetItemMallMoney() == gems + cost, 5));
+
+		GameSession.Click(Challenge + "TargetObject/RefreshBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Box + "OkBtn"), 5), "the refresh was not offered");
+		Assert.Equal(string.Format(GameDataDB.StrID(646), cost), GameSession.Text(Box + "ContentLab"));
+		GameSession.Click(Box + "OkBtn");
+		Assert.True(GameSession.RunUntil(() => role.GetPVPChallengeCount() == 5 && !UI_WaitRespone.Instance.IsVisible(), 5), "the challenges did not come back");
+		Assert.Equal(gems, role.GetItemMallMoney());
+		Assert.Equal(refreshes - 1, role.GetPVPRefreshCount());
+		Assert.Equal(string.Format(GameDataDB.StrID(640), refreshes - 1, role.GetVIPInfo_MaxCount(ENUM_VIPType.PVPRefreshCount)), GameSession.Text(Challenge + "TargetObject/RefreshTimesLab"));
+		Assert.True(GameSession.Shown(Challenge + "TargetObject/ChallengeTimesLab"));
 		BackToMap();
 	}
 }
