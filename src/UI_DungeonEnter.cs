@@ -239,6 +239,12 @@ public class UI_DungeonEnter : NGUIChild
             m_DungeonInfo.Hide();
         }
 
+        // The friends' score rank that ShowDungeonInfo put beside it goes with it.
+        if ( UI_DungeonScoreRank.Instance.IsVisible() )
+        {
+            UI_DungeonScoreRank.Instance.Hide();
+        }
+
         // The shared panels are moved back under the UI root so other screens can show them again.
         if ( m_RoleChange != null && m_RoleChange.IsInitialize() )
         {
