@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Holds the packing info of the running build: its sign-in, login, loading and game-rule screens
-/// by the config's operator and language, and no store channel.
+/// by the config's operator and language; it pays through Google Play.
 /// </summary>
 public static class PackingInfoMgr
 {
@@ -41,6 +41,7 @@ public static class PackingInfoMgr
                 Info.OpeningLogo = "opening_logo_tw";
                 break;
         }
+        Info.bGooglePlay = true;
         m_NowPackingInfo = Info;
     }
 
