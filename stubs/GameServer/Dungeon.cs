@@ -42,7 +42,7 @@ public partial class GameServer
 
 	// A won story dungeon's rank, its money and exp (the sums of its mobs', all killed, iDropMoney and iExp), and these with the rank's
 	// bonus (the money's also with the VIP level's whole 100%s), as the score screen shows them.
-	int[] Reward(Run run)
+	int[] RunReward(Run run)
 	{
 		if (m_Rewards.TryGetValue(run, out int[] reward)) return reward;
 		int rank = Rank(Row("Dungeon", run.Id) ?? new JsonObject(), run.Kills);
@@ -61,7 +61,7 @@ public partial class GameServer
 	void GiveReward(Conn c, Role role, Run run)
 	{
 		if (!m_Given.Add(run)) return;
-		int[] reward = Reward(run);
+		int[] reward = RunReward(run);
 		role.Money += reward[3];
 		Value(c, ENUM_RoleSyncType.BodyMoney, role.Money);
 		int h = role.Hero - 1;

@@ -967,14 +967,14 @@ public partial class GameServer
 		run.Done = true;
 		if (!won) { Send(c, ENUM_JSONPG_StoC_PVPDungeonFail); return; }
 		Send(c, ENUM_JSONPG_StoC_DungeonFinish);
-		Send(c, ENUM_JSONPG_StoC_DungeonScore, new { DungeonDBFID = run.Id, Score = run.Kills, Rank = run.Target != null ? 1 : Reward(run)[0], ConqureTime = (int)(DateTime.UtcNow - run.Start).TotalSeconds });
+		Send(c, ENUM_JSONPG_StoC_DungeonScore, new { DungeonDBFID = run.Id, Score = run.Kills, Rank = run.Target != null ? 1 : RunReward(run)[0], ConqureTime = (int)(DateTime.UtcNow - run.Start).TotalSeconds });
 		if (run.Target != null) { if (run.Ranked) PVPWon(c, role, 0); }
 		else
 		{
 			Dungeon d;
 			if (!role.Dungeons.TryGetValue(run.Id, out d)) role.Dungeons[run.Id] = d = new Dungeon();
 			d.Times++;
-			d.Class = Math.Max(d.Class, Reward(run)[0]);
+			d.Class = Math.Max(d.Class, RunReward(run)[0]);
 			d.Score = Math.Max(d.Score, run.Kills);
 			SyncDungeon(c, role, run.Id);
 			StageCleared(c, role, run.Id);
@@ -991,7 +991,7 @@ public partial class GameServer
 	// exp between these and their end mark, the screen comparing the hero's level before and after.
 	void SendReward(Conn c, Role role, Run run)
 	{
-		int[] reward = run.Target == null ? Reward(run) : new int[3];
+		int[] reward = run.Target == null ? RunReward(run) : new int[3];
 		Send(c, ENUM_JSONPG_StoC_DungeonReward, new { Money = reward[1], Exp = reward[2], PetExp = 0, ItemCount = run.Drops.Count, CardCount = 0 });
 		if (run.Target == null) GiveReward(c, role, run);
 		Send(c, ENUM_JSONPG_StoC_DungeonReward_WeaponCard, new { CardDBFID = new int[0], CardLv = new int[0] });
