@@ -29,10 +29,10 @@ public partial class GameServer
 	static readonly byte[] End = { 0x0A, 0x00 };
 	static readonly JsonSerializerOptions Json = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
-	class Card { public int Id, Lv = 1, Serial; public string Created; }
+	class Card { public int Id, Lv = 1, Exp, Serial; public string Created; }
 	class Item { public int Id, Count = 1, Lv = 1, Hero, Serial, Enchance; public string Created; public Card[] Slots = new Card[3]; }
 	class Pet { public int Id, Lv = 1, Locked, Hero; }
-	class Dungeon { public int Class, Score, Times; }
+	class Dungeon { public int Class, Score, Times, Reward; }   // Reward: the main quest paid for it
 	class Quest { public int Id, Count; public bool Finish; }
 	/// <summary>One dungeon or PVP fight: the objects the client has to defeat and what it has reported.</summary>
 	partial class Run { public int Id, Kills, Stage, MyWins, TargetWins, MyAlive, TargetAlive, PVPType = -1; public Role Target; public HashSet<int> Mobs = new HashSet<int>(); public DateTime Start = DateTime.UtcNow; public bool Done; public List<Item> Drops = new List<Item>(); }
@@ -326,12 +326,13 @@ public partial class GameServer
 
 		// ---- dungeons and PVP ----
 		On(ENUM_JSONPG_CtoS_CreateDungeon, (c, role, r) => EnterDungeon(c, role, I(r, "DungeonDBFID"), null, -1));
-		On(ENUM_JSONPG_CtoS_BeginCompaign, (c, role, r) => Send(c, ENUM_JSONPG_StoC_BeginCompaignResult, new { iResult = Ok }));
+		On(ENUM_JSONPG_CtoS_BeginCompaign, (c, role, r) => BeginCompaign(c, role, I(r, "CompaignDBFID")));
 		On(ENUM_JSONPG_CtoS_StoryMode_DelGameObjID, (c, role, r) =>
 		{
 			Run run = role.Run;
 			if (run == null || run.Done || !run.Mobs.Remove(I(r, "GameObjID"))) return;
 			run.Kills++;
+			if (run.Target == null) MobKilled(c, role);
 			// The dungeon's score is its kills; no combo is kept.
 			if (run.Target == null) Send(c, ENUM_JSONPG_StoC_DungeonScore_KillMob, new { MobGameObjID = I(r, "GameObjID"), ComboRate = 0, ComboCount = 0, DungeonScore = run.Kills });
 			if (run.Mobs.Count == 0) FinishDungeon(c, role, true);
@@ -370,8 +371,8 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoChS_GetPVPRank, (c, role, r) => PVPRankPage(c, role, I(r, "emPVPType"), I(r, "PageNo")));
 		On(ENUM_JSONPG_CtoChS_PickupPVPTarget, (c, role, r) =>
 		{
-			Role[] others = Roles().Where(x => x != role).ToArray();
-			if (others.Length > 0) PVPData(c, others[m_Rand.Next(others.Length)], I(r, "emPVPType") == 1 ? 7 : 0, 0);
+			Role t = PickTarget(role, I(r, "emPVPType"));
+			if (t != null) PVPData(c, t, I(r, "emPVPType") == 1 ? 7 : 0, 0);
 		});
 		On(ENUM_JSONPG_CtoChS_StartPVP, (c, role, r) =>
 		{
@@ -426,7 +427,7 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoS_PickUpItem, (c, role, r) => Send(c, ENUM_JSONPG_StoC_PickUpItemResult, new { PickUpResult = 0 }));
 		Quiet(ENUM_JSONPG_CtoS_StoryMode_GetHealing);
 		// Stones (weapon cards). OpType 0 sets a stone from the stone bag into the weapon's slot, 1 merges the stones into
-		// the slot's stone, 2 takes the slot's stone back to the bag.
+		// the slot's stone (Merge), 2 takes the slot's stone back to the bag.
 		On(ENUM_JSONPG_CtoS_EquipCardToWeapon, (c, role, r) =>
 		{
 			Item it;
@@ -448,7 +449,7 @@ public partial class GameServer
 					Card card;
 					if (!role.Cards.TryGetValue(pos, out card)) continue;
 					role.Cards.Remove(pos);
-					if (op == 1 && it.Slots[slot] != null) it.Slots[slot].Lv++;
+					if (op == 1 && it.Slots[slot] != null) Merge(it.Slots[slot], card);
 					else it.Slots[slot] = card;
 					SyncCard(c, role, pos, false);
 				}
@@ -460,7 +461,10 @@ public partial class GameServer
 			Card target;
 			if (!role.Cards.TryGetValue(I(r, "TargetCardPos"), out target)) return;
 			foreach (int pos in A(r, "FromCardPos"))
-				if (pos != I(r, "TargetCardPos") && role.Cards.Remove(pos)) { target.Lv++; SyncCard(c, role, pos, false); }
+			{
+				Card from;
+				if (pos != I(r, "TargetCardPos") && role.Cards.TryGetValue(pos, out from) && role.Cards.Remove(pos)) { Merge(target, from); SyncCard(c, role, pos, false); }
+			}
 			SyncCard(c, role, I(r, "TargetCardPos"), false);
 		});
 
@@ -468,7 +472,7 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoS_WeaponCardLotto, (c, role, r) =>
 		{
 			List<int> ids = new List<int>();
-			int[] stones = LottoPaid(c, role, r, false) ? LottoPool(r, false) : new int[0];
+			int[] stones = LottoPaid(c, role, r, false) ? LottoPool(c, role, r, false) : new int[0];
 			for (int i = 0; stones.Length > 0 && i < Math.Max(1, I(r, "LottoCount")) && role.Cards.Count < MaxBag; i++)
 			{
 				int pos = FreePos(role.Cards);
@@ -481,7 +485,7 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoS_PetLotto, (c, role, r) =>
 		{
 			List<int> ids = new List<int>();
-			int[] pets = LottoPaid(c, role, r, true) ? LottoPool(r, true) : new int[0];
+			int[] pets = LottoPaid(c, role, r, true) ? LottoPool(c, role, r, true) : new int[0];
 			for (int i = 0; pets.Length > 0 && i < Math.Max(1, I(r, "LottoCount")) && role.Pets.Count < MaxBag; i++)
 			{
 				int pos = FreePos(role.Pets);
@@ -544,10 +548,7 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoS_CheckPurchase, (c, role, r) => Value(c, ENUM_RoleSyncType.ItemMallMoney, role.Gems));
 		On(ENUM_JSONPG_CtoS_UseItemMallMoney, (c, role, r) => UseItemMallMoney(c, role, r));
 
-		// ---- quests and rewards: a claim is granted once (-1 marks a refused one); gift boxes are game data, so 0 ----
-		On(ENUM_JSONPG_CtoS_GetQuestReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetQuestRewardFinish, new { QuestID = I(r, "QuestID"), GiftCount = Claim(role, "quest", I(r, "QuestID")) ? 1 : 0 }));
-		// Daily quests and the achievement package are handed out by the server, and this one hands out none.
-		On(ENUM_JSONPG_CtoS_GetDailyQuestReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetDailyQuestRewardFinish, new { QuestID = -1 }));
+		// ---- quests and rewards: a claim is granted once (-1 marks a refused one); quests' claims are in Store.cs ----
 		// An achievement or event quest at QuestPos pays its gift box once its count reaches the Quest row's AchievementCount.
 		On(ENUM_JSONPG_CtoS_GetAchievementReward, (c, role, r) =>
 		{
@@ -561,7 +562,6 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoS_GetPetBookReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetPetBookRewardResult, new { GroupID = I(r, "GroupID"), GiftboxID = Claim(role, "petbook", I(r, "GroupID")) ? 0 : -1 }));
 		// The month card and the daily top-up treasure pay out what was bought, and nothing was.
 		On(ENUM_JSONPG_CtoS_GetItemMallCardReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetItemMallCardRewardResult, new { emType = I(r, "emType"), GetIncome = 0 }));
-		Quiet(ENUM_JSONPG_CtoS_GetDailyTargetTreasure);
 		On(ENUM_JSONPG_CtoS_CheckAccountReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_AccountReward, new { RewardCount = 0 }));
 		On(ENUM_JSONPG_CtoS_ReceiveAccountReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_ReceiveAccountReward_Result, new { RewardID = I(r, "RewardID"), Result = 4 }));  // RewardNotExist
 
@@ -754,6 +754,7 @@ public partial class GameServer
 			for (int t = 0; t < role.FreeLotto.Length; t++) SyncColdDown(c, role, t);
 			SyncPVPCounts(c, role, -1);
 			SyncStore(c, role);
+			SyncBooks(c, role);
 			int size = role.Settings.Count == 0 ? 0 : role.Settings.Keys.Max() + 1;
 			Send(c, ENUM_JSONPG_StoC_RoleSync_ClientSetting, new { ClientSetting = Enumerable.Range(0, size).Select(i => role.Settings.GetValueOrDefault(i)).ToArray() });
 		}
@@ -761,14 +762,14 @@ public partial class GameServer
 	}
 
 	// The day's PVP counts the client subtracts from its daily maximum (ENUM_GameRefreshEvent PVPChallengeCount 0, PVPRefreshCount 1,
-	// PetPVPChallengeCount 16, PetPVPRefreshCount 17): the challenges used today, counting one more of pvpType (0 role, 1 pet) when one starts;
-	// no paid refresh is ever bought.
+	// PetPVPChallengeCount 16, PetPVPRefreshCount 17): the challenges used today, counting one more of pvpType (0 role, 1 pet) when one starts,
+	// and the paid refreshes (PVPRefresh).
 	void SyncPVPCounts(Conn c, Role role, int pvpType)
 	{
-		if (role.PVPDay != DateTime.Today) { role.PVPDay = DateTime.Today; role.PVPUsed = new int[2]; }
+		if (role.PVPDay != DateTime.Today) { role.PVPDay = DateTime.Today; role.PVPUsed = new int[2]; role.PVPRefreshed = new int[2]; }
 		if (pvpType == 0 || pvpType == 1) role.PVPUsed[pvpType]++;
 		foreach (int ev in new[] { 0, 1, 16, 17 })
-			Send(c, ENUM_JSONPG_StoC_RoleSyncGameRefreshEvent, new { Pos = ev, emType = ev, ParamID = 0, ParamCount = ev == 0 ? role.PVPUsed[0] : ev == 16 ? role.PVPUsed[1] : 0 });
+			Send(c, ENUM_JSONPG_StoC_RoleSyncGameRefreshEvent, new { Pos = ev, emType = ev, ParamID = 0, ParamCount = ev == 0 ? role.PVPUsed[0] : ev == 1 ? role.PVPRefreshed[0] : ev == 16 ? role.PVPUsed[1] : role.PVPRefreshed[1] });
 	}
 
 	List<int> SyncHeroes(Conn c, Role role, int roleType)
@@ -808,15 +809,15 @@ public partial class GameServer
 	void SyncCard(Conn c, Role role, int pos, bool isNew)
 	{
 		Card k;
-		role.Cards.TryGetValue(pos, out k);
+		if (role.Cards.TryGetValue(pos, out k)) BookFlag(c, role, false, k.Id);
 		Send(c, ENUM_JSONPG_StoC_RoleSync_CardData, new { emBagType = 1, HeroID = 0, CardPos = pos, emCardType = 1, iCardDBFID = k == null ? 0 : k.Id, iCreateTime = k == null ? Now() : k.Created,
-			iExp = 0, iLv = k == null ? 0 : k.Lv, iSerial = k == null ? 0 : k.Serial, iRoleAttrPlusID1 = 0, iRoleAttrPlusID2 = 0, NewCard = isNew ? 1 : 0 });  // ENUM_CardType.WeaponCard
+			iExp = k == null ? 0 : k.Exp, iLv = k == null ? 0 : k.Lv, iSerial = k == null ? 0 : k.Serial, iRoleAttrPlusID1 = 0, iRoleAttrPlusID2 = 0, NewCard = isNew ? 1 : 0 });  // ENUM_CardType.WeaponCard
 	}
 
 	void SyncPet(Conn c, Role role, int pos, int roleType)
 	{
 		Pet p;
-		role.Pets.TryGetValue(pos, out p);
+		if (role.Pets.TryGetValue(pos, out p) && roleType == Own) BookFlag(c, role, true, p.Id);
 		Send(c, ENUM_JSONPG_StoC_RoleSync_Pet, new
 		{
 			PetPos = pos, iPetID = p == null ? 0 : p.Id, bLocked = p == null ? 0 : p.Locked, iExp = 0, iExpLv = p == null ? 0 : p.Lv, iStoneExp = 0, iStoneExpLv = 0,
@@ -890,7 +891,7 @@ public partial class GameServer
 	void SyncDungeon(Conn c, Role role, int id)
 	{
 		Dungeon d = role.Dungeons[id];
-		Send(c, ENUM_JSONPG_StoC_RoleSync_DungeonData, new { iD = id, iC = d.Class, iS = d.Score, iR = 0, iF = 0, iT = d.Times });
+		Send(c, ENUM_JSONPG_StoC_RoleSync_DungeonData, new { iD = id, iC = d.Class, iS = d.Score, iR = d.Reward, iF = 0, iT = d.Times });
 	}
 
 	void MoveItem(Conn c, Role role, int from, int to)
@@ -966,16 +967,17 @@ public partial class GameServer
 		run.Done = true;
 		if (!won) { Send(c, ENUM_JSONPG_StoC_PVPDungeonFail); return; }
 		Send(c, ENUM_JSONPG_StoC_DungeonFinish);
-		Send(c, ENUM_JSONPG_StoC_DungeonScore, new { DungeonDBFID = run.Id, Score = run.Kills, Rank = run.Target != null ? 1 : StageReward(run)[0], ConqureTime = (int)(DateTime.UtcNow - run.Start).TotalSeconds });
+		Send(c, ENUM_JSONPG_StoC_DungeonScore, new { DungeonDBFID = run.Id, Score = run.Kills, Rank = run.Target != null ? 1 : RunReward(run)[0], ConqureTime = (int)(DateTime.UtcNow - run.Start).TotalSeconds });
 		if (run.Target != null) { if (run.Ranked) PVPWon(c, role, 0); }
 		else
 		{
 			Dungeon d;
 			if (!role.Dungeons.TryGetValue(run.Id, out d)) role.Dungeons[run.Id] = d = new Dungeon();
 			d.Times++;
-			d.Class = Math.Max(d.Class, StageReward(run)[0]);
+			d.Class = Math.Max(d.Class, RunReward(run)[0]);
 			d.Score = Math.Max(d.Score, run.Kills);
 			SyncDungeon(c, role, run.Id);
+			StageCleared(c, role, run.Id);
 			// The drops: the items of the dungeon's DungeonDropID row (DungeonDropItem.txt), in the order the client lists them.
 			JsonNode drop = Row("DungeonDropItem", I(Row("Dungeon", run.Id) ?? new JsonObject(), "DungeonDropID"));
 			foreach (string col in new[] { "DropWeapon_LightBow", "DropWeapon_HeaveBow", "DropWeapon_LightStaff", "DropWeapon_HeaveStaff", "DropArmor_Head", "DropArmor_Clothes",
@@ -985,11 +987,11 @@ public partial class GameServer
 		SendReward(c, role, run);
 	}
 
-	// The score screen's totals: a story dungeon's money and exp (Dungeon.cs StageReward), the drops' count; the role gets the money and
+	// The score screen's totals: a story dungeon's money and exp (Dungeon.cs RunReward), the drops' count; the role gets the money and
 	// exp between these and their end mark, the screen comparing the hero's level before and after.
 	void SendReward(Conn c, Role role, Run run)
 	{
-		int[] reward = run.Target == null ? StageReward(run) : new int[3];
+		int[] reward = run.Target == null ? RunReward(run) : new int[3];
 		Send(c, ENUM_JSONPG_StoC_DungeonReward, new { Money = reward[1], Exp = reward[2], PetExp = 0, ItemCount = run.Drops.Count, CardCount = 0 });
 		if (run.Target == null) GiveReward(c, role, run);
 		Send(c, ENUM_JSONPG_StoC_DungeonReward_WeaponCard, new { CardDBFID = new int[0], CardLv = new int[0] });

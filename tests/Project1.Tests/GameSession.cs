@@ -12,7 +12,7 @@ public class GameSession : IDisposable
 	public const string Root = "UI Root (2D)/", Bar = Root + "FunctionBarGUI(Clone)/Plane(ClippedView)/Grid/", Notify = Root + "FunctionBarNotifyGUI(Clone)";
 	readonly string m_Data = Path.Combine(Path.GetTempPath(), "project1-game-" + Guid.NewGuid().ToString("N"));
 	readonly GameServer m_Server;
-	public readonly bool LoginScreenShown, LoginInputsShown, RoleNameScreenShown, LobbyReached;
+	public readonly bool LoginScreenShown, LoginInputsShown, GameRulesShown, RoleNameScreenShown, LobbyReached;
 
 	public GameSession()
 	{
@@ -37,6 +37,8 @@ public class GameSession : IDisposable
 		Click(Login + "/RegisterLoginBtn");
 		LoginInputsShown = Shown(Login + "/NormalLogin/AccountInput") && Shown(Login + "/NormalLogin/PasswordInput");
 		Click(Login + "/NormalLogin/RegisterBtn");
+		GameRulesShown = RunUntil(() => Shown(Root + "GameRuleTWGUI(Clone)/OkBtn"), 5);   // the game rules come first; OK goes on
+		if (GameRulesShown) Click(Root + "GameRuleTWGUI(Clone)/OkBtn");
 		if (!RunUntil(() => Shown(Register + "/AccountInput"), 5)) return;
 		Type(Register + "/AccountInput", "tester@example.com");
 		Type(Register + "/PasswordInput", "secret1");
@@ -52,17 +54,18 @@ public class GameSession : IDisposable
 	}
 
 	// The first login's first visit to the map, as a person passes it: the notice board (back), then the commercials (next, past
-	// the last), then the map.
+	// the last), the day's login rewards (back), then the map.
 	static void FirstMapVisit()
 	{
-		const string Board = Root + "BillBoardGUI(Clone)", Next = Root + "CommercialGUI(Clone)/Title(Clone)(Clone)/NextBtn";
+		const string Board = Root + "BillBoardGUI(Clone)", Next = Root + "CommercialGUI(Clone)/Title(Clone)(Clone)/NextBtn", Logins = Root + "QuestGUI(Clone)";
 		Click(Bar + "FunBtn_01/FunBtn_01");
-		for (int i = 0; i < 20 && !Shown(Root + "DungeonMapGUI(Clone)"); i++)
+		for (int i = 0; i < 20 && !(Shown(Root + "DungeonMapGUI(Clone)") && !Shown(Logins)); i++)
 		{
-			RunUntil(() => Shown(Board) || Shown(Next) || Shown(Notify) || Shown(Root + "DungeonMapGUI(Clone)"), 5);
+			RunUntil(() => Shown(Board) || Shown(Next) || Shown(Notify) || Shown(Logins) || Shown(Root + "DungeonMapGUI(Clone)"), 5);
 			if (Shown(Notify)) Click(Notify + "/OkBtn");
 			else if (Shown(Board)) Click(Root + "Title(Clone)(Clone)/BackBtn");
 			else if (Shown(Next)) Click(Next);
+			else if (Shown(Logins)) Click(Shown(Logins + "/Title(Clone)(Clone)/BackBtn") ? Logins + "/Title(Clone)(Clone)/BackBtn" : Root + "Title(Clone)(Clone)/BackBtn");
 			RunFor(0.5f);
 		}
 	}
@@ -115,13 +118,14 @@ public class GameSession : IDisposable
 		return output.ToString();
 	}
 
-	// The map, with its function bar shown and the notices of newly opened functions closed, as a person would.
+	// The map (opened at least once: the bar's buttons open with it), with its function bar shown, the notices of newly
+	// opened functions closed and the commercials passed, as a person would.
 	public static void ToMap(string button = "FunBtn_01")
 	{
-		if (!Shown(Notify)) { Click(Bar + "FunBtn_01/FunBtn_01"); RunFor(0.5f); }
-		for (int i = 0; i < 20 && !(Shown(Bar + button + "/" + button) && !Shown(Notify)); i++)
+		const string Next = Root + "CommercialGUI(Clone)/Title(Clone)(Clone)/NextBtn";
+		for (int i = 0; i < 40 && (i == 0 || !(Shown(Bar + button + "/" + button) && !Shown(Notify) && !Shown(Next))); i++)
 		{
-			Click(Shown(Notify) ? Notify + "/OkBtn" : Bar + "FunBtn_01/FunBtn_01");
+			Click(Shown(Notify) ? Notify + "/OkBtn" : Shown(Next) ? Next : Bar + "FunBtn_01/FunBtn_01");
 			RunFor(0.5f);
 		}
 	}
