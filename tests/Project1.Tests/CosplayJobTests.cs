@@ -1,0 +1,48 @@
+using Xunit;
+
+// The cosplay room, reached from the costume store's 試穿 on a costume's goods: the hero shown in the costume at each of its looks.
+[Collection("Game")]
+public class CosplayJobTests
+{
+	const string Root = GameSession.Root, List = Root + "PackageBaseNewGUI(Clone)/", Room = Root + "CosplayRoomGUI(Clone)/";
+	const string Goods = List + "PackageViewNewGUI(Clone)/PackageViewPlane(ClippedView)/PackageViewGrid/PackageViewSlot(Clone)";
+
+	public CosplayJobTests(GameSession game) { Assert.True(game.LobbyReached); }
+
+	[Fact]
+	public void ACostumeInTheStoreIsTriedOnInTheCosplayRoom()
+	{
+		JsonSlot_SystemCmd.SendGMCommand("/setdungeondata 101");
+		GameSession.RunFor(0.5f);
+		GameSession.OpenFunction("FunBtn_07");
+		GameSession.Click(GameSession.BoardSlot("裝扮商店"));
+		GameSession.RunFor(0.5f);
+		for (int n = 1; GameSession.Shown(GameSession.Nth(Goods, n)) && !GameSession.Text(List + "GameDataViewNewGUI(Clone)/DataViewSlot/CommonInfo/NameLab").StartsWith("騎士外衣"); n++)
+		{
+			GameSession.Click(GameSession.Nth(Goods, n));
+			GameSession.RunFor(0.2f);
+		}
+		Assert.StartsWith("騎士外衣", GameSession.Text(List + "GameDataViewNewGUI(Clone)/DataViewSlot/CommonInfo/NameLab"));   // Store.txt 115: Armor.txt 1015
+		Assert.Equal("試穿", GameSession.Text(List + "BtnGrid/ExecuteBtn2/Label"));
+
+		GameSession.Click(List + "BtnGrid/ExecuteBtn2");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Room + "Lv1Btn"), 5), "the cosplay room did not open");
+		// The hero is the one the costume fits, in its first look, then its second (the enchant level 3 look).
+		Assert.Equal(1, Project1App.RoleSys().GetNowHeroID());
+		Assert.Equal(1015, UI_CosplayRoom.Instance.GetItemDBFID_Clothes());
+		Assert.Equal(0, UI_CosplayRoom.Instance.GetEnchangeLv());
+		GameSession.Click(Room + "Lv2Btn");
+		Assert.Equal(3, UI_CosplayRoom.Instance.GetEnchangeLv());
+		GameSession.Click(Room + "ArrowRightBtn");
+		Assert.Equal(8, UI_CosplayRoom.Instance.GetEnchangeLv());
+
+		GameSession.Click(Room + "Title(Clone)(Clone)/BackBtn");
+		GameSession.RunFor(0.5f);
+		Assert.False(GameSession.Shown(Room + "Lv1Btn"), "the cosplay room stayed open");
+		Assert.True(GameSession.Shown(List + "BtnGrid/ExecuteBtn2"), "the store did not come back");
+		GameSession.Back();
+		GameSession.Back();
+		GameSession.ToMap();
+		Assert.False(GameSession.Shown(List + "BtnGrid") || GameSession.Shown(Root + "BoardViewGUI(Clone)"), "a store screen stayed open");
+	}
+}
