@@ -36,6 +36,37 @@ public partial class GameServer
 		return I(Row("WeaponCardLv", lv) ?? new JsonObject(), quality >= 0 && quality < columns.Length ? columns[quality] : "Soul_" + (quality - 100));
 	}
 
+	// A pet's attribute rolls come from its level row (PetLevelUp.txt by iPetID and iLevel) at its refresh level: its level less the
+	// strengthens it has left, plus one (S_PetData.GetRefreshAttrLv).
+	JsonNode PetLvRow(Pet p) { return Rows("PetLevelUp").FirstOrDefault(n => I(n, "iPetID") == p.Id && I(n, "iLevel") == Math.Max(1, p.Lv - p.Refresh + 1)); }
+
+	/// <summary>
+	/// A refresh rolls again each attribute the client asks for (1; 0 is kept) between its least (30% of the most, at least 1: the
+	/// pet's base step 0) and its row's _RandValue, for the price
+	/// the client shows: 50 a refresh level, and a fifth of that for each kept attribute not yet at its most.
+	/// </summary>
+	void RefreshPetAttr(Conn c, Role role, int pos, int[] roll)
+	{
+		Pet p;
+		JsonNode row = role.Pets.TryGetValue(pos, out p) ? PetLvRow(p) : null;
+		if (row == null || p.Refresh <= 0) return;
+		int[] max = { I(row, "iAttack_RandValue"), I(row, "iFocus_RandValue"), I(row, "iExplosive_RandValue") };
+		int lv = Math.Max(1, p.Lv - p.Refresh + 1), cost = lv * 50 + Enumerable.Range(0, 3).Count(i => roll[i] == 0 && p.Last[i] < max[i]) * (lv * 50 / 5);
+		if (cost > role.Money) return;
+		role.Money -= cost;
+		Value(c, ENUM_RoleSyncType.BodyMoney, role.Money);
+		for (int i = 0; i < 3; i++) if (roll[i] == 1) p.Last[i] = m_Rand.Next(Math.Max(1, max[i] * 3 / 10), max[i] + 1);
+	}
+
+	// A strengthen adds the rolled values to the pet's lasting ones and uses one of its strengthens.
+	static void StrengthenPet(Role role, int pos)
+	{
+		Pet p;
+		if (!role.Pets.TryGetValue(pos, out p) || p.Refresh <= 0) return;
+		for (int i = 0; i < 3; i++) { p.Sum[i] += p.Last[i]; p.Last[i] = 0; }
+		p.Refresh--;
+	}
+
 	HashSet<int> Book(Role role, bool pet)
 	{
 		Dictionary<Role, HashSet<int>> books = pet ? m_PetBook : m_StoneBook;
