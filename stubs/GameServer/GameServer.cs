@@ -31,7 +31,7 @@ public partial class GameServer
 
 	class Card { public int Id, Lv = 1, Exp, Serial; public string Created; }
 	class Item { public int Id, Count = 1, Lv = 1, Hero, Serial, Enchance; public string Created; public Card[] Slots = new Card[3]; }
-	class Pet { public int Id, Lv = 1, Locked, Hero, Refresh = 1; public int[] Last = new int[3], Sum = new int[3]; }   // Last, Sum: attack, focus, explosive
+	class Pet { public int Id, Lv = 1, Locked, Hero, Refresh = 1, StoneExp, StoneLv = 1; public int[] Last = new int[3], Sum = new int[3]; }   // Last, Sum: attack, focus, explosive
 	class Dungeon { public int Class, Score, Times; }
 	class Quest { public int Id, Count; public bool Finish; }
 	/// <summary>One dungeon or PVP fight: the objects the client has to defeat and what it has reported.</summary>
@@ -505,7 +505,10 @@ public partial class GameServer
 			Pet p;
 			if (!role.Pets.TryGetValue(I(r, "PetPos"), out p)) return;
 			foreach (int pos in A(r, "SourcePetPos"))
-				if (pos != I(r, "PetPos") && role.Pets.Remove(pos)) { p.Lv++; SyncPet(c, role, pos, Own); }
+			{
+				Pet from;
+				if (pos != I(r, "PetPos") && role.Pets.TryGetValue(pos, out from) && role.Pets.Remove(pos)) { MergePet(p, from); SyncPet(c, role, pos, Own); }
+			}
 			SyncPet(c, role, I(r, "PetPos"), Own);
 		});
 		On(ENUM_JSONPG_CtoS_PetEvolution, (c, role, r) =>
@@ -823,7 +826,7 @@ public partial class GameServer
 		if (role.Pets.TryGetValue(pos, out p) && roleType == Own) BookFlag(c, role, true, p.Id);
 		Send(c, ENUM_JSONPG_StoC_RoleSync_Pet, new
 		{
-			PetPos = pos, iPetID = p == null ? 0 : p.Id, bLocked = p == null ? 0 : p.Locked, iExp = 0, iExpLv = p == null ? 0 : p.Lv, iStoneExp = 0, iStoneExpLv = 0,
+			PetPos = pos, iPetID = p == null ? 0 : p.Id, bLocked = p == null ? 0 : p.Locked, iExp = 0, iExpLv = p == null ? 0 : p.Lv, iStoneExp = p == null ? 0 : p.StoneExp, iStoneExpLv = p == null ? 0 : p.StoneLv,
 			iUsedHeroID = p == null ? 0 : p.Hero, iRefreshAttrCount = p == null ? 0 : p.Refresh, iEvolutionCount = 0, emPetTrainingState = 0, iAttrBaseValue = 0,
 			iAttack_Sum = p == null ? 0 : p.Sum[0], iAttack_Last = p == null ? 0 : p.Last[0], iFocus_Sum = p == null ? 0 : p.Sum[1], iFocus_Last = p == null ? 0 : p.Last[1],
 			iExplosive_Sum = p == null ? 0 : p.Sum[2], iExplosive_Last = p == null ? 0 : p.Last[2], iMaxAP_Sum = 0, iAgility_Sum = 0, iDefine_Sum = 0, iStamina_Sum = 0, ElementValue = new int[0], emRoleType = roleType,

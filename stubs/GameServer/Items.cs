@@ -67,6 +67,19 @@ public partial class GameServer
 		p.Refresh--;
 	}
 
+	/// <summary>
+	/// A pet merged into another gives its skill exp and what a new pet of its kind is worth (its first skill level's exp); the
+	/// target's skill level rises past each level whose exp (PetStoneLevelUp.txt, the pet's iPetStoneLvID row for level 1 on) it
+	/// has reached.
+	/// </summary>
+	void MergePet(Pet target, Pet from)
+	{
+		target.StoneExp += from.StoneExp + PetStoneLvExp(from.Id, 1);
+		while (PetStoneLvExp(target.Id, target.StoneLv) > 0 && target.StoneExp >= PetStoneLvExp(target.Id, target.StoneLv) && PetStoneLvExp(target.Id, target.StoneLv + 1) > 0) target.StoneLv++;
+	}
+
+	int PetStoneLvExp(int pet, int lv) { return I(Row("PetStoneLevelUp", I(Row("Pet", pet) ?? new JsonObject(), "iPetStoneLvID") + lv - 1) ?? new JsonObject(), "iMaxExp"); }
+
 	HashSet<int> Book(Role role, bool pet)
 	{
 		Dictionary<Role, HashSet<int>> books = pet ? m_PetBook : m_StoneBook;

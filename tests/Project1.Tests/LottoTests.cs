@@ -31,7 +31,8 @@ public class LottoTests
 
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "StoneLottoPerformGUI(Clone)/DropStone(ClippedView)"), 5), "the perform screen did not show");
 		UICamera.Drag(GameObject.Find(Root + "StoneLottoPerformGUI(Clone)/DropStone(ClippedView)"), new Vector2(0, 200));
-		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Result + "Infos/StoneNameLab") && GameSession.Text(Result + "Infos/StoneNameLab").Length > 0, 30), "no drawn stone was shown");
+		// The result screen keeps the last result's text (a merge's too) until the drawn stone's is put in.
+		Assert.True(GameSession.RunUntil(() => role.GetWeaponCardDatas().Count(c => !c.IsEmpty()) > stones && GameSession.Shown(Result + "Infos/StoneNameLab") && GameSession.Text(Result + "Infos/StoneNameLab").Contains("火之石"), 30), "no drawn stone was shown");
 		Assert.Contains("火之石", GameSession.Text(Result + "Infos/StoneNameLab"));
 		Assert.Equal(stones + 1, role.GetWeaponCardDatas().Count(c => !c.IsEmpty()));
 		Assert.Contains(role.GetWeaponCardDatas(), c => c.iCardDBFID == 501);

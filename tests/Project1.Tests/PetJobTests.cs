@@ -72,4 +72,39 @@ public class PetJobTests
 		BackToMap(2);
 		Assert.False(GameSession.Shown(Refresh) || GameSession.Shown(View) || GameSession.Shown(List), "a pet screen stayed open");
 	}
+
+	[Fact]
+	public void TwoPetsAreMergedIntoOne()
+	{
+		GivePet();
+		S_PetData pet = GivePet();
+		JsonSlot_SystemCmd.SendGMCommand("/addbodymoney 2000");   // the merge's fee, as the GM item gives it
+		ViewPet(pet);
+		GameSession.Click(View + "FunBtns/PetMergerBtn");
+		GameSession.RunFor(0.5f);
+		const string Base = Root + "PackageBaseGUI(Clone)/", Slot = "PackageViewPlane(ClippedView)/PackageViewGrid/PackageViewSlot(Clone)";
+		int pets = Role.GetPetData().Count(p => !p.IsEmpty());
+		GameSession.Click(Base + "PackageViewGUI(Clone)/" + Slot);
+		GameSession.RunFor(0.5f);
+		GameSession.Click(List + "PackageViewNewGUI(Clone)/" + Slot);
+		GameSession.Click(List + "BtnGrid/ExecuteBtn");
+		GameSession.RunFor(0.5f);
+		Assert.Contains("幼龍", GameSession.Text(Base + "PackageViewGUI(Clone)/" + Slot + "/Common/NameLab"));
+		GameSession.Click(Base + "ExecuteBtn");
+		GameSession.RunFor(0.5f);
+		GameSession.Click(Root + "StoneCheckBoxGUI(Clone)/OkBtn");
+		Assert.True(GameSession.RunUntil(() => Role.GetPetData().Count(p => !p.IsEmpty()) == pets - 1, 5), "the pets were not merged");
+		// The viewed pet takes the other's skill exp and what a young dragon is worth (PetStoneLevelUp.txt: its first skill level's
+		// 100), its first skill level's whole.
+		S_PetData merged = Role.GetPetDataByPos(pet.iPos);
+		Assert.InRange(merged.iStoneExp, 100, int.MaxValue);
+		Assert.InRange(merged.iStoneLv, 2, 3);
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "StoneLottoResultGUI(Clone)/Infos/StoneNameLab"), 10), "the merged pet was not shown");
+		Assert.Contains("幼龍", GameSession.Text(Root + "StoneLottoResultGUI(Clone)/Infos/StoneNameLab"));
+		GameSession.Click(Root + "StoneLottoResultGUI(Clone)/NextBtn");
+		GameSession.RunFor(0.5f);
+		Assert.True(GameSession.Shown(Base + "ExecuteBtn"), "the merge screen did not come back");
+		BackToMap(3);
+		Assert.False(GameSession.Shown(Base) || GameSession.Shown(List) || GameSession.Shown(View) || GameSession.Shown(Root + "PetMergerPerformGUI(Clone)"), "a pet screen stayed open");
+	}
 }
