@@ -84,4 +84,25 @@ public class GemTests
 		GameSession.ToMap();
 		Assert.False(GameSession.Shown(List + "BtnGrid") || GameSession.Shown(Root + "BoardViewGUI(Clone)"), "a store screen stayed open");
 	}
+
+	// The title bar's VIP button lists what the role's VIP level (0) allows, a line each of the shown privileges (ENUM_VIPType
+	// up to Show_Max), its counts from VIPSetting.txt.
+	[Fact]
+	public void TheVIPButtonListsTheDaysCountsOfTheRolesLevel()
+	{
+		const string Info = Root + "ItemMoreInfoGUI(Clone)/VIPInfo/VIPInfoDescLab";
+		GameSession.ToMap();
+		GameSession.Click(Title + "VIPBtn");
+		GameSession.RunFor(0.5f);
+		string text = GameSession.Text(Info);
+		Assert.Contains("每日可購買金幣2次\n每日可購買體力2次\n每日可重置菁英關卡1次\n活動關卡每日可挑戰3次\n", text);
+		Assert.Contains("每日可接支線任務3次\n", text);
+		Assert.DoesNotContain("VIP[Show_Max]", text);
+		Assert.DoesNotContain("VIP[BuyNormalMoney_CostCount]", text);
+		string under = Root + "ItemMoreInfoGUI(Clone)/Title(Clone)(Clone)/BackBtn";
+		GameSession.Click(GameSession.Shown(under) ? under : Root + "Title(Clone)(Clone)/BackBtn");
+		GameSession.RunFor(0.5f);
+		GameSession.ToMap();
+		Assert.False(GameSession.Shown(Info), "the VIP board stayed open");
+	}
 }
