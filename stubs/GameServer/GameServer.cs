@@ -29,7 +29,7 @@ public partial class GameServer
 	static readonly byte[] End = { 0x0A, 0x00 };
 	static readonly JsonSerializerOptions Json = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
-	class Card { public int Id, Lv = 1, Serial; public string Created; }
+	class Card { public int Id, Lv = 1, Exp, Serial; public string Created; }
 	class Item { public int Id, Count = 1, Lv = 1, Hero, Serial, Enchance; public string Created; public Card[] Slots = new Card[3]; }
 	class Pet { public int Id, Lv = 1, Locked, Hero; }
 	class Dungeon { public int Class, Score, Times, Reward; }   // Reward: the main quest paid for it
@@ -340,7 +340,7 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoS_StoryMode_PlayerDead, (c, role, r) => { if (role.Run != null && role.Run.Target != null && !role.Run.Done) FinishDungeon(c, role, false); });
 		On(ENUM_JSONPG_CtoS_PlayerRequestRevive, (c, role, r) => Send(c, ENUM_JSONPG_StoC_PlayerRevive, new { GameObjID = role.ObjId, emReviveType = I(r, "emReviveType") }));
 		On(ENUM_JSONPG_CtoS_PlayerContinueDungeon, (c, role, r) => Send(c, ENUM_JSONPG_StoC_PlayerContinueDungeonResult, new { iResult = I(r, "bContinue") }));
-		On(ENUM_JSONPG_CtoS_RequestCalDungeonReward, (c, role, r) => { if (role.Run != null) SendReward(c, role.Run); });
+		On(ENUM_JSONPG_CtoS_RequestCalDungeonReward, (c, role, r) => { if (role.Run != null) SendReward(c, role, role.Run); });
 		On(ENUM_JSONPG_CtoS_RequestDungeonRewardGainExp, (c, role, r) => Send(c, ENUM_JSONPG_StoC_DungeonRewardGainExpResult, new { Result = 2, emGainType = 0, emNextGainType = 0 }));  // NoRewardItem
 		// The cleared dungeon's drops go to the reward screen (ENUM_ItemBagType.DungeonReward, ItemPos = the drop's index); the ones picked there reach the bag.
 		On(ENUM_JSONPG_CtoS_RequestCalDungeonRewardForRealDropItem, (c, role, r) =>
@@ -371,8 +371,8 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoChS_GetPVPRank, (c, role, r) => PVPRankPage(c, role, I(r, "emPVPType"), I(r, "PageNo")));
 		On(ENUM_JSONPG_CtoChS_PickupPVPTarget, (c, role, r) =>
 		{
-			Role[] others = Roles().Where(x => x != role).ToArray();
-			if (others.Length > 0) PVPData(c, others[m_Rand.Next(others.Length)], I(r, "emPVPType") == 1 ? 7 : 0, 0);
+			Role t = PickTarget(role, I(r, "emPVPType"));
+			if (t != null) PVPData(c, t, I(r, "emPVPType") == 1 ? 7 : 0, 0);
 		});
 		On(ENUM_JSONPG_CtoChS_StartPVP, (c, role, r) =>
 		{
@@ -427,7 +427,7 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoS_PickUpItem, (c, role, r) => Send(c, ENUM_JSONPG_StoC_PickUpItemResult, new { PickUpResult = 0 }));
 		Quiet(ENUM_JSONPG_CtoS_StoryMode_GetHealing);
 		// Stones (weapon cards). OpType 0 sets a stone from the stone bag into the weapon's slot, 1 merges the stones into
-		// the slot's stone, 2 takes the slot's stone back to the bag.
+		// the slot's stone (Merge), 2 takes the slot's stone back to the bag.
 		On(ENUM_JSONPG_CtoS_EquipCardToWeapon, (c, role, r) =>
 		{
 			Item it;
@@ -449,7 +449,7 @@ public partial class GameServer
 					Card card;
 					if (!role.Cards.TryGetValue(pos, out card)) continue;
 					role.Cards.Remove(pos);
-					if (op == 1 && it.Slots[slot] != null) it.Slots[slot].Lv++;
+					if (op == 1 && it.Slots[slot] != null) Merge(it.Slots[slot], card);
 					else it.Slots[slot] = card;
 					SyncCard(c, role, pos, false);
 				}
@@ -461,7 +461,10 @@ public partial class GameServer
 			Card target;
 			if (!role.Cards.TryGetValue(I(r, "TargetCardPos"), out target)) return;
 			foreach (int pos in A(r, "FromCardPos"))
-				if (pos != I(r, "TargetCardPos") && role.Cards.Remove(pos)) { target.Lv++; SyncCard(c, role, pos, false); }
+			{
+				Card from;
+				if (pos != I(r, "TargetCardPos") && role.Cards.TryGetValue(pos, out from) && role.Cards.Remove(pos)) { Merge(target, from); SyncCard(c, role, pos, false); }
+			}
 			SyncCard(c, role, I(r, "TargetCardPos"), false);
 		});
 
@@ -751,6 +754,7 @@ public partial class GameServer
 			for (int t = 0; t < role.FreeLotto.Length; t++) SyncColdDown(c, role, t);
 			SyncPVPCounts(c, role, -1);
 			SyncStore(c, role);
+			SyncBooks(c, role);
 			int size = role.Settings.Count == 0 ? 0 : role.Settings.Keys.Max() + 1;
 			Send(c, ENUM_JSONPG_StoC_RoleSync_ClientSetting, new { ClientSetting = Enumerable.Range(0, size).Select(i => role.Settings.GetValueOrDefault(i)).ToArray() });
 		}
@@ -758,14 +762,14 @@ public partial class GameServer
 	}
 
 	// The day's PVP counts the client subtracts from its daily maximum (ENUM_GameRefreshEvent PVPChallengeCount 0, PVPRefreshCount 1,
-	// PetPVPChallengeCount 16, PetPVPRefreshCount 17): the challenges used today, counting one more of pvpType (0 role, 1 pet) when one starts;
-	// no paid refresh is ever bought.
+	// PetPVPChallengeCount 16, PetPVPRefreshCount 17): the challenges used today, counting one more of pvpType (0 role, 1 pet) when one starts,
+	// and the paid refreshes (PVPRefresh).
 	void SyncPVPCounts(Conn c, Role role, int pvpType)
 	{
-		if (role.PVPDay != DateTime.Today) { role.PVPDay = DateTime.Today; role.PVPUsed = new int[2]; }
+		if (role.PVPDay != DateTime.Today) { role.PVPDay = DateTime.Today; role.PVPUsed = new int[2]; role.PVPRefreshed = new int[2]; }
 		if (pvpType == 0 || pvpType == 1) role.PVPUsed[pvpType]++;
 		foreach (int ev in new[] { 0, 1, 16, 17 })
-			Send(c, ENUM_JSONPG_StoC_RoleSyncGameRefreshEvent, new { Pos = ev, emType = ev, ParamID = 0, ParamCount = ev == 0 ? role.PVPUsed[0] : ev == 16 ? role.PVPUsed[1] : 0 });
+			Send(c, ENUM_JSONPG_StoC_RoleSyncGameRefreshEvent, new { Pos = ev, emType = ev, ParamID = 0, ParamCount = ev == 0 ? role.PVPUsed[0] : ev == 1 ? role.PVPRefreshed[0] : ev == 16 ? role.PVPUsed[1] : role.PVPRefreshed[1] });
 	}
 
 	List<int> SyncHeroes(Conn c, Role role, int roleType)
@@ -775,7 +779,7 @@ public partial class GameServer
 		{
 			int obj = roleType == PVPDungeon ? m_NextId++ : -1;
 			objIds.Add(obj);
-			Send(c, ENUM_JSONPG_StoC_RoleSync_Hero, new { iHeroID = h + 1, iExp = 0, iLevel = role.HeroLv[h], iHP = 0, iMP = 0, emRoleType = roleType, iPVPGameObjID = obj });
+			Send(c, ENUM_JSONPG_StoC_RoleSync_Hero, new { iHeroID = h + 1, iExp = HeroExp(role)[h], iLevel = role.HeroLv[h], iHP = 0, iMP = 0, emRoleType = roleType, iPVPGameObjID = obj });
 		}
 		return objIds;
 	}
@@ -805,15 +809,15 @@ public partial class GameServer
 	void SyncCard(Conn c, Role role, int pos, bool isNew)
 	{
 		Card k;
-		role.Cards.TryGetValue(pos, out k);
+		if (role.Cards.TryGetValue(pos, out k)) BookFlag(c, role, false, k.Id);
 		Send(c, ENUM_JSONPG_StoC_RoleSync_CardData, new { emBagType = 1, HeroID = 0, CardPos = pos, emCardType = 1, iCardDBFID = k == null ? 0 : k.Id, iCreateTime = k == null ? Now() : k.Created,
-			iExp = 0, iLv = k == null ? 0 : k.Lv, iSerial = k == null ? 0 : k.Serial, iRoleAttrPlusID1 = 0, iRoleAttrPlusID2 = 0, NewCard = isNew ? 1 : 0 });  // ENUM_CardType.WeaponCard
+			iExp = k == null ? 0 : k.Exp, iLv = k == null ? 0 : k.Lv, iSerial = k == null ? 0 : k.Serial, iRoleAttrPlusID1 = 0, iRoleAttrPlusID2 = 0, NewCard = isNew ? 1 : 0 });  // ENUM_CardType.WeaponCard
 	}
 
 	void SyncPet(Conn c, Role role, int pos, int roleType)
 	{
 		Pet p;
-		role.Pets.TryGetValue(pos, out p);
+		if (role.Pets.TryGetValue(pos, out p) && roleType == Own) BookFlag(c, role, true, p.Id);
 		Send(c, ENUM_JSONPG_StoC_RoleSync_Pet, new
 		{
 			PetPos = pos, iPetID = p == null ? 0 : p.Id, bLocked = p == null ? 0 : p.Locked, iExp = 0, iExpLv = p == null ? 0 : p.Lv, iStoneExp = 0, iStoneExpLv = 0,
@@ -947,7 +951,7 @@ public partial class GameServer
 					if (deploy != null && I(deploy, slot) > 0)
 					{
 						run.Mobs.Add(m_NextId);
-						m_MobOf[m_NextId] = I(deploy, slot);
+						Deployed(run).Add(I(deploy, slot));
 						Send(c, ENUM_JSONPG_StoC_DungeonMobData, new { StageID = i - 1, DeployDBFID = I(deploy, "GUID"), GameObjID = m_NextId++, MobDBFID = I(deploy, slot), bBoss = slot == "Boss_0" ? 1 : 0 });
 					}
 			}
@@ -963,14 +967,14 @@ public partial class GameServer
 		run.Done = true;
 		if (!won) { Send(c, ENUM_JSONPG_StoC_PVPDungeonFail); return; }
 		Send(c, ENUM_JSONPG_StoC_DungeonFinish);
-		Send(c, ENUM_JSONPG_StoC_DungeonScore, new { DungeonDBFID = run.Id, Score = run.Kills, Rank = 1, ConqureTime = (int)(DateTime.UtcNow - run.Start).TotalSeconds });
+		Send(c, ENUM_JSONPG_StoC_DungeonScore, new { DungeonDBFID = run.Id, Score = run.Kills, Rank = run.Target != null ? 1 : RunReward(run)[0], ConqureTime = (int)(DateTime.UtcNow - run.Start).TotalSeconds });
 		if (run.Target != null) { if (run.Ranked) PVPWon(c, role, 0); }
 		else
 		{
 			Dungeon d;
 			if (!role.Dungeons.TryGetValue(run.Id, out d)) role.Dungeons[run.Id] = d = new Dungeon();
 			d.Times++;
-			d.Class = 1;
+			d.Class = Math.Max(d.Class, RunReward(run)[0]);
 			d.Score = Math.Max(d.Score, run.Kills);
 			SyncDungeon(c, role, run.Id);
 			StageCleared(c, role, run.Id);
@@ -980,13 +984,16 @@ public partial class GameServer
 				"DropArmor_Gloves", "DropArmor_Pants", "DropArmor_Shoes", "DropArmor_Necklace", "DropArmor_Belt" })
 				if (drop != null && I(drop, col) > 0) run.Drops.Add(new Item { Id = I(drop, col), Serial = m_NextId++, Created = Now() });
 		}
-		SendReward(c, run);
+		SendReward(c, role, run);
 	}
 
-	// The score screen's totals: no money or exp (the server has no such tables), the drops' count.
-	void SendReward(Conn c, Run run)
+	// The score screen's totals: a story dungeon's money and exp (Dungeon.cs Reward), the drops' count; the role gets the money and
+	// exp between these and their end mark, the screen comparing the hero's level before and after.
+	void SendReward(Conn c, Role role, Run run)
 	{
-		Send(c, ENUM_JSONPG_StoC_DungeonReward, new { Money = 0, Exp = 0, PetExp = 0, ItemCount = run.Drops.Count, CardCount = 0 });
+		int[] reward = run.Target == null ? RunReward(run) : new int[3];
+		Send(c, ENUM_JSONPG_StoC_DungeonReward, new { Money = reward[1], Exp = reward[2], PetExp = 0, ItemCount = run.Drops.Count, CardCount = 0 });
+		if (run.Target == null) GiveReward(c, role, run);
 		Send(c, ENUM_JSONPG_StoC_DungeonReward_WeaponCard, new { CardDBFID = new int[0], CardLv = new int[0] });
 		Send(c, ENUM_JSONPG_StoC_DungeonReward_Done);
 		// The reward level's exp comes after the score screen opens (its Show clears the list's end mark): the clear itself, then Null ends the list.

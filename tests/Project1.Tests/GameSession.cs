@@ -12,7 +12,7 @@ public class GameSession : IDisposable
 	public const string Root = "UI Root (2D)/", Bar = Root + "FunctionBarGUI(Clone)/Plane(ClippedView)/Grid/", Notify = Root + "FunctionBarNotifyGUI(Clone)";
 	readonly string m_Data = Path.Combine(Path.GetTempPath(), "project1-game-" + Guid.NewGuid().ToString("N"));
 	readonly GameServer m_Server;
-	public readonly bool LoginScreenShown, LoginInputsShown, RoleNameScreenShown, LobbyReached;
+	public readonly bool LoginScreenShown, LoginInputsShown, GameRulesShown, RoleNameScreenShown, LobbyReached;
 
 	public GameSession()
 	{
@@ -37,6 +37,8 @@ public class GameSession : IDisposable
 		Click(Login + "/RegisterLoginBtn");
 		LoginInputsShown = Shown(Login + "/NormalLogin/AccountInput") && Shown(Login + "/NormalLogin/PasswordInput");
 		Click(Login + "/NormalLogin/RegisterBtn");
+		GameRulesShown = RunUntil(() => Shown(Root + "GameRuleTWGUI(Clone)/OkBtn"), 5);   // the game rules come first; OK goes on
+		if (GameRulesShown) Click(Root + "GameRuleTWGUI(Clone)/OkBtn");
 		if (!RunUntil(() => Shown(Register + "/AccountInput"), 5)) return;
 		Type(Register + "/AccountInput", "tester@example.com");
 		Type(Register + "/PasswordInput", "secret1");
@@ -116,13 +118,14 @@ public class GameSession : IDisposable
 		return output.ToString();
 	}
 
-	// The map, with its function bar shown and the notices of newly opened functions closed, as a person would.
+	// The map (opened at least once: the bar's buttons open with it), with its function bar shown, the notices of newly
+	// opened functions closed and the commercials passed, as a person would.
 	public static void ToMap(string button = "FunBtn_01")
 	{
-		if (!Shown(Notify)) { Click(Bar + "FunBtn_01/FunBtn_01"); RunFor(0.5f); }
-		for (int i = 0; i < 20 && !(Shown(Bar + button + "/" + button) && !Shown(Notify)); i++)
+		const string Next = Root + "CommercialGUI(Clone)/Title(Clone)(Clone)/NextBtn";
+		for (int i = 0; i < 40 && (i == 0 || !(Shown(Bar + button + "/" + button) && !Shown(Notify) && !Shown(Next))); i++)
 		{
-			Click(Shown(Notify) ? Notify + "/OkBtn" : Bar + "FunBtn_01/FunBtn_01");
+			Click(Shown(Notify) ? Notify + "/OkBtn" : Shown(Next) ? Next : Bar + "FunBtn_01/FunBtn_01");
 			RunFor(0.5f);
 		}
 	}
