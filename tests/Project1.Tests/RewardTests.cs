@@ -30,13 +30,15 @@ public class RewardTests
 	}
 
 	// Types a code and sends it, then waits out the client's ten seconds between tries; the box the answer brings is closed.
-	static void Redeem(string code)
+	static string Redeem(string code)
 	{
 		GameSession.RunFor(10);
 		GameSession.Type(Input + "RewardIDInput", code);
 		GameSession.Click(Input + "OkBtn");
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Box + "OkBtn"), 5), "no answer to the code");
+		string answer = GameSession.Text(Box + "ContentLab");
 		GameSession.Click(Box + "OkBtn");
+		return answer;
 	}
 
 	// A code the server has not been given is refused; its welcome code (any case) puts its gift box in the reward list, once;
@@ -47,11 +49,11 @@ public class RewardTests
 		RoleSystem role = Project1App.RoleSys();
 		int money = role.GetRoleData().GetBodyMoney(), fame = role.GetFame(), rewards = role.GetRewardCount();
 		OpenEntry("序號");
-		Redeem("NOSUCHCODE");
+		Assert.EndsWith("序號不存在", Redeem("NOSUCHCODE"));
 		Assert.Equal(rewards, role.GetRewardCount());
-		Redeem("welcome16");
+		Assert.Equal("序號WELCOME16領取成功", Redeem("welcome16"));
 		Assert.True(GameSession.RunUntil(() => role.GetRewardCount() == rewards + 1, 5), "the code's reward never reached the list");
-		Redeem("WELCOME16");
+		Assert.EndsWith("序號已經使用過了", Redeem("WELCOME16"));
 		GameSession.RunFor(1);
 		Assert.Equal(rewards + 1, role.GetRewardCount());
 
