@@ -10,7 +10,8 @@ public static class PackingInfoMgr
 
     /// <summary>
     /// The operator (C_ResourceControl.NowOperatorType, matched by substring as the game does) picks the sign-in and
-    /// its login screen, and whether the Taiwan game rules are shown (not for the mainland operators 9U, QH, 4399);
+    /// its login screen, the currency its payments are charged in, and whether the Taiwan game rules are shown (not for
+    /// the mainland operators 9U, QH, 4399);
     /// the language picks the loading screen and the opening logo.
     /// </summary>
     public static void Init()
@@ -25,6 +26,7 @@ public static class PackingInfoMgr
         else if (Op.IndexOf("AU") >= 0) Info.LoginUI = UI_LoginENAU.Instance;
         else Info.LoginUI = UI_LoginTest.Instance;
         if (Info.LoginType == ENUM_LoginType.Normal) Info.GameRuleUI = UI_GameRuleTW.Instance;
+        Info.CurrencyType = Info.LoginType != ENUM_LoginType.Normal ? "CNY" : Op.IndexOf("TW") >= 0 ? "TWD" : "USD";
 
         switch (C_ResourceControl.NowLanguageType)
         {
