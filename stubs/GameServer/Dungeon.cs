@@ -11,6 +11,7 @@ public partial class GameServer
 	static readonly int[] StarRate = { 10, 25, 40, 65, 100 };   // the bonus (%) of 1..5 stars, as the score screen shows it
 	const int MoneyRateVIP = 9, ReviveCostVIP = 205;   // VIPSetting.txt GUIDs of ENUM_VIPType.DungeonMoneyRate, DungeonReviveCost
 	const int InDeadPlace = 1;   // ENUM_ReviveType
+	const int UpgradeCountVIP = 15, UpgradeCostVIP = 114, UpgradeEvent = 18, Energy = 1003100;   // ENUM_VIPType DungeonRewardUpgradeCount, _CostCount; ENUM_GameRefreshEvent; Item.txt
 
 	readonly Dictionary<Run, List<int>> m_Deployed = new Dictionary<Run, List<int>>();   // a story dungeon's deployed mobs' Mob.txt GUIDs
 	readonly Dictionary<Run, int[]> m_Rewards = new Dictionary<Run, int[]>();   // a won dungeon's rank, money and exp
@@ -35,6 +36,30 @@ public partial class GameServer
 			Value(c, ENUM_RoleSyncType.ItemMallMoney, role.Gems);
 		}
 		Send(c, ENUM_JSONPG_StoC_PlayerRevive, new { GameObjID = role.ObjId, emReviveType = type });
+	}
+
+	// The reward level raised once (強化): one of the day's upgrades (DungeonRewardUpgradeCount at the role's VIP level), paid with energy
+	// (Item.txt 1003100, DungeonRewardUpgrade_CostCount for the day's next one; no row: free) and 10 gems for each one missing; the gain is
+	// drawn (ENUM_DungeonRewardExpGainType Normal, Combo, Critical), and so is the next one's. ENUM_DungeonRewardGainExpResult: 1 Success,
+	// 2 NoRewardItem, 4 ItemMallMoneyLacking, 5 TimesLacking.
+	void RewardGainExp(Conn c, Role role)
+	{
+		int used = Used(role)[UpgradeEvent], cost = Math.Max(0, VIPValue(UpgradeCostVIP, used + 1));
+		int have = role.Items.Values.Where(x => x.Id == Energy).Sum(x => x.Count), gems = Math.Max(0, cost - have) * 10;
+		int result = role.Run == null || role.Run.Drops.Count == 0 ? 2 : used >= VIPValue(UpgradeCountVIP, role.VIPLevel) ? 5 : gems > role.Gems ? 4 : 1;
+		if (result != 1) { Send(c, ENUM_JSONPG_StoC_DungeonRewardGainExpResult, new { Result = result, emGainType = 0, emNextGainType = 0 }); return; }
+		for (int left = Math.Min(cost, have); left > 0;)
+		{
+			KeyValuePair<int, Item> e = role.Items.First(x => x.Value.Id == Energy);
+			int n = Math.Min(left, e.Value.Count);
+			left -= n;
+			if ((e.Value.Count -= n) <= 0) role.Items.Remove(e.Key);
+			SyncItem(c, role, e.Key);
+		}
+		if (gems > 0) { role.Gems -= gems; Value(c, ENUM_RoleSyncType.ItemMallMoney, role.Gems); }
+		Used(role)[UpgradeEvent]++;
+		SyncUsed(c, role, UpgradeEvent);
+		Send(c, ENUM_JSONPG_StoC_DungeonRewardGainExpResult, new { Result = 1, emGainType = 1 + m_Rand.Next(3), emNextGainType = 1 + m_Rand.Next(3) });
 	}
 
 	int[] HeroExp(Role role)
@@ -78,6 +103,7 @@ public partial class GameServer
 	void GiveReward(Conn c, Role role, Run run)
 	{
 		if (!m_Given.Add(run)) return;
+		SyncUsed(c, role, UpgradeEvent);   // the day's reward upgrades, for the upgrade screen that follows
 		int[] reward = RunReward(run);
 		role.Money += reward[3];
 		Value(c, ENUM_RoleSyncType.BodyMoney, role.Money);

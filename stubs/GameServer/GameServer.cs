@@ -341,7 +341,7 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoS_PlayerRequestRevive, (c, role, r) => Revive(c, role, I(r, "emReviveType")));
 		On(ENUM_JSONPG_CtoS_PlayerContinueDungeon, (c, role, r) => Send(c, ENUM_JSONPG_StoC_PlayerContinueDungeonResult, new { iResult = I(r, "bContinue") }));
 		On(ENUM_JSONPG_CtoS_RequestCalDungeonReward, (c, role, r) => { if (role.Run != null) SendReward(c, role, role.Run); });
-		On(ENUM_JSONPG_CtoS_RequestDungeonRewardGainExp, (c, role, r) => Send(c, ENUM_JSONPG_StoC_DungeonRewardGainExpResult, new { Result = 2, emGainType = 0, emNextGainType = 0 }));  // NoRewardItem
+		On(ENUM_JSONPG_CtoS_RequestDungeonRewardGainExp, (c, role, r) => RewardGainExp(c, role));
 		// The cleared dungeon's drops go to the reward screen (ENUM_ItemBagType.DungeonReward, ItemPos = the drop's index); the ones picked there reach the bag.
 		On(ENUM_JSONPG_CtoS_RequestCalDungeonRewardForRealDropItem, (c, role, r) =>
 		{

@@ -1,9 +1,9 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// A dungeon's battle as a person plays it: the chapter's elite stages (Dungeon.txt 114, 124) from the map's elite node.
+// A dungeon's battle as a person plays it: the chapter's elite stages (Dungeon.txt 114, 124, 134) from the map's elite node, chapter 2's
+// first stage (201) from the map, and the story list of the quest board.
 [Collection("Game")]
 public class BattleTests
 {
@@ -23,10 +23,6 @@ public class BattleTests
 
 	static void CloseNotices() { for (int i = 0; i < 10 && GameSession.Shown(Notify); i++) { GameSession.Click(Notify); GameSession.RunFor(0.5f); } }
 
-	static void Check(bool ok, string what = "") { File.AppendAllText("/tmp/i14/trace.txt", ok + " " + what + "\n"); if (!ok) Dump("fail"); Assert.True(ok, what); }
-
-	static void Dump(string name) { File.WriteAllText("/tmp/i14/dump-" + name + ".txt", GameSession.UI()); }
-
 	// The hero armed and chapter 1 cleared, as a person has them after its two stages: where this run has neither yet, the client's
 	// test-menu GM commands give a bow and record the stages, and the client's equip request puts the bow on.
 	static void Ready()
@@ -35,15 +31,15 @@ public class BattleTests
 		if (role.GetNowHeroData().GeWeaponItem() == null)
 		{
 			if (role.GetItemBodyCount_ByDBFID(Bow) == 0) JsonSlot_SystemCmd.SendGMCommand("/giveitem " + Bow);
-			Check(GameSession.RunUntil(() => role.GetItemBodyCount_ByDBFID(Bow) > 0, 5));
+			Assert.True(GameSession.RunUntil(() => role.GetItemBodyCount_ByDBFID(Bow) > 0, 5));
 			JsonSlot_Equip.EquipItem(role.GetNowHeroID(), role.GetItemBodyDatas().Find(i => i.iItemDBFID == Bow).ItemPos, false);
-			Check(GameSession.RunUntil(() => role.GetNowHeroData().GeWeaponItem() != null, 5));
+			Assert.True(GameSession.RunUntil(() => role.GetNowHeroData().GeWeaponItem() != null, 5));
 		}
 		foreach (int stage in new[] { 101, 102 })
 			if (role.GetDungeonData_ByDungeonID(stage) == null)
 			{
 				JsonSlot_SystemCmd.SendGMCommand("/setdungeondata " + stage);
-				Check(GameSession.RunUntil(() => role.GetDungeonData_ByDungeonID(stage) != null, 5));
+				Assert.True(GameSession.RunUntil(() => role.GetDungeonData_ByDungeonID(stage) != null, 5));
 			}
 		GameSession.RunFor(1);
 		CloseNotices();
@@ -61,12 +57,12 @@ public class BattleTests
 			if (GameSession.Shown(List + "DungeonInfo:SlotPos[0]")) GameSession.Back();   // the map's button opens the list last shown
 			CloseNotices();
 		}
-		Check(GameSession.RunUntil(() => GameSession.Shown(Chapter + "114(Clone)"), 5), "the map shows no elite node");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Chapter + "114(Clone)"), 5), "the map shows no elite node");
 		GameSession.Click(Chapter + "114(Clone)");
 		GameSession.Click(Chapter + "114(Clone)/ChoiceDungeonType/ChoiceDungeonHardBtn");
-		Check(GameSession.RunUntil(() => GameSession.Shown(List + "DungeonInfo:SlotPos[0]"), 5), "the elite list did not open");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(List + "DungeonInfo:SlotPos[0]"), 5), "the elite list did not open");
 		// The list asks the server to unlock the stages whose conditions are met (114 and 124 have none).
-		Check(GameSession.RunUntil(() => Project1App.RoleSys().GetDungeonData_ByDungeonID(124) != null, 5), "the elite stages were not unlocked");
+		Assert.True(GameSession.RunUntil(() => Project1App.RoleSys().GetDungeonData_ByDungeonID(124) != null, 5), "the elite stages were not unlocked");
 		GameSession.RunFor(0.5f);
 	}
 
@@ -90,16 +86,16 @@ public class BattleTests
 	{
 		// The friend list's way in (出發) sits on the enter screen's title bar, in it or beside it under the UI root.
 		const string Bar = Root + "DungeonEnterBarGUI(Clone)/EnterBtn", Go = Root + "DungeonEnterGUI(Clone)/Title(Clone)(Clone)/NextBtn", Go2 = Root + "Title(Clone)(Clone)/NextBtn";
-		Check(GameSession.RunUntil(() => GameSession.Shown(Bar) || GameSession.Shown(Go) || GameSession.Shown(Go2), 5), "the dungeon's enter screen did not open");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Bar) || GameSession.Shown(Go) || GameSession.Shown(Go2), 5), "the dungeon's enter screen did not open");
 		if (!GameSession.Shown(Bar))
 		{
 			GameSession.Click(GameSession.Shown(Go) ? Go : Go2);
-			Check(GameSession.RunUntil(() => GameSession.Shown(Bar), 5), "the friend list did not offer the way in");
+			Assert.True(GameSession.RunUntil(() => GameSession.Shown(Bar), 5), "the friend list did not offer the way in");
 		}
 		GameSession.Click(Bar);
 		GameSession.RunFor(0.5f);
 		GameSession.Click(Root + "OkCancelBoxGUI(Clone)/OkBtn");
-		Check(GameSession.RunUntil(() => GameSession.StateName == "DungeonState" && GameSession.Shown(State + "PauseBtn"), 10), "the dungeon was not entered");
+		Assert.True(GameSession.RunUntil(() => GameSession.StateName == "DungeonState" && GameSession.Shown(State + "PauseBtn"), 10), "the dungeon was not entered");
 	}
 
 	// The stage given up from the pause screen (結束, then OK): back in the lobby.
@@ -108,7 +104,7 @@ public class BattleTests
 		if (!GameSession.Shown(Pause + "FinishBtn")) GameSession.Click(State + "PauseBtn");
 		GameSession.Click(Pause + "FinishBtn");
 		GameSession.Click(Root + "OkCancelBoxGUI(Clone)/OkBtn");
-		Check(GameSession.RunUntil(() => GameSession.StateName == "LobbyState", 30), "the lobby did not come back");
+		Assert.True(GameSession.RunUntil(() => GameSession.StateName == "LobbyState", 30), "the lobby did not come back");
 		BackToMap();
 	}
 
@@ -118,7 +114,7 @@ public class BattleTests
 		GameSession.RunFor(3);
 		CloseNotices();
 		if (GameSession.Shown(List + "DungeonInfo:SlotPos[0]")) GameSession.Back();
-		Check(GameSession.RunUntil(() => GameSession.Shown(Chapter + "114(Clone)"), 5), "the map did not come back");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Chapter + "114(Clone)"), 5), "the map did not come back");
 	}
 
 	static GameObjectSprite Hero() { return Project1App.RoleSys().GetMainPlayerGameObjectSprite(); }
@@ -134,7 +130,7 @@ public class BattleTests
 	public void ABattleIsPausedAndGoesOn()
 	{
 		EnterStage(1);
-		Check(GameSession.RunUntil(() => Mobs().Sum(m => HP(m)) > 0, 10), "no mob was deployed");
+		Assert.True(GameSession.RunUntil(() => Mobs().Sum(m => HP(m)) > 0, 10), "no mob was deployed");
 		GameSession.Click(State + "PauseBtn");
 		Assert.True(GameSession.Shown(Pause + "ContinueBtn"), "the pause screen did not show");
 		// Paused, the battle stands still: no mob is hurt nor moves.
@@ -145,7 +141,7 @@ public class BattleTests
 		GameSession.Click(Pause + "ContinueBtn");
 		Assert.False(GameSession.Shown(Pause + "ContinueBtn"));
 		Assert.Equal(1f, Time.timeScale);
-		Check(GameSession.RunUntil(() => Mobs().Sum(m => HP(m)) < hp, 10), "the battle did not go on");
+		Assert.True(GameSession.RunUntil(() => Mobs().Sum(m => HP(m)) < hp, 10), "the battle did not go on");
 		GiveUp();
 	}
 
@@ -162,7 +158,7 @@ public class BattleTests
 	public void TheMoveStickWalksTheHeroAndTheAttackStickAims()
 	{
 		EnterStage(1);
-		Check(GameSession.RunUntil(() => Mobs().Sum(m => HP(m)) > 0, 10), "no mob was deployed");
+		Assert.True(GameSession.RunUntil(() => Mobs().Sum(m => HP(m)) > 0, 10), "no mob was deployed");
 		GameSession.Click(State + "PauseBtn");   // the mobs wait while the sticks are tried
 		GameSession.Click(Pause + "ContinueBtn");
 		// The move stick held to one side: the hero walks, and stands once it is let go.
@@ -187,7 +183,7 @@ public class BattleTests
 	static int Kind(GameObjectSprite s) { return s.GetPlayerGraph().iRoleTemplateID; }
 
 	[Fact]
-	public void TwoWavesEndInABossAndTheRewardRaisesTheHero()
+	public void TwoWavesEndInABossTheRewardIsUpgradedAndRaisesTheHero()
 	{
 		Ready();
 		RoleSystem role = Project1App.RoleSys();
@@ -195,25 +191,32 @@ public class BattleTests
 		EnterStage(1);
 		// The first wave: a dummy and goblins (Mob.txt 1, 2; DungeonDeploy.txt 2); the second, when few of the first are left: goblins and
 		// the goblin king, a boss (DungeonDeploy.txt 3).
-		Check(GameSession.RunUntil(() => Mobs().Select(Kind).Distinct().Count() == 2, 10), "the first wave did not come");
+		Assert.True(GameSession.RunUntil(() => Mobs().Select(Kind).Distinct().Count() == 2, 10), "the first wave did not come");
 		Assert.DoesNotContain(3, Mobs().Select(Kind));
-		Check(GameSession.RunUntil(() => Mobs().Any(m => m.GetPlayerGraph().bBossObj), 60), "the boss did not come");
-		Check(GameSession.RunUntil(() => GameSession.Shown(Score + "PressHereBtn"), 120), "the score screen never showed");
+		Assert.True(GameSession.RunUntil(() => Mobs().Any(m => m.GetPlayerGraph().bBossObj), 60), "the boss did not come");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Score + "PressHereBtn"), 120), "the score screen never showed");
 		// The mobs' money and exp (Mob.txt iDropMoney, iExp: 4 goblins, the king) with the bonus of the stars reached (6 kills: 3 stars, 40%).
 		GameSession.RunFor(3);
 		Assert.Equal("$40 + 16(40%)", GameSession.Text(Score + "MoneyAndExp/MoneyLabel"));
 		Assert.Equal("81 + 32(40%)", GameSession.Text(Score + "MoneyAndExp/HeroExpLabel"));
 		GameSession.Click(Score + "PressHereBtn");
-		Check(GameSession.RunUntil(() => GameSession.Shown(Upgrade + "PressHereBtn"), 10), "the reward level screen never showed");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Upgrade + "PressHereBtn"), 10), "the reward level screen never showed");
+		// The reward level upgraded once (強化, confirmed): one of the day's three upgrades (VIPSetting.txt DungeonRewardUpgradeCount) is used.
+		Assert.EndsWith("3/3", GameSession.Text(Upgrade + "RefreshTimesLab"));
+		GameSession.Click(Upgrade + "UpgradeBtn");
+		GameSession.Click(Root + "OkCancelBoxGUI(Clone)/OkBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.Text(Upgrade + "RefreshTimesLab").EndsWith("2/3"), 5), "the upgrade was not counted");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Upgrade + "PressHereBtn"), 10), "the upgrade's gain did not end");
+		GameSession.RunFor(1);
 		GameSession.Click(Upgrade + "PressHereBtn");
-		Check(GameSession.RunUntil(() => GameSession.Shown(Root + "PackageBaseGUI(Clone)/ExecuteBtn"), 10), "the drops never showed");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "PackageBaseGUI(Clone)/ExecuteBtn"), 10), "the drops never showed");
 		GameSession.Click(Root + "PackageBaseGUI(Clone)/ExecuteBtn");
 		// 113 exp fill level 1's 100 (LevelUp.txt 1001): the level-up screen shows the hero's values before and after.
-		Check(GameSession.RunUntil(() => GameSession.Shown(LevelUp + "Title(Clone)(Clone)/NextBtn"), 10), "the level-up screen never showed");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(LevelUp + "Title(Clone)(Clone)/NextBtn"), 10), "the level-up screen never showed");
 		Assert.Equal(level + 1, role.GetNowHeroData().iLevel);
 		Assert.NotEqual(GameSession.Text(LevelUp + "AttrBeforeLab"), GameSession.Text(LevelUp + "AttrAfterLab"));
 		GameSession.Click(LevelUp + "Title(Clone)(Clone)/NextBtn");
-		Check(GameSession.RunUntil(() => GameSession.StateName == "LobbyState", 30), "the lobby did not come back");
+		Assert.True(GameSession.RunUntil(() => GameSession.StateName == "LobbyState", 30), "the lobby did not come back");
 		Assert.Equal(money + 56, role.GetRoleData().GetBodyMoney());
 		Assert.Equal(exp + 113 - 100, role.GetNowHeroData().iExp);
 		BackToMap();
@@ -225,15 +228,15 @@ public class BattleTests
 		// The revive costs gems (VIPSetting.txt DungeonReviveCost); a person buys them, the test has them from the client's test-menu GM command.
 		RoleSystem role = Project1App.RoleSys();
 		JsonSlot_SystemCmd.SendGMCommand("/additemmallmoney 100");
-		Check(GameSession.RunUntil(() => role.GetRoleData().GetItemMallMoney() >= 100, 5), "no gems came");
+		Assert.True(GameSession.RunUntil(() => role.GetRoleData().GetItemMallMoney() >= 100, 5), "no gems came");
 		int gems = role.GetRoleData().GetItemMallMoney();
 		EnterStage(2);
 		// The troll (Mob.txt 14) fells the hero; the revive screen offers to go on where it fell.
-		Check(GameSession.RunUntil(() => Hero().IsDead(), 60), "the hero did not fall");
-		Check(GameSession.RunUntil(() => GameSession.Shown(Revive + "ContinueBtn"), 10), "the revive screen did not show");
+		Assert.True(GameSession.RunUntil(() => Hero().IsDead(), 60), "the hero did not fall");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Revive + "ContinueBtn"), 10), "the revive screen did not show");
 		GameSession.Click(Revive + "ContinueBtn");
 		GameSession.Click(Root + "OkCancelBoxGUI(Clone)/OkBtn");
-		Check(GameSession.RunUntil(() => !Hero().IsDead(), 10), "the hero did not revive");
+		Assert.True(GameSession.RunUntil(() => !Hero().IsDead(), 10), "the hero did not revive");
 		Assert.False(GameSession.Shown(Revive + "ContinueBtn"));
 		Assert.True(role.GetRoleData().GetItemMallMoney() < gems, "the revive cost no gems");
 		// Revived, the hero leaves from the pause screen.
@@ -248,7 +251,7 @@ public class BattleTests
 		Assert.True(GameSession.Shown(GameSession.Nth(List.TrimEnd('/'), 3) + "/DungeonInfo:SlotPos[2]/DungeonLockSprite"), "the third stage shows no lock");
 		Assert.False(GameSession.Shown(List + "DungeonInfo:SlotPos[0]/DungeonLockSprite"));
 		ClickSlot(3);
-		Check(GameSession.RunUntil(() => GameSession.Shown(Lock + "OkBtn"), 5), "the lock screen did not show");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Lock + "OkBtn"), 5), "the lock screen did not show");
 		Assert.Contains("精英二", GameSession.Text(Lock + "DungeonContentLab"));
 		GameSession.Click(Lock + "OkBtn");
 		Assert.False(GameSession.Shown(Lock + "OkBtn"));
@@ -262,17 +265,17 @@ public class BattleTests
 		Ready();
 		GameSession.OpenFunction("FunBtn_05");
 		GameSession.Click(GameSession.BoardSlot(GameDataDB.StrID(564)));
-		Check(GameSession.RunUntil(() => GameSession.Shown(Story + "StorySlot(Clone)#2/PlayStoryBtn"), 5), "the story list did not open");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Story + "StorySlot(Clone)#2/PlayStoryBtn"), 5), "the story list did not open");
 		Assert.Equal("第一關結束", GameSession.Text(Story + "StorySlot(Clone)#2/NameLab"));
 		GameSession.Click(Story + "StorySlot(Clone)#2/PlayStoryBtn");
 		// Each line's label is named by its row as it shows.
-		Check(GameSession.RunUntil(() => GameSession.Shown(Dialogue + "DialogueGUI(Clone)Label_GUID_1014"), 5), "the dialogue did not show");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Dialogue + "DialogueGUI(Clone)Label_GUID_1014"), 5), "the dialogue did not show");
 		Assert.Equal("第一個對手倒下了。", GameSession.Text(Dialogue + "DialogueGUI(Clone)Label_GUID_1014"));
 		GameSession.Click(Dialogue + "NextBtn");
-		Check(GameSession.RunUntil(() => GameSession.Shown(Dialogue + "DialogueGUI(Clone)Label_GUID_1024"), 5), "the second line did not show");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Dialogue + "DialogueGUI(Clone)Label_GUID_1024"), 5), "the second line did not show");
 		Assert.Equal("前方還有更強的敵人。", GameSession.Text(Dialogue + "DialogueGUI(Clone)Label_GUID_1024"));
 		GameSession.Click(Dialogue + "NextBtn");
-		Check(GameSession.RunUntil(() => GameSession.Shown(Story + "StorySlot(Clone)#2/PlayStoryBtn"), 5), "the story list did not come back");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Story + "StorySlot(Clone)#2/PlayStoryBtn"), 5), "the story list did not come back");
 		GameSession.Click(Root + "FunctionBarGUI(Clone)/Plane(ClippedView)/Grid/FunBtn_01/FunBtn_01");
 		GameSession.RunFor(0.5f);
 	}
@@ -287,15 +290,15 @@ public class BattleTests
 		if (GameSession.Shown(List + "DungeonInfo:SlotPos[0]")) GameSession.Back();
 		CloseNotices();
 		const string Stage = Root + "DungeonMapGUI(Clone)/MapPlane(ClippedView)/ScaleController/DungeonInfos/a2/201(Clone)/EnterDungeonBtn";
-		Check(GameSession.RunUntil(() => GameSession.Shown(Stage), 5), "the map shows no chapter 2");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Stage), 5), "the map shows no chapter 2");
 		GameSession.Click(Stage);
 		Enter();
 		// Each line's label is named by its row as it shows.
-		Check(GameSession.RunUntil(() => GameSession.Shown(Dialogue + "DialogueGUI(Clone)Label_GUID_2014"), 10), "the stage's dialogue did not show");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Dialogue + "DialogueGUI(Clone)Label_GUID_2014"), 10), "the stage's dialogue did not show");
 		Assert.Equal("新的土地，新的敵人。", GameSession.Text(Dialogue + "DialogueGUI(Clone)Label_GUID_2014"));
 		Assert.Equal("英雄一", GameSession.Text(Dialogue + "NameLeftLab"));
 		GameSession.Click(Dialogue + "NextBtn");
-		Check(GameSession.RunUntil(() => !GameSession.Shown(Dialogue + "NextBtn") && GameSession.Shown(State + "PauseBtn"), 5), "the dialogue did not give way to the battle");
+		Assert.True(GameSession.RunUntil(() => !GameSession.Shown(Dialogue + "NextBtn") && GameSession.Shown(State + "PauseBtn"), 5), "the dialogue did not give way to the battle");
 		GiveUp();
 	}
 }
