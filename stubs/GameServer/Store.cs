@@ -11,7 +11,7 @@ public partial class GameServer
 {
 	const int BuyMoneyGoods = 1, BuyAPGoods = 5;   // the Store.txt rows whose BuyCount a gem purchase of gold or AP gives (StoreSystem.DirectBuyMoneyID, DirectBuyAPID)
 	const int BuyNormalMoneyEvent = 5, BuyAPEvent = 6;   // ENUM_GameRefreshEvent: the day's counts the client checks against its VIP maximum
-	const int LoginEvent = 2, TreasureEvent = 19;          // ENUM_GameRefreshEvent DailyQuest (days logged in, the last login quest paid), DailyTargetQuest (the day's treasures taken, a bit each)
+	const int LoginEvent = 2, ExtensionEvent = 15, TreasureEvent = 19;          // ENUM_GameRefreshEvent DailyQuest (days logged in, the last login quest paid), ExtensionCount (none taken beyond those given), DailyTargetQuest (the day's treasures taken, a bit each)
 	const int MainQuest = 0, Extension = 1, Achievement = 2, LoginQuest = 3, Active = 4, DailyTargetQuest = 6;   // ENUM_QuestType
 
 	const int MaxRewards = 200;   // the client's reward list (RoleData.RewardDatas)
@@ -242,7 +242,7 @@ public partial class GameServer
 	{
 		Login(c, role);
 		SyncCompaigns(c);
-		foreach (int ev in new[] { BuyNormalMoneyEvent, BuyAPEvent, TreasureEvent }) SyncUsed(c, role, ev);
+		foreach (int ev in new[] { BuyNormalMoneyEvent, BuyAPEvent, ExtensionEvent, TreasureEvent }) SyncUsed(c, role, ev);
 		foreach (int pos in role.Rewards.Keys) SyncReward(c, role, pos);
 	}
 
