@@ -9,7 +9,7 @@ using Xunit;
 // run and leaves the game in the lobby.
 public class GameSession : IDisposable
 {
-	public const string Root = "UI Root (2D)/", Bar = Root + "FunctionBarGUI(Clone)/Plane(ClippedView)/Grid/", Notify = Root + "FunctionBarNotifyGUI(Clone)";
+	public const string Root = "UI Root (2D)/", Bar = Root + "FunctionBarGUI(Clone)/Plane(ClippedView)/Grid/", Notify = Root + "FunctionBarNotifyGUI(Clone)", Guide = Root + "UserGuideGUI(Clone)";
 	readonly string m_Data = Path.Combine(Path.GetTempPath(), "project1-game-" + Guid.NewGuid().ToString("N"));
 	readonly GameServer m_Server;
 	public readonly bool LoginScreenShown, LoginInputsShown, GameRulesShown, RoleNameScreenShown, LobbyReached;
@@ -55,7 +55,7 @@ public class GameSession : IDisposable
 
 	// The first login's first visit to the map, as a person passes it: the notice board (back), then the commercials (next, past
 	// the last), the day's login rewards (back), then the map.
-	static void FirstMapVisit()
+	public static void FirstMapVisit()
 	{
 		const string Board = Root + "BillBoardGUI(Clone)", Next = Root + "CommercialGUI(Clone)/Title(Clone)(Clone)/NextBtn", Logins = Root + "QuestGUI(Clone)";
 		Click(Bar + "FunBtn_01/FunBtn_01");
@@ -119,13 +119,13 @@ public class GameSession : IDisposable
 	}
 
 	// The map (opened at least once: the bar's buttons open with it), with its function bar shown, the notices of newly
-	// opened functions closed and the commercials passed, as a person would.
+	// opened functions closed, their first-time guides read to the end and the commercials passed, as a person would.
 	public static void ToMap(string button = "FunBtn_01")
 	{
 		const string Next = Root + "CommercialGUI(Clone)/Title(Clone)(Clone)/NextBtn";
-		for (int i = 0; i < 40 && (i == 0 || !(Shown(Bar + button + "/" + button) && !Shown(Notify) && !Shown(Next))); i++)
+		for (int i = 0; i < 40 && (i == 0 || !(Shown(Bar + button + "/" + button) && !Shown(Notify) && !Shown(Guide) && !Shown(Next))); i++)
 		{
-			Click(Shown(Notify) ? Notify + "/OkBtn" : Shown(Next) ? Next : Bar + "FunBtn_01/FunBtn_01");
+			Click(Shown(Notify) ? Notify + "/OkBtn" : Shown(Guide) ? Guide + "/NextBtn" : Shown(Next) ? Next : Bar + "FunBtn_01/FunBtn_01");
 			RunFor(0.5f);
 		}
 	}
