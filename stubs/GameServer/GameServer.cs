@@ -794,7 +794,7 @@ public partial class GameServer
 		{
 			GameObjID = role.ObjId, HeroID = it == null ? 0 : it.Hero, ItemPos = pos, emType = bagType, iCreateTime = it == null ? Now() : it.Created, iCoolDown = 0,
 			iCount = it == null ? 0 : it.Count, iDurable = 0, iLv = it == null ? 0 : it.Lv, iEquipHeroID = it == null ? 0 : it.Hero, iItemDBFID = it == null ? 0 : it.Id,
-			iSerial = it == null ? 0 : it.Serial, iStone = it == null ? new int[0] : new[] { 0, 0, 0, 0, it.Enchance }, szName = string.Empty, NewItem = isNew ? 1 : 0
+			iSerial = it == null ? 0 : it.Serial, iStone = it == null ? new int[0] : new[] { 0, 0, 0, 0, Row("Weapon", it.Id) != null ? WeaponComboSkill : it.Enchance }, szName = string.Empty, NewItem = isNew ? 1 : 0
 		}, Json).AsObject();
 		for (int i = 0; it != null && i < it.Slots.Length; i++)
 		{

@@ -9,6 +9,7 @@ using static PacketID;
 public partial class GameServer
 {
 	const int EnchanceRate = 203, EnchanceCost = 204;   // VIPSetting.txt: ItemEnchange_NormalRate, ItemEnchange_NormalCost by the next level
+	const int WeaponComboSkill = 1014;   // WeaponSkill.txt: the combo skill a weapon carries in its iStone[4] (a costume keeps its enchant there)
 
 	// The pet and stone books' flags each role has earned (PetBook.txt, WeaponCardBook.txt GUIDs): a pet or stone once held.
 	readonly Dictionary<Role, HashSet<int>> m_PetBook = new Dictionary<Role, HashSet<int>>(), m_StoneBook = new Dictionary<Role, HashSet<int>>();
