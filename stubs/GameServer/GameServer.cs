@@ -31,7 +31,7 @@ public partial class GameServer
 
 	class Card { public int Id, Lv = 1, Exp, Serial; public string Created; }
 	class Item { public int Id, Count = 1, Lv = 1, Hero, Serial, Enchance; public string Created; public Card[] Slots = new Card[3]; }
-	class Pet { public int Id, Lv = 1, Locked, Hero, Refresh = 1, StoneExp, StoneLv = 1; public int[] Last = new int[3], Sum = new int[3]; }   // Last, Sum: attack, focus, explosive
+	class Pet { public int Id, Lv = 1, Locked, Hero, Refresh = 1, StoneExp, StoneLv = 1, Evolution = 1; public int[] Last = new int[3], Sum = new int[3]; }   // Last, Sum: attack, focus, explosive
 	class Dungeon { public int Class, Score, Times, Reward; }   // Reward: the main quest paid for it
 	class Quest { public int Id, Count; public bool Finish; }
 	/// <summary>One dungeon or PVP fight: the objects the client has to defeat and what it has reported.</summary>
@@ -512,13 +512,6 @@ public partial class GameServer
 			}
 			SyncPet(c, role, I(r, "PetPos"), Own);
 		});
-		On(ENUM_JSONPG_CtoS_PetEvolution, (c, role, r) =>
-		{
-			int pos = I(r, "EvoultionPetPos"), used = I(r, "TargetPetPos");
-			bool ok = pos != used && role.Pets.ContainsKey(pos) && role.Pets.Remove(used);
-			if (ok) { SyncPet(c, role, used, Own); SyncPet(c, role, pos, Own); }
-			Send(c, ENUM_JSONPG_StoC_PetEvolutionResult, new { PetPos = pos, Result = ok ? Ok : 0 });
-		});
 		On(ENUM_JSONPG_CtoS_RefreshPetAttr, (c, role, r) => { RefreshPetAttr(c, role, I(r, "iPetPos"), new[] { I(r, "Attack"), I(r, "Focus"), I(r, "Explosive") }); SyncPet(c, role, I(r, "iPetPos"), Own); });
 		On(ENUM_JSONPG_CtoS_PetAttrStrengthen, (c, role, r) => { StrengthenPet(role, I(r, "PetPos")); SyncPet(c, role, I(r, "PetPos"), Own); });
 		On(ENUM_JSONPG_CtoS_SetPVPPetPos, (c, role, r) => { role.PVPPetPos = I(r, "iPetPos"); Value(c, ENUM_RoleSyncType.PVPPetPos, role.PVPPetPos); });
@@ -668,6 +661,7 @@ public partial class GameServer
 		RegisterDungeon();
 		RegisterItems();
 		RegisterStore();
+		RegisterPets();
 	}
 
 	// A lotto draw's payment. A free single draw (bFree) is taken when the lotto's free time has come (ENUM_ColdDownType by lotto
@@ -824,7 +818,7 @@ public partial class GameServer
 		Send(c, ENUM_JSONPG_StoC_RoleSync_Pet, new
 		{
 			PetPos = pos, iPetID = p == null ? 0 : p.Id, bLocked = p == null ? 0 : p.Locked, iExp = 0, iExpLv = p == null ? 0 : p.Lv, iStoneExp = p == null ? 0 : p.StoneExp, iStoneExpLv = p == null ? 0 : p.StoneLv,
-			iUsedHeroID = p == null ? 0 : p.Hero, iRefreshAttrCount = p == null ? 0 : p.Refresh, iEvolutionCount = 0, emPetTrainingState = 0, iAttrBaseValue = 0,
+			iUsedHeroID = p == null ? 0 : p.Hero, iRefreshAttrCount = p == null ? 0 : p.Refresh, iEvolutionCount = p == null ? 0 : p.Evolution, emPetTrainingState = 0, iAttrBaseValue = 0,
 			iAttack_Sum = p == null ? 0 : p.Sum[0], iAttack_Last = p == null ? 0 : p.Last[0], iFocus_Sum = p == null ? 0 : p.Sum[1], iFocus_Last = p == null ? 0 : p.Last[1],
 			iExplosive_Sum = p == null ? 0 : p.Sum[2], iExplosive_Last = p == null ? 0 : p.Last[2], iMaxAP_Sum = 0, iAgility_Sum = 0, iDefine_Sum = 0, iStamina_Sum = 0, ElementValue = new int[0], emRoleType = roleType,
 			iPVPGameObjID = roleType == PVPDungeon && p != null ? m_NextId++ : -1
