@@ -18,6 +18,7 @@ public partial class GameServer
 	readonly Dictionary<Run, int> m_Deaths = new Dictionary<Run, int>();   // the hero's revives in a dungeon
 	readonly HashSet<Run> m_Given = new HashSet<Run>();   // the won dungeons whose reward the role has had
 	readonly Dictionary<Role, int[]> m_HeroExp = new Dictionary<Role, int[]>();   // each hero's exp within its level
+	readonly Dictionary<Pet, int> m_PetExp = new Dictionary<Pet, int>();   // each pet's exp within its level
 
 	void RegisterDungeon()
 	{
@@ -118,5 +119,21 @@ public partial class GameServer
 			Send(c, ENUM_JSONPG_StoC_RoleSync_Hero_Value, new { emHeroSyncType = 1, HeroID = role.Hero, IntValue = role.HeroLv[h] });  // ENUM_HeroSyncType.Lv
 		}
 		Send(c, ENUM_JSONPG_StoC_RoleSync_Hero_Value, new { emHeroSyncType = 2, HeroID = role.Hero, IntValue = exp[h] });  // ENUM_HeroSyncType.Exp
+		// The hero's pets in the stage get the same exp, a level for each of PetLevelUp.txt's iMaxExp (the pet's iPetLvID row for its
+		// level) it fills while a next level's row exists, up to the hero's level.
+		foreach (KeyValuePair<int, Pet> e in role.Pets.Where(x => x.Value.Hero == role.Hero).ToList())
+		{
+			Pet p = e.Value;
+			m_PetExp[p] = m_PetExp.GetValueOrDefault(p) + reward[4];
+			int lvID = I(Row("Pet", p.Id) ?? new JsonObject(), "iPetLvID");
+			while ((level = Row("PetLevelUp", lvID + p.Lv - 1)) != null && Row("PetLevelUp", lvID + p.Lv) != null && p.Lv < role.HeroLv[h] && m_PetExp[p] >= I(level, "iMaxExp"))
+			{
+				m_PetExp[p] -= I(level, "iMaxExp");
+				p.Lv++;
+			}
+			SyncPet(c, role, e.Key, Own);
+		}
 	}
+
+	int PetExp(Pet p) { return p == null ? 0 : m_PetExp.GetValueOrDefault(p); }
 }

@@ -823,7 +823,7 @@ public partial class GameServer
 		if (role.Pets.TryGetValue(pos, out p) && roleType == Own) BookFlag(c, role, true, p.Id);
 		Send(c, ENUM_JSONPG_StoC_RoleSync_Pet, new
 		{
-			PetPos = pos, iPetID = p == null ? 0 : p.Id, bLocked = p == null ? 0 : p.Locked, iExp = 0, iExpLv = p == null ? 0 : p.Lv, iStoneExp = p == null ? 0 : p.StoneExp, iStoneExpLv = p == null ? 0 : p.StoneLv,
+			PetPos = pos, iPetID = p == null ? 0 : p.Id, bLocked = p == null ? 0 : p.Locked, iExp = PetExp(p), iExpLv = p == null ? 0 : p.Lv, iStoneExp = p == null ? 0 : p.StoneExp, iStoneExpLv = p == null ? 0 : p.StoneLv,
 			iUsedHeroID = p == null ? 0 : p.Hero, iRefreshAttrCount = p == null ? 0 : p.Refresh, iEvolutionCount = 0, emPetTrainingState = 0, iAttrBaseValue = 0,
 			iAttack_Sum = p == null ? 0 : p.Sum[0], iAttack_Last = p == null ? 0 : p.Last[0], iFocus_Sum = p == null ? 0 : p.Sum[1], iFocus_Last = p == null ? 0 : p.Last[1],
 			iExplosive_Sum = p == null ? 0 : p.Sum[2], iExplosive_Last = p == null ? 0 : p.Last[2], iMaxAP_Sum = 0, iAgility_Sum = 0, iDefine_Sum = 0, iStamina_Sum = 0, ElementValue = new int[0], emRoleType = roleType,
@@ -996,7 +996,7 @@ public partial class GameServer
 	void SendReward(Conn c, Role role, Run run)
 	{
 		int[] reward = run.Target == null ? RunReward(run) : new int[3];
-		Send(c, ENUM_JSONPG_StoC_DungeonReward, new { Money = reward[1], Exp = reward[2], PetExp = 0, ItemCount = run.Drops.Count, CardCount = 0 });
+		Send(c, ENUM_JSONPG_StoC_DungeonReward, new { Money = reward[1], Exp = reward[2], PetExp = reward[2], ItemCount = run.Drops.Count, CardCount = 0 });
 		if (run.Target == null) GiveReward(c, role, run);
 		Send(c, ENUM_JSONPG_StoC_DungeonReward_WeaponCard, new { CardDBFID = new int[0], CardLv = new int[0] });
 		Send(c, ENUM_JSONPG_StoC_DungeonReward_Done);
