@@ -150,6 +150,22 @@ public class GameSession : IDisposable
 		return null;
 	}
 
+	// The merge screen, the stones' and the pets' alike: its first hole, the first listed item put in it (its name reads name),
+	// then the merge confirmed.
+	public static void MergeFirstListed(string name)
+	{
+		const string Base = Root + "PackageBaseGUI(Clone)/", List = Root + "PackageBaseNewGUI(Clone)/", Slot = "PackageViewPlane(ClippedView)/PackageViewGrid/PackageViewSlot(Clone)";
+		Click(Base + "PackageViewGUI(Clone)/" + Slot);
+		RunFor(0.5f);
+		Click(List + "PackageViewNewGUI(Clone)/" + Slot);
+		Click(List + "BtnGrid/ExecuteBtn");
+		RunFor(0.5f);
+		Assert.Contains(name, Text(Base + "PackageViewGUI(Clone)/" + Slot + "/Common/NameLab"));
+		Click(Base + "ExecuteBtn");
+		RunFor(0.5f);
+		Click(Root + "StoneCheckBoxGUI(Clone)/OkBtn");
+	}
+
 	// The back button of the title bar on show, which sits beside its screen under the UI root.
 	public static void Back()
 	{

@@ -82,17 +82,9 @@ public class PetJobTests
 		ViewPet(pet);
 		GameSession.Click(View + "FunBtns/PetMergerBtn");
 		GameSession.RunFor(0.5f);
-		const string Base = Root + "PackageBaseGUI(Clone)/", Slot = "PackageViewPlane(ClippedView)/PackageViewGrid/PackageViewSlot(Clone)";
+		const string Base = Root + "PackageBaseGUI(Clone)/";
 		int pets = Role.GetPetData().Count(p => !p.IsEmpty());
-		GameSession.Click(Base + "PackageViewGUI(Clone)/" + Slot);
-		GameSession.RunFor(0.5f);
-		GameSession.Click(List + "PackageViewNewGUI(Clone)/" + Slot);
-		GameSession.Click(List + "BtnGrid/ExecuteBtn");
-		GameSession.RunFor(0.5f);
-		Assert.Contains("幼龍", GameSession.Text(Base + "PackageViewGUI(Clone)/" + Slot + "/Common/NameLab"));
-		GameSession.Click(Base + "ExecuteBtn");
-		GameSession.RunFor(0.5f);
-		GameSession.Click(Root + "StoneCheckBoxGUI(Clone)/OkBtn");
+		GameSession.MergeFirstListed("幼龍");
 		Assert.True(GameSession.RunUntil(() => Role.GetPetData().Count(p => !p.IsEmpty()) == pets - 1, 5), "the pets were not merged");
 		// The viewed pet takes the other's skill exp and what a young dragon is worth (PetStoneLevelUp.txt: its first skill level's
 		// 100), its first skill level's whole.

@@ -30,15 +30,7 @@ public class StoneJobTests
 		GameSession.Click(List + "PackageViewNewGUI(Clone)/" + Slot);
 		GameSession.Click(List + "BtnGrid/ExecuteBtn");
 		GameSession.RunFor(0.5f);
-		GameSession.Click(Base + "PackageViewGUI(Clone)/" + Slot);
-		GameSession.RunFor(0.5f);
-		GameSession.Click(List + "PackageViewNewGUI(Clone)/" + Slot);
-		GameSession.Click(List + "BtnGrid/ExecuteBtn");
-		GameSession.RunFor(0.5f);
-		Assert.Contains("火之石", GameSession.Text(Base + "PackageViewGUI(Clone)/" + Slot + "/Common/NameLab"));
-		GameSession.Click(Base + "ExecuteBtn");
-		GameSession.RunFor(0.5f);
-		GameSession.Click(Root + "StoneCheckBoxGUI(Clone)/OkBtn");
+		GameSession.MergeFirstListed("火之石");
 
 		Assert.True(GameSession.RunUntil(() => role.GetWeaponCardDatas().Count(c => !c.IsEmpty()) == stones + 1, 5), "the stones were not merged");
 		Assert.Equal(levels.Count(l => l >= 2) + 1, role.GetWeaponCardDatas().Count(c => !c.IsEmpty() && c.iLv >= 2));
