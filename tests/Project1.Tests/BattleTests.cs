@@ -95,7 +95,7 @@ public class BattleTests
 		GameSession.Click(Bar);
 		GameSession.RunFor(0.5f);
 		GameSession.Click(Root + "OkCancelBoxGUI(Clone)/OkBtn");
-		Assert.True(GameSession.RunUntil(() => GameSession.StateName == "DungeonState" && GameSession.Shown(State + "PauseBtn"), 10), "the dungeon was not entered");
+		Assert.True(GameSession.InStage(10), "the dungeon was not entered");
 	}
 
 	// The stage given up from the pause screen (結束, then OK): back in the lobby.

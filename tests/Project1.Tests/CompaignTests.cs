@@ -47,7 +47,7 @@ public class CompaignTests
 		GameSession.Click(Bar);
 		GameSession.RunFor(0.5f);
 		if (GameSession.Shown(Root + "OkCancelBoxGUI(Clone)/OkBtn")) GameSession.Click(Root + "OkCancelBoxGUI(Clone)/OkBtn");
-		Assert.True(GameSession.RunUntil(() => GameSession.StateName == "DungeonState", 10), "the stage was not entered");
+		Assert.True(GameSession.InStage(10), "the stage was not entered");
 		Assert.Equal(1016, Project1App.instance.DungeonSystem.GetDungeonDBFID());
 
 		GameObjectSprite mob = null;

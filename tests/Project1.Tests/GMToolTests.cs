@@ -69,7 +69,7 @@ public class GMToolTests
 			GameSession.Click(Root + "DungeonEnterBarGUI(Clone)/EnterBtn");
 			GameSession.RunFor(0.5f);
 			GameSession.Click(Root + "OkCancelBoxGUI(Clone)/OkBtn");
-			Assert.True(GameSession.RunUntil(() => GameSession.StateName == "DungeonState", 10), "the arena was not entered");
+			Assert.True(GameSession.InStage(10), "the arena was not entered");
 
 			Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "MagicDebugGUI(Clone)/MsgText"), 5), "no magic debug panel");
 			GameObjectSprite foe = null;

@@ -130,6 +130,15 @@ public class GameSession : IDisposable
 		}
 	}
 
+	// A stage entered: its battle screen on show, and the notice of a function that opens in a stage (FunctionSwitch
+	// DungeonWeaponSkill…), which stops the battle's time until its OK, closed as a person would.
+	public static bool InStage(float seconds)
+	{
+		bool entered = RunUntil(() => StateName == "DungeonState" && Shown(Root + "DungeonStateGUI(Clone)/PauseBtn"), seconds);
+		if (entered && Shown(Notify)) Click(Notify + "/OkBtn");
+		return entered;
+	}
+
 	// The function bar's button (FunBtn_0N) from the map.
 	public static void OpenFunction(string button)
 	{

@@ -127,7 +127,7 @@ public class PVPRankTests
 		GameSession.Click(Enter);
 		GameSession.RunFor(0.5f);
 		GameSession.Click(Box + "OkBtn");
-		Assert.True(GameSession.RunUntil(() => GameSession.StateName == "DungeonState" && Project1App.instance.DungeonSystem.IsPVPMode(), 10), "the arena was not entered");
+		Assert.True(GameSession.InStage(10) && Project1App.instance.DungeonSystem.IsPVPMode(), "the arena was not entered");
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "DungeonScoreGUI(Clone)/Page1/PressHereBtn"), 60), "the fight was not won");
 		GameSession.Click(Root + "DungeonScoreGUI(Clone)/Page1/PressHereBtn");
 		// Back on the challenge screen; an offer to befriend the rival is declined.

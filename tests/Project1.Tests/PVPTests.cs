@@ -109,7 +109,7 @@ public class PVPTests
 		GameSession.Click(Root + "DungeonEnterBarGUI(Clone)/EnterBtn");
 		GameSession.RunFor(0.5f);
 		GameSession.Click(Box + "OkBtn");
-		Assert.True(GameSession.RunUntil(() => GameSession.StateName == "DungeonState" && Project1App.instance.DungeonSystem.IsPVPMode(), 10), "the arena was not entered");
+		Assert.True(GameSession.InStage(10) && Project1App.instance.DungeonSystem.IsPVPMode(), "the arena was not entered");
 
 		// The copy's two heroes (the server sends the role's own heroes and gear as the opponent) fall to the hero's auto attack;
 		// the client reports each, the server ends the fight won: the victory, the wait, then the score.
@@ -145,7 +145,7 @@ public class PVPTests
 		GameSession.Click(Enter);
 		GameSession.RunFor(0.5f);
 		GameSession.Click(Box + "OkBtn");
-		Assert.True(GameSession.RunUntil(() => GameSession.StateName == "DungeonState" && Project1App.instance.DungeonSystem.IsPVPMode(), 10), "the arena was not entered");
+		Assert.True(GameSession.InStage(10) && Project1App.instance.DungeonSystem.IsPVPMode(), "the arena was not entered");
 		Assert.Equal(left - 1, Project1App.RoleSys().GetPVPChallengeCount());
 
 		// The rival's heroes fall; the score, then the lobby and the challenge screen with one challenge fewer.
