@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// A dungeon's battle as a person plays it: the chapter's elite stages (Dungeon.txt 114, 124, 134) from the map's elite node, chapter 2's
+// A dungeon's battle as a person plays it: the chapter's elite stages (Dungeon.txt 114, 124, 134, 144) from the map's elite node, chapter 2's
 // first stage (201) from the map, and the story list of the quest board.
 [Collection("Game")]
 public class BattleTests
@@ -117,7 +117,7 @@ public class BattleTests
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Chapter + "114(Clone)"), 5), "the map did not come back");
 	}
 
-	static GameObjectSprite Hero() { return Project1App.RoleSys().GetMainPlayerGameObjectSprite(); }
+	static PlayerSprite Hero() { return Project1App.RoleSys().GetMainPlayerGameObjectSprite(); }
 
 	static int HP(GameObjectSprite s) { C_GameObjData d = Project1App.instance.ClientMagicSys.GetRoleExByGameObjID(s.GetGameObjID()); return d == null ? 0 : d.GetHP(); }
 
@@ -142,6 +142,25 @@ public class BattleTests
 		Assert.False(GameSession.Shown(Pause + "ContinueBtn"));
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(GameSession.RunUntil(() => Mobs().Sum(m => HP(m)) < hp, 10), "the battle did not go on");
+		GiveUp();
+	}
+
+	// The elite stage 144's statue (Mob.txt 24, 3000 HP) stands while the bow's combo skill (its iStone[4], WeaponSkill 1014) cools
+	// down; once its button shows it ready, clicked, the hero plays the skill on the statue and the cooldown starts again.
+	[Fact]
+	public void TheWeaponSkillIsCastOnceItHasCooledDown()
+	{
+		const string Skill = State + "WeaponSkillBtn";
+		EnterStage(4);
+		Assert.False(GameSession.Shown(Skill + "/CanCastSprite"));
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Skill + "/CanCastSprite"), 35), "the weapon skill did not cool down");
+		GameObjectSprite statue = Mobs().Single();
+		int hp = HP(statue);
+		GameSession.Click(Skill);
+		Assert.True(Hero().IsPlaySkillEffect(), "the hero did not play the skill");
+		Assert.False(GameSession.Shown(Skill + "/CanCastSprite"), "the cooldown did not start again");
+		// The hero's own attacks rest while the skill plays: the statue's loss is the skill's.
+		Assert.True(GameSession.RunUntil(() => HP(statue) < hp, 1.5f), "the skill did not hurt the statue");
 		GiveUp();
 	}
 
