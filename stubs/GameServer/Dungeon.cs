@@ -119,20 +119,24 @@ public partial class GameServer
 			Send(c, ENUM_JSONPG_StoC_RoleSync_Hero_Value, new { emHeroSyncType = 1, HeroID = role.Hero, IntValue = role.HeroLv[h] });  // ENUM_HeroSyncType.Lv
 		}
 		Send(c, ENUM_JSONPG_StoC_RoleSync_Hero_Value, new { emHeroSyncType = 2, HeroID = role.Hero, IntValue = exp[h] });  // ENUM_HeroSyncType.Exp
-		// The hero's pets in the stage get the same exp, a level for each of PetLevelUp.txt's iMaxExp (the pet's iPetLvID row for its
-		// level) it fills while a next level's row exists, up to the hero's level.
-		foreach (KeyValuePair<int, Pet> e in role.Pets.Where(x => x.Value.Hero == role.Hero).ToList())
+		// The hero's pets in the stage get the same exp, up to the hero's level.
+		foreach (KeyValuePair<int, Pet> e in role.Pets.Where(x => x.Value.Hero == role.Hero).ToList()) PetGainsExp(c, role, e.Key, reward[4], role.HeroLv[h]);
+	}
+
+	// The pet gets exp, a level for each of PetLevelUp.txt's iMaxExp (the pet's iPetLvID row for its level) it fills while a next
+	// level's row exists, up to maxLv.
+	void PetGainsExp(Conn c, Role role, int pos, int exp, int maxLv)
+	{
+		Pet p = role.Pets[pos];
+		m_PetExp[p] = m_PetExp.GetValueOrDefault(p) + exp;
+		int lvID = I(Row("Pet", p.Id) ?? new JsonObject(), "iPetLvID");
+		JsonNode level;
+		while ((level = Row("PetLevelUp", lvID + p.Lv - 1)) != null && Row("PetLevelUp", lvID + p.Lv) != null && p.Lv < maxLv && m_PetExp[p] >= I(level, "iMaxExp"))
 		{
-			Pet p = e.Value;
-			m_PetExp[p] = m_PetExp.GetValueOrDefault(p) + reward[4];
-			int lvID = I(Row("Pet", p.Id) ?? new JsonObject(), "iPetLvID");
-			while ((level = Row("PetLevelUp", lvID + p.Lv - 1)) != null && Row("PetLevelUp", lvID + p.Lv) != null && p.Lv < role.HeroLv[h] && m_PetExp[p] >= I(level, "iMaxExp"))
-			{
-				m_PetExp[p] -= I(level, "iMaxExp");
-				p.Lv++;
-			}
-			SyncPet(c, role, e.Key, Own);
+			m_PetExp[p] -= I(level, "iMaxExp");
+			p.Lv++;
 		}
+		SyncPet(c, role, pos, Own);
 	}
 
 	int PetExp(Pet p) { return p == null ? 0 : m_PetExp.GetValueOrDefault(p); }

@@ -515,12 +515,6 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoS_RefreshPetAttr, (c, role, r) => { RefreshPetAttr(c, role, I(r, "iPetPos"), new[] { I(r, "Attack"), I(r, "Focus"), I(r, "Explosive") }); SyncPet(c, role, I(r, "iPetPos"), Own); });
 		On(ENUM_JSONPG_CtoS_PetAttrStrengthen, (c, role, r) => { StrengthenPet(role, I(r, "PetPos")); SyncPet(c, role, I(r, "PetPos"), Own); });
 		On(ENUM_JSONPG_CtoS_SetPVPPetPos, (c, role, r) => { role.PVPPetPos = I(r, "iPetPos"); Value(c, ENUM_RoleSyncType.PVPPetPos, role.PVPPetPos); });
-		// Pet training sends pets away for a time; its places and rewards are game data this server does not have.
-		On(ENUM_JSONPG_CtoS_PetTrainingFindPath, (c, role, r) => Send(c, ENUM_JSONPG_StoC_PetTrainingFindPathResult, new { PetTrainingPos = I(r, "PetTrainingPos"), Type = -1 }));  // ENUM_PetTrainingType.Null
-		On(ENUM_JSONPG_CtoS_GetPetTrainingStepReward, (c, role, r) => Send(c, ENUM_JSONPG_StoC_GetPetTrainingStepReward, new { PetTrainingPos = I(r, "PetTrainingPos"), GiftBoxID = 0, emType = -1, PetAddValue = 0, bDouble = 0 }));
-		foreach (PacketID t in new[] { ENUM_JSONPG_CtoS_PetTrainingBeing, ENUM_JSONPG_CtoS_PetTrainingFinishNow, ENUM_JSONPG_CtoS_PetTrainingRefreshCount,
-			ENUM_JSONPG_CtoS_PetTrainingResetAllPet, ENUM_JSONPG_CtoS_PetTrainingUnlockPetSlot, ENUM_JSONPG_CtoS_PetTrainingSetPet })
-			On(t, (c, role, r) => Send(c, ENUM_JSONPG_StoC_RoleSyncPetTraining, new { Pos = I(r, "PetTrainingPos"), Type = -1, State = 0, PetPos = A(r, "PetPos"), FinishTime = 0, GiftBoxID = 0, RefreshCount = 0 }));
 
 		// ---- store and payment: goods (Store.txt, emStoreItemType NormalItem) are bought, all or none, with game money
 		// (emMoneyType NormalMoney, MoneyCost) or gems (ItemMallMoney, ItemMallCost); nothing is ever paid in (Store.cs) ----
@@ -662,6 +656,7 @@ public partial class GameServer
 		RegisterItems();
 		RegisterStore();
 		RegisterPets();
+		RegisterPetTraining();
 	}
 
 	// A lotto draw's payment. A free single draw (bFree) is taken when the lotto's free time has come (ENUM_ColdDownType by lotto
@@ -752,6 +747,7 @@ public partial class GameServer
 			SyncPVPCounts(c, role, -1);
 			SyncStore(c, role);
 			SyncBooks(c, role);
+			SyncPetTrainings(c, role);
 			int size = role.Settings.Count == 0 ? 0 : role.Settings.Keys.Max() + 1;
 			Send(c, ENUM_JSONPG_StoC_RoleSync_ClientSetting, new { ClientSetting = Enumerable.Range(0, size).Select(i => role.Settings.GetValueOrDefault(i)).ToArray() });
 		}
@@ -818,9 +814,9 @@ public partial class GameServer
 		Send(c, ENUM_JSONPG_StoC_RoleSync_Pet, new
 		{
 			PetPos = pos, iPetID = p == null ? 0 : p.Id, bLocked = p == null ? 0 : p.Locked, iExp = PetExp(p), iExpLv = p == null ? 0 : p.Lv, iStoneExp = p == null ? 0 : p.StoneExp, iStoneExpLv = p == null ? 0 : p.StoneLv,
-			iUsedHeroID = p == null ? 0 : p.Hero, iRefreshAttrCount = p == null ? 0 : p.Refresh, iEvolutionCount = p == null ? 0 : p.Evolution, emPetTrainingState = 0, iAttrBaseValue = 0,
+			iUsedHeroID = p == null ? 0 : p.Hero, iRefreshAttrCount = p == null ? 0 : p.Refresh, iEvolutionCount = p == null ? 0 : p.Evolution, emPetTrainingState = PetTrainingState(role, pos), iAttrBaseValue = 0,
 			iAttack_Sum = p == null ? 0 : p.Sum[0], iAttack_Last = p == null ? 0 : p.Last[0], iFocus_Sum = p == null ? 0 : p.Sum[1], iFocus_Last = p == null ? 0 : p.Last[1],
-			iExplosive_Sum = p == null ? 0 : p.Sum[2], iExplosive_Last = p == null ? 0 : p.Last[2], iMaxAP_Sum = 0, iAgility_Sum = 0, iDefine_Sum = 0, iStamina_Sum = 0, ElementValue = new int[0], emRoleType = roleType,
+			iExplosive_Sum = p == null ? 0 : p.Sum[2], iExplosive_Last = p == null ? 0 : p.Last[2], iMaxAP_Sum = Trained(p)[0], iAgility_Sum = Trained(p)[1], iDefine_Sum = Trained(p)[2], iStamina_Sum = Trained(p)[3], ElementValue = new int[0], emRoleType = roleType,
 			iPVPGameObjID = roleType == PVPDungeon && p != null ? m_NextId++ : -1
 		});
 	}
