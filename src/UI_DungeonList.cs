@@ -39,7 +39,6 @@ public class UI_DungeonList : UI_IPackagebaseNew
 
         m_PackageBaseParam = new UIPackageBaseParam();
         m_PackageBaseParam.PackageSlotOnClickCB = OnPackageSlot_Click;
-        m_PackageBaseParam.bAutoShowSelectedTarget = false;
         m_PackageBaseParam.SetFunBtn(ENUM_PGBtn.PackageViewBtnUp, false, null, 0);
         m_PackageBaseParam.SetFunBtn(ENUM_PGBtn.PackageViewBtnDown, false, null, 0);
         m_PackageBaseParam.SetFunBtn(ENUM_PGBtn.PrevPageBtn, true, OnPrevBtn_Click, 72);

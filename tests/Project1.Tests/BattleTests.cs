@@ -13,6 +13,7 @@ public class BattleTests
 	const string Story = Root + "StoryListGUI(Clone)/StoryListPlane(ClippedView)/StoryListGrid/";
 	const string Dialogue = Root + "DialogueGUI(Clone)/";
 	const string Lock = Root + "DungeonLockInfoGUI(Clone)/";
+	const string EliteInfo = Root + "DungeonEliteInfoGUI(Clone)/";
 	const string Revive = Root + "DungeonReviveGUI(Clone)/";
 	const string LevelUp = Root + "LevelUpGUI(Clone)/";
 	const string Score = Root + "DungeonScoreGUI(Clone)/Page1/", Upgrade = Root + "DungeonRewardUpgradeGUI(Clone)/";
@@ -247,6 +248,13 @@ public class BattleTests
 	public void TheEliteListShowsItsStagesAndALockedOnesCondition()
 	{
 		ToEliteList();
+		// The list's focused stage shows beside it; its elite info (菁英資訊) lists the stage's drops (DungeonDropItem.txt 1), then OK comes back.
+		GameSession.Click(Root + "PackageBaseNewGUI(Clone)/GameDataViewNewGUI(Clone)/DataViewSlot/DungeonInfo/DungeonEliteInfoBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(EliteInfo + "OkBtn"), 5), "the elite info did not show");
+		Assert.EndsWith("(菁英)", GameSession.Text(EliteInfo + "TitleLab"));
+		Assert.Contains("練習弓", GameSession.Text(EliteInfo + "DropInfoGrid/DropInfoSlot(Clone)/Common/NameLab"));
+		GameSession.Click(EliteInfo + "OkBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(List + "DungeonInfo:SlotPos[0]"), 5), "the elite list did not come back");
 		// The chapter's elite stages in table order (Dungeon.txt 114, 124, 134); the third opens once the second is cleared.
 		Assert.True(GameSession.Shown(GameSession.Nth(List.TrimEnd('/'), 3) + "/DungeonInfo:SlotPos[2]/DungeonLockSprite"), "the third stage shows no lock");
 		Assert.False(GameSession.Shown(List + "DungeonInfo:SlotPos[0]/DungeonLockSprite"));
@@ -283,8 +291,8 @@ public class BattleTests
 	[Fact]
 	public void AStagesFirstPlayOpensWithItsDialogue()
 	{
-		// Chapter 2's first stage (Dungeon.txt 201, BeginDialogueID 2014) from the map's enter button after chapter 1; left unfinished, it
-		// stays the next stage.
+		// Chapter 2's first stage (Dungeon.txt 201, BeginDialogueID 2014, BossDialogueID 3014) from the map's enter button after chapter 1;
+		// left unfinished, it stays the next stage.
 		Ready();
 		GameSession.ToMap();
 		if (GameSession.Shown(List + "DungeonInfo:SlotPos[0]")) GameSession.Back();
@@ -299,6 +307,13 @@ public class BattleTests
 		Assert.Equal("英雄一", GameSession.Text(Dialogue + "NameLeftLab"));
 		GameSession.Click(Dialogue + "NextBtn");
 		Assert.True(GameSession.RunUntil(() => !GameSession.Shown(Dialogue + "NextBtn") && GameSession.Shown(State + "PauseBtn"), 5), "the dialogue did not give way to the battle");
+		// The dummy felled, the boss's wave (DungeonDeploy.txt 214, BossWarning) comes after the warning and the boss's own dialogue.
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Dialogue + "DialogueGUI(Clone)Label_GUID_3014"), 30), "the boss's dialogue did not show");
+		Assert.Equal("誰敢闖進我的領地！", GameSession.Text(Dialogue + "DialogueGUI(Clone)Label_GUID_3014"));
+		Assert.Equal("哥布林王", GameSession.Text(Dialogue + "NameRightLab"));
+		Assert.DoesNotContain(Mobs(), m => m.GetPlayerGraph().bBossObj);
+		GameSession.Click(Dialogue + "NextBtn");
+		Assert.True(GameSession.RunUntil(() => Mobs().Any(m => m.GetPlayerGraph().bBossObj), 10), "the boss did not come");
 		GiveUp();
 	}
 }
