@@ -30,13 +30,22 @@ public class DungeonTests
 
 		CloseNotices();
 		GameSession.Click(Root + "FunctionBarGUI(Clone)/Plane(ClippedView)/Grid/FunBtn_01/FunBtn_01");
-		// The "進入" button sits on the stage after the last one cleared (101 first, then 102, then chapter 2's 201).
-		string[] stages = { "a1/101", "a1/102", "a2/201" };
-		Assert.True(GameSession.RunUntil(() => stages.Any(s => GameSession.Shown(Chapter + s + "(Clone)/EnterDungeonBtn")), 5), "the map shows no stage to enter");
+		// The "進入" button sits on the stage after the last one cleared (101 first, then 102). Once chapter 1 is cleared (other tests record
+		// it for its elite stages) it sits on chapter 2's 201, whose first play BattleTests keeps: 102 is played again from the chapter's list.
+		string[] stages = { "a1/101", "a1/102" };
+		const string Elite = Chapter + "a1/114(Clone)", Replay = Root + "PackageBaseNewGUI(Clone)/PackageViewNewGUI(Clone)/PackageViewPlane(ClippedView)/PackageViewGrid/PackageViewSlot(Clone)#2";
+		Assert.True(GameSession.RunUntil(() => stages.Any(s => GameSession.Shown(Chapter + s + "(Clone)/EnterDungeonBtn")) || GameSession.Shown(Elite), 5), "the map shows no stage to enter");
 		CloseNotices();
-		string slot = stages.First(s => GameSession.Shown(Chapter + s + "(Clone)/EnterDungeonBtn"));
-		int stage = int.Parse(slot.Substring(3));
-		GameSession.Click(Chapter + slot + "(Clone)/EnterDungeonBtn");
+		string slot = stages.FirstOrDefault(s => GameSession.Shown(Chapter + s + "(Clone)/EnterDungeonBtn"));
+		int stage = slot == null ? 102 : int.Parse(slot.Substring(3));
+		if (slot != null) GameSession.Click(Chapter + slot + "(Clone)/EnterDungeonBtn");
+		else
+		{
+			GameSession.Click(Elite);
+			GameSession.Click(Elite + "/ChoiceDungeonType/ChoiceDungeonNormalBtn");
+			Assert.True(GameSession.RunUntil(() => GameSession.Shown(Replay), 5), "the chapter's list did not open");
+			GameSession.Click(Replay);
+		}
 		const string Bar = Root + "DungeonEnterBarGUI(Clone)/EnterBtn", Go = Root + "DungeonEnterGUI(Clone)/Title(Clone)(Clone)/NextBtn";
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Bar) || GameSession.Shown(Go), 5), "the dungeon's enter screen did not open");
 		// Once friends can assist (FunctionSwitch FriendAssist, after stage 101) the way in passes the friend list; no helper is picked there.
@@ -67,6 +76,7 @@ public class DungeonTests
 		Assert.True(GameSession.RunUntil(() => GameSession.StateName == "LobbyState", 30), "the lobby did not come back");
 		GameSession.RunFor(6);
 		CloseNotices();
+		if (GameSession.Shown(Replay)) GameSession.Back();   // a list the stage came from
 
 		Assert.Equal(bows + 1, role.GetItemBodyCount_ByDBFID(Bow));
 		Assert.NotNull(role.GetDungeonData_ByDungeonID(stage));
