@@ -74,6 +74,7 @@ public class PetLevelTests
 		GameSession.Click(Root + "DungeonEnterBarGUI(Clone)/EnterBtn");
 		GameSession.RunFor(0.5f);
 		GameSession.Click(Root + "OkCancelBoxGUI(Clone)/OkBtn");
+		Assert.True(GameSession.InStage(10), "the stage was not entered");
 
 		// The score shows the pet's exp beside the hero's; the reward's screens, the hero's level-up if it levels too, then the pet's.
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Score + "PressHereBtn"), 120), "the score screen never showed");
