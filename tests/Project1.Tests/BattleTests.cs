@@ -146,7 +146,7 @@ public class BattleTests
 		GiveUp();
 	}
 
-	// The elite stage 144's statue (Mob.txt 24, 10000 HP) stands while the bow's combo skill (its iStone[4], WeaponSkill 1014) cools
+	// The elite stage 144's statue (Mob.txt 24, 30000 HP) stands while the bow's combo skill (its iStone[4], WeaponSkill 1014) cools
 	// down; once its button shows it ready, clicked, the hero plays the skill on the statue and the cooldown starts again.
 	[Fact]
 	public void TheWeaponSkillIsCastOnceItHasCooledDown()
