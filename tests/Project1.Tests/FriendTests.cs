@@ -146,4 +146,77 @@ public class FriendTests
 		}
 	}
 
+	// A friend lends its PVP pet: the friend, given a pet (the client's test-menu GM command) and setting it for PVP, befriends the role;
+	// the role enters today's trial (a stage outside the chapters' record) from the map's event board, picks the friend on the way in,
+	// and the pet fights beside the hero to the score screen.
+	[Fact]
+	public void AFriendsPetHelpsInAStageToItsScoreScreen()
+	{
+		const string Trial = Root + "BoardViewGUI(Clone)/BoardViewPlane(ClippedView)/BoardViewGrid/BoardViewSlot(Clone)", Go = Root + "DungeonEnterGUI(Clone)/Title(Clone)(Clone)/NextBtn";
+		const string Slot = Root + "PackageBaseNewGUI(Clone)/PackageViewNewGUI(Clone)/PackageViewPlane(ClippedView)/PackageViewGrid/PackageViewSlot(Clone)", Bar = Root + "DungeonEnterBarGUI(Clone)/EnterBtn";
+		const string Score = Root + "DungeonScoreGUI(Clone)/Page1/PressHereBtn", Reward = Root + "PackageBaseGUI(Clone)/ExecuteBtn";
+		if (!UI_FunctionBar.CheckGameFunctionOpen("FriendAssist")) JsonSlot_SystemCmd.SendGMCommand("/setdungeondata 101");
+		FriendSystem friends = Project1App.instance.FriendSys;
+		LobbySystem lobby = Project1App.instance.LobbySystem;
+		using (Other other = new Other("lender17@example.com", "Lender17"))
+		{
+			other.Game("\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_GMCommand + ",\"CMCommand\":\"/givepet 1\"");
+			other.WaitFor("\"PKID\":" + (int)PacketID.ENUM_JSONPG_StoC_AddNewPet + ",");
+			other.Game("\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_SetPVPPetPos + ",\"iPetPos\":0");
+			other.WaitFor("\"PKID\":" + (int)PacketID.ENUM_JSONPG_StoC_RoleSync_Value + ",\"emType\":" + (int)ENUM_RoleSyncType.PVPPetPos + ",\"IntValue\":0");
+			GameSession.OpenFunction("FunBtn_08");
+			Assert.True(GameSession.RunUntil(() => GameSession.Shown(Board + "BoardViewPlane(ClippedView)"), 2));
+			ApplyAndAccept(other, "Lender17");
+			Assert.True(GameSession.RunUntil(() => friends.IsGameFriend(other.Account) && friends.GetFriendData_ByAccountName(other.Account) is S_FriendData f && f.GetPVPPetData() != null, 5), "the friend's pet did not come");
+			for (int i = 0; i < 3 && (GameSession.Shown(List) || GameSession.Shown(Board + "BoardViewPlane(ClippedView)")); i++) GameSession.Back();
+
+			// Today's trial on the event board, then the friend list on the way in: the friend's entry checked. What the game logs on the
+			// way is kept: a fault in a message handler drops the rest of its frame's messages, the score's among them.
+			GameSession.ToMap();
+			TextWriter console = Console.Out;
+			StringWriter log = new StringWriter();
+			Console.SetOut(log);
+			try
+			{
+				GameSession.Click(Root + "DungeonMapGUI(Clone)/ActiveBtn");
+				GameSession.RunFor(0.5f);
+				GameSession.Click(Trial);
+				GameSession.RunFor(0.5f);
+				GameSession.Click(Trial);
+				Assert.True(GameSession.RunUntil(() => GameSession.Shown(Go), 5), "the enter screen did not open");
+				GameSession.Click(Go);
+				Assert.True(GameSession.RunUntil(() => GameSession.Shown(Bar) && GameSession.Shown(Slot), 5), "the friend list did not open");
+				for (int n = 1; GameSession.Shown(GameSession.Nth(Slot, n)) && lobby.GetFriendPetData() == null; n++)
+				{
+					GameSession.Click(GameSession.Nth(Slot, n));
+					if (GameSession.RunUntil(() => lobby.GetFriendPetData() != null, 2) && lobby.GetFriendData().GetAccountName() != other.Account)
+						GameSession.Click(GameSession.Nth(Slot, n));   // another helper: unchecked again
+				}
+				Assert.Equal(other.Account, lobby.GetFriendData().GetAccountName());
+				GameSession.Click(Bar);
+				GameSession.RunFor(0.5f);
+				if (GameSession.Shown(Box + "OkBtn")) GameSession.Click(Box + "OkBtn");
+				Assert.True(GameSession.RunUntil(() => GameSession.StateName == "DungeonState", 10), "the stage was not entered");
+
+				// The friend's pet is summoned beside the hero; the stage is cleared to its score screen.
+				Assert.True(GameSession.RunUntil(() => Project1App.instance.GameObjSystem.GetAllGameObjectSprites().Any(x => x.GetPlayerGraph().emGameObjType == ENUM_ObjectType.FriendPet), 10), "the friend's pet did not come into the stage");
+				Assert.True(GameSession.RunUntil(() => GameSession.Shown(Score), 60), "the score screen never showed");
+				GameSession.Click(Score);
+				Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "DungeonRewardUpgradeGUI(Clone)/PressHereBtn"), 10), "the reward level screen never showed");
+				GameSession.RunFor(3);   // the reward level's count runs first
+				GameSession.Click(Root + "DungeonRewardUpgradeGUI(Clone)/PressHereBtn");
+				Assert.True(GameSession.RunUntil(() => GameSession.Shown(Reward), 10), "the drops never showed");
+				GameSession.Click(Reward);
+				Assert.True(GameSession.RunUntil(() => GameSession.StateName == "LobbyState", 30), "the lobby did not come back");
+				GameSession.RunFor(6);
+			}
+			finally { Console.SetOut(console); console.Write(log); }
+			Assert.DoesNotContain("[Exception]", log.ToString());
+
+			for (int i = 0; i < 10 && GameSession.Shown(GameSession.Notify); i++) { GameSession.Click(GameSession.Notify + "/OkBtn"); GameSession.RunFor(0.5f); }
+			GameSession.ToMap();
+			other.Chat("\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoChS_DelGameFriend + ",\"AccountName\":\"tester@example.com\"");
+			Assert.True(GameSession.RunUntil(() => !friends.IsGameFriend(other.Account), 5), "the friendship did not end");
+		}
+	}
 }
