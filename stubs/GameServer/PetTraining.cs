@@ -28,11 +28,8 @@ public partial class GameServer
 	void RegisterPetTraining()
 	{
 		// A ground is found where the place has none or has no pet set, for 500 gold and 300 more for each search since its last training.
-		On(ENUM_JSONPG_CtoS_PetTrainingFindPath, (c, role, r) =>
+		OnPlace(ENUM_JSONPG_CtoS_PetTrainingFindPath, (c, role, r, pos, t) =>
 		{
-			int pos = I(r, "PetTrainingPos");
-			Place t = PlaceOf(role, pos);
-			if (t == null) return;
 			if ((t.State == FindGround || (t.State == SettingPet && !t.Pets.Any(p => p >= 0))) && Used(role)[TrainingDayEvent] < DayTrainings
 				&& Pay(c, role, 0, Math.Min(500 + 300 * t.Refresh, 3500)))
 			{
@@ -44,11 +41,8 @@ public partial class GameServer
 			Send(c, ENUM_JSONPG_StoC_PetTrainingFindPathResult, new { PetTrainingPos = pos, t.Type });
 		});
 		// The chosen pets fill the open pet slots in order; a pet not the role's or in another place is left out.
-		On(ENUM_JSONPG_CtoS_PetTrainingSetPet, (c, role, r) =>
+		OnPlace(ENUM_JSONPG_CtoS_PetTrainingSetPet, (c, role, r, pos, t) =>
 		{
-			int pos = I(r, "PetTrainingPos");
-			Place t = PlaceOf(role, pos);
-			if (t == null) return;
 			int[] chosen = A(r, "PetPos");
 			for (int i = 0; t.State == SettingPet && i < t.Pets.Length; i++)
 			{
@@ -59,21 +53,15 @@ public partial class GameServer
 			}
 			SyncPlace(c, role, pos);
 		});
-		On(ENUM_JSONPG_CtoS_PetTrainingUnlockPetSlot, (c, role, r) =>
+		OnPlace(ENUM_JSONPG_CtoS_PetTrainingUnlockPetSlot, (c, role, r, pos, t) =>
 		{
-			int pos = I(r, "PetTrainingPos");
-			Place t = PlaceOf(role, pos);
-			if (t == null) return;
 			int i = Array.IndexOf(t.Pets, SlotNotOpen);
 			if (i > 0 && Pay(c, role, i == 1 ? 0 : 1, i == 1 ? 200000 : 200)) t.Pets[i] = SlotNone;   // ENUM_MoneyType NormalMoney, ItemMallMoney
 			SyncPlace(c, role, pos);
 		});
 		// A training with its pets set begins, one of the day's: 6 hours for one pet, 4.5 for two, 3 for three.
-		On(ENUM_JSONPG_CtoS_PetTrainingBeing, (c, role, r) =>
+		OnPlace(ENUM_JSONPG_CtoS_PetTrainingBeing, (c, role, r, pos, t) =>
 		{
-			int pos = I(r, "PetTrainingPos");
-			Place t = PlaceOf(role, pos);
-			if (t == null) return;
 			int pets = t.Pets.Count(p => role.Pets.ContainsKey(p));
 			if (t.State == SettingPet && pets > 0 && Used(role)[TrainingDayEvent] < DayTrainings)
 			{
@@ -88,15 +76,12 @@ public partial class GameServer
 			foreach (int p in t.Pets.Where(p => role.Pets.ContainsKey(p))) SyncPet(c, role, p, Own);
 		});
 		// The steps not yet reached are finished for 60 gems each.
-		On(ENUM_JSONPG_CtoS_PetTrainingFinishNow, (c, role, r) =>
+		OnPlace(ENUM_JSONPG_CtoS_PetTrainingFinishNow, (c, role, r, pos, t) =>
 		{
-			int pos = I(r, "PetTrainingPos");
-			Place t = PlaceOf(role, pos);
-			if (t == null) return;
 			if (t.State == Training && Step(t) < 3 && Pay(c, role, 1, (3 - Step(t)) * 60)) t.State = WaitFinish;
 			SyncPlace(c, role, pos);
 		});
-		On(ENUM_JSONPG_CtoS_GetPetTrainingStepReward, (c, role, r) => StepReward(c, role, I(r, "PetTrainingPos")));
+		OnPlace(ENUM_JSONPG_CtoS_GetPetTrainingStepReward, (c, role, r, pos, t) => StepReward(c, role, pos, t));
 		// The day's trainings come back for gems, as many times a day as the VIP level gives.
 		On(ENUM_JSONPG_CtoS_PetTrainingRefreshCount, (c, role, r) =>
 		{
@@ -113,6 +98,12 @@ public partial class GameServer
 		Quiet(ENUM_JSONPG_CtoS_PetTrainingResetAllPet);
 	}
 
+	// A request about one place: handled with the place at its PetTrainingPos, if the role's VIP level opens it.
+	void OnPlace(PacketID id, Action<Conn, Role, JsonNode, int, Place> h)
+	{
+		On(id, (c, role, r) => { int pos = I(r, "PetTrainingPos"); Place t = PlaceOf(role, pos); if (t != null) h(c, role, r, pos, t); });
+	}
+
 	// The place at pos, if the role's VIP level opens it.
 	Place PlaceOf(Role role, int pos) { return pos >= 0 && pos < role.Places.Length && pos < VIPValue(TrainingBarVIP, role.VIPLevel) ? role.Places[pos] : null; }
 
@@ -120,10 +111,8 @@ public partial class GameServer
 	static int Step(Place t) { return t.State == WaitFinish ? 3 : t.State != Training ? 0 : Math.Min(3, (int)(DateTime.UtcNow - t.Start).TotalSeconds / (t.Seconds / 3)); }
 
 	// A step reached and not yet paid pays its gift box; after the third, the pets gain the ground's reward and the place is free.
-	void StepReward(Conn c, Role role, int pos)
+	void StepReward(Conn c, Role role, int pos, Place t)
 	{
-		Place t = PlaceOf(role, pos);
-		if (t == null) return;
 		JsonNode row = Row("PetTrainingReward", t.Type) ?? new JsonObject();
 		int type = t.Type, box = 0, add = 0;
 		bool twice = false;
