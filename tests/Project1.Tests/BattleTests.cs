@@ -93,10 +93,7 @@ public class BattleTests
 			GameSession.Click(GameSession.Shown(Go) ? Go : Go2);
 			Assert.True(GameSession.RunUntil(() => GameSession.Shown(Bar), 5), "the friend list did not offer the way in");
 		}
-		GameSession.Click(Bar);
-		GameSession.RunFor(0.5f);
-		GameSession.Click(Root + "OkCancelBoxGUI(Clone)/OkBtn");
-		Assert.True(GameSession.InStage(10), "the dungeon was not entered");
+		Assert.True(GameSession.EnterFrom(Bar), "the dungeon was not entered");
 	}
 
 	// The stage given up from the pause screen (結束, then OK): back in the lobby.

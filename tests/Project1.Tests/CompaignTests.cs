@@ -44,10 +44,7 @@ public class CompaignTests
 			GameSession.Click(Go);
 			Assert.True(GameSession.RunUntil(() => GameSession.Shown(Bar), 5), "the friend list did not offer the way in");
 		}
-		GameSession.Click(Bar);
-		GameSession.RunFor(0.5f);
-		if (GameSession.Shown(Root + "OkCancelBoxGUI(Clone)/OkBtn")) GameSession.Click(Root + "OkCancelBoxGUI(Clone)/OkBtn");
-		Assert.True(GameSession.InStage(10), "the stage was not entered");
+		Assert.True(GameSession.EnterFrom(Bar, false), "the stage was not entered");
 		Assert.Equal(1016, Project1App.instance.DungeonSystem.GetDungeonDBFID());
 
 		GameObjectSprite mob = null;

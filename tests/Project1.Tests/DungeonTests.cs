@@ -54,10 +54,7 @@ public class DungeonTests
 			GameSession.Click(Go);
 			Assert.True(GameSession.RunUntil(() => GameSession.Shown(Bar), 5), "the friend list did not offer the way in");
 		}
-		GameSession.Click(Bar);
-		GameSession.RunFor(0.5f);
-		GameSession.Click(Root + "OkCancelBoxGUI(Clone)/OkBtn");
-		Assert.True(GameSession.InStage(10), "the dungeon was not entered");
+		Assert.True(GameSession.EnterFrom(Bar), "the dungeon was not entered");
 
 		// Each of these stages deploys one mob (Dungeon.txt MobDeployID1, DungeonDeploy.txt); the hero's auto attack kills it, the client reports it and the server
 		// clears the stage: the victory effect, then the score, the reward level and the drops.

@@ -193,10 +193,7 @@ public class FriendTests
 						GameSession.Click(GameSession.Nth(Slot, n));   // another helper: unchecked again
 				}
 				Assert.Equal(other.Account, lobby.GetFriendData().GetAccountName());
-				GameSession.Click(Bar);
-				GameSession.RunFor(0.5f);
-				if (GameSession.Shown(Box + "OkBtn")) GameSession.Click(Box + "OkBtn");
-				Assert.True(GameSession.RunUntil(() => GameSession.StateName == "DungeonState", 10), "the stage was not entered");
+				Assert.True(GameSession.EnterFrom(Bar, false), "the stage was not entered");
 
 				// The friend's pet is summoned beside the hero; the stage is cleared to its score screen.
 				Assert.True(GameSession.RunUntil(() => Project1App.instance.GameObjSystem.GetAllGameObjectSprites().Any(x => x.GetPlayerGraph().emGameObjType == ENUM_ObjectType.FriendPet), 10), "the friend's pet did not come into the stage");

@@ -66,10 +66,7 @@ public class GMToolTests
 			for (int i = 0; i < 2; i++) { Assert.True(GameSession.RunUntil(() => GameSession.Shown(Slot), 5), "the arena's board did not open"); GameSession.Click(Slot); GameSession.RunFor(0.5f); }
 			GameSession.Click(Root + "PVPTargetGUI(Clone)/FuncBtn");
 			Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "DungeonEnterBarGUI(Clone)/EnterBtn"), 5), "the enter screen did not open");
-			GameSession.Click(Root + "DungeonEnterBarGUI(Clone)/EnterBtn");
-			GameSession.RunFor(0.5f);
-			GameSession.Click(Root + "OkCancelBoxGUI(Clone)/OkBtn");
-			Assert.True(GameSession.InStage(10), "the arena was not entered");
+			Assert.True(GameSession.EnterFrom(Root + "DungeonEnterBarGUI(Clone)/EnterBtn"), "the arena was not entered");
 
 			Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "MagicDebugGUI(Clone)/MsgText"), 5), "no magic debug panel");
 			GameObjectSprite foe = null;

@@ -130,11 +130,16 @@ public class GameSession : IDisposable
 		}
 	}
 
-	// A stage entered: its battle screen on show, and the notice of a function that opens in a stage (FunctionSwitch
-	// DungeonWeaponSkill…), which stops the battle's time until its OK, closed as a person would.
-	public static bool InStage(float seconds)
+	// A stage entered from its enter bar's button: the confirmation OK'd (always, or where the stage asks one), then its battle
+	// screen on show, and the notice of a function that opens in a stage (FunctionSwitch DungeonWeaponSkill…), which stops the
+	// battle's time until its OK, closed as a person would.
+	public static bool EnterFrom(string button, bool alwaysAsked = true)
 	{
-		bool entered = RunUntil(() => StateName == "DungeonState" && Shown(Root + "DungeonStateGUI(Clone)/PauseBtn"), seconds);
+		const string Ok = Root + "OkCancelBoxGUI(Clone)/OkBtn";
+		Click(button);
+		RunFor(0.5f);
+		if (alwaysAsked || Shown(Ok)) Click(Ok);
+		bool entered = RunUntil(() => StateName == "DungeonState" && Shown(Root + "DungeonStateGUI(Clone)/PauseBtn"), 10);
 		if (entered && Shown(Notify)) Click(Notify + "/OkBtn");
 		return entered;
 	}

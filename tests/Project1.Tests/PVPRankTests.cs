@@ -124,10 +124,7 @@ public class PVPRankTests
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Enter) || GameSession.Shown(Go), 5), "the enter screen did not open");
 		if (!GameSession.Shown(Enter)) GameSession.Click(Go);
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Enter), 5), "the friend list did not offer the way in");
-		GameSession.Click(Enter);
-		GameSession.RunFor(0.5f);
-		GameSession.Click(Box + "OkBtn");
-		Assert.True(GameSession.InStage(10) && Project1App.instance.DungeonSystem.IsPVPMode(), "the arena was not entered");
+		Assert.True(GameSession.EnterFrom(Enter) && Project1App.instance.DungeonSystem.IsPVPMode(), "the arena was not entered");
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "DungeonScoreGUI(Clone)/Page1/PressHereBtn"), 60), "the fight was not won");
 		GameSession.Click(Root + "DungeonScoreGUI(Clone)/Page1/PressHereBtn");
 		// Back on the challenge screen; an offer to befriend the rival is declined.

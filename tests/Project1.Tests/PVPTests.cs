@@ -106,10 +106,7 @@ public class PVPTests
 		Assert.Equal("Hero1", Text(Root + "PVPTargetGUI(Clone)/TargetInfo/TargetNameLab"));
 		GameSession.Click(Root + "PVPTargetGUI(Clone)/FuncBtn");
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "DungeonEnterBarGUI(Clone)/EnterBtn"), 5), "the enter screen did not open");
-		GameSession.Click(Root + "DungeonEnterBarGUI(Clone)/EnterBtn");
-		GameSession.RunFor(0.5f);
-		GameSession.Click(Box + "OkBtn");
-		Assert.True(GameSession.InStage(10) && Project1App.instance.DungeonSystem.IsPVPMode(), "the arena was not entered");
+		Assert.True(GameSession.EnterFrom(Root + "DungeonEnterBarGUI(Clone)/EnterBtn") && Project1App.instance.DungeonSystem.IsPVPMode(), "the arena was not entered");
 
 		// The copy's two heroes (the server sends the role's own heroes and gear as the opponent) fall to the hero's auto attack;
 		// the client reports each, the server ends the fight won: the victory, the wait, then the score.
@@ -142,10 +139,7 @@ public class PVPTests
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Enter) || GameSession.Shown(Go), 5), "the enter screen did not open");
 		if (!GameSession.Shown(Enter)) GameSession.Click(Go);
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Enter), 5), "the friend list did not offer the way in");
-		GameSession.Click(Enter);
-		GameSession.RunFor(0.5f);
-		GameSession.Click(Box + "OkBtn");
-		Assert.True(GameSession.InStage(10) && Project1App.instance.DungeonSystem.IsPVPMode(), "the arena was not entered");
+		Assert.True(GameSession.EnterFrom(Enter) && Project1App.instance.DungeonSystem.IsPVPMode(), "the arena was not entered");
 		Assert.Equal(left - 1, Project1App.RoleSys().GetPVPChallengeCount());
 
 		// The rival's heroes fall; the score, then the lobby and the challenge screen with one challenge fewer.

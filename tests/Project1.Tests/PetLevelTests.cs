@@ -71,10 +71,7 @@ public class PetLevelTests
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "DungeonEnterGUI(Clone)/" + Next) || GameSession.Shown(Root + Next), 5), "the enter screen did not open");
 		GameSession.Click(GameSession.Shown(Root + Next) ? Root + Next : Root + "DungeonEnterGUI(Clone)/" + Next);
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "DungeonEnterBarGUI(Clone)/EnterBtn"), 5), "the friend list did not offer the way in");
-		GameSession.Click(Root + "DungeonEnterBarGUI(Clone)/EnterBtn");
-		GameSession.RunFor(0.5f);
-		GameSession.Click(Root + "OkCancelBoxGUI(Clone)/OkBtn");
-		Assert.True(GameSession.InStage(10), "the stage was not entered");
+		Assert.True(GameSession.EnterFrom(Root + "DungeonEnterBarGUI(Clone)/EnterBtn"), "the stage was not entered");
 
 		// The score shows the pet's exp beside the hero's; the reward's screens, the hero's level-up if it levels too, then the pet's.
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Score + "PressHereBtn"), 120), "the score screen never showed");
