@@ -13,7 +13,7 @@ public class PetJobTests
 	static RoleSystem Role { get { return Project1App.RoleSys(); } }
 
 	// The client's test-menu GM commands: the first stage's record opens the pet board, and the server gives a young dragon.
-	static S_PetData GivePet()
+	internal static S_PetData GivePet()
 	{
 		JsonSlot_SystemCmd.SendGMCommand("/setdungeondata 101");
 		int before = Role.GetPetData().Count(p => !p.IsEmpty());
@@ -22,13 +22,13 @@ public class PetJobTests
 		return Role.GetPetData().Where(p => !p.IsEmpty()).OrderBy(p => p.iPos).Last();
 	}
 
-	// The board's list of all pets (its third entry), the given pet picked in it, then its view.
-	static void ViewPet(S_PetData pet)
+	// The board's list of all pets (its third entry), the given pet picked in it, then its view (a closed view may still hold its last pet).
+	internal static void ViewPet(S_PetData pet)
 	{
 		GameSession.OpenFunction("FunBtn_04");
 		GameSession.Click(GameSession.Nth(Board, 3));
 		GameSession.RunFor(0.5f);
-		for (int n = 1; UI_PetView.Instance.GetTargetPet() == null || UI_PetView.Instance.GetTargetPet().iPos != pet.iPos; n++)
+		for (int n = 1; n == 1 || UI_PetView.Instance.GetTargetPet() == null || UI_PetView.Instance.GetTargetPet().iPos != pet.iPos; n++)
 		{
 			if (n > 1) { GameSession.Back(); }
 			string slot = GameSession.Nth(List + "PackageViewNewGUI(Clone)/PackageViewPlane(ClippedView)/PackageViewGrid/PackageViewSlot(Clone)", n);
@@ -39,7 +39,7 @@ public class PetJobTests
 		}
 	}
 
-	static void BackToMap(int screens)
+	internal static void BackToMap(int screens)
 	{
 		for (int i = 0; i < screens; i++) GameSession.Back();
 		GameSession.ToMap("FunBtn_04");

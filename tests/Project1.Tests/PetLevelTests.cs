@@ -7,7 +7,6 @@ using Xunit;
 public class PetLevelTests
 {
 	const string Root = GameSession.Root, View = Root + "PetViewGUI(Clone)/", Box = Root + "SelectBoxGUI(Clone)/";
-	const string Board = Root + "PetBoardViewGUI(Clone)/PetBoardViewPlane(ClippedView)/PetBoardViewGrid/PetBoardViewSlot(Clone)";
 	const string List = Root + "PackageBaseNewGUI(Clone)/PackageViewNewGUI(Clone)/PackageViewPlane(ClippedView)/PackageViewGrid/PackageViewSlot(Clone)";
 	const string Elite = Root + "DungeonMapGUI(Clone)/MapPlane(ClippedView)/ScaleController/DungeonInfos/a1/114(Clone)";
 	const string Score = Root + "DungeonScoreGUI(Clone)/Page1/", Next = "Title(Clone)(Clone)/NextBtn", Info = Root + "PetLevelUpInfoGUI(Clone)/";
@@ -15,30 +14,6 @@ public class PetLevelTests
 	public PetLevelTests(GameSession game) { Assert.True(game.LobbyReached); }
 
 	static RoleSystem Role { get { return Project1App.RoleSys(); } }
-
-	// The pet board's list of all pets, the pet picked in it, then its view.
-	static void ViewPet(S_PetData pet)
-	{
-		GameSession.OpenFunction("FunBtn_04");
-		GameSession.Click(GameSession.Nth(Board, 3));
-		GameSession.RunFor(0.5f);
-		for (int n = 1; n == 1 || UI_PetView.Instance.GetTargetPet() == null || UI_PetView.Instance.GetTargetPet().iPos != pet.iPos; n++)
-		{
-			if (n > 1) GameSession.Back();
-			Assert.True(GameSession.Shown(GameSession.Nth(List, n)), "the list holds no such pet");
-			GameSession.Click(GameSession.Nth(List, n));
-			GameSession.Click(Root + "PackageBaseNewGUI(Clone)/BtnGrid/ExecuteBtn");
-			GameSession.RunFor(0.5f);
-		}
-	}
-
-	// The view and the list left for the map.
-	static void BackToMap()
-	{
-		GameSession.Back();
-		GameSession.Back();
-		GameSession.ToMap("FunBtn_04");
-	}
 
 	// A new young dragon (the client's test-menu GM command) goes into the stage with the hero: its level 1's 100 exp (PetLevelUp.txt
 	// 1001) are filled, no higher than its hero, and the pet level-up screen shows its values before and after.
@@ -53,13 +28,13 @@ public class PetLevelTests
 		S_PetData pet = null;
 		Assert.True(GameSession.RunUntil(() => (pet = Role.GetPetData().FirstOrDefault(p => !p.IsEmpty() && !had.Contains(p.iPos))) != null && Role.GetDungeonData_ByDungeonID(102) != null, 5), "the pet or the records never came");
 		int petLv = pet.iExpLv;
-		ViewPet(pet);
+		PetJobTests.ViewPet(pet);
 		GameSession.Click(View + "FunBtns/EquipBtn");
 		GameSession.RunFor(0.5f);
 		GameSession.Click(GameSession.Nth(Box + "SelectBoxPlane(ClippedView)/SelectBoxGrid/SelectBoxSlot(Clone)", Role.GetNowHeroID()));
 		GameSession.Click(Box + "OkBtn");
 		Assert.True(GameSession.RunUntil(() => Role.GetPetDataByPos(pet.iPos).iUsedHeroID == Role.GetNowHeroID(), 5), "the pet was not set on the hero");
-		BackToMap();
+		PetJobTests.BackToMap(2);
 
 		// The map's elite node, its hard (噩夢) list, the first stage's enter screen, the friend list's way in, the enter bar, OK.
 		if (GameSession.Shown(List + "/DungeonInfo:SlotPos[0]")) GameSession.Back();   // the map's button opens the list last shown
@@ -96,12 +71,12 @@ public class PetLevelTests
 		// Put back for the other tests: the pet taken off the hero and locked, as a person keeps a pet from being merged away (its view),
 		// and the hero's level as it was (the test-menu GM command).
 		if (GameSession.Shown(List + "/DungeonInfo:SlotPos[0]")) GameSession.Back();
-		ViewPet(pet);
+		PetJobTests.ViewPet(pet);
 		GameSession.Click(View + "FunBtns/EquipBtn");
 		Assert.True(GameSession.RunUntil(() => Role.GetPetDataByPos(pet.iPos).iUsedHeroID == 0, 5), "the pet was not taken off");
 		GameSession.Click(View + "FunBtns/LockBtn");
 		Assert.True(GameSession.RunUntil(() => Role.GetPetDataByPos(pet.iPos).IsLocked(), 5), "the pet was not locked");
-		BackToMap();
+		PetJobTests.BackToMap(2);
 		JsonSlot_SystemCmd.SendGMCommand("/setherovalue " + Role.GetNowHeroID() + " lv " + heroLv);
 		Assert.True(GameSession.RunUntil(() => Role.GetNowHeroData().iLevel == heroLv, 5), "the hero's level was not put back");
 	}

@@ -6,41 +6,21 @@ using Xunit;
 public class PetTrainingTests
 {
 	const string Root = GameSession.Root, List = Root + "PackageBaseNewGUI(Clone)/", View = Root + "PetViewGUI(Clone)/", Check = Root + "PetEvolutionCheckGUI(Clone)/";
-	const string Board = Root + "PetBoardViewGUI(Clone)/PetBoardViewPlane(ClippedView)/PetBoardViewGrid/PetBoardViewSlot(Clone)";
 	const string Slot = List + "PackageViewNewGUI(Clone)/PackageViewPlane(ClippedView)/PackageViewGrid/PackageViewSlot(Clone)";
 
 	public PetTrainingTests(GameSession game) { Assert.True(game.LobbyReached); }
 
 	static RoleSystem Role { get { return Project1App.RoleSys(); } }
 
-	static S_PetData GivePet()
-	{
-		JsonSlot_SystemCmd.SendGMCommand("/setdungeondata 101");
-		int before = Role.GetPetData().Count(p => !p.IsEmpty());
-		JsonSlot_SystemCmd.SendGMCommand("/givepet 1");
-		Assert.True(GameSession.RunUntil(() => Role.GetPetData().Count(p => !p.IsEmpty()) > before, 5), "the server's pet never reached the role");
-		return Role.GetPetData().Where(p => !p.IsEmpty()).OrderBy(p => p.iPos).Last();
-	}
-
 	// The pet takes in another young dragon for its evolution row's gold (PetEvolution.txt 1: 1000 at a sure rate) and gains a star.
 	[Fact]
 	public void APetEvolvesByTakingInAnotherOfItsKind()
 	{
-		GivePet();
-		S_PetData pet = GivePet();
+		PetJobTests.GivePet();
+		S_PetData pet = PetJobTests.GivePet();
 		JsonSlot_SystemCmd.SendGMCommand("/addbodymoney 1000");
 		GameSession.RunFor(0.5f);
-		GameSession.OpenFunction("FunBtn_04");
-		GameSession.Click(GameSession.Nth(Board, 3));
-		GameSession.RunFor(0.5f);
-		for (int n = 1; UI_PetView.Instance.GetTargetPet() == null || UI_PetView.Instance.GetTargetPet().iPos != pet.iPos; n++)
-		{
-			if (n > 1) { GameSession.Back(); }
-			Assert.True(GameSession.Shown(GameSession.Nth(Slot, n)), "the list holds no such pet");
-			GameSession.Click(GameSession.Nth(Slot, n));
-			GameSession.Click(List + "BtnGrid/ExecuteBtn");
-			GameSession.RunFor(0.5f);
-		}
+		PetJobTests.ViewPet(pet);
 		int evolution = pet.iEvolutionCount, pets = Role.GetPetData().Count(p => !p.IsEmpty()), money = Role.GetRoleData().GetBodyMoney();
 		GameSession.Click(View + "FunBtns/EvolutionBtn");
 		GameSession.RunFor(0.5f);
@@ -54,8 +34,7 @@ public class PetTrainingTests
 		Assert.True(GameSession.RunUntil(() => Role.GetPetDataByPos(pet.iPos).iEvolutionCount == evolution + 1, 10), "the pet did not evolve");
 		Assert.Equal(pets - 1, Role.GetPetData().Count(p => !p.IsEmpty()));
 		Assert.Equal(money - 1000, Role.GetRoleData().GetBodyMoney());
-		for (int i = 0; i < 2; i++) GameSession.Back();
-		GameSession.ToMap("FunBtn_04");
+		PetJobTests.BackToMap(2);
 		Assert.False(GameSession.Shown(View) || GameSession.Shown(List) || GameSession.Shown(Check), "a pet screen stayed open");
 	}
 }
