@@ -20,75 +20,16 @@ public class DungeonScoreRankTests
 
 	public DungeonScoreRankTests(GameSession game) { Assert.True(game.LobbyReached); }
 
-	// The second person's game and chat connections, and what they hear.
-	class Scorer : IDisposable
+	// A stage played by the other person: each mob the server deploys reported down, to the stage's score.
+	static int Clear(OtherPerson scorer, int dungeon)
 	{
-		readonly TcpClient m_Game, m_Chat;
-		readonly List<string> m_Heard = new List<string>();
-
-		public Scorer(string account, string roleName)
-		{
-			XmlDocument config = new XmlDocument();
-			config.Load(Path.Combine(Path.GetDirectoryName(Application.dataPath), "Resources", "Project1Config.xml"));
-			int port = int.Parse(config.DocumentElement["GameServer"].GetAttribute("Port"));
-			m_Game = Listen(new TcpClient("127.0.0.1", port));
-			Send(m_Game, Pk(PacketID.ENUM_JSONPG_CtoS_CreateAccount) + ",\"AccontName\":\"" + account + "\",\"Password\":\"x\"",
-				Pk(PacketID.ENUM_JSONPG_CtoS_RequestLogin) + ",\"Account\":\"" + account + "\",\"Password\":\"x\"",
-				Pk(PacketID.ENUM_JSONPG_CtoS_CreateRole) + ",\"RoleName\":\"" + roleName + "\"");
-			string role = WaitFor("\"RoleDBID\":(\\d+),\"RoleName\":\"" + roleName + "\"").Groups[1].Value;
-			Send(m_Game, Pk(PacketID.ENUM_JSONPG_CtoS_LoginRole) + ",\"RoleDBID\":" + role);
-			string code = WaitFor(Pk(PacketID.ENUM_JSONPG_StoC_LoginChatServer) + ",.*\"AuthCode\":\"(\\w+)\"").Groups[1].Value;
-			m_Chat = Listen(new TcpClient("127.0.0.1", port));
-			Send(m_Chat, Pk(PacketID.ENUM_JSONPG_CtoS_ChangeServerLogin) + ",\"RoleDBID\":" + role + ",\"AccountName\":\"" + account + "\",\"AuthCode\":\"" + code + "\"");
-			WaitFor(Pk(PacketID.ENUM_JSONPG_StoC_ChangeServerLoginResult) + ",\"LoginResult\":1");
-		}
-
-		static string Pk(PacketID id) { return "\"PKID\":" + (int)id; }
-
-		TcpClient Listen(TcpClient tcp)
-		{
-			StreamReader replies = new StreamReader(tcp.GetStream());
-			new Thread(() =>
-			{
-				try { string line; while ((line = replies.ReadLine()) != null) lock (m_Heard) m_Heard.Add(line); } catch (IOException) { } catch (ObjectDisposedException) { }
-			}) { IsBackground = true }.Start();
-			return tcp;
-		}
-
-		static void Send(TcpClient to, params string[] bodies)
-		{
-			foreach (string body in bodies)
-			{
-				byte[] packet = Encoding.UTF8.GetBytes("{" + body + "}\n\0");
-				to.GetStream().Write(packet, 0, packet.Length);
-			}
-		}
-
-		// The packets heard that match, once there are count of them, while the game runs on.
-		public Match[] WaitFor(string pattern, int count)
-		{
-			Match[] m = new Match[0];
-			GameSession.RunUntil(() => { lock (m_Heard) return (m = m_Heard.Select(l => Regex.Match(l, pattern)).Where(x => x.Success).ToArray()).Length >= count; }, 10);
-			Assert.True(m.Length >= count, "not heard: " + pattern);
-			return m;
-		}
-		public Match WaitFor(string pattern) { return WaitFor(pattern, 1)[0]; }
-
-		// A stage played: each mob the server deploys reported down, to the stage's score.
-		public int Clear(int dungeon)
-		{
-			Send(m_Game, Pk(PacketID.ENUM_JSONPG_CtoS_CreateDungeon) + ",\"DungeonDBFID\":" + dungeon);
-			WaitFor(Pk(PacketID.ENUM_JSONPG_StoC_StoryModeDataFinish));
-			foreach (Match mob in WaitFor(Pk(PacketID.ENUM_JSONPG_StoC_DungeonMobData) + ",.*\"GameObjID\":(\\d+)", 1))
-				Send(m_Game, Pk(PacketID.ENUM_JSONPG_CtoS_StoryMode_DelGameObjID) + ",\"GameObjID\":" + mob.Groups[1].Value);
-			int score = int.Parse(WaitFor(Pk(PacketID.ENUM_JSONPG_StoC_DungeonScore) + ",\"DungeonDBFID\":" + dungeon + ",\"Score\":(\\d+)").Groups[1].Value);
-			Send(m_Game, Pk(PacketID.ENUM_JSONPG_CtoS_BackToGameServer));
-			return score;
-		}
-
-		public void Chat(string body) { Send(m_Chat, body); }
-
-		public void Dispose() { m_Chat.Close(); m_Game.Close(); }
+		scorer.Game(OtherPerson.Pk(PacketID.ENUM_JSONPG_CtoS_CreateDungeon) + ",\"DungeonDBFID\":" + dungeon);
+		scorer.WaitFor(OtherPerson.Pk(PacketID.ENUM_JSONPG_StoC_StoryModeDataFinish));
+		foreach (Match mob in scorer.WaitFor(OtherPerson.Pk(PacketID.ENUM_JSONPG_StoC_DungeonMobData) + ",.*\"GameObjID\":(\\d+)", 1))
+			scorer.Game(OtherPerson.Pk(PacketID.ENUM_JSONPG_CtoS_StoryMode_DelGameObjID) + ",\"GameObjID\":" + mob.Groups[1].Value);
+		int score = int.Parse(scorer.WaitFor(OtherPerson.Pk(PacketID.ENUM_JSONPG_StoC_DungeonScore) + ",\"DungeonDBFID\":" + dungeon + ",\"Score\":(\\d+)").Groups[1].Value);
+		scorer.Game(OtherPerson.Pk(PacketID.ENUM_JSONPG_CtoS_BackToGameServer));
+		return score;
 	}
 
 	[Fact]
@@ -96,7 +37,7 @@ public class DungeonScoreRankTests
 	{
 		if (!UI_FunctionBar.CheckGameFunctionOpen("FriendMain")) JsonSlot_SystemCmd.SendGMCommand("/setdungeondata 101");
 		FriendSystem friends = Project1App.instance.FriendSys;
-		using (Scorer scorer = new Scorer("scorer19@example.com", "Scorer19"))
+		using (OtherPerson scorer = new OtherPerson("scorer19@example.com", "Scorer19"))
 		{
 			// The scorer applies; the role accepts on the friend screen's applications.
 			scorer.Chat("\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoChS_ApplyToBeAFriend + ",\"AccountName\":\"tester@example.com\"");
@@ -113,7 +54,7 @@ public class DungeonScoreRankTests
 			// The map's next stage (its 進入 button), which the scorer clears; its enter screen lists the friends' scores, best first.
 			GameSession.ToMap();
 			Transform enter = GameObject.Find(Root + "DungeonMapGUI(Clone)/MapPlane(ClippedView)/ScaleController/DungeonInfos").GetComponentsInChildren<Transform>().First(t => t.name == "EnterDungeonBtn" && t.gameObject.activeInHierarchy);
-			int score = scorer.Clear(int.Parse(enter.parent.name.Replace("(Clone)", "")));
+			int score = Clear(scorer, int.Parse(enter.parent.name.Replace("(Clone)", "")));
 			UICamera.Click(enter.gameObject);
 			Assert.True(GameSession.RunUntil(() => GameSession.Shown(Rank + "/DungeonScoreInfoSlot(Clone)"), 10), "the stage's rank did not show");
 			Transform row = GameObject.Find(Rank).transform.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeInHierarchy && t.Find("RoleNameLab").GetComponent<UILabel>().text == "Scorer19");

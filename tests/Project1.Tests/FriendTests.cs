@@ -20,66 +20,6 @@ public class FriendTests
 
 	public FriendTests(GameSession game) { Assert.True(game.LobbyReached); }
 
-	// The second person: account, role, role login on the game server, then the chat login with the code the game server gave.
-	class Other : IDisposable
-	{
-		readonly TcpClient m_Game, m_Chat;
-		readonly List<string> m_Heard = new List<string>();
-		public readonly string Account;
-
-		public Other(string account, string roleName)
-		{
-			Account = account;
-			XmlDocument config = new XmlDocument();
-			config.Load(Path.Combine(Path.GetDirectoryName(Application.dataPath), "Resources", "Project1Config.xml"));
-			int port = int.Parse(config.DocumentElement["GameServer"].GetAttribute("Port"));
-			m_Game = new TcpClient("127.0.0.1", port);
-			Listen(m_Game);
-			Send(m_Game, "\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_CreateAccount + ",\"AccontName\":\"" + account + "\",\"Password\":\"x\"",
-				"\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_RequestLogin + ",\"Account\":\"" + account + "\",\"Password\":\"x\"",
-				"\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_CreateRole + ",\"RoleName\":\"" + roleName + "\"");
-			string role = WaitFor("\"RoleDBID\":(\\d+),\"RoleName\":\"" + roleName + "\"").Groups[1].Value;
-			Send(m_Game, "\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_LoginRole + ",\"RoleDBID\":" + role);
-			string code = WaitFor("\"PKID\":" + (int)PacketID.ENUM_JSONPG_StoC_LoginChatServer + ",.*\"AuthCode\":\"(\\w+)\"").Groups[1].Value;
-			m_Chat = new TcpClient("127.0.0.1", port);
-			Listen(m_Chat);
-			Send(m_Chat, "\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_ChangeServerLogin + ",\"RoleDBID\":" + role + ",\"AccountName\":\"" + account + "\",\"AuthCode\":\"" + code + "\"");
-			WaitFor("\"PKID\":" + (int)PacketID.ENUM_JSONPG_StoC_ChangeServerLoginResult + ",\"LoginResult\":1");
-		}
-
-		void Listen(TcpClient tcp)
-		{
-			StreamReader replies = new StreamReader(tcp.GetStream());
-			new Thread(() =>
-			{
-				try { string line; while ((line = replies.ReadLine()) != null) lock (m_Heard) m_Heard.Add(line); } catch (IOException) { } catch (ObjectDisposedException) { }
-			}) { IsBackground = true }.Start();
-		}
-
-		static void Send(TcpClient to, params string[] bodies)
-		{
-			foreach (string body in bodies)
-			{
-				byte[] packet = Encoding.UTF8.GetBytes("{" + body + "}\n\0");
-				to.GetStream().Write(packet, 0, packet.Length);
-			}
-		}
-
-		public void Game(string body) { Send(m_Game, body); }
-		public void Chat(string body) { Send(m_Chat, body); }
-
-		// The first packet heard that matches, while the game runs on.
-		public Match WaitFor(string pattern)
-		{
-			Match m = Match.Empty;
-			GameSession.RunUntil(() => { lock (m_Heard) return (m = m_Heard.Select(l => Regex.Match(l, pattern)).FirstOrDefault(x => x.Success) ?? Match.Empty).Success; }, 10);
-			Assert.True(m.Success, "not heard: " + pattern);
-			return m;
-		}
-
-		public void Dispose() { if (m_Chat != null) m_Chat.Close(); m_Game.Close(); }
-	}
-
 	// The friend board's entry of that name (string id).
 	static void ClickBoardSlot(int nameId)
 	{
@@ -88,7 +28,7 @@ public class FriendTests
 	}
 
 	// The other applies; the player accepts on the friend screen's applications and closes the answer.
-	static void ApplyAndAccept(Other other, string roleName)
+	static void ApplyAndAccept(OtherPerson other, string roleName)
 	{
 		other.Chat("\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoChS_ApplyToBeAFriend + ",\"AccountName\":\"tester@example.com\"");
 		Assert.True(GameSession.RunUntil(() => Project1App.instance.FriendSys.GetApplyFriendData().Exists(f => f.GetAccountName() == other.Account), 5), "the application did not arrive");
@@ -105,7 +45,7 @@ public class FriendTests
 	{
 		if (!UI_FunctionBar.CheckGameFunctionOpen("FriendMain")) JsonSlot_SystemCmd.SendGMCommand("/setdungeondata 101");
 		FriendSystem friends = Project1App.instance.FriendSys;
-		using (Other other = new Other("friend17@example.com", "Friend17"))
+		using (OtherPerson other = new OtherPerson("friend17@example.com", "Friend17"))
 		{
 			GameSession.OpenFunction("FunBtn_08");
 			Assert.True(GameSession.RunUntil(() => GameSession.Shown(Board + "BoardViewPlane(ClippedView)"), 2));
@@ -158,7 +98,7 @@ public class FriendTests
 		if (!UI_FunctionBar.CheckGameFunctionOpen("FriendAssist")) JsonSlot_SystemCmd.SendGMCommand("/setdungeondata 101");
 		FriendSystem friends = Project1App.instance.FriendSys;
 		LobbySystem lobby = Project1App.instance.LobbySystem;
-		using (Other other = new Other("lender17@example.com", "Lender17"))
+		using (OtherPerson other = new OtherPerson("lender17@example.com", "Lender17"))
 		{
 			other.Game("\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_GMCommand + ",\"CMCommand\":\"/givepet 1\"");
 			other.WaitFor("\"PKID\":" + (int)PacketID.ENUM_JSONPG_StoC_AddNewPet + ",");

@@ -23,17 +23,6 @@ public class PVPRankTests
 
 	static Transform[] ShownIn(string grid) { return GameObject.Find(grid).transform.Cast<Transform>().Where(t => t.gameObject.activeInHierarchy).ToArray(); }
 
-	static void Send(TcpClient to, params string[] bodies)
-	{
-		foreach (string body in bodies)
-		{
-			byte[] packet = Encoding.UTF8.GetBytes("{" + body + "}\n\0");
-			to.GetStream().Write(packet, 0, packet.Length);
-		}
-	}
-
-	static string Pk(PacketID id) { return "\"PKID\":" + (int)id; }
-
 	// The rival's replies, line by line, until one matches.
 	static Match Await(StreamReader replies, string pattern)
 	{
@@ -55,29 +44,29 @@ public class PVPRankTests
 		{
 			rival.ReceiveTimeout = 30000;
 			StreamReader replies = new StreamReader(rival.GetStream());
-			Send(rival, Pk(PacketID.ENUM_JSONPG_CtoS_CreateAccount) + ",\"AccontName\":\"rival@example.com\",\"Password\":\"x\"",
-				Pk(PacketID.ENUM_JSONPG_CtoS_RequestLogin) + ",\"Account\":\"rival@example.com\",\"Password\":\"x\"",
-				Pk(PacketID.ENUM_JSONPG_CtoS_CreateRole) + ",\"RoleName\":\"Rival1\"");
+			OtherPerson.Send(rival, OtherPerson.Pk(PacketID.ENUM_JSONPG_CtoS_CreateAccount) + ",\"AccontName\":\"rival@example.com\",\"Password\":\"x\"",
+				OtherPerson.Pk(PacketID.ENUM_JSONPG_CtoS_RequestLogin) + ",\"Account\":\"rival@example.com\",\"Password\":\"x\"",
+				OtherPerson.Pk(PacketID.ENUM_JSONPG_CtoS_CreateRole) + ",\"RoleName\":\"Rival1\"");
 			string id = Await(replies, "\"RoleDBID\":(\\d+),\"RoleName\":\"Rival1\"").Groups[1].Value;
-			Send(rival, Pk(PacketID.ENUM_JSONPG_CtoS_LoginRole) + ",\"RoleDBID\":" + id);
+			OtherPerson.Send(rival, OtherPerson.Pk(PacketID.ENUM_JSONPG_CtoS_LoginRole) + ",\"RoleDBID\":" + id);
 			Await(replies, "\"emRoleType\":0,\"GameObjID\"");   // RoleSync_Done
 			// Its pets, each in an attacking and a defending team.
 			for (int i = 0; pvpType == 1 && i < 3; i++)
-				Send(rival, Pk(PacketID.ENUM_JSONPG_CtoS_GMCommand) + ",\"CMCommand\":\"/givepet 1\"",
-					Pk(PacketID.ENUM_JSONPG_CtoS_SetPetPVPTeam) + ",\"TeamPos\":" + i + ",\"PetPos\":[" + i + "]",
-					Pk(PacketID.ENUM_JSONPG_CtoS_SetPetPVPTeam) + ",\"TeamPos\":" + (3 + i) + ",\"PetPos\":[" + i + "]");
+				OtherPerson.Send(rival, OtherPerson.Pk(PacketID.ENUM_JSONPG_CtoS_GMCommand) + ",\"CMCommand\":\"/givepet 1\"",
+					OtherPerson.Pk(PacketID.ENUM_JSONPG_CtoS_SetPetPVPTeam) + ",\"TeamPos\":" + i + ",\"PetPos\":[" + i + "]",
+					OtherPerson.Pk(PacketID.ENUM_JSONPG_CtoS_SetPetPVPTeam) + ",\"TeamPos\":" + (3 + i) + ",\"PetPos\":[" + i + "]");
 			while (s_RivalWins[pvpType] < heroWins() + margin)
 			{
-				Send(rival, Pk(PacketID.ENUM_JSONPG_CtoChS_StartPVP) + ",\"TargetWorldID\":1,\"TargetRoleDBID\":" + role.GetRoleDBID() + ",\"PracticeMode\":0,\"BuffItemIDs\":[0],\"emPVPType\":" + pvpType);
+				OtherPerson.Send(rival, OtherPerson.Pk(PacketID.ENUM_JSONPG_CtoChS_StartPVP) + ",\"TargetWorldID\":1,\"TargetRoleDBID\":" + role.GetRoleDBID() + ",\"PracticeMode\":0,\"BuffItemIDs\":[0],\"emPVPType\":" + pvpType);
 				if (pvpType == 0)
 				{
 					// The tester's heroes come as the opponent's (emRoleType PVPDungeon) with their objects; each is reported down.
 					for (int h = 0; h < 2; h++)
-						Send(rival, Pk(PacketID.ENUM_JSONPG_CtoS_StoryMode_DelGameObjID) + ",\"GameObjID\":" + Await(replies, "\"emRoleType\":1,\"iPVPGameObjID\":(\\d+)").Groups[1].Value);
+						OtherPerson.Send(rival, OtherPerson.Pk(PacketID.ENUM_JSONPG_CtoS_StoryMode_DelGameObjID) + ",\"GameObjID\":" + Await(replies, "\"emRoleType\":1,\"iPVPGameObjID\":(\\d+)").Groups[1].Value);
 					Await(replies, "\"PKID\":" + (int)PacketID.ENUM_JSONPG_StoC_DungeonFinish + "\\b");
 				}
 				else Await(replies, "\"PKID\":" + (int)PacketID.ENUM_JSONPG_StoC_PetPVP_StageFinish + ",\"StageID\":\\d+,\"MyWinCount\":2,");   // the rounds against no pet go to it
-				Send(rival, Pk(PacketID.ENUM_JSONPG_CtoS_BackToGameServer));
+				OtherPerson.Send(rival, OtherPerson.Pk(PacketID.ENUM_JSONPG_CtoS_BackToGameServer));
 				s_RivalWins[pvpType]++;
 			}
 		}

@@ -72,26 +72,17 @@ public class PVPTests
 		config.Load(Path.Combine(Path.GetDirectoryName(Application.dataPath), "Resources", "Project1Config.xml"));
 		using (TcpClient rival = new TcpClient("127.0.0.1", int.Parse(config.DocumentElement["GameServer"].GetAttribute("Port"))))
 		{
-			Send(rival, "\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_CreateAccount + ",\"AccontName\":\"rival@example.com\",\"Password\":\"x\"",
+			OtherPerson.Send(rival, "\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_CreateAccount + ",\"AccontName\":\"rival@example.com\",\"Password\":\"x\"",
 				"\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_RequestLogin + ",\"Account\":\"rival@example.com\",\"Password\":\"x\"",
 				"\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_CreateRole + ",\"RoleName\":\"Rival1\"");
 			StreamReader replies = new StreamReader(rival.GetStream());
 			Match role;
 			do role = Regex.Match(replies.ReadLine(), "\"RoleDBID\":(\\d+),\"RoleName\":\"Rival1\""); while (!role.Success);
-			Send(rival, "\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_LoginRole + ",\"RoleDBID\":" + role.Groups[1].Value);
+			OtherPerson.Send(rival, "\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_LoginRole + ",\"RoleDBID\":" + role.Groups[1].Value);
 			for (int i = 0; i < 3; i++)
-				Send(rival, "\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_GMCommand + ",\"CMCommand\":\"/givepet 1\"",
+				OtherPerson.Send(rival, "\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_GMCommand + ",\"CMCommand\":\"/givepet 1\"",
 					"\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_SetPetPVPTeam + ",\"TeamPos\":" + (3 + i) + ",\"PetPos\":[" + i + "]");
 			GameSession.RunFor(1);
-		}
-	}
-
-	static void Send(TcpClient to, params string[] bodies)
-	{
-		foreach (string body in bodies)
-		{
-			byte[] packet = Encoding.UTF8.GetBytes("{" + body + "}\n\0");
-			to.GetStream().Write(packet, 0, packet.Length);
 		}
 	}
 
