@@ -64,24 +64,17 @@ public class PVPTests
 			Assert.False(GameSession.Shown(Root + screen + "(Clone)"), screen + " stayed open");
 	}
 
-	// Another person signs up and makes a role over the game server's own connection: the ladder's rival. It then logs the
+	// Another person signs up and makes a role over the servers' own connections (OtherPerson): the ladder's rival. It then logs the
 	// role in (its id from the server's role list), gets three pets by GM command and puts one in each defending team.
 	static void JoinRival()
 	{
-		XmlDocument config = new XmlDocument();
-		config.Load(Path.Combine(Path.GetDirectoryName(Application.dataPath), "Resources", "Project1Config.xml"));
-		using (TcpClient rival = new TcpClient("127.0.0.1", int.Parse(config.DocumentElement["GameServer"].GetAttribute("Port"))))
+		using (OtherPerson rival = new OtherPerson("rival@example.com", "Rival1"))
 		{
-			OtherPerson.Send(rival, "\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_CreateAccount + ",\"AccontName\":\"rival@example.com\",\"Password\":\"x\"",
-				"\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_RequestLogin + ",\"Account\":\"rival@example.com\",\"Password\":\"x\"",
-				"\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_CreateRole + ",\"RoleName\":\"Rival1\"");
-			StreamReader replies = new StreamReader(rival.GetStream());
-			Match role;
-			do role = Regex.Match(replies.ReadLine(), "\"RoleDBID\":(\\d+),\"RoleName\":\"Rival1\""); while (!role.Success);
-			OtherPerson.Send(rival, "\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_LoginRole + ",\"RoleDBID\":" + role.Groups[1].Value);
 			for (int i = 0; i < 3; i++)
-				OtherPerson.Send(rival, "\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_GMCommand + ",\"CMCommand\":\"/givepet 1\"",
-					"\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_SetPetPVPTeam + ",\"TeamPos\":" + (3 + i) + ",\"PetPos\":[" + i + "]");
+			{
+				rival.Game(OtherPerson.Pk(PacketID.ENUM_JSONPG_CtoS_GMCommand) + ",\"CMCommand\":\"/givepet 1\"");
+				rival.Game(OtherPerson.Pk(PacketID.ENUM_JSONPG_CtoS_SetPetPVPTeam) + ",\"TeamPos\":" + (3 + i) + ",\"PetPos\":[" + i + "]");
+			}
 			GameSession.RunFor(1);
 		}
 	}
