@@ -811,12 +811,13 @@ public partial class GameServer
 	{
 		Pet p;
 		if (role.Pets.TryGetValue(pos, out p) && roleType == Own) BookFlag(c, role, true, p.Id);
+		int[] trained = Trained(p);
 		Send(c, ENUM_JSONPG_StoC_RoleSync_Pet, new
 		{
 			PetPos = pos, iPetID = p == null ? 0 : p.Id, bLocked = p == null ? 0 : p.Locked, iExp = PetExp(p), iExpLv = p == null ? 0 : p.Lv, iStoneExp = p == null ? 0 : p.StoneExp, iStoneExpLv = p == null ? 0 : p.StoneLv,
 			iUsedHeroID = p == null ? 0 : p.Hero, iRefreshAttrCount = p == null ? 0 : p.Refresh, iEvolutionCount = p == null ? 0 : p.Evolution, emPetTrainingState = PetTrainingState(role, pos), iAttrBaseValue = 0,
 			iAttack_Sum = p == null ? 0 : p.Sum[0], iAttack_Last = p == null ? 0 : p.Last[0], iFocus_Sum = p == null ? 0 : p.Sum[1], iFocus_Last = p == null ? 0 : p.Last[1],
-			iExplosive_Sum = p == null ? 0 : p.Sum[2], iExplosive_Last = p == null ? 0 : p.Last[2], iMaxAP_Sum = Trained(p)[0], iAgility_Sum = Trained(p)[1], iDefine_Sum = Trained(p)[2], iStamina_Sum = Trained(p)[3], ElementValue = new int[0], emRoleType = roleType,
+			iExplosive_Sum = p == null ? 0 : p.Sum[2], iExplosive_Last = p == null ? 0 : p.Last[2], iMaxAP_Sum = trained[0], iAgility_Sum = trained[1], iDefine_Sum = trained[2], iStamina_Sum = trained[3], ElementValue = new int[0], emRoleType = roleType,
 			iPVPGameObjID = roleType == PVPDungeon && p != null ? m_NextId++ : -1
 		});
 	}
