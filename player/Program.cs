@@ -261,6 +261,18 @@ public static class Program
 			if (go != null) UICamera.Click(go);
 			else Console.WriteLine("click: no active object " + args);
 			break;
+		case "press":
+		case "release":
+			// A touch held down on the object until its release, which lifts it (and clicks the object, as a touch does).
+			GameObject held = Find(args);
+			if (held != null) UICamera.Press(held, cmd == "press");
+			else Console.WriteLine(cmd + ": no active object " + args);
+			break;
+		case "mouse":
+			// A mouse button (0 left, 1 right, 2 middle) pressed in one frame and released in the next.
+			if (int.TryParse(args, out int button) && button >= 0 && button <= 2) { Input.SetMouseButtonDown(button); Frame(); Input.SetMouseButtonUp(button); }
+			else Console.WriteLine("mouse: no mouse button " + args);
+			break;
 		case "drag":
 			// The last two arguments are the drag's delta; the rest is the path.
 			string[] d = args.Split(' ');
@@ -285,12 +297,13 @@ public static class Program
 			if (input != null) { if (s_Selected != null) s_Selected.selected = false; s_Selected = input; input.selected = true; input.text = text; input.Submit(); }
 			else Console.WriteLine("type: no active UIInput at the start of " + args);
 			break;
-		default: Console.WriteLine("commands: click <path> | drag <path> <dx> <dy> | type <path> <text> | key <KeyCode> | wait <seconds> | ui | quit"); break;
+		default: Console.WriteLine("commands: click <path> | press <path> | release <path> | drag <path> <dx> <dy> | type <path> <text> | key <KeyCode> | mouse <button> | wait <seconds> | ui | quit"); break;
 		}
 		return true;
 	}
 
-	// Every active object under the UI root: its path, its label text, and whether it is a button or an input (with its text).
+	// Every active object under the UI root: its path, its label text, and whether it is a button, an input (with its text) or a
+	// slider (with its filled part, 0 to 1, as a bar shows it).
 	public static void PrintUI()
 	{
 		GameObject root = GameObject.Find("UI Root (2D)");
@@ -306,8 +319,10 @@ public static class Program
 		if (!t.gameObject.activeInHierarchy) return;
 		UILabel label = t.GetComponent<UILabel>();
 		UIInput input = t.GetComponent<UIInput>();
+		UISlider slider = t.GetComponent<UISlider>();
 		Console.WriteLine("ui: " + path + (label != null ? " \"" + label.text.Replace("\n", "\\n") + "\"" : "")
-			+ (t.GetComponent<UIButton>() != null ? " [button]" : "") + (input != null ? " [input \"" + input.text + "\"]" : ""));
+			+ (t.GetComponent<UIButton>() != null ? " [button]" : "") + (input != null ? " [input \"" + input.text + "\"]" : "")
+			+ (slider != null ? " [slider " + slider.sliderValue.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + "]" : ""));
 		Dictionary<string, int> seen = new Dictionary<string, int>();
 		foreach (Transform child in t)
 		{

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UICamera: no touch input; Click and Drag deliver a person's click and drag the way a touch does.
+// Stand-in for NGUI's UICamera: no touch input; Click, Press and Drag deliver a person's click, held touch and drag the way a touch does.
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
@@ -12,6 +12,18 @@ public class UICamera : MonoBehaviour
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+	}
+
+	// A touch held down on the object (true) or lifted from it (false); lifted over the same object, the touch clicks it, as in NGUI.
+	// A disabled UIButton takes no new touch and no click, but a held touch is still lifted from it.
+	public static void Press(GameObject go, bool pressed)
+	{
+		if (go == null || !go.activeInHierarchy) return;
+		UIButton btn = go.GetComponent<UIButton>();
+		bool enabled = btn == null || btn.isEnabled;
+		if (pressed && !enabled) return;
+		go.SendMessage("OnPress", pressed, SendMessageOptions.DontRequireReceiver);
+		if (!pressed && enabled) go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 	}
 
 	// Press, one drag by delta, release: a touch that moves over the object (no click follows a drag).
