@@ -13,7 +13,7 @@ public partial class GameServer
 		.Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries));
 
 	// The commands GMCommand carries out, as the GM tool lists them: /giveitem <ItemID>, /givepet <PetID> (a GM's gift,
-	// ENUM_PetLogType.GmGive), /givestone <StoneID>, /setherovalue <HeroID> lv <Lv>, /setdungeondata <DungeonID>,
+	// ENUM_PetLogType.GmGive), /givestone <StoneID>, /setherovalue <HeroID> lv <Lv>, /setdungeondata <DungeonID> (the story stages up to it),
 	// /setquest <QuestID> <count>, those of the client's GM item (ItemSystem.UseGMTool): /addbodymoney <count>,
 	// /additemmallmoney <count> (Store.cs), /setvalue viplv <Lv>, and /addfame <count> (Store.cs).
 	static readonly string[] GMCommands = { "/giveitem", "/givepet", "/givestone", "/setherovalue", "/setdungeondata", "/setquest", "/addbodymoney", "/additemmallmoney", "/setvalue", "/addfame" };

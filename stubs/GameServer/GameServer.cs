@@ -720,8 +720,13 @@ public partial class GameServer
 		}
 		else if (a.Length == 2 && a[0] == "setdungeondata" && int.TryParse(a[1], out n))
 		{
-			if (!role.Dungeons.ContainsKey(n)) role.Dungeons[n] = new Dungeon();
-			SyncDungeon(c, role, n);
+			// Every story stage (Dungeon.txt Main 0 or Elite 1) up to the id gets its record, as the GM item's 開啟關卡 sends 1399, the
+			// last id of chapter 13 (a stage's chapter is its id / 100), to open them all.
+			foreach (int id in Rows("Dungeon").Where(d => I(d, "emDungeonType") <= 1 && I(d, "GUID") <= n).Select(d => I(d, "GUID")).OrderBy(id => id))
+			{
+				if (!role.Dungeons.ContainsKey(id)) role.Dungeons[id] = new Dungeon();
+				SyncDungeon(c, role, id);
+			}
 		}
 		else if (!StoreGMCommand(c, role, a) && !MoreGMCommand(c, role, a)) GMRefuse(c, role, cmd);
 	}
