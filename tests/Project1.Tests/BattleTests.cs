@@ -162,6 +162,24 @@ public class BattleTests
 		GiveUp();
 	}
 
+	// The MP charge (FunctionSwitch DungeonMPCharge, after 102): the hero's shots spend its MP, which the battle screen's MP bar shows;
+	// the charge button held down adds a share of the hero's MP a tick each 0.5 s, and the bar rises while it is held.
+	[Fact]
+	public void TheMPChargeButtonHeldDownRaisesTheHerosMPBar()
+	{
+		const string Charge = State + "MPChargeBtn";
+		EnterStage(4);
+		UISlider bar = Program.Find(Root + "RoleInfoBarGUI(Clone)/MPProgressBar").GetComponent<UISlider>();
+		Assert.True(GameSession.RunUntil(() => bar.sliderValue < 0.2f, 10), "the hero's shots spent no MP");
+		float spent = bar.sliderValue;
+		UICamera.Press(Program.Find(Charge), true);
+		bool rose = GameSession.RunUntil(() => bar.sliderValue > spent + 0.2f, 3);
+		UICamera.Press(Program.Find(Charge), false);
+		Assert.True(rose, "the MP bar did not rise while the charge button was held");
+		Assert.False(UI_DungeonState.Instance.OnMPCharge(), "the charge went on once the button was let go");
+		GiveUp();
+	}
+
 	// The attack stick held to a side a while, then let go: where the hero faces.
 	static Vector3 Aim(Vector2 side)
 	{

@@ -180,6 +180,29 @@ public class GameSession : IDisposable
 		Click(Root + "StoneCheckBoxGUI(Clone)/OkBtn");
 	}
 
+	// The role screen's bag of one kind (EquipBtnNN), then the entry a person picks by the name the bag shows for it.
+	public static void OpenBag(string button)
+	{
+		OpenFunction("FunBtn_02");
+		Click(Root + "RoleGUI(Clone)/EquipSelectBtns/" + button);
+		RunFor(0.5f);
+	}
+
+	// The first entry not worn (the slot shows no hero's mark) whose name reads name, as the bag's detail shows it once picked.
+	public static void PickFromBag(string name)
+	{
+		const string Package = Root + "PackageBaseNewGUI(Clone)/", Slot = Package + "PackageViewNewGUI(Clone)/PackageViewPlane(ClippedView)/PackageViewGrid/PackageViewSlot(Clone)";
+		for (int n = 1; Shown(Nth(Slot, n)); n++)
+		{
+			Click(Nth(Slot, n));
+			RunFor(0.2f);
+			bool worn = false;
+			foreach (Transform part in Program.Find(Nth(Slot, n)).transform) { Transform mark = part.Find("OnEquipHeroSprite"); worn |= mark != null && mark.gameObject.activeInHierarchy; }
+			if (Text(Package + "GameDataViewNewGUI(Clone)/DataViewSlot/CommonInfo/NameLab").Contains(name) && !worn) return;
+		}
+		Assert.Fail("the bag lists no " + name + " to pick");
+	}
+
 	// The back button of the title bar on show, which sits beside its screen under the UI root.
 	public static void Back()
 	{

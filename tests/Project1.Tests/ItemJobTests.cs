@@ -8,7 +8,7 @@ using Xunit;
 public class ItemJobTests
 {
 	const string Root = GameSession.Root;
-	const string Package = Root + "PackageBaseNewGUI(Clone)/", Slot = Package + "PackageViewNewGUI(Clone)/PackageViewPlane(ClippedView)/PackageViewGrid/PackageViewSlot(Clone)", Name = Package + "GameDataViewNewGUI(Clone)/DataViewSlot/CommonInfo/NameLab";
+	const string Package = Root + "PackageBaseNewGUI(Clone)/";
 	const int HunterBow = 2015, Costume = 1015, GiftBox = 3015;   // Weapon.txt, Armor.txt, Item.txt (GiftBox.txt 4015: the hunter's bow and 100 gold)
 
 	public ItemJobTests(GameSession game) { Assert.True(game.LobbyReached); }
@@ -23,28 +23,6 @@ public class ItemJobTests
 		JsonSlot_SystemCmd.SendGMCommand("/giveitem " + id);
 		Assert.True(GameSession.RunUntil(() => Role.GetItemBodyCount_ByDBFID(id) > before, 5), "the server's item never reached the role");
 		return Role.GetItemBodyDatas().Last(x => x.iItemDBFID == id);
-	}
-
-	// The role screen's bag of one kind (EquipBtnNN), then the entry a person picks by the name the bag shows for it.
-	static void OpenBag(string button)
-	{
-		GameSession.OpenFunction("FunBtn_02");
-		GameSession.Click(Root + "RoleGUI(Clone)/EquipSelectBtns/" + button);
-		GameSession.RunFor(0.5f);
-	}
-
-	// The first entry not worn (the slot shows no hero's mark) whose name reads name, as the bag's detail shows it once picked.
-	static void Pick(string name)
-	{
-		for (int n = 1; GameSession.Shown(GameSession.Nth(Slot, n)); n++)
-		{
-			GameSession.Click(GameSession.Nth(Slot, n));
-			GameSession.RunFor(0.2f);
-			bool worn = false;
-			foreach (Transform part in Program.Find(GameSession.Nth(Slot, n)).transform) { Transform mark = part.Find("OnEquipHeroSprite"); worn |= mark != null && mark.gameObject.activeInHierarchy; }
-			if (GameSession.Text(Name).Contains(name) && !worn) return;
-		}
-		Assert.Fail("the bag lists no " + name + " to pick");
 	}
 
 	static void BackToMap(int screens)
@@ -72,8 +50,8 @@ public class ItemJobTests
 		int stones = first.WeapoonCardCount();
 		S_ItemData second = Give(HunterBow);
 
-		OpenBag("EquipBtn01");
-		Pick("獵人弓");
+		GameSession.OpenBag("EquipBtn01");
+		GameSession.PickFromBag("獵人弓");
 		Assert.Equal("裝備", GameSession.Text(Package + "BtnGrid/ExecuteBtn/Label"));
 		Equip(stones);
 		Assert.True(GameSession.RunUntil(() => Worn(ENUM_EquipPosition.Weapon)?.ItemPos == second.ItemPos, 5), "the hunter's bow was not equipped");
@@ -85,7 +63,7 @@ public class ItemJobTests
 		Assert.Equal(0, Role.GetItemBodyData_ByPos(first.ItemPos).WeapoonCardCount());
 
 		// The first weapon goes back on, as the other tests expect it.
-		Pick("練習弓");
+		GameSession.PickFromBag("練習弓");
 		Equip(stones);
 		Assert.True(GameSession.RunUntil(() => Worn(ENUM_EquipPosition.Weapon)?.iItemDBFID == first.iItemDBFID, 5), "the first weapon did not go back on");
 		Assert.Equal(0, Role.GetItemBodyData_ByPos(second.ItemPos).iEquipHeroID);
@@ -97,8 +75,8 @@ public class ItemJobTests
 	{
 		Give(HunterBow);
 		int money = Role.GetRoleData().GetBodyMoney(), bows = Role.GetItemBodyCount_ByDBFID(HunterBow);
-		OpenBag("EquipBtn01");
-		Pick("獵人弓");
+		GameSession.OpenBag("EquipBtn01");
+		GameSession.PickFromBag("獵人弓");
 		Assert.Equal("30", GameSession.Text(Package + "ExecuteBtnExtPart/MoneyCostLab"));   // Weapon.txt SellCost
 		GameSession.Click(Package + "BtnGrid/ExecuteBtn3");
 		GameSession.RunFor(0.5f);
@@ -115,8 +93,8 @@ public class ItemJobTests
 	{
 		S_ItemData costume = Give(Costume);
 		int money = Role.GetRoleData().GetBodyMoney();
-		OpenBag("EquipBtn10");
-		Pick("騎士外衣");
+		GameSession.OpenBag("EquipBtn10");
+		GameSession.PickFromBag("騎士外衣");
 		GameSession.Click(Package + "BtnGrid/ExecuteBtn2");
 		GameSession.RunFor(0.5f);
 		const string Enchance = Root + "ItemEnchanceGUI(Clone)/";
@@ -143,8 +121,8 @@ public class ItemJobTests
 		Give(GiftBox);
 		Give(GiftBox);   // two, so the bag asks how many to open
 		int boxes = Role.GetItemBodyCount_ByDBFID(GiftBox), bows = Role.GetItemBodyCount_ByDBFID(HunterBow), money = Role.GetRoleData().GetBodyMoney();
-		OpenBag("EquipBtn00");
-		Pick("獵人禮盒");
+		GameSession.OpenBag("EquipBtn00");
+		GameSession.PickFromBag("獵人禮盒");
 		GameSession.Click(Package + "BtnGrid/ExecuteBtn");
 		GameSession.RunFor(0.5f);
 		// How many to open: one.
