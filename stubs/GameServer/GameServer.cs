@@ -514,7 +514,13 @@ public partial class GameServer
 		});
 		On(ENUM_JSONPG_CtoS_RefreshPetAttr, (c, role, r) => { RefreshPetAttr(c, role, I(r, "iPetPos"), new[] { I(r, "Attack"), I(r, "Focus"), I(r, "Explosive") }); SyncPet(c, role, I(r, "iPetPos"), Own); });
 		On(ENUM_JSONPG_CtoS_PetAttrStrengthen, (c, role, r) => { StrengthenPet(role, I(r, "PetPos")); SyncPet(c, role, I(r, "PetPos"), Own); });
-		On(ENUM_JSONPG_CtoS_SetPVPPetPos, (c, role, r) => { role.PVPPetPos = I(r, "iPetPos"); Value(c, ENUM_RoleSyncType.PVPPetPos, role.PVPPetPos); });
+		On(ENUM_JSONPG_CtoS_SetPVPPetPos, (c, role, r) =>
+		{
+			role.PVPPetPos = I(r, "iPetPos");
+			Value(c, ENUM_RoleSyncType.PVPPetPos, role.PVPPetPos);
+			// Friends on line see the helper pet at once, as their friend list's PVP data (QueryByAccountName).
+			foreach (Role f in role.Friends.Select(RoleOfAccount).Where(f => f != null)) ToChat(f, x => PVPData(x, role, 2, 0));
+		});
 
 		// ---- store and payment: goods (Store.txt, emStoreItemType NormalItem) are bought, all or none, with game money
 		// (emMoneyType NormalMoney, MoneyCost) or gems (ItemMallMoney, ItemMallCost); nothing is ever paid in (Store.cs) ----

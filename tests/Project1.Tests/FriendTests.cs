@@ -86,8 +86,8 @@ public class FriendTests
 		}
 	}
 
-	// A friend lends its PVP pet: the friend, given a pet (the client's test-menu GM command) and setting it for PVP, befriends the role;
-	// the role enters today's trial (a stage outside the chapters' record) from the map's event board, picks the friend on the way in,
+	// A friend lends its PVP pet: the friend befriends the role, then, given a pet (the client's test-menu GM command), sets it for PVP,
+	// which the role sees at once; the role enters today's trial (a stage outside the chapters' record) from the map's event board, picks the friend on the way in,
 	// and the pet fights beside the hero to the score screen.
 	[Fact]
 	public void AFriendsPetHelpsInAStageToItsScoreScreen()
@@ -100,14 +100,14 @@ public class FriendTests
 		LobbySystem lobby = Project1App.instance.LobbySystem;
 		using (OtherPerson other = new OtherPerson("lender17@example.com", "Lender17"))
 		{
-			other.Game("\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_GMCommand + ",\"CMCommand\":\"/givepet 1\"");
-			other.WaitFor("\"PKID\":" + (int)PacketID.ENUM_JSONPG_StoC_AddNewPet + ",");
-			other.Game("\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_SetPVPPetPos + ",\"iPetPos\":0");
-			other.WaitFor("\"PKID\":" + (int)PacketID.ENUM_JSONPG_StoC_RoleSync_Value + ",\"emType\":" + (int)ENUM_RoleSyncType.PVPPetPos + ",\"IntValue\":0");
 			GameSession.OpenFunction("FunBtn_08");
 			Assert.True(GameSession.RunUntil(() => GameSession.Shown(Board + "BoardViewPlane(ClippedView)"), 2));
 			ApplyAndAccept(other, "Lender17");
-			Assert.True(GameSession.RunUntil(() => friends.IsGameFriend(other.Account) && friends.GetFriendData_ByAccountName(other.Account) is S_FriendData f && f.GetPVPPetData() != null, 5), "the friend's pet did not come");
+			Assert.True(GameSession.RunUntil(() => friends.GetFriendData_ByAccountName(other.Account) is S_FriendData f && f.GetPVPPetData() != null, 5), "the friend's data did not come");
+			other.Game("\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_GMCommand + ",\"CMCommand\":\"/givepet 1\"");
+			other.WaitFor("\"PKID\":" + (int)PacketID.ENUM_JSONPG_StoC_AddNewPet + ",");
+			other.Game("\"PKID\":" + (int)PacketID.ENUM_JSONPG_CtoS_SetPVPPetPos + ",\"iPetPos\":0");
+			Assert.True(GameSession.RunUntil(() => !friends.GetFriendData_ByAccountName(other.Account).GetPVPPetData().IsEmpty(), 5), "the friend's pet did not come");
 			for (int i = 0; i < 3 && (GameSession.Shown(List) || GameSession.Shown(Board + "BoardViewPlane(ClippedView)")); i++) GameSession.Back();
 
 			// Today's trial on the event board, then the friend list on the way in: the friend's entry checked. What the game logs on the
