@@ -290,7 +290,7 @@ public static class Program
 		return true;
 	}
 
-	// Every active object under the UI root: its path, its label text, and whether it is a button or an input (with its text).
+	// Every active object under the UI root: its path, its label text, and whether it is a button, a check box (on or off) or an input (with its text).
 	public static void PrintUI()
 	{
 		GameObject root = GameObject.Find("UI Root (2D)");
@@ -306,8 +306,10 @@ public static class Program
 		if (!t.gameObject.activeInHierarchy) return;
 		UILabel label = t.GetComponent<UILabel>();
 		UIInput input = t.GetComponent<UIInput>();
+		UIToggle toggle = t.GetComponent<UIToggle>();
 		Console.WriteLine("ui: " + path + (label != null ? " \"" + label.text.Replace("\n", "\\n") + "\"" : "")
-			+ (t.GetComponent<UIButton>() != null ? " [button]" : "") + (input != null ? " [input \"" + input.text + "\"]" : ""));
+			+ (t.GetComponent<UIButton>() != null ? " [button]" : "") + (toggle != null ? (toggle.isChecked ? " [on]" : " [off]") : "")
+			+ (input != null ? " [input \"" + input.text + "\"]" : ""));
 		Dictionary<string, int> seen = new Dictionary<string, int>();
 		foreach (Transform child in t)
 		{

@@ -36,6 +36,36 @@ public class SystemTests
 		Assert.False(GameSession.Shown(Root + "BillBoardGUI(Clone)") || GameSession.Shown(Account + "LogoutBtn"));
 	}
 
+	// The push settings (系統設定 → 推播設定) start on, push being on; a switch's one click turns its push off, which is saved as the
+	// screen closes and read back as the game's saved settings load at its next start (GameDataManager), and it shows off again.
+	[Fact]
+	public void APushSwitchTurnsOffWithOneClickAndStaysOff()
+	{
+		const string Sound = Root + "SystemSoundSettingGUI(Clone)/", Push = Root + "PushNotificationSettingGUI(Clone)/", Switch = Push + "PNListPlane(ClippedView)/PNListGrid/PNSlot(Clone)";
+		GameSession.OpenFunction("FunBtn_09");
+		GameSession.Click(GameSession.BoardSlot(GameDataDB.StrID(710)));
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Sound + "APNBtn"), 5), "the system settings did not open");
+		Assert.Contains("ui: " + Sound + "APNOnOffBtn [button] [on]", GameSession.UI());
+		GameSession.Click(Sound + "APNBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Switch + "/OnOffBtn"), 5), "the push settings did not open");
+		Assert.Equal("體力回滿", GameSession.Text(Switch + "/DescLab"));
+		Assert.Contains("ui: " + Switch + "/OnOffBtn [on]", GameSession.UI());
+		GameSession.Click(Switch + "/OnOffBtn");
+		Assert.Contains("ui: " + Switch + "/OnOffBtn [off]", GameSession.UI());
+		GameSession.Click(Push + "Title(Clone)(Clone)/BackBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Sound + "APNBtn"), 5), "the system settings did not come back");
+		Assert.False(new GameDataManager().m_GameSystemData.PushNotificationTypeOn["0"]);
+
+		GameSession.Click(Sound + "APNBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Switch + "/OnOffBtn"), 5), "the push settings did not open again");
+		Assert.Contains("ui: " + Switch + "/OnOffBtn [off]", GameSession.UI());
+		GameSession.Click(Switch + "/OnOffBtn");
+		Assert.Contains("ui: " + Switch + "/OnOffBtn [on]", GameSession.UI());
+		GameSession.Click(Push + "Title(Clone)(Clone)/BackBtn");
+		GameSession.RunFor(0.5f);
+		GameSession.Back();
+	}
+
 	// The rules come before an account is made (the session's boot reads them) and from the system board's rules entry.
 	[Fact]
 	public void TheGameRulesAreReadBeforeSigningUpAndFromTheSystemBoard()
