@@ -1,3 +1,5 @@
+using System.Linq;
+using UnityEngine;
 using Xunit;
 
 // The cosplay room, reached from the costume store's 試穿 on a costume's goods: the hero shown in the costume at each of its looks.
@@ -8,6 +10,13 @@ public class CosplayJobTests
 	const string Goods = List + "PackageViewNewGUI(Clone)/PackageViewPlane(ClippedView)/PackageViewGrid/PackageViewSlot(Clone)";
 
 	public CosplayJobTests(GameSession game) { Assert.True(game.LobbyReached); }
+
+	// The body the lobby hero's model is built with: the material its look's body part brings to the model's renderer.
+	static string Body()
+	{
+		SkinnedMeshRenderer model = Project1App.instance.LobbySystem.GetLobbyHeroSprite().GetGameObject().GetComponentInChildren<SkinnedMeshRenderer>();
+		return model != null && model.sharedMaterials.Length > 0 ? model.sharedMaterials[0].name : "";
+	}
 
 	[Fact]
 	public void ACostumeInTheStoreIsTriedOnInTheCosplayRoom()
@@ -27,14 +36,21 @@ public class CosplayJobTests
 
 		GameSession.Click(List + "BtnGrid/ExecuteBtn2");
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Room + "Lv1Btn"), 5), "the cosplay room did not open");
-		// The hero is the one the costume fits, in its first look, then its second (the enchant level 3 look).
+		// The hero is the one the costume fits, in its first look, then its second (the enchant level 3 look), then its third: a model each.
+		S_Item_Tmp costume = GameDataDB.ItemDB.GetData(1015);
+		ItemArmor_Tmp armor = costume.ArmorTmp;
+		Assert.Equal(new[] { "+0", "+3", "+8", "<", ">" }, new[] { "Lv1Btn", "Lv2Btn", "Lv3Btn", "ArrowLeftBtn", "ArrowRightBtn" }.Select(b => GameSession.Text(Room + b + "/Label")));
 		Assert.Equal(1, Project1App.RoleSys().GetNowHeroID());
 		Assert.Equal(1015, UI_CosplayRoom.Instance.GetItemDBFID_Clothes());
 		Assert.Equal(0, UI_CosplayRoom.Instance.GetEnchangeLv());
+		Assert.True(GameSession.RunUntil(() => Body().StartsWith(costume.AvatarID), 5), "the first look was not shown: " + Body());
 		GameSession.Click(Room + "Lv2Btn");
 		Assert.Equal(3, UI_CosplayRoom.Instance.GetEnchangeLv());
+		Assert.True(GameSession.RunUntil(() => Body().StartsWith(armor.Avatar2ID), 5), "the second look was not shown: " + Body());
 		GameSession.Click(Room + "ArrowRightBtn");
 		Assert.Equal(8, UI_CosplayRoom.Instance.GetEnchangeLv());
+		Assert.True(GameSession.RunUntil(() => Body().StartsWith(armor.Avatar3ID), 5), "the third look was not shown: " + Body());
+		Assert.Equal(3, new[] { costume.AvatarID, armor.Avatar2ID, armor.Avatar3ID }.Distinct().Count());
 
 		GameSession.Click(Room + "Title(Clone)(Clone)/BackBtn");
 		GameSession.RunFor(0.5f);

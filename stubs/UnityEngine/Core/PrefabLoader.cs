@@ -1,5 +1,5 @@
 // Unity engine stand-in (core): builds a prefab template from its plain text form: "Name: Comp1, Comp2" a line, indentation (tab or 2 spaces) for children;
-// "Animation(clip1, clip2)" gives the Animation its clips by name (1 s each, the first is the default clip); "Comp(field=value)" sets another component's public field.
+// "Animation(clip1, clip2)" gives the Animation its clips by name (1 s each, the first is the default clip); "Comp(field=value)" sets another component's public field or property.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -61,17 +61,28 @@ namespace UnityEngine
 							}
 					}
 					else
-						// "Comp(field=value, ...)": the component's public fields of a plain type, as the editor would have set them.
+						// "Comp(field=value, ...)": the component's public fields or properties of a plain type, as the editor would have set them;
+						// a mesh or materials named so are blank ones of that name.
 						foreach (string setting in part.Groups[2].Value.Split(','))
 						{
 							string[] kv = setting.Split('=');
 							System.Reflection.FieldInfo f = kv.Length == 2 ? t.GetField(kv[0].Trim()) : null;
-							if (f == null) { if (setting.Trim().Length > 0) Debug.LogError(file + ": no field '" + setting.Trim() + "' on " + typeName); continue; }
-							f.SetValue(go.GetComponent(t), Convert.ChangeType(kv[1].Trim(), f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+							System.Reflection.PropertyInfo p = kv.Length == 2 && f == null ? t.GetProperty(kv[0].Trim()) : null;
+							if (f == null && p == null) { if (setting.Trim().Length > 0) Debug.LogError(file + ": no field '" + setting.Trim() + "' on " + typeName); continue; }
+							object value = Value(f != null ? f.FieldType : p.PropertyType, kv[1].Trim());
+							if (f != null) f.SetValue(go.GetComponent(t), value);
+							else p.SetValue(go.GetComponent(t), value);
 						}
 				}
 			}
 			return root;
+		}
+
+		static object Value(Type type, string text)
+		{
+			if (type == typeof(Mesh)) return new Mesh { name = text };
+			if (type == typeof(Material[])) return new[] { new Material((Shader)null) { name = text } };
+			return Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
 		}
 
 		// A Component type by its simple (or full) name from any loaded assembly: engine, plug-ins or game.
