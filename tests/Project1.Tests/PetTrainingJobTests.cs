@@ -14,11 +14,13 @@ public class PetTrainingJobTests
 	static RoleSystem Role { get { return Project1App.RoleSys(); } }
 	static S_PetTraining First { get { return Role.GetPetTrainingDataByPos(0); } }
 
-	// The place's command, confirmed, looks for a ground; its notice is closed.
+	// The place's command, confirmed, looks for a ground, which its waiting screen tells while it runs; its notice is closed.
 	static void FindGround()
 	{
 		GameSession.Click(Cmd);
 		GameSession.Click(Root + "OkCancelBoxGUI(Clone)/OkBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "PetTrainingOnFindGUI(Clone)/InfoLabel"), 5), "the search did not show");
+		Assert.Equal("正在尋找訓練地點…", GameSession.Text(Root + "PetTrainingOnFindGUI(Clone)/InfoLabel"));
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Notify + "OkBtn"), 8), "no ground was found");
 		GameSession.Click(Notify + "OkBtn");
 	}

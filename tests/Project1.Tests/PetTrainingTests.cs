@@ -31,6 +31,8 @@ public class PetTrainingTests
 		GameSession.Click(Check + "NormalMoneyBtn");
 		GameSession.RunFor(0.5f);
 		GameSession.Click(Root + "OkCancelBoxGUI(Clone)/OkBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "PetTrainingOnFindGUI(Clone)/InfoLabel"), 5), "the evolution's waiting screen did not show");
+		Assert.Equal("寵物進化中…", GameSession.Text(Root + "PetTrainingOnFindGUI(Clone)/InfoLabel"));   // before its result
 		Assert.True(GameSession.RunUntil(() => Role.GetPetDataByPos(pet.iPos).iEvolutionCount == evolution + 1, 10), "the pet did not evolve");
 		Assert.Equal(pets - 1, Role.GetPetData().Count(p => !p.IsEmpty()));
 		Assert.Equal(money - 1000, Role.GetRoleData().GetBodyMoney());

@@ -51,15 +51,16 @@ public class UserGuideTests
 		GameSession.RunFor(2);
 		GameSession.FirstMapVisit();
 
-		string notice = null;
+		string notice = null, title = null;
 		for (int i = 0; i < 30 && !GameSession.Shown(GameSession.Guide); i++)
 		{
-			if (GameSession.Shown(GameSession.Notify)) notice = GameSession.Text(GameSession.Notify + "/ContentLab");
+			if (GameSession.Shown(GameSession.Notify)) { notice = GameSession.Text(GameSession.Notify + "/ContentLab"); title = GameSession.Text(GameSession.Notify + "/TitleLab"); }
 			GameSession.Click(GameSession.Shown(GameSession.Notify) ? GameSession.Notify + "/OkBtn" : GameSession.Bar + "FunBtn_01/FunBtn_01");
 			GameSession.RunFor(0.5f);
 		}
 		Assert.True(GameSession.Shown(GameSession.Guide), "no first-time guide");
 		Assert.Equal(string.Format(GameDataDB.StrID(71), UI_FunctionBar.GameFunctionSwitchTmp("StoneLotto").FuncName), notice);
+		Assert.Equal("提示", title);   // over "…功能已開啟!"
 		Assert.Equal(Page(217).Desc1, GameSession.Text(Guide + "DescLab"));
 		Assert.True(GameSession.Shown(Guide + "GuideRoot/UserGuideLottoUI(Clone)"));
 		GameSession.Click(Guide + "NextBtn");
