@@ -302,8 +302,8 @@ public static class Program
 		return true;
 	}
 
-	// Every active object under the UI root: its path, its label text, and whether it is a button, an input (with its text) or a
-	// slider (with its filled part, 0 to 1, as a bar shows it).
+	// Every active object under the UI root: its path, its label text, and whether it is a button, a check box (on or off), an input
+	// (with its text) or a slider (with its filled part, 0 to 1, as a bar shows it).
 	public static void PrintUI()
 	{
 		GameObject root = GameObject.Find("UI Root (2D)");
@@ -319,9 +319,11 @@ public static class Program
 		if (!t.gameObject.activeInHierarchy) return;
 		UILabel label = t.GetComponent<UILabel>();
 		UIInput input = t.GetComponent<UIInput>();
+		UIToggle toggle = t.GetComponent<UIToggle>();
 		UISlider slider = t.GetComponent<UISlider>();
 		Console.WriteLine("ui: " + path + (label != null ? " \"" + label.text.Replace("\n", "\\n") + "\"" : "")
-			+ (t.GetComponent<UIButton>() != null ? " [button]" : "") + (input != null ? " [input \"" + input.text + "\"]" : "")
+			+ (t.GetComponent<UIButton>() != null ? " [button]" : "") + (toggle != null ? (toggle.isChecked ? " [on]" : " [off]") : "")
+			+ (input != null ? " [input \"" + input.text + "\"]" : "")
 			+ (slider != null ? " [slider " + slider.sliderValue.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + "]" : ""));
 		Dictionary<string, int> seen = new Dictionary<string, int>();
 		foreach (Transform child in t)
