@@ -69,7 +69,8 @@ public class StoreTests
 	}
 
 	// Gem-priced goods cost more gems than the role holds, so the client refuses them; the title bar's gem button opens the
-	// item mall, whose goods are paid through Google Play (the billing stand-in), and the purchase ends unpaid, giving nothing.
+	// item mall, whose goods show the price the billing stand-in (Google Play) gives them and are paid through it; the purchase
+	// ends unpaid, giving nothing.
 	[Fact]
 	public void GoodsPricedInGemsAreRefusedAndAnItemMallPurchaseEndsUnpaid()
 	{
@@ -86,6 +87,7 @@ public class StoreTests
 		GameSession.RunFor(0.5f);
 		Assert.Equal("商城", GameSession.Text(Root + "Title/TitleLab"));
 		Pick("60幻晶石x60");
+		Assert.Equal("NT$30", GameSession.Text(List + "GameDataViewNewGUI(Clone)/DataViewSlot/StoreInfo/StoreCostLab"));   // unibillInventory.json
 		GameSession.Click(List + "BtnGrid/ExecuteBtn");
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Box + "OkBtn"), 5), "the purchase never ended");
 		Assert.Equal(new[] { UnibillError.PURCHASE_NOT_APPROVED }, Unibiller.Errors);
@@ -94,6 +96,25 @@ public class StoreTests
 		Assert.Equal(potions, role.GetItemBodyCount_ByDBFID(Potion));
 		Assert.Equal(money, role.GetRoleData().GetBodyMoney());
 		Assert.Equal(gems, role.GetItemMallMoney());
+		LeaveStore();
+	}
+
+	// The item mall's VIP button shows what each VIP level gives (VIPSetting.txt), a line each with its count: the role's level 0
+	// first, then level 1 on the next page, where the rows that give nothing at level 0 come in.
+	[Fact]
+	public void TheItemMallsVIPInfoReadsEachLevelsLinesWithTheirCounts()
+	{
+		const string Info = Root + "ItemMoreInfoGUI(Clone)/VIPInfo/";
+		OpenStore("商城");
+		GameSession.Click(List + "BtnGrid/ExecuteBtn3");
+		GameSession.RunFor(0.5f);
+		Assert.Equal("每日可購買金幣2次\n每日可購買體力2次\n每日可重置菁英關卡1次\n活動關卡每日可挑戰3次\n寵物訓練每日可刷新1次\n寵物每日可休息1次\n寵物訓練可用1欄\n"
+			+ "關卡開始即有1顆星\n每日可刷新PVP2次\n每日可接支線任務3次\n每日可刷新寵物PVP2次\n每日可強化關卡獎勵3次\n", GameSession.Text(Info + "VIPInfoDescLab"));
+		GameSession.Click(Info + "NextPageBtn");
+		Assert.Equal("累積儲值100幻晶石\n每日可購買金幣4次\n每日可購買體力4次\n每日可重置菁英關卡2次\n每日雙倍任務1個\n活動關卡每日可挑戰3次\n寵物訓練每日可刷新2次\n寵物每日可休息2次\n"
+			+ "寵物訓練可用2欄\n關卡金幣多得1倍\n關卡開始即有2顆星\n每日可刷新PVP3次\n可用幻晶石強化裝備\n每日可接支線任務4次\n每日可刷新寵物PVP3次\n每日可強化關卡獎勵5次\n",
+			GameSession.Text(Info + "VIPInfoDescLab"));
+		GameSession.Back();
 		LeaveStore();
 	}
 }

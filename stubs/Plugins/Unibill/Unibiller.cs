@@ -1,5 +1,5 @@
 // Stand-in for the Unibill billing plugin on Google Play: it initialises with the products of the game's inventory
-// (Resources/unibillInventory.json: purchasableItems, each with its id, name and Google Play id), and no payment is
+// (Resources/unibillInventory.json: purchasableItems, each with its id, name, Google Play id and the price the store shows for it), and no payment is
 // ever made here, so a purchase fails through onPurchaseFailed (PURCHASE_NOT_APPROVED); without an inventory it reports
 // CRITICAL_ERROR. Only a test's own Unibiller.TestSetStore / TestApproveNextPurchase calls set another store or let a purchase succeed.
 using System;
@@ -76,6 +76,7 @@ public static class Unibiller
 		{
 			JsonArray items = JsonNode.Parse(inventory.text)["purchasableItems"] as JsonArray;
 			s_Items = items == null ? new PurchasableItem[0] : items.Select(n => new PurchasableItem { Id = (string)n["id"], LocalId = (string)n["GooglePlay"], name = (string)n["name"],
+				localizedPriceString = (string)n["localizedPriceString"],
 				platformBundles = { [BillingPlatform.GooglePlay] = (string)n["GooglePlay"] } }).ToArray();
 			BillingPlatform = BillingPlatform.GooglePlay;
 			s_HasStore = s_Items.Length > 0;
