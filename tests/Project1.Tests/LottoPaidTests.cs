@@ -54,9 +54,12 @@ public class LottoPaidTests
 
 	static int Stones(RoleSystem role) { return role.GetWeaponCardDatas().Count(c => !c.IsEmpty()); }
 	static int Pets(RoleSystem role) { return role.GetPetData().Count(p => !p.IsEmpty()); }
+	static int Held(RoleSystem role, int stone) { return role.GetWeaponCardDatas().Count(c => c.iCardDBFID == stone); }
 
-	// Friendship points (the GM command) pay the stone lotto's ten draws (VIPSetting.txt 302 VIP2: 900) and, after the pet lotto's
-	// free single draw, its paid one (VIP5: 100), this one from the board that lists the lotto's prizes; each drawn stone or pet is in its bag.
+	// Friendship points (the GM command) pay the stone lotto's ten draws (VIPSetting.txt 302 VIP2: 900), which draw both its stones
+	// by their chances (Lotto.txt 116, WeaponCard.txt: the fire stone twice as often as the wind stone; ten more where the ten were
+	// of one kind) and, after the pet lotto's free single draw, its paid one (VIP5: 100), this one from the board that lists the
+	// lotto's prizes; each drawn stone or pet is in its bag.
 	[Fact]
 	public void FamePaysTenStonesAndAPetAfterTheFreeOne()
 	{
@@ -66,9 +69,17 @@ public class LottoPaidTests
 		JsonSlot_SystemCmd.SendGMCommand("/addfame 1000");
 		Assert.True(GameSession.RunUntil(() => role.GetFame() == fame + 1000, 5), "the friendship points never came");
 
+		int fire = Held(role, 501), wind = Held(role, 502);
 		Draw(0, 1);
 		Assert.Equal(fame + 100, role.GetFame());
 		Assert.Equal(stones + 10, Stones(role));
+		for (int i = 0; i < 2 && (Held(role, 501) == fire || Held(role, 502) == wind); i++)
+		{
+			JsonSlot_SystemCmd.SendGMCommand("/addfame 900");
+			Assert.True(GameSession.RunUntil(() => role.GetFame() == fame + 1000, 5), "the friendship points never came");
+			Draw(0, 1);
+		}
+		Assert.True(Held(role, 501) > fire && Held(role, 502) > wind, "the draws gave one kind of stone");
 
 		Draw(2, 0);
 		Assert.Equal(fame + 100, role.GetFame());

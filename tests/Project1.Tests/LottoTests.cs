@@ -17,12 +17,14 @@ public class LottoTests
 	}
 
 	// The role has no fame or gems, so it draws the stone lotto by fame for free (once a day): the lotto's first entry, the single
-	// draw, then the stone dragged on the perform screen; the drawn stone is shown, then listed, and it is in the stone bag.
+	// draw, then the stone dragged on the perform screen; the drawn stone (either of the lotto's two) is shown with its skill on the
+	// hero's bow (WeaponCard.txt, WeaponSkill.txt), then listed, and it is in the stone bag.
 	[Fact]
 	public void TheFreeStoneDrawGivesAStoneAndStartsTheNextFreeTime()
 	{
 		RoleSystem role = Project1App.RoleSys();
 		int stones = role.GetWeaponCardDatas().Count(c => !c.IsEmpty());   // a merged or used stone leaves its place empty
+		int[] held = { role.GetWeaponCardDatas().Count(c => c.iCardDBFID == 501), role.GetWeaponCardDatas().Count(c => c.iCardDBFID == 502) };
 		JsonSlot_SystemCmd.SendGMCommand("/setdungeondata 101");
 		GameSession.OpenFunction("FunBtn_06");
 		ClickEntry(0);
@@ -31,15 +33,18 @@ public class LottoTests
 
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "StoneLottoPerformGUI(Clone)/DropStone(ClippedView)"), 5), "the perform screen did not show");
 		UICamera.Drag(GameObject.Find(Root + "StoneLottoPerformGUI(Clone)/DropStone(ClippedView)"), new Vector2(0, 200));
+		Assert.True(GameSession.RunUntil(() => role.GetWeaponCardDatas().Count(c => !c.IsEmpty()) > stones, 30), "no stone was drawn");
+		bool fire = role.GetWeaponCardDatas().Count(c => c.iCardDBFID == 501) > held[0];
+		Assert.True(fire || role.GetWeaponCardDatas().Count(c => c.iCardDBFID == 502) > held[1], "the drawn stone is not the lotto's");
+		string name = fire ? "火之石" : "風之石";
 		// The result screen keeps the last result's text (a merge's too) until the drawn stone's is put in.
-		Assert.True(GameSession.RunUntil(() => role.GetWeaponCardDatas().Count(c => !c.IsEmpty()) > stones && GameSession.Shown(Result + "Infos/StoneNameLab") && GameSession.Text(Result + "Infos/StoneNameLab").Contains("火之石"), 30), "no drawn stone was shown");
-		Assert.Contains("火之石", GameSession.Text(Result + "Infos/StoneNameLab"));
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Result + "Infos/StoneNameLab") && GameSession.Text(Result + "Infos/StoneNameLab").Contains(name), 30), "the drawn stone was not shown");
+		Assert.Equal(fire ? "箭帶著火焰，傷害加1。" : "箭飛得更快。", GameSession.Text(Result + "Infos/StoneDescLab"));
 		Assert.Equal(stones + 1, role.GetWeaponCardDatas().Count(c => !c.IsEmpty()));
-		Assert.Contains(role.GetWeaponCardDatas(), c => c.iCardDBFID == 501);
 
 		GameSession.Click(Result + "NextBtn");
 		GameSession.RunFor(0.5f);
-		Assert.Contains("火之石", GameSession.Text(Root + "PackageBaseGUI(Clone)/GameDataViewGUI(Clone)/DataViewSlot/CommonInfo/NameLab"));
+		Assert.Contains(name, GameSession.Text(Root + "PackageBaseGUI(Clone)/GameDataViewGUI(Clone)/DataViewSlot/CommonInfo/NameLab"));
 		// The list's title bar sits in it while it slides in, beside it once a slide has ended (as after a stone merge).
 		GameSession.Click(GameSession.Shown(Root + "Title/BackBtn") ? Root + "Title/BackBtn" : Root + "PackageBaseGUI(Clone)/Title/BackBtn");
 		GameSession.RunFor(0.5f);
