@@ -141,13 +141,15 @@ public partial class GameServer
 	}
 
 	// An open campaign's stage is entered as a story stage, while the role's clears of it are under the day's count (VIPSetting
-	// ActiveDungeon 5); else the client is answered that the campaign did not begin.
+	// ActiveDungeon 5), and counts for the achievements and event quests of joining a campaign (ENUM_QuestAchievementType
+	// Active_Join 60); else the client is answered that the campaign did not begin.
 	void BeginCompaign(Conn c, Role role, int id)
 	{
 		JsonNode q = OpenCompaigns(0).Concat(OpenCompaigns(1)).FirstOrDefault(x => I(x, "GUID") == id);
 		Dungeon d;
-		if (q == null || (role.Dungeons.TryGetValue(I(q, "DungeonDBFID"), out d) && d.Times >= VIPValue(5, role.VIPLevel))) Send(c, ENUM_JSONPG_StoC_BeginCompaignResult, new { iResult = 0 });
-		else EnterDungeon(c, role, I(q, "DungeonDBFID"), null, -1);
+		if (q == null || (role.Dungeons.TryGetValue(I(q, "DungeonDBFID"), out d) && d.Times >= VIPValue(5, role.VIPLevel))) { Send(c, ENUM_JSONPG_StoC_BeginCompaignResult, new { iResult = 0 }); return; }
+		EnterDungeon(c, role, I(q, "DungeonDBFID"), null, -1);
+		CountQuests(c, role, x => (I(x, "emQuestType") == Achievement || I(x, "emQuestType") == Active) && I(x, "emAchievementType") == 60);
 	}
 
 	void SyncLogin(Conn c, Role role)

@@ -96,13 +96,10 @@ public class BattleTests
 		Assert.True(GameSession.EnterFrom(Bar), "the dungeon was not entered");
 	}
 
-	// The stage given up from the pause screen (結束, then OK): back in the lobby.
+	// The stage given up, then the map.
 	static void GiveUp()
 	{
-		if (!GameSession.Shown(Pause + "FinishBtn")) GameSession.Click(State + "PauseBtn");
-		GameSession.Click(Pause + "FinishBtn");
-		GameSession.Click(Root + "OkCancelBoxGUI(Clone)/OkBtn");
-		Assert.True(GameSession.RunUntil(() => GameSession.StateName == "LobbyState", 30), "the lobby did not come back");
+		Assert.True(GameSession.GiveUp(), "the lobby did not come back");
 		BackToMap();
 	}
 

@@ -36,15 +36,7 @@ public class CompaignTests
 		Assert.Equal(today, GameSession.Text(Board + "/NameLab"));
 		Assert.False(GameSession.Shown(GameSession.Nth(Board, 2)), "another day's trial is listed");
 
-		GameSession.Click(Board);
-		const string Bar = Root + "DungeonEnterBarGUI(Clone)/EnterBtn", Go = Root + "DungeonEnterGUI(Clone)/Title(Clone)(Clone)/NextBtn";
-		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Bar) || GameSession.Shown(Go), 5), "the stage's enter screen did not open");
-		if (!GameSession.Shown(Bar))
-		{
-			GameSession.Click(Go);
-			Assert.True(GameSession.RunUntil(() => GameSession.Shown(Bar), 5), "the friend list did not offer the way in");
-		}
-		Assert.True(GameSession.EnterFrom(Bar, false), "the stage was not entered");
+		Assert.True(GameSession.EnterListed(Board), "the stage was not entered");
 		Assert.Equal(1016, Project1App.instance.DungeonSystem.GetDungeonDBFID());
 
 		GameObjectSprite mob = null;

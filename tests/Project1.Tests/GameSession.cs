@@ -144,6 +144,30 @@ public class GameSession : IDisposable
 		return entered;
 	}
 
+	// A stage entered from a list's entry, as today's trial from the campaigns' list: its enter screen, whose 出發 (the friend
+	// list's way in) comes first where the stage offers friends' helpers, then the enter bar.
+	public static bool EnterListed(string entry)
+	{
+		const string Bar = Root + "DungeonEnterBarGUI(Clone)/EnterBtn", Go = Root + "DungeonEnterGUI(Clone)/Title(Clone)(Clone)/NextBtn";
+		Click(entry);
+		if (!RunUntil(() => Shown(Bar) || Shown(Go), 5)) return false;
+		if (!Shown(Bar))
+		{
+			Click(Go);
+			if (!RunUntil(() => Shown(Bar), 5)) return false;
+		}
+		return EnterFrom(Bar, false);
+	}
+
+	// The stage given up from the pause screen (結束, then OK): back in the lobby.
+	public static bool GiveUp()
+	{
+		if (!Shown(Root + "DungeonPauseGUI(Clone)/FinishBtn")) Click(Root + "DungeonStateGUI(Clone)/PauseBtn");
+		Click(Root + "DungeonPauseGUI(Clone)/FinishBtn");
+		Click(Root + "OkCancelBoxGUI(Clone)/OkBtn");
+		return RunUntil(() => StateName == "LobbyState", 30);
+	}
+
 	// The function bar's button (FunBtn_0N) from the map.
 	public static void OpenFunction(string button)
 	{

@@ -6,7 +6,7 @@ public class QuestTests
 {
 	const string Root = GameSession.Root, RewardBtn = Root + "RewardBarGUI(Clone)/BtnGrid/1RewardBtn";
 	const string Quest = Root + "QuestGUI(Clone)/QuestPackagePlane(ClippedView)/QuestPackageGrid/QuestSlot(Clone)/", Gift = Root + "ShowGiftBoxGUI(Clone)/";
-	const int EventQuest = 4001;   // Quest.txt: an event quest done at count 1; its gift box 4001 holds 500 of the role's money (Money2)
+	const int EventQuest = 4001;   // Quest.txt: an event quest of joining a campaign (Active_Join), done at count 1; its gift box 4001 holds 500 of the role's money (Money2)
 
 	public QuestTests(GameSession game) { Assert.True(game.LobbyReached); }
 
@@ -19,12 +19,20 @@ public class QuestTests
 		UICamera.Click(title.Find("BackBtn").gameObject);
 	}
 
+	// Today's trial joined from the map's event button (the week's list) does the event quest; the stage is given up. The quest,
+	// opened from the reward bar, pays its gold once.
 	[Fact]
-	public void AnEventQuestOpenedFromTheRewardBarPaysItsGoldOnce()
+	public void AnEventQuestDoneByJoiningTodaysTrialPaysItsGoldOnce()
 	{
-		// The GM command of the client's test menu sets the role's event quest to done; the server syncs it as a quest pack.
-		JsonSlot_SystemCmd.SendGMCommand("/setquest " + EventQuest + " 1");
-		Assert.True(GameSession.RunUntil(() => Project1App.RoleSys().GetQuestPackage_ByQuestID(EventQuest) != null, 5), "the server's quest never reached the role");
+		const string Board = Root + "BoardViewGUI(Clone)/BoardViewPlane(ClippedView)/BoardViewGrid/BoardViewSlot(Clone)";
+		JsonSlot_SystemCmd.SendGMCommand("/setdungeondata 101");
+		GameSession.ToMap();
+		GameSession.Click(Root + "DungeonMapGUI(Clone)/ActiveBtn");
+		GameSession.RunFor(0.5f);
+		GameSession.Click(Board);
+		GameSession.RunFor(0.5f);
+		Assert.True(GameSession.EnterListed(Board), "today's trial was not entered");
+		Assert.True(GameSession.GiveUp(), "the lobby did not come back");
 		GameSession.ToMap();
 		int money = Project1App.RoleSys().GetRoleData().GetBodyMoney();
 
