@@ -9,7 +9,7 @@ public class ItemJobTests
 {
 	const string Root = GameSession.Root;
 	const string Package = Root + "PackageBaseNewGUI(Clone)/", Slot = Package + "PackageViewNewGUI(Clone)/PackageViewPlane(ClippedView)/PackageViewGrid/PackageViewSlot(Clone)", Name = Package + "GameDataViewNewGUI(Clone)/DataViewSlot/CommonInfo/NameLab";
-	const int HunterBow = 2015, Costume = 1015, GiftBox = 3015;   // Weapon.txt, Armor.txt, Item.txt (GiftBox.txt 4015: the hunter's bow and 100 gold)
+	const int HunterBow = 2015, Costume = 1015, GiftBox = 3015;   // Weapon.txt, Armor.txt, Item.txt (GiftBox.txt 4015: the hunter's bow and 100 gold; Store.txt 103: 200 gold)
 
 	public ItemJobTests(GameSession game) { Assert.True(game.LobbyReached); }
 
@@ -137,11 +137,18 @@ public class ItemJobTests
 		Assert.False(GameSession.Shown(Root + "ItemEnchanceGUI(Clone)"), "the enchant screen stayed open");
 	}
 
+	// Two gift boxes bought in the item store (the gold for them as the GM item gives it), so the bag asks how many to open.
 	[Fact]
-	public void AGiftBoxUsedFromTheBagIsOpened()
+	public void AGiftBoxBoughtInTheStoreIsOpenedFromTheBag()
 	{
-		Give(GiftBox);
-		Give(GiftBox);   // two, so the bag asks how many to open
+		int bought = Role.GetItemBodyCount_ByDBFID(GiftBox) + 2;
+		JsonSlot_SystemCmd.SendGMCommand("/addbodymoney 400");
+		StoreTests.OpenStore("道具商店");
+		StoreTests.Pick("獵人禮盒x1");
+		Assert.Equal("購買獵人禮盒 *1 成功", StoreTests.Buy()[1]);
+		Assert.Equal("購買獵人禮盒 *1 成功", StoreTests.Buy()[1]);
+		StoreTests.LeaveStore();
+		Assert.Equal(bought, Role.GetItemBodyCount_ByDBFID(GiftBox));
 		int boxes = Role.GetItemBodyCount_ByDBFID(GiftBox), bows = Role.GetItemBodyCount_ByDBFID(HunterBow), money = Role.GetRoleData().GetBodyMoney();
 		OpenBag("EquipBtn00");
 		Pick("獵人禮盒");

@@ -12,7 +12,7 @@ public class StoreTests
 
 	// The first stage's record (the GM command of the client's test menu) unlocks the store; then the function bar's
 	// store button, and the store main screen's entry that reads the given name.
-	static void OpenStore(string name)
+	internal static void OpenStore(string name)
 	{
 		JsonSlot_SystemCmd.SendGMCommand("/setdungeondata 101");
 		GameSession.RunFor(0.5f);
@@ -23,7 +23,7 @@ public class StoreTests
 	}
 
 	// Taps the goods in turn, as a person reads each one's info, and keeps the one whose info reads the name ticked.
-	static void Pick(string name)
+	internal static void Pick(string name)
 	{
 		for (int n = 1; GameSession.Shown(GameSession.Nth(Goods + "PackageViewSlot(Clone)", n)); n++)
 		{
@@ -39,13 +39,25 @@ public class StoreTests
 
 	// The back button of the title bar on show (it sits under the UI root beside its screen): the list's, then the
 	// store main screen's, lead back to the map, whose unlock notices are closed.
-	static void LeaveStore()
+	internal static void LeaveStore()
 	{
 		GameSession.Back();
 		GameSession.Back();
 		GameSession.ToMap();
 		Assert.Equal(ENUM_Function.Map, UI_FunctionBar.Instance.GetNowFunction());
 		Assert.False(GameSession.Shown(List + "BtnGrid") || GameSession.Shown(Root + "BoardViewGUI(Clone)") || GameSession.Shown(Box + "ContentLab"), "a store screen stayed open");
+	}
+
+	// The buy button on the picked goods: the texts of the price's confirmation, OK'd, and of the purchase's answer, closed.
+	internal static string[] Buy()
+	{
+		GameSession.Click(List + "BtnGrid/ExecuteBtn");
+		string confirmation = GameSession.Text(Box + "ContentLab");
+		GameSession.Click(Box + "OkBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Box + "ContentLab") && GameSession.Text(Box + "ContentLab") != confirmation, 5), "the purchase was never answered");
+		string answer = GameSession.Text(Box + "ContentLab");
+		GameSession.Click(Box + "OkBtn");
+		return new[] { confirmation, answer };
 	}
 
 	[Fact]
@@ -57,14 +69,10 @@ public class StoreTests
 		Pick("體力藥水x1");
 		Assert.Equal("100", GameSession.Text(List + "ExecuteBtnExtPart/MoneyCostLab"));
 
-		GameSession.Click(List + "BtnGrid/ExecuteBtn");
-		Assert.Equal("確定花費100金幣購買?", GameSession.Text(Box + "ContentLab"));
-		GameSession.Click(Box + "OkBtn");
-		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Box + "ContentLab") && GameSession.Text(Box + "ContentLab") == "購買體力藥水 *1 成功", 5), "the purchase was never confirmed");
+		Assert.Equal(new[] { "確定花費100金幣購買?", "購買體力藥水 *1 成功" }, Buy());
 		Assert.Equal(potions + 1, role.GetItemBodyCount_ByDBFID(Potion));
 		Assert.Equal(money - 100, role.GetRoleData().GetBodyMoney());
 		Assert.Equal((money - 100).ToString(), GameSession.Text(Root + "TitleBarGUI(Clone)/CoinBtn/Label/Label"));
-		GameSession.Click(Box + "OkBtn");
 		LeaveStore();
 	}
 
