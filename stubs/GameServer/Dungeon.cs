@@ -1,5 +1,6 @@
 // Part of the stand-in for the game's game server: a story dungeon's rewards (the killed mobs' money and exp, Mob.txt, raised by the
-// stars the score reaches, Dungeon.txt StarScore_2..5), the hero's level and exp (LevelUp.txt), the hero's revive, and the reward level's upgrade.
+// stars the score reaches, Dungeon.txt StarScore_2..5), the hero's level and exp (LevelUp.txt), the hero's revive, the reward level's upgrade,
+// and the items carried into a dungeon.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,8 +18,10 @@ public partial class GameServer
 	readonly Dictionary<Run, int[]> m_Rewards = new Dictionary<Run, int[]>();   // a won dungeon's rank, money and exp
 	readonly Dictionary<Run, int> m_Deaths = new Dictionary<Run, int>();   // the hero's revives in a dungeon
 	readonly HashSet<Run> m_Given = new HashSet<Run>();   // the won dungeons whose reward the role has had
-	readonly Dictionary<Role, int[]> m_HeroExp = new Dictionary<Role, int[]>();   // each hero's exp within its level
-	readonly Dictionary<Pet, int> m_PetExp = new Dictionary<Pet, int>();   // each pet's exp within its level
+	readonly Dictionary<Role, int[]> m_HeroExp = new Dictionary<Role, int[]>();   // each hero's exp, a running total as the client reads it
+	readonly Dictionary<Pet, int> m_PetExp = new Dictionary<Pet, int>();   // each pet's exp, a running total as the client reads it
+	const int ItemBuffSlots = 2;   // the role's item buff slots (C_RoleDataEx.ItemBuff)
+	partial class Role { public int ItemBuffs; }   // the item buff slots filled by the items carried into its dungeon
 
 	void RegisterDungeon()
 	{
@@ -99,8 +102,8 @@ public partial class GameServer
 		return m_Rewards[run] = new[] { rank, money, exp, money + money * (StarRate[rank - 1] + vip * 100) / 100, exp + exp * StarRate[rank - 1] / 100 };
 	}
 
-	// The reward reaches the role once: the money, then the playing hero's exp, a level for each of LevelUp.txt's iMaxExp it fills
-	// while a next level's row exists.
+	// The reward reaches the role once: the money, then the playing hero's exp, which is a running total as the client shows it (a
+	// level's LevelUp.txt iMaxExp is the exp it begins at): a level for each next level's row whose iMaxExp the exp reaches.
 	void GiveReward(Conn c, Role role, Run run)
 	{
 		if (!m_Given.Add(run)) return;
@@ -111,10 +114,9 @@ public partial class GameServer
 		int h = role.Hero - 1;
 		int[] exp = HeroExp(role);
 		exp[h] += reward[4];
-		JsonNode level;
-		while ((level = Row("LevelUp", role.Hero * 1000 + role.HeroLv[h])) != null && Row("LevelUp", role.Hero * 1000 + role.HeroLv[h] + 1) != null && exp[h] >= I(level, "iMaxExp"))
+		JsonNode next;
+		while ((next = Row("LevelUp", role.Hero * 1000 + role.HeroLv[h] + 1)) != null && exp[h] >= I(next, "iMaxExp"))
 		{
-			exp[h] -= I(level, "iMaxExp");
 			role.HeroLv[h]++;
 			Send(c, ENUM_JSONPG_StoC_RoleSync_Hero_Value, new { emHeroSyncType = 1, HeroID = role.Hero, IntValue = role.HeroLv[h] });  // ENUM_HeroSyncType.Lv
 		}
@@ -123,21 +125,37 @@ public partial class GameServer
 		foreach (KeyValuePair<int, Pet> e in role.Pets.Where(x => x.Value.Hero == role.Hero).ToList()) PetGainsExp(c, role, e.Key, reward[4], role.HeroLv[h]);
 	}
 
-	// The pet gets exp, a level for each of PetLevelUp.txt's iMaxExp (the pet's iPetLvID row for its level) it fills while a next
-	// level's row exists, up to maxLv.
+	// The pet gets exp, a running total like the hero's: a level for each next level's PetLevelUp.txt row (the pet's iPetLvID row for
+	// level 1 on) whose iMaxExp it reaches, up to maxLv.
 	void PetGainsExp(Conn c, Role role, int pos, int exp, int maxLv)
 	{
 		Pet p = role.Pets[pos];
 		m_PetExp[p] = m_PetExp.GetValueOrDefault(p) + exp;
 		int lvID = I(Row("Pet", p.Id) ?? new JsonObject(), "iPetLvID");
-		JsonNode level;
-		while ((level = Row("PetLevelUp", lvID + p.Lv - 1)) != null && Row("PetLevelUp", lvID + p.Lv) != null && p.Lv < maxLv && m_PetExp[p] >= I(level, "iMaxExp"))
-		{
-			m_PetExp[p] -= I(level, "iMaxExp");
-			p.Lv++;
-		}
+		JsonNode next;
+		while ((next = Row("PetLevelUp", lvID + p.Lv)) != null && p.Lv < maxLv && m_PetExp[p] >= I(next, "iMaxExp")) p.Lv++;
 		SyncPet(c, role, pos, Own);
 	}
 
 	int PetExp(Pet p) { return p == null ? 0 : m_PetExp.GetValueOrDefault(p); }
+
+	// The items ticked on the enter screen (BuffItemIDs) go into the story dungeon: one of each the role holds is used up, and its buff
+	// (Item.txt BuffDBFID) fills the next item buff slot for the dungeon (StoC_RoleSync_ItemBuff), before the dungeon's data, as the client
+	// casts them on the hero once its map is loaded (and again at a revive).
+	void CarryItems(Conn c, Role role, int[] ids)
+	{
+		role.ItemBuffs = 0;
+		foreach (int id in ids.Distinct())
+		{
+			JsonNode row = Row("Item", id);
+			if (row == null || I(row, "BuffDBFID") <= 0 || role.ItemBuffs >= ItemBuffSlots || !UseItem(c, role, id)) continue;
+			Send(c, ENUM_JSONPG_StoC_RoleSync_ItemBuff, new { iPos = role.ItemBuffs++, iBuffID = I(row, "BuffDBFID"), iCount = 1 });
+		}
+	}
+
+	// Back in the lobby the dungeon's item buff slots are emptied.
+	void EndItemBuffs(Conn c, Role role)
+	{
+		for (; role.ItemBuffs > 0; role.ItemBuffs--) Send(c, ENUM_JSONPG_StoC_RoleSync_ItemBuff, new { iPos = role.ItemBuffs - 1, iBuffID = 0, iCount = 0 });
+	}
 }

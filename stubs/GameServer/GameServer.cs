@@ -325,7 +325,7 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoS_RequestBindOpenID, (c, r) => Send(c, ENUM_JSONPG_StoC_RequestBindOpenIDResult, new { emResult = 4 }));  // BindedError: no sign-in SDK answers here
 
 		// ---- dungeons and PVP ----
-		On(ENUM_JSONPG_CtoS_CreateDungeon, (c, role, r) => EnterDungeon(c, role, I(r, "DungeonDBFID"), null, -1));
+		On(ENUM_JSONPG_CtoS_CreateDungeon, (c, role, r) => { CarryItems(c, role, A(r, "BuffItemIDs")); EnterDungeon(c, role, I(r, "DungeonDBFID"), null, -1); });
 		On(ENUM_JSONPG_CtoS_BeginCompaign, (c, role, r) => BeginCompaign(c, role, I(r, "CompaignDBFID")));
 		On(ENUM_JSONPG_CtoS_StoryMode_DelGameObjID, (c, role, r) =>
 		{
@@ -355,7 +355,7 @@ public partial class GameServer
 			drops.Clear();
 			Send(c, ENUM_JSONPG_StoC_GetDungeonRewardDown);
 		});
-		On(ENUM_JSONPG_CtoS_BackToGameServer, (c, role, r) => { role.Run = null; Send(c, ENUM_JSONPG_StoC_ReturnLobby); });
+		On(ENUM_JSONPG_CtoS_BackToGameServer, (c, role, r) => { EndItemBuffs(c, role); role.Run = null; Send(c, ENUM_JSONPG_StoC_ReturnLobby); });
 		On(ENUM_JSONPG_CtoS_UnlockEliteDungeon, (c, role, r) => { if (!role.Dungeons.ContainsKey(I(r, "DungeonDBFID"))) role.Dungeons[I(r, "DungeonDBFID")] = new Dungeon(); SyncDungeon(c, role, I(r, "DungeonDBFID")); });
 		On(ENUM_JSONPG_CtoS_ResetEliteDungeonConqureTimes, (c, role, r) => { Dungeon d; if (role.Dungeons.TryGetValue(I(r, "DungeonDBFID"), out d)) { d.Times = 0; SyncDungeon(c, role, I(r, "DungeonDBFID")); } });
 		Quiet(ENUM_JSONPG_CtoS_RunDungeon, ENUM_JSONPG_CtoS_DungeonPauseTime, ENUM_JSONPG_CtoS_DungeonBossWarringTime, ENUM_JSONPG_CtoS_PlayerCastSkill, ENUM_JSONPG_CtoS_StoryMode_PlayerHeroDead,
@@ -696,7 +696,9 @@ public partial class GameServer
 		else if (a.Length == 4 && a[0] == "setherovalue" && a[2] == "lv" && int.TryParse(a[1], out n) && n >= 1 && n <= role.HeroLv.Length && int.TryParse(a[3], out int lv))
 		{
 			role.HeroLv[n - 1] = lv;
+			HeroExp(role)[n - 1] = I(Row("LevelUp", n * 1000 + lv) ?? new JsonObject(), "iMaxExp");   // the running total where the level begins
 			Send(c, ENUM_JSONPG_StoC_RoleSync_Hero_Value, new { emHeroSyncType = 1, HeroID = n, IntValue = lv });  // ENUM_HeroSyncType.Lv
+			Send(c, ENUM_JSONPG_StoC_RoleSync_Hero_Value, new { emHeroSyncType = 2, HeroID = n, IntValue = HeroExp(role)[n - 1] });  // Exp
 		}
 		else if (a.Length == 2 && a[0] == "givepet" && int.TryParse(a[1], out n) && role.Pets.Count < MaxBag)
 		{

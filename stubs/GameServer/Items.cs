@@ -191,20 +191,20 @@ public partial class GameServer
 	/// <summary>
 	/// One of the role's items by its id is used up (its CostItemCount) for what its row says (emNormalItemType): a pet (3,
 	/// PetDBFID), a gift box (4, GiftBoxDBFID: OpenGiftBox), a random gift box (5, RandGiftBoxDBFID: Count items drawn by
-	/// their rates, OpenRandGiftBox); other kinds are used (UseItemResult).
+	/// their rates, OpenRandGiftBox); other kinds are used (UseItemResult). False if it was not used.
 	/// </summary>
-	void UseItem(Conn c, Role role, int id)
+	bool UseItem(Conn c, Role role, int id)
 	{
 		JsonNode row = Row("Item", id);
 		int need = row == null ? 1 : Math.Max(1, I(row, "CostItemCount"));
-		if (row == null || role.Items.Values.Where(x => x.Id == id).Sum(x => x.Count) < need) return;
+		if (row == null || role.Items.Values.Where(x => x.Id == id).Sum(x => x.Count) < need) return false;
 		int type = I(row, "emNormalItemType");
 		List<int> drawn = new List<int>();
-		if (type == 4 && !GiveGiftBox(c, role, I(row, "GiftBoxDBFID"))) return;
+		if (type == 4 && !GiveGiftBox(c, role, I(row, "GiftBoxDBFID"))) return false;
 		if (type == 5)
 		{
 			JsonNode box = Row("RandGiftBox", I(row, "RandGiftBoxDBFID"));
-			if (box == null || role.Items.Count + I(box, "Count") > MaxBag) return;
+			if (box == null || role.Items.Count + I(box, "Count") > MaxBag) return false;
 			int[] ids = Enumerable.Range(1, 10).Select(i => I(box, "ID" + i)).ToArray(), rates = Enumerable.Range(1, 10).Select(i => I(box, "Rate" + i)).ToArray();
 			for (int n = 0; n < I(box, "Count") && rates.Sum() > 0; n++)
 			{
@@ -226,6 +226,7 @@ public partial class GameServer
 		if (type == 4) Send(c, ENUM_JSONPG_StoC_OpenGiftBox, new { OpenFromItemID = id, GiftBoxID = I(row, "GiftBoxDBFID") });
 		else if (type == 5) Send(c, ENUM_JSONPG_StoC_OpenRandGiftBox, new { OpenFromItemID = id, RandGiftBoxID = I(row, "RandGiftBoxDBFID"), ItemIDs = drawn.ToArray() });
 		else Send(c, ENUM_JSONPG_StoC_UseItemResult, new { GameObjID = role.ObjId, ItemDBFID = id });
+		return true;
 	}
 
 	void GivePet(Conn c, Role role, int id, int logType)

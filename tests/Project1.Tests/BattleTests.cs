@@ -19,6 +19,7 @@ public class BattleTests
 	const string Score = Root + "DungeonScoreGUI(Clone)/Page1/", Upgrade = Root + "DungeonRewardUpgradeGUI(Clone)/";
 	const string List = Root + "PackageBaseNewGUI(Clone)/PackageViewNewGUI(Clone)/PackageViewPlane(ClippedView)/PackageViewGrid/PackageViewSlot(Clone)/";
 	const int Bow = 2001;   // Weapon.txt
+	const int Bomb = 1030012, Tonic = 1002019;   // Item.txt: the blast bomb (item skill 1) and the strength tonic (carried item 1, Buff.txt 1002019)
 
 	public BattleTests(GameSession game) { Assert.True(game.LobbyReached); }
 
@@ -171,6 +172,56 @@ public class BattleTests
 		return Hero().GetDirection();
 	}
 
+	// An item skill bought in the item store (Store.txt 103): in elite stage 144 its button (item skill 1) uses up the bomb, whose blast
+	// hurts the statue ahead of the hero far more than the hero's own shots did in the second before.
+	[Fact]
+	public void AnItemSkillBoughtInTheStoreIsCastInAStage()
+	{
+		const string Skill = State + "DropItemSkill/DropItemSkillBtn1";
+		RoleSystem role = Project1App.RoleSys();
+		Ready();
+		int bombs = role.GetItemBodyCount_ByDBFID(Bomb);
+		StoreTests.Buy("爆裂彈", 100);
+		Assert.Equal(bombs + 1, role.GetItemBodyCount_ByDBFID(Bomb));
+		EnterStage(4);
+		Assert.True(GameSession.RunUntil(() => Mobs().Length == 1, 10), "the statue did not stand");
+		GameObjectSprite statue = Mobs().Single();
+		int start = HP(statue);
+		GameSession.RunFor(1);
+		int hp = HP(statue);
+		GameSession.Click(Skill);
+		GameSession.RunFor(1);
+		Assert.True(hp - HP(statue) > 2 * (start - hp), "the blast did not hurt the statue: " + start + ", " + hp + ", " + HP(statue));
+		Assert.Equal(bombs, role.GetItemBodyCount_ByDBFID(Bomb));
+		GiveUp();
+	}
+
+	// A carried item bought in the item store (Store.txt 105), ticked on the enter screen as it opens: entering elite stage 144 uses it
+	// up, and its buff (RoleAttrPlus.txt 1002019: 20% more attack) is on the hero through the stage, until it is back in the lobby.
+	[Fact]
+	public void ACarriedItemsBuffIsOnTheHeroInAStage()
+	{
+		RoleSystem role = Project1App.RoleSys();
+		Ready();
+		int tonics = role.GetItemBodyCount_ByDBFID(Tonic);
+		StoreTests.Buy("力量藥劑", 100);
+		ToEliteList();
+		ClickSlot(4);
+		Assert.True(GameSession.Shown(Root + "DungeonEnterGUI(Clone)/UserItem/PackageViewSlot(Clone)/Common/Checkbox"), "the tonic cannot be ticked");
+		Enter();
+		Assert.Equal(tonics, role.GetItemBodyCount_ByDBFID(Tonic));
+		// A while into the fight, the statue standing: the buff lasts.
+		Assert.True(GameSession.RunUntil(() => Mobs().Length == 1, 10), "the statue did not stand");
+		GameSession.RunFor(2);
+		S_HeroData hero = role.GetNowHeroData();
+		S_RoleAttr plain = new S_RoleAttr();
+		C_RoleValueCal.CalAttr_Hero(hero.iHeroID, hero.iLevel, hero.GetEquipItem(false), null, ref plain);
+		Assert.True(C_BuffSys.CheckBuffExist(Hero().GetGameObjID(), Tonic), "the tonic's buff is not on the hero");
+		Assert.Equal(plain.sFinial.fAttack * 1.2f, Project1App.instance.ClientMagicSys.GetRoleExByGameObjID(Hero().GetGameObjID()).GetRoleAttr().sFinial.fAttack, 3);
+		GiveUp();
+		Assert.Equal(0, role.GetItemBuff_MaxCount());
+	}
+
 	[Fact]
 	public void TheMoveStickWalksTheHeroAndTheAttackStickAims()
 	{
@@ -205,7 +256,13 @@ public class BattleTests
 		Ready();
 		RoleSystem role = Project1App.RoleSys();
 		int level = role.GetNowHeroData().iLevel, exp = role.GetNowHeroData().iExp, money = role.GetRoleData().GetBodyMoney();
-		EnterStage(1);
+		ToEliteList();
+		ClickSlot(1);
+		// The enter screen's role info: the exp still needed for the next level, which the stage's 113 cover.
+		string needed = GameSession.Text(Root + "RoleInfoGUI(Clone)/RoleInfo/ExpDescLab");
+		Assert.StartsWith("還需:", needed);
+		Assert.InRange(int.Parse(needed.Substring(3)), 0, 113);
+		Enter();
 		// The first wave: a dummy and goblins (Mob.txt 1, 2; DungeonDeploy.txt 2); the second, when few of the first are left: goblins and
 		// the goblin king, a boss (DungeonDeploy.txt 3).
 		Assert.True(GameSession.RunUntil(() => Mobs().Select(Kind).Distinct().Count() == 2, 10), "the first wave did not come");
@@ -228,14 +285,14 @@ public class BattleTests
 		GameSession.Click(Upgrade + "PressHereBtn");
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "PackageBaseGUI(Clone)/ExecuteBtn"), 10), "the drops never showed");
 		GameSession.Click(Root + "PackageBaseGUI(Clone)/ExecuteBtn");
-		// 113 exp fill level 1's 100 (LevelUp.txt 1001): the level-up screen shows the hero's values before and after.
+		// 113 exp reach what was needed (LevelUp.txt: level 2 begins at a total of 100): the level-up screen shows the hero's values before and after.
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(LevelUp + "Title(Clone)(Clone)/NextBtn"), 10), "the level-up screen never showed");
 		Assert.Equal(level + 1, role.GetNowHeroData().iLevel);
 		Assert.NotEqual(GameSession.Text(LevelUp + "AttrBeforeLab"), GameSession.Text(LevelUp + "AttrAfterLab"));
 		GameSession.Click(LevelUp + "Title(Clone)(Clone)/NextBtn");
 		Assert.True(GameSession.RunUntil(() => GameSession.StateName == "LobbyState", 30), "the lobby did not come back");
 		Assert.Equal(money + 56, role.GetRoleData().GetBodyMoney());
-		Assert.Equal(exp + 113 - 100, role.GetNowHeroData().iExp);
+		Assert.Equal(exp + 113, role.GetNowHeroData().iExp);
 		BackToMap();
 	}
 

@@ -15,8 +15,8 @@ public class PetLevelTests
 
 	static RoleSystem Role { get { return Project1App.RoleSys(); } }
 
-	// A new young dragon (the client's test-menu GM command) goes into the stage with the hero: its level 1's 100 exp (PetLevelUp.txt
-	// 1001) are filled, no higher than its hero, and the pet level-up screen shows its values before and after.
+	// A new young dragon (the client's test-menu GM command) goes into the stage with the hero: its exp, a running total as its views
+	// read it, reaches level 2's 100 (PetLevelUp.txt 1002), no higher than its hero, and the pet level-up screen shows its values before and after.
 	[Fact]
 	public void APetTakenIntoAStageByItsHeroLevelsUp()
 	{
@@ -62,6 +62,7 @@ public class PetLevelTests
 			GameSession.Click(Root + "LevelUpGUI(Clone)/" + Next);
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Info + "AttrAfterLab"), 10), "the pet level-up screen never showed");
 		Assert.Equal(petLv + 1, Role.GetPetDataByPos(pet.iPos).iExpLv);
+		Assert.Equal(113, Role.GetPetDataByPos(pet.iPos).iExp);
 		Assert.NotEqual(GameSession.Text(Info + "AttrBeforeLab"), GameSession.Text(Info + "AttrAfterLab"));
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + Next), 5), "the pet level-up screen has no way on");
 		GameSession.Click(Root + Next);

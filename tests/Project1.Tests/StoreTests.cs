@@ -48,24 +48,29 @@ public class StoreTests
 		Assert.False(GameSession.Shown(List + "BtnGrid") || GameSession.Shown(Root + "BoardViewGUI(Clone)") || GameSession.Shown(Box + "ContentLab"), "a store screen stayed open");
 	}
 
+	// One of an item bought for gold in the item store, its price shown and confirmed, then back to the map.
+	internal static void Buy(string item, int gold)
+	{
+		OpenStore("道具商店");
+		Pick(item + "x1");
+		Assert.Equal(gold.ToString(), GameSession.Text(List + "ExecuteBtnExtPart/MoneyCostLab"));
+		GameSession.Click(List + "BtnGrid/ExecuteBtn");
+		Assert.Equal("確定花費" + gold + "金幣購買?", GameSession.Text(Box + "ContentLab"));
+		GameSession.Click(Box + "OkBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Box + "ContentLab") && GameSession.Text(Box + "ContentLab") == "購買" + item + " *1 成功", 5), "the purchase was never confirmed");
+		GameSession.Click(Box + "OkBtn");
+		LeaveStore();
+	}
+
 	[Fact]
 	public void APotionBoughtWithGoldInTheItemStoreIsInTheBagAndTheGoldIsSpent()
 	{
 		RoleSystem role = Project1App.RoleSys();
 		int money = role.GetRoleData().GetBodyMoney(), potions = role.GetItemBodyCount_ByDBFID(Potion);
-		OpenStore("道具商店");
-		Pick("體力藥水x1");
-		Assert.Equal("100", GameSession.Text(List + "ExecuteBtnExtPart/MoneyCostLab"));
-
-		GameSession.Click(List + "BtnGrid/ExecuteBtn");
-		Assert.Equal("確定花費100金幣購買?", GameSession.Text(Box + "ContentLab"));
-		GameSession.Click(Box + "OkBtn");
-		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Box + "ContentLab") && GameSession.Text(Box + "ContentLab") == "購買體力藥水 *1 成功", 5), "the purchase was never confirmed");
+		Buy("體力藥水", 100);
 		Assert.Equal(potions + 1, role.GetItemBodyCount_ByDBFID(Potion));
 		Assert.Equal(money - 100, role.GetRoleData().GetBodyMoney());
 		Assert.Equal((money - 100).ToString(), GameSession.Text(Root + "TitleBarGUI(Clone)/CoinBtn/Label/Label"));
-		GameSession.Click(Box + "OkBtn");
-		LeaveStore();
 	}
 
 	// Gem-priced goods cost more gems than the role holds, so the client refuses them; the title bar's gem button opens the
