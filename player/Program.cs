@@ -49,8 +49,9 @@ public static class Program
 			foreach (string pos in new[] { "RolePos_RoleUI", "RolePos_ItemEnchangeUI", "RolePos_PetUI", "RolePos_HeroPetEnterDungeonUI", "RolePos_FriendPetEnterDungeonUI" })
 				new GameObject(pos);
 		});
-		// A dungeon: its map scene (Dungeon.txt MapName) holds the camera, the player's start marker and the mobs' group (MobPos markers
-		// around the middle, a BossPos beyond them); the dungeon scene loaded over it holds the move and attack sticks.
+		// A dungeon: its map scene (Dungeon.txt MapName) holds the camera, the player's start marker, the mobs' group (MobPos markers
+		// around the middle, a BossPos beyond them) and the boss camera that shows a warned boss's coming (DungeonSystem_BossCamera);
+		// the dungeon scene loaded over it holds the move and attack sticks.
 		EngineLoop.RegisterScene("Chapter1", () =>
 		{
 			MainCamera();
@@ -58,6 +59,9 @@ public static class Program
 			GameObject mobs = new GameObject("MobGroup");
 			for (int i = 0; i < 4; i++) Marker(mobs, "MobPos" + i, i % 2 == 0 ? -3 : 3, 3 + i);
 			Marker(mobs, "BossPos", 0, 8);
+			GameObject boss = Marker(null, "BossCamera", 0, 3);
+			boss.tag = "MainCamera";   // it stands in for the hero's camera while it shows
+			boss.AddComponent<Camera>();
 		});
 		EngineLoop.RegisterScene("Dungeon", () =>
 		{
@@ -290,7 +294,8 @@ public static class Program
 		return true;
 	}
 
-	// Every active object under the UI root: its path, its label text, and whether it is a button or an input (with its text).
+	// Every active object under the UI root: its path, its label text, its sprite's picture (<name>), a bar's fill (0 to 1), and whether
+	// it is a button or an input (with its text).
 	public static void PrintUI()
 	{
 		GameObject root = GameObject.Find("UI Root (2D)");
@@ -306,7 +311,11 @@ public static class Program
 		if (!t.gameObject.activeInHierarchy) return;
 		UILabel label = t.GetComponent<UILabel>();
 		UIInput input = t.GetComponent<UIInput>();
+		UISprite sprite = t.GetComponent<UISprite>();
+		UISlider bar = t.GetComponent<UISlider>();
 		Console.WriteLine("ui: " + path + (label != null ? " \"" + label.text.Replace("\n", "\\n") + "\"" : "")
+			+ (sprite != null && !string.IsNullOrEmpty(sprite.spriteName) ? " <" + sprite.spriteName + ">" : "")
+			+ (bar != null ? " [bar " + bar.sliderValue.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) + "]" : "")
 			+ (t.GetComponent<UIButton>() != null ? " [button]" : "") + (input != null ? " [input \"" + input.text + "\"]" : ""));
 		Dictionary<string, int> seen = new Dictionary<string, int>();
 		foreach (Transform child in t)
