@@ -89,6 +89,8 @@ public class UI_DungeonPause : NGUIChild
 
     public override void Hide()
     {
+        // Only a shown screen was a pause: hiding every screen (GUIManager.HideAllGUI) hides this one too.
+        bool bPaused = IsVisible();
         base.Hide();
 
         //遊戲繼續
@@ -98,7 +100,8 @@ public class UI_DungeonPause : NGUIChild
         float fSecond = Time.realtimeSinceStartup - m_PauseBeginTime;
         // Truncated to whole milliseconds; for example, 2.5 seconds reports 2500.
         int   iMillsecond = (int)(fSecond * 1000f);
-        JsonSlot_Dungeon.DungeonPauseTime(iMillsecond);
+        if (bPaused)
+            JsonSlot_Dungeon.DungeonPauseTime(iMillsecond);
 
         NGUIButton.SetLockButton(false);
     }

@@ -1,5 +1,6 @@
 // Part of the stand-in for the game's game server: a story dungeon's rewards (the killed mobs' money and exp, Mob.txt, raised by the
-// stars the score reaches, Dungeon.txt StarScore_2..5), the hero's level and exp (LevelUp.txt), the hero's revive, and the reward level's upgrade.
+// stars the score reaches, Dungeon.txt StarScore_2..5), the kills' combo, the clear time less the pauses, the hero's level and exp (LevelUp.txt),
+// the hero's revive, and the reward level's upgrade.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,7 +11,8 @@ public partial class GameServer
 {
 	static readonly int[] StarRate = { 10, 25, 40, 65, 100 };   // the bonus (%) of 1..5 stars, as the score screen shows it
 	const int MoneyRateVIP = 9, ReviveCostVIP = 205;   // VIPSetting.txt GUIDs of ENUM_VIPType.DungeonMoneyRate, DungeonReviveCost
-	const int InDeadPlace = 1;   // ENUM_ReviveType
+	const int InDeadPlace = 1, ExitDungeon = 3;   // ENUM_ReviveType
+	const int ComboMs = 3000, WarningComboMs = 5000, FeverCombo = 8;   // cUIComboInfo: a combo ends 3 s after its last kill; UI_DungeonState: a boss warning adds 5 s, 8 start the fever
 	const int UpgradeCountVIP = 15, UpgradeCostVIP = 114, UpgradeEvent = 18, Energy = 1003100;   // ENUM_VIPType DungeonRewardUpgradeCount, _CostCount; ENUM_GameRefreshEvent; Item.txt
 
 	readonly Dictionary<Run, List<int>> m_Deployed = new Dictionary<Run, List<int>>();   // a story dungeon's deployed mobs' Mob.txt GUIDs
@@ -20,12 +22,28 @@ public partial class GameServer
 	readonly Dictionary<Role, int[]> m_HeroExp = new Dictionary<Role, int[]>();   // each hero's exp within its level
 	readonly Dictionary<Pet, int> m_PetExp = new Dictionary<Pet, int>();   // each pet's exp within its level
 
+	partial class Run { public DateTime ComboEnd; public int Combo, PausedMs, NextGain; public bool Fever; }
+
 	void RegisterDungeon()
 	{
+		// The pause screen's length (ms) is left out of the clear time; a boss warning lengthens the combo's time as the client's does.
+		On(ENUM_JSONPG_CtoS_DungeonPauseTime, (c, role, r) => { if (role.Run != null) role.Run.PausedMs += I(r, "PauseTime"); });
+		On(ENUM_JSONPG_CtoS_DungeonBossWarringTime, (c, role, r) => { if (role.Run != null) role.Run.ComboEnd = role.Run.ComboEnd.AddMilliseconds(WarningComboMs); });
+	}
+
+	// A kill within the combo's time goes on with its combo, else begins one; the eighth starts the fever (UI_DungeonState) and the
+	// next kill begins again. Its rate, shown over the mob, is its place in the combo from the second kill on.
+	void ComboKill(Conn c, Run run, int mob)
+	{
+		DateTime now = DateTime.UtcNow;
+		run.Combo = now <= run.ComboEnd && run.Combo < FeverCombo ? run.Combo + 1 : 1;
+		run.Fever |= run.Combo == FeverCombo;
+		run.ComboEnd = now.AddMilliseconds(ComboMs);
+		Send(c, ENUM_JSONPG_StoC_DungeonScore_KillMob, new { MobGameObjID = mob, ComboRate = run.Combo > 1 ? run.Combo : 0, ComboCount = run.Combo, DungeonScore = run.Kills });
 	}
 
 	// The hero revived where it fell costs the gems of the dungeon's nth death (DungeonReviveCost VIP{n}, the last one set beyond
-	// that), as the revive screen asks; leaving the dungeon (ExitDungeon) is free.
+	// that), as the revive screen asks; leaving the dungeon (ExitDungeon) is free: the hero stands up, then the role is back in the lobby.
 	void Revive(Conn c, Role role, int type)
 	{
 		if (type == InDeadPlace && role.Run != null)
@@ -37,12 +55,14 @@ public partial class GameServer
 			Value(c, ENUM_RoleSyncType.ItemMallMoney, role.Gems);
 		}
 		Send(c, ENUM_JSONPG_StoC_PlayerRevive, new { GameObjID = role.ObjId, emReviveType = type });
+		if (type == ExitDungeon) { role.Run = null; Send(c, ENUM_JSONPG_StoC_ReturnLobby); }
 	}
 
 	// The reward level raised once (強化): one of the day's upgrades (DungeonRewardUpgradeCount at the role's VIP level), paid with energy
 	// (Item.txt 1003100, DungeonRewardUpgrade_CostCount for the day's next one; no row: free) and 10 gems for each one missing; the gain is
-	// drawn (ENUM_DungeonRewardExpGainType Normal, Combo, Critical), and so is the next one's. ENUM_DungeonRewardGainExpResult: 1 Success,
-	// 2 NoRewardItem, 4 ItemMallMoneyLacking, 5 TimesLacking.
+	// the one told before (the first one drawn), and the next one's is drawn (ENUM_DungeonRewardExpGainType Normal, Combo, Critical; a stage
+	// whose kills made a combo fever turns Normal into Combo). ENUM_DungeonRewardGainExpResult: 1 Success, 2 NoRewardItem,
+	// 4 ItemMallMoneyLacking, 5 TimesLacking.
 	void RewardGainExp(Conn c, Role role)
 	{
 		int used = Used(role)[UpgradeEvent], cost = Math.Max(0, VIPValue(UpgradeCostVIP, used + 1));
@@ -60,7 +80,16 @@ public partial class GameServer
 		if (gems > 0) { role.Gems -= gems; Value(c, ENUM_RoleSyncType.ItemMallMoney, role.Gems); }
 		Used(role)[UpgradeEvent]++;
 		SyncUsed(c, role, UpgradeEvent);
-		Send(c, ENUM_JSONPG_StoC_DungeonRewardGainExpResult, new { Result = 1, emGainType = 1 + m_Rand.Next(3), emNextGainType = 1 + m_Rand.Next(3) });
+		Run run = role.Run;
+		int gain = run.NextGain > 0 ? run.NextGain : Gain(run);
+		run.NextGain = Gain(run);
+		Send(c, ENUM_JSONPG_StoC_DungeonRewardGainExpResult, new { Result = 1, emGainType = gain, emNextGainType = run.NextGain });
+	}
+
+	int Gain(Run run)
+	{
+		int gain = 1 + m_Rand.Next(3);
+		return gain == 1 && run.Fever ? 2 : gain;
 	}
 
 	int[] HeroExp(Role role)

@@ -333,8 +333,8 @@ public partial class GameServer
 			if (run == null || run.Done || !run.Mobs.Remove(I(r, "GameObjID"))) return;
 			run.Kills++;
 			if (run.Target == null) MobKilled(c, role);
-			// The dungeon's score is its kills; no combo is kept.
-			if (run.Target == null) Send(c, ENUM_JSONPG_StoC_DungeonScore_KillMob, new { MobGameObjID = I(r, "GameObjID"), ComboRate = 0, ComboCount = 0, DungeonScore = run.Kills });
+			// The dungeon's score is its kills, each with its combo (Dungeon.cs).
+			if (run.Target == null) ComboKill(c, run, I(r, "GameObjID"));
 			if (run.Mobs.Count == 0) FinishDungeon(c, role, true);
 		});
 		On(ENUM_JSONPG_CtoS_StoryMode_PlayerDead, (c, role, r) => { if (role.Run != null && role.Run.Target != null && !role.Run.Done) FinishDungeon(c, role, false); });
@@ -358,7 +358,7 @@ public partial class GameServer
 		On(ENUM_JSONPG_CtoS_BackToGameServer, (c, role, r) => { role.Run = null; Send(c, ENUM_JSONPG_StoC_ReturnLobby); });
 		On(ENUM_JSONPG_CtoS_UnlockEliteDungeon, (c, role, r) => { if (!role.Dungeons.ContainsKey(I(r, "DungeonDBFID"))) role.Dungeons[I(r, "DungeonDBFID")] = new Dungeon(); SyncDungeon(c, role, I(r, "DungeonDBFID")); });
 		On(ENUM_JSONPG_CtoS_ResetEliteDungeonConqureTimes, (c, role, r) => { Dungeon d; if (role.Dungeons.TryGetValue(I(r, "DungeonDBFID"), out d)) { d.Times = 0; SyncDungeon(c, role, I(r, "DungeonDBFID")); } });
-		Quiet(ENUM_JSONPG_CtoS_RunDungeon, ENUM_JSONPG_CtoS_DungeonPauseTime, ENUM_JSONPG_CtoS_DungeonBossWarringTime, ENUM_JSONPG_CtoS_PlayerCastSkill, ENUM_JSONPG_CtoS_StoryMode_PlayerHeroDead,
+		Quiet(ENUM_JSONPG_CtoS_RunDungeon, ENUM_JSONPG_CtoS_PlayerCastSkill, ENUM_JSONPG_CtoS_StoryMode_PlayerHeroDead,
 			ENUM_JSONPG_CtoS_CastMagic, ENUM_JSONPG_CtoS_CancelCastMagic, ENUM_JSONPG_CtoS_UpdateCastMagic, ENUM_JSONPG_CtoS_RoleDataSetPosition, ENUM_JSONPG_CtoS_CastWeaponStoneSkill, ENUM_JSONPG_CtoS_GameRatingFinish);
 		// ENUM_RolePVPData_GameSystem tells the client which screen asked: 0 PickupPVPTarget, 1 PVPRank, 2 QueryByAccountName,
 		// 3 QueryByFriendID, 4 HelpRole, 5 Self, 6 PetPVPRank, 7 PickupPetPVPTarget.
@@ -962,7 +962,7 @@ public partial class GameServer
 		run.Done = true;
 		if (!won) { Send(c, ENUM_JSONPG_StoC_PVPDungeonFail); return; }
 		Send(c, ENUM_JSONPG_StoC_DungeonFinish);
-		Send(c, ENUM_JSONPG_StoC_DungeonScore, new { DungeonDBFID = run.Id, Score = run.Kills, Rank = run.Target != null ? 1 : RunReward(run)[0], ConqureTime = (int)(DateTime.UtcNow - run.Start).TotalSeconds });
+		Send(c, ENUM_JSONPG_StoC_DungeonScore, new { DungeonDBFID = run.Id, Score = run.Kills, Rank = run.Target != null ? 1 : RunReward(run)[0], ConqureTime = (int)((DateTime.UtcNow - run.Start).TotalMilliseconds - run.PausedMs) / 1000 });
 		if (run.Target != null) { if (run.Ranked) PVPWon(c, role, 0); }
 		else
 		{
