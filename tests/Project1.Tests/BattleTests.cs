@@ -199,32 +199,40 @@ public class BattleTests
 
 	static int Kind(GameObjectSprite s) { return s.GetPlayerGraph().iRoleTemplateID; }
 
+	// Frames at the game's pace, as the player runs them: the server keeps a stage's time by the clock.
+	static void RunInRealTime(float seconds)
+	{
+		for (float t = 0; t < seconds; t += 1f / 30) { EngineLoop.RunFrame(1f / 30); System.Threading.Thread.Sleep(33); }
+	}
+
 	[Fact]
-	public void TwoWavesEndInABossTheRewardIsUpgradedAndRaisesTheHero()
+	public void TwoWavesEndInABossTheClearTimeLeavesOutThePauseAndTheRewardRaisesTheHero()
 	{
 		Ready();
 		RoleSystem role = Project1App.RoleSys();
 		int level = role.GetNowHeroData().iLevel, exp = role.GetNowHeroData().iExp, money = role.GetRoleData().GetBodyMoney();
+		System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
 		EnterStage(1);
 		// The first wave: a dummy and goblins (Mob.txt 1, 2; DungeonDeploy.txt 2); the second, when few of the first are left: goblins and
 		// the goblin king, a boss (DungeonDeploy.txt 3).
 		Assert.True(GameSession.RunUntil(() => Mobs().Select(Kind).Distinct().Count() == 2, 10), "the first wave did not come");
 		Assert.DoesNotContain(3, Mobs().Select(Kind));
+		// Paused three seconds on the way (the pause screen tells the server how long).
+		GameSession.Click(State + "PauseBtn");
+		RunInRealTime(3);
+		GameSession.Click(Pause + "ContinueBtn");
 		Assert.True(GameSession.RunUntil(() => Mobs().Any(m => m.GetPlayerGraph().bBossObj), 60), "the boss did not come");
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Score + "PressHereBtn"), 120), "the score screen never showed");
-		// The mobs' money and exp (Mob.txt iDropMoney, iExp: 4 goblins, the king) with the bonus of the stars reached (6 kills: 3 stars, 40%).
+		// The clear time (通關時間) leaves the pause out: no more than the stage's whole time less the pause.
+		long whole = clock.ElapsedMilliseconds;
 		GameSession.RunFor(3);
+		int seconds = int.Parse(GameSession.Text(Score + "LevelTimeLabel").TrimEnd('秒'));
+		Assert.InRange(seconds, 0, (whole - 3000) / 1000);
+		// The mobs' money and exp (Mob.txt iDropMoney, iExp: 4 goblins, the king) with the bonus of the stars reached (6 kills: 3 stars, 40%).
 		Assert.Equal("$40 + 16(40%)", GameSession.Text(Score + "MoneyAndExp/MoneyLabel"));
 		Assert.Equal("81 + 32(40%)", GameSession.Text(Score + "MoneyAndExp/HeroExpLabel"));
 		GameSession.Click(Score + "PressHereBtn");
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Upgrade + "PressHereBtn"), 10), "the reward level screen never showed");
-		// The reward level upgraded once (強化, confirmed): one of the day's three upgrades (VIPSetting.txt DungeonRewardUpgradeCount) is used.
-		Assert.EndsWith("3/3", GameSession.Text(Upgrade + "RefreshTimesLab"));
-		GameSession.Click(Upgrade + "UpgradeBtn");
-		GameSession.Click(Root + "OkCancelBoxGUI(Clone)/OkBtn");
-		Assert.True(GameSession.RunUntil(() => GameSession.Text(Upgrade + "RefreshTimesLab").EndsWith("2/3"), 5), "the upgrade was not counted");
-		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Upgrade + "PressHereBtn"), 10), "the upgrade's gain did not end");
-		GameSession.RunFor(1);
 		GameSession.Click(Upgrade + "PressHereBtn");
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "PackageBaseGUI(Clone)/ExecuteBtn"), 10), "the drops never showed");
 		GameSession.Click(Root + "PackageBaseGUI(Clone)/ExecuteBtn");
@@ -258,6 +266,16 @@ public class BattleTests
 		Assert.True(role.GetRoleData().GetItemMallMoney() < gems, "the revive cost no gems");
 		// Revived, the hero leaves from the pause screen.
 		GiveUp();
+		// Felled again on another try, the hero leaves from the revive screen (離開, then OK), for free, back to the lobby.
+		EnterStage(2);
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Revive + "FinishBtn"), 70), "the hero did not fall again");
+		gems = role.GetRoleData().GetItemMallMoney();
+		GameSession.Click(Revive + "FinishBtn");
+		GameSession.Click(Root + "OkCancelBoxGUI(Clone)/OkBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.StateName == "LobbyState", 30), "the lobby did not come back");
+		Assert.False(GameSession.Shown(State + "PauseBtn"));
+		Assert.Equal(gems, role.GetRoleData().GetItemMallMoney());
+		BackToMap();
 	}
 
 	[Fact]
@@ -304,12 +322,18 @@ public class BattleTests
 		GameSession.RunFor(0.5f);
 	}
 
+	static float Bar(string path) { return GameObject.Find(path).GetComponent<UISlider>().sliderValue; }
+
 	[Fact]
-	public void AStagesFirstPlayOpensWithItsDialogue()
+	public void AStagesFirstPlayHasItsDialoguesAFeverAndItsBossWarningThenItsRewardIsUpgraded()
 	{
-		// Chapter 2's first stage (Dungeon.txt 201, BeginDialogueID 2014, BossDialogueID 3014) from the map's enter button after chapter 1;
-		// left unfinished, it stays the next stage.
+		// Chapter 2's first stage (Dungeon.txt 201, BeginDialogueID 2014, BossDialogueID 3014) from the map's enter button after chapter 1.
+		// Its reward is upgraded for gems (10 an upgrade's missing energy); a person buys them, the test has them from the client's
+		// test-menu GM command.
 		Ready();
+		RoleSystem role = Project1App.RoleSys();
+		JsonSlot_SystemCmd.SendGMCommand("/additemmallmoney 30");
+		Assert.True(GameSession.RunUntil(() => role.GetRoleData().GetItemMallMoney() >= 30, 5), "no gems came");
 		GameSession.ToMap();
 		if (GameSession.Shown(List + "DungeonInfo:SlotPos[0]")) GameSession.Back();
 		CloseNotices();
@@ -323,13 +347,47 @@ public class BattleTests
 		Assert.Equal("英雄一", GameSession.Text(Dialogue + "NameLeftLab"));
 		GameSession.Click(Dialogue + "NextBtn");
 		Assert.True(GameSession.RunUntil(() => !GameSession.Shown(Dialogue + "NextBtn") && GameSession.Shown(State + "PauseBtn"), 5), "the dialogue did not give way to the battle");
-		// The dummy felled, the boss's wave (DungeonDeploy.txt 214, BossWarning) comes after the warning and the boss's own dialogue.
+		// Two waves of dummies (DungeonDeploy.txt 211, 212: five and three), felled each within the combo's 3 s of the last: the eighth starts the
+		// combo fever, whose bar, empty on the stage's new battle screen, fills and runs down.
+		Assert.True(GameSession.RunUntil(() => Bar(State + "ShowFeverSlot/FeverProgressBar") > 0, 30), "the kills in a row started no fever");
+		// The dummies felled, the boss's wave (DungeonDeploy.txt 214, BossWarning) comes after the warning and the boss's own dialogue.
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Dialogue + "DialogueGUI(Clone)Label_GUID_3014"), 30), "the boss's dialogue did not show");
 		Assert.Equal("誰敢闖進我的領地！", GameSession.Text(Dialogue + "DialogueGUI(Clone)Label_GUID_3014"));
 		Assert.Equal("哥布林王", GameSession.Text(Dialogue + "NameRightLab"));
 		Assert.DoesNotContain(Mobs(), m => m.GetPlayerGraph().bBossObj);
 		GameSession.Click(Dialogue + "NextBtn");
+		// The king comes before the map's boss camera, the hero hidden, until the camera gives the view back to the hero.
 		Assert.True(GameSession.RunUntil(() => Mobs().Any(m => m.GetPlayerGraph().bBossObj), 10), "the boss did not come");
-		GiveUp();
+		Assert.Equal("BossCamera", Camera.main.name);
+		Assert.False(Hero().GetGameObject().activeSelf, "the hero stayed in view");
+		Assert.True(GameSession.RunUntil(() => Camera.main.name != "BossCamera", 10), "the boss camera stayed on");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Score + "PressHereBtn"), 60), "the score screen never showed");
+		GameSession.Click(Score + "PressHereBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Upgrade + "PressHereBtn"), 10), "the reward level screen never showed");
+		// The reward level upgraded twice (強化, confirmed), two of the day's three (VIPSetting.txt DungeonRewardUpgradeCount), each for its
+		// energy (DungeonRewardUpgrade_CostCount), paid in gems without any: after a fever each gain is a combo or a critical one, which shows
+		// its sign, and the second fills the reward level.
+		Assert.EndsWith("3/3", GameSession.Text(Upgrade + "RefreshTimesLab"));
+		foreach (string left in new[] { "2/3", "1/3" })
+		{
+			Assert.Equal(left == "2/3" ? "x1" : "x2", GameSession.Text(Upgrade + "RefreshCostLab"));
+			GameSession.Click(Upgrade + "UpgradeBtn");
+			GameSession.Click(Root + "OkCancelBoxGUI(Clone)/OkBtn");
+			Assert.True(GameSession.RunUntil(() => GameSession.Text(Upgrade + "RefreshTimesLab").EndsWith(left), 5), "the upgrade was not counted");
+			UISprite sign = null;
+			Assert.True(GameSession.RunUntil(() => GameSession.Shown(Upgrade + "UIEffectRoot") && (sign = GameObject.Find(Upgrade + "UIEffectRoot")
+				.GetComponentsInChildren<UISprite>().FirstOrDefault(x => x.name != "ScoreUIEffect")) != null, 5), "the gain showed no sign");
+			Assert.Contains(sign.spriteName, new[] { "dungeonscore_icon_combo", "dungeonscore_icon_critical" });
+			Assert.True(GameSession.RunUntil(() => GameSession.Shown(Upgrade + "PressHereBtn"), 10), "the upgrade's gain did not end");
+			GameSession.RunFor(5);
+		}
+		Assert.True(GameSession.Shown(Upgrade + "RewardLvMaxSprite"), "the reward level was not filled");
+		GameSession.Click(Upgrade + "PressHereBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "PackageBaseGUI(Clone)/ExecuteBtn"), 10), "the drops never showed");
+		GameSession.Click(Root + "PackageBaseGUI(Clone)/ExecuteBtn");
+		GameSession.RunFor(1);
+		if (GameSession.Shown(LevelUp + "Title(Clone)(Clone)/NextBtn")) GameSession.Click(LevelUp + "Title(Clone)(Clone)/NextBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.StateName == "LobbyState", 30), "the lobby did not come back");
+		BackToMap();
 	}
 }
