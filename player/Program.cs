@@ -49,8 +49,9 @@ public static class Program
 			foreach (string pos in new[] { "RolePos_RoleUI", "RolePos_ItemEnchangeUI", "RolePos_PetUI", "RolePos_HeroPetEnterDungeonUI", "RolePos_FriendPetEnterDungeonUI" })
 				new GameObject(pos);
 		});
-		// A dungeon: its map scene (Dungeon.txt MapName) holds the camera, the player's start marker and the mobs' group (MobPos markers
-		// around the middle, a BossPos beyond them); the dungeon scene loaded over it holds the move and attack sticks.
+		// A dungeon: its map scene (Dungeon.txt MapName) holds the camera, the player's start marker, the mobs' group (MobPos markers
+		// around the middle, a BossPos beyond them) and the boss camera that shows a warned boss's coming (DungeonSystem_BossCamera);
+		// the dungeon scene loaded over it holds the move and attack sticks.
 		EngineLoop.RegisterScene("Chapter1", () =>
 		{
 			MainCamera();
@@ -58,6 +59,9 @@ public static class Program
 			GameObject mobs = new GameObject("MobGroup");
 			for (int i = 0; i < 4; i++) Marker(mobs, "MobPos" + i, i % 2 == 0 ? -3 : 3, 3 + i);
 			Marker(mobs, "BossPos", 0, 8);
+			GameObject boss = Marker(null, "BossCamera", 0, 3);
+			boss.tag = "MainCamera";   // it stands in for the hero's camera while it shows
+			boss.AddComponent<Camera>();
 		});
 		EngineLoop.RegisterScene("Dungeon", () =>
 		{
@@ -302,8 +306,8 @@ public static class Program
 		return true;
 	}
 
-	// Every active object under the UI root: its path, its label text, and whether it is a button, a check box (on or off), an input
-	// (with its text) or a slider (with its filled part, 0 to 1, as a bar shows it).
+	// Every active object under the UI root: its path, its label text, its sprite's picture (<name>), and whether it is a button, a
+	// check box (on or off), an input (with its text) or a bar (a slider, with its filled part, 0 to 1).
 	public static void PrintUI()
 	{
 		GameObject root = GameObject.Find("UI Root (2D)");
@@ -319,12 +323,14 @@ public static class Program
 		if (!t.gameObject.activeInHierarchy) return;
 		UILabel label = t.GetComponent<UILabel>();
 		UIInput input = t.GetComponent<UIInput>();
+		UISprite sprite = t.GetComponent<UISprite>();
 		UIToggle toggle = t.GetComponent<UIToggle>();
-		UISlider slider = t.GetComponent<UISlider>();
+		UISlider bar = t.GetComponent<UISlider>();
 		Console.WriteLine("ui: " + path + (label != null ? " \"" + label.text.Replace("\n", "\\n") + "\"" : "")
+			+ (sprite != null && !string.IsNullOrEmpty(sprite.spriteName) ? " <" + sprite.spriteName + ">" : "")
 			+ (t.GetComponent<UIButton>() != null ? " [button]" : "") + (toggle != null ? (toggle.isChecked ? " [on]" : " [off]") : "")
 			+ (input != null ? " [input \"" + input.text + "\"]" : "")
-			+ (slider != null ? " [slider " + slider.sliderValue.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + "]" : ""));
+			+ (bar != null ? " [bar " + bar.sliderValue.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + "]" : ""));
 		Dictionary<string, int> seen = new Dictionary<string, int>();
 		foreach (Transform child in t)
 		{
