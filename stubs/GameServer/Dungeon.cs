@@ -57,7 +57,7 @@ public partial class GameServer
 			Value(c, ENUM_RoleSyncType.ItemMallMoney, role.Gems);
 		}
 		Send(c, ENUM_JSONPG_StoC_PlayerRevive, new { GameObjID = role.ObjId, emReviveType = type });
-		if (type == ExitDungeon) { role.Run = null; Send(c, ENUM_JSONPG_StoC_ReturnLobby); }
+		if (type == ExitDungeon) BackToLobby(c, role);
 	}
 
 	// The reward level raised once (強化): one of the day's upgrades (DungeonRewardUpgradeCount at the role's VIP level), paid with energy
@@ -181,9 +181,12 @@ public partial class GameServer
 		}
 	}
 
-	// Back in the lobby the dungeon's item buff slots are emptied.
-	void EndItemBuffs(Conn c, Role role)
+	// The role leaves its dungeon for the lobby (BackToGameServer, or ExitDungeon from the revive screen): the dungeon's item buff slots
+	// are emptied.
+	void BackToLobby(Conn c, Role role)
 	{
 		for (; role.ItemBuffs > 0; role.ItemBuffs--) Send(c, ENUM_JSONPG_StoC_RoleSync_ItemBuff, new { iPos = role.ItemBuffs - 1, iBuffID = 0, iCount = 0 });
+		role.Run = null;
+		Send(c, ENUM_JSONPG_StoC_ReturnLobby);
 	}
 }

@@ -355,7 +355,7 @@ public partial class GameServer
 			drops.Clear();
 			Send(c, ENUM_JSONPG_StoC_GetDungeonRewardDown);
 		});
-		On(ENUM_JSONPG_CtoS_BackToGameServer, (c, role, r) => { EndItemBuffs(c, role); role.Run = null; Send(c, ENUM_JSONPG_StoC_ReturnLobby); });
+		On(ENUM_JSONPG_CtoS_BackToGameServer, (c, role, r) => BackToLobby(c, role));
 		On(ENUM_JSONPG_CtoS_UnlockEliteDungeon, (c, role, r) => { if (!role.Dungeons.ContainsKey(I(r, "DungeonDBFID"))) role.Dungeons[I(r, "DungeonDBFID")] = new Dungeon(); SyncDungeon(c, role, I(r, "DungeonDBFID")); });
 		On(ENUM_JSONPG_CtoS_ResetEliteDungeonConqureTimes, (c, role, r) => { Dungeon d; if (role.Dungeons.TryGetValue(I(r, "DungeonDBFID"), out d)) { d.Times = 0; SyncDungeon(c, role, I(r, "DungeonDBFID")); } });
 		Quiet(ENUM_JSONPG_CtoS_RunDungeon, ENUM_JSONPG_CtoS_PlayerCastSkill, ENUM_JSONPG_CtoS_StoryMode_PlayerHeroDead,
