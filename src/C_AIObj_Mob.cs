@@ -190,7 +190,8 @@ public class C_AIObj_Mob : C_AIObj
         }
         foreach (int SkillID in m_pMobTmp.vSkillID)
         {
-            m_NormalAtkSkillID.Enqueue(SkillID); 
+            if (SkillID > 0)
+                m_NormalAtkSkillID.Enqueue(SkillID); 
         }
         if (m_NormalAtkSkillID.Count == 0)
         {

@@ -115,6 +115,8 @@ public class BattleTests
 
 	static PlayerSprite Hero() { return Project1App.RoleSys().GetMainPlayerGameObjectSprite(); }
 
+	static float HPBar() { return Program.Find(Root + "RoleInfoBarGUI(Clone)/HPProgressBar").GetComponent<UISlider>().sliderValue; }
+
 	static int HP(GameObjectSprite s) { C_GameObjData d = Project1App.instance.ClientMagicSys.GetRoleExByGameObjID(s.GetGameObjID()); return d == null ? 0 : d.GetHP(); }
 
 	static GameObjectSprite[] Mobs()
@@ -336,11 +338,13 @@ public class BattleTests
 		Assert.True(GameSession.RunUntil(() => !Hero().IsDead(), 10), "the hero did not revive");
 		Assert.False(GameSession.Shown(Revive + "ContinueBtn"));
 		Assert.True(role.GetRoleData().GetItemMallMoney() < gems, "the revive cost no gems");
-		// Revived, the hero leaves from the pause screen.
-		GiveUp();
-		// Felled again on another try, the hero leaves from the revive screen (離開, then OK), for free, back to the lobby.
-		EnterStage(2);
-		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Revive + "FinishBtn"), 70), "the hero did not fall again");
+		// The revive's guard (Buff.txt 50) holds the troll's blows off for 3 s; then the fight goes on as before the fall, and the troll
+		// fells the hero again.
+		GameSession.RunFor(2);
+		Assert.Equal(1f, HPBar());
+		Assert.True(GameSession.RunUntil(() => HPBar() < 1, 20), "the troll no longer hits the revived hero");
+		// Felled again, the hero leaves from the revive screen (離開, then OK), for free, back to the lobby.
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Revive + "FinishBtn"), 20), "the revive screen did not show again");
 		gems = role.GetRoleData().GetItemMallMoney();
 		GameSession.Click(Revive + "FinishBtn");
 		GameSession.Click(Root + "OkCancelBoxGUI(Clone)/OkBtn");
