@@ -115,8 +115,6 @@ public class BattleTests
 
 	static PlayerSprite Hero() { return Project1App.RoleSys().GetMainPlayerGameObjectSprite(); }
 
-	static float HPBar() { return Program.Find(Root + "RoleInfoBarGUI(Clone)/HPProgressBar").GetComponent<UISlider>().sliderValue; }
-
 	static int HP(GameObjectSprite s) { C_GameObjData d = Project1App.instance.ClientMagicSys.GetRoleExByGameObjID(s.GetGameObjID()); return d == null ? 0 : d.GetHP(); }
 
 	static GameObjectSprite[] Mobs()
@@ -340,9 +338,10 @@ public class BattleTests
 		Assert.True(role.GetRoleData().GetItemMallMoney() < gems, "the revive cost no gems");
 		// The revive's guard (Buff.txt 50) holds the troll's blows off for 3 s; then the fight goes on as before the fall, and the troll
 		// fells the hero again.
+		const string HPBar = Root + "RoleInfoBarGUI(Clone)/HPProgressBar";
 		GameSession.RunFor(2);
-		Assert.Equal(1f, HPBar());
-		Assert.True(GameSession.RunUntil(() => HPBar() < 1, 20), "the troll no longer hits the revived hero");
+		Assert.Equal(1f, Bar(HPBar));
+		Assert.True(GameSession.RunUntil(() => Bar(HPBar) < 1, 20), "the troll no longer hits the revived hero");
 		// Felled again, the hero leaves from the revive screen (離開, then OK), for free, back to the lobby.
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Revive + "FinishBtn"), 20), "the revive screen did not show again");
 		gems = role.GetRoleData().GetItemMallMoney();

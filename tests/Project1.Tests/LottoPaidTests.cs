@@ -54,7 +54,7 @@ public class LottoPaidTests
 
 	static int Stones(RoleSystem role) { return role.GetWeaponCardDatas().Count(c => !c.IsEmpty()); }
 	static int Pets(RoleSystem role) { return role.GetPetData().Count(p => !p.IsEmpty()); }
-	static int Held(RoleSystem role, int stone) { return role.GetWeaponCardDatas().Count(c => c.iCardDBFID == stone); }
+	internal static int Held(RoleSystem role, int stone) { return role.GetWeaponCardDatas().Count(c => c.iCardDBFID == stone); }
 
 	// Friendship points (the GM command) pay the stone lotto's ten draws (VIPSetting.txt 302 VIP2: 900), which draw both its stones
 	// by their chances (Lotto.txt 116, WeaponCard.txt: the fire stone twice as often as the wind stone; ten more where the ten were

@@ -24,7 +24,7 @@ public class LottoTests
 	{
 		RoleSystem role = Project1App.RoleSys();
 		int stones = role.GetWeaponCardDatas().Count(c => !c.IsEmpty());   // a merged or used stone leaves its place empty
-		int[] held = { role.GetWeaponCardDatas().Count(c => c.iCardDBFID == 501), role.GetWeaponCardDatas().Count(c => c.iCardDBFID == 502) };
+		int[] held = { LottoPaidTests.Held(role, 501), LottoPaidTests.Held(role, 502) };
 		JsonSlot_SystemCmd.SendGMCommand("/setdungeondata 101");
 		GameSession.OpenFunction("FunBtn_06");
 		ClickEntry(0);
@@ -34,8 +34,8 @@ public class LottoTests
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "StoneLottoPerformGUI(Clone)/DropStone(ClippedView)"), 5), "the perform screen did not show");
 		UICamera.Drag(GameObject.Find(Root + "StoneLottoPerformGUI(Clone)/DropStone(ClippedView)"), new Vector2(0, 200));
 		Assert.True(GameSession.RunUntil(() => role.GetWeaponCardDatas().Count(c => !c.IsEmpty()) > stones, 30), "no stone was drawn");
-		bool fire = role.GetWeaponCardDatas().Count(c => c.iCardDBFID == 501) > held[0];
-		Assert.True(fire || role.GetWeaponCardDatas().Count(c => c.iCardDBFID == 502) > held[1], "the drawn stone is not the lotto's");
+		bool fire = LottoPaidTests.Held(role, 501) > held[0];
+		Assert.True(fire || LottoPaidTests.Held(role, 502) > held[1], "the drawn stone is not the lotto's");
 		string name = fire ? "火之石" : "風之石";
 		// The result screen keeps the last result's text (a merge's too) until the drawn stone's is put in.
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Result + "Infos/StoneNameLab") && GameSession.Text(Result + "Infos/StoneNameLab").Contains(name), 30), "the drawn stone was not shown");
