@@ -72,13 +72,13 @@ public class AppsFlyerManager {
 
     public void TrackRevenueEventUseTrackEvent(string eventName, double revenue) {
         // The revenue is sent as the event value string, so 4.99 becomes "4.99".
-        TrackEvent(eventName, string.Format("{0}", revenue));
+        TrackEvent(eventName, string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}", revenue));
     }
 
     // * 统计首次充值用此种
     public void TrackRevenueUseRichEvent(string eventName, double revenue) {
         Dictionary<string, string> trackParam = new Dictionary<string, string>();
-        trackParam.Add("af_revenue", revenue.ToString());
+        trackParam.Add("af_revenue", revenue.ToString(System.Globalization.CultureInfo.InvariantCulture));
         TrackRichEvent("af_purchase", trackParam);
     }
 
