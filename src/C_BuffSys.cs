@@ -90,7 +90,7 @@ public class C_BuffSys
             }
 
             //1.剩餘時間
-            if (theTMP.MaxTime >= 0)            //MaxTime == 0表示一直存在,SoultionTime == -1表示不限
+            if (theTMP.MaxTime > 0 || theBuffInfo.Timer > 0)            //MaxTime == 0表示一直存在,SoultionTime == -1表示不限
             {
                 theBuffInfo.Timer -= DeltaTime;
                 if (theBuffInfo.Timer <= 0)
