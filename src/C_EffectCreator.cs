@@ -238,6 +238,7 @@ class C_EffectCreator
 				{
 					Debug.LogWarning("特效編號中[" + It.Debug_EffectGUID + "]的["+ It.Debug_EffectSection +"]區段中["+ It.EffectName +"]沒有設定生存時間");
 					It.MaxTime = 1000;
+					EffectSettings[i] = It;
 				}
 			}
 		}
