@@ -544,7 +544,7 @@ public abstract class C_MagicObj  {
 		}
 		//扣傷超過上限這修
 		if (Damage > 99999) {
-			return 9999;
+			return 99999;
 		}
 		return Damage;
 	}
@@ -561,7 +561,7 @@ public abstract class C_MagicObj  {
 		}
 		//扣傷超過上限這修
 		else if (pParam.iDamage > 99999) {
-			DmgInfo.iDamage = 9999;
+			DmgInfo.iDamage = 99999;
 		} else {
 			DmgInfo.iDamage = pParam.iDamage;
 		}
