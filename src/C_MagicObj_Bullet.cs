@@ -418,9 +418,9 @@ public class C_MagicObj_Bullet : C_MagicObj
 	
 		if(pSortMagicObjID.Count==0 || pSortMagicObjID[0].pMagicObj==null)
 		{//目前沒有可攻擊的敵人
-			// With no enemy the target is direction times MaxDistance, not offset from the
+			// With no enemy the target is direction times MaxDistance, offset from the
 			// bullet's position.
-			m_TrackTarget =m_MovingObj.GetDirection()*m_BulletCreateParam.MaxDistance;
+			m_TrackTarget =m_MovingObj.GetDirection()*m_BulletCreateParam.MaxDistance+m_MovingObj.GetPosition();
 		}
 		else
 		{
