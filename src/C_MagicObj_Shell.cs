@@ -175,10 +175,10 @@ public class C_MagicObj_Shell : C_MagicObj
 
         // A buff ID that cannot be found marks the shell for deletion, since no later interval
         // could succeed.
-        S_Buff_Tmp pBuffTmp = GameDataDB.BuffDB.GetData(m_ShellCreateParam.BuffDBFID);
+        S_Buff_Tmp pBuffTmp = GameDataDB.BuffDB.GetData(m_ShellCreateParam.ShellValue);
         if( pBuffTmp == null)
         {
-            Debug.LogWarning("DoMagicRule_CastBuffToTarget,無法取得S_Buff_Tmp[" + m_ShellCreateParam.BuffDBFID + "]");
+            Debug.LogWarning("DoMagicRule_CastBuffToTarget,無法取得S_Buff_Tmp[" + m_ShellCreateParam.ShellValue + "]");
             SetCanDelete(true);
             return;
         }
