@@ -23,6 +23,7 @@ public class C_ResourceMgr<T>
     public C_ResourceMgr()
     {
         m_ResourcePool_Size = 0;
+        m_UseIter = m_UseID.GetEnumerator();
     }
 
     //===========================================================================
