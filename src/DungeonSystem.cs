@@ -317,6 +317,11 @@ public class DungeonSystem
             GameObjSprite.SetMagicObjID(MagicObj.GetMagicObjID());
 
             S_HeroData HeroData = Project1App.RoleSys().GetNowHeroData();
+            if (HeroData == null)
+            {
+                //先用預設資料
+                HeroData = Project1App.RoleSys().GetHeroData(1);
+            }
             // Attributes are recalculated before item buffs and the HP and MP values are pushed,
             // so the role starts at full HP and MP with up-to-date stats.
             Project1App.RoleSys().CalHeroAttr(HeroData.iHeroID);
