@@ -79,7 +79,7 @@ public class DungeonSystem_BossCamera
     /// </summary>
     public void StartBossCamera(GameObjectSprite pBossGameObjSprite, int PosGroupID)
     {
-        if(PosGroupID != 0)
+        if(m_BossCameraObjs.Count > 0)
         {
             GameObject Obj = null;
             m_BossCameraObjs.TryGetValue(PosGroupID,out Obj);
