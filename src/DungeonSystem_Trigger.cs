@@ -45,10 +45,11 @@ public class DungeonSystem_Trigger
                 string IDString = "TriggerToGear_";
                 if (Gear.name.IndexOf(IDString) >= 0)
                 {
-                    // If the suffix fails to parse, TryParse sets ID to 0 and the -1 check still
-                    // passes, so the gear is registered under id 0.
+                    // If the suffix fails to parse, ID is set to -1 and the gear is not
+                    // registered.
                     int ID = 0;
-                    int.TryParse(Gear.name.Substring(IDString.Length), out ID);
+                    if (!int.TryParse(Gear.name.Substring(IDString.Length), out ID))
+                        ID = -1;
                     if (ID != -1)
                     {
                         M_TriggerController pGear = Gear.GetComponent<M_TriggerController>();
@@ -75,7 +76,8 @@ public class DungeonSystem_Trigger
                     if (Gear.name.IndexOf(IDString) >= 0)
                     {
                         int ID = 0;
-                        int.TryParse(Gear.name.Substring(IDString.Length), out ID);
+                        if (!int.TryParse(Gear.name.Substring(IDString.Length), out ID))
+                            ID = -1;
                         if (ID != -1)
                         {
                             M_TriggerController pGear = Gear.GetComponent<M_TriggerController>();
