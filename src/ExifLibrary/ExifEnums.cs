@@ -12,7 +12,7 @@ namespace ExifLibrary
         /// <summary>
         /// Uncalibrated.
         /// </summary>
-        Uncalibrated = 0x0FFF
+        Uncalibrated = 0xFFFF
     }
 
     /// <summary>
