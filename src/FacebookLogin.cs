@@ -123,12 +123,12 @@ public static class FacebookLogin
     //FB登入,這個會看到授權通知
     public static void FBLogin()
     {
-        // There is no return here, so a logged-in user gets a Login success now and a second Login
-        // result from the FB.Login call below.
+        // A logged-in user gets a Login success at once, and FB.Login below is not called.
         if (IsLoggedIn())
         {
             Debug.Log("FBLogin:已經登入過了");
             FunctionFinish(ENUM_FaceBookCmd.Login, true);
+            return;
         }
         Debug.Log("FBLogin:執行登入");
         FB.Login("public_profile,email,user_friends", OnLoginCallback);
