@@ -133,7 +133,7 @@ public class FilterRule_ItemData : I_GameDataFilterRule
             if (pData.ItemPos == iEquipSelectPos && !bFoundEquipedItem) {
                 bFoundEquipedItem = true;
                 continue;
-            } else if (bFoundEquipedItem) {
+            } else if (bFoundEquipedItem && !m_FilterItemBody.Contains(pData)) {
                 m_FilterItemBody.Add(pData);
             }
         }
