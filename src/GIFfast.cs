@@ -78,7 +78,7 @@ public class GIFfast : MonoBehaviour {
 		if(DeltaTime >= DelaySecond)
 		{	
 		   //像乒乓球來回
-		   if(Pingpong && !Loop)
+		   if(Pingpong)
 		   {
 		      // The direction flips at the last and first frames, so the ends are shown once per
 		      // pass.
