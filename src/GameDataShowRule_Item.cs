@@ -18,7 +18,7 @@ public class GameDataShowRule_Item : I_GameDataShowRule_Base
     /// <param name="bValue"></param>
     public static void SetShowCompareItem(bool bValue)
     {
-        m_bShowCompareItem = false;
+        m_bShowCompareItem = bValue;
     }
     #endregion
 

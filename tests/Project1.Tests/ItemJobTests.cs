@@ -70,6 +70,19 @@ public class ItemJobTests
 		BackToMap(2);
 	}
 
+	// A weapon picked in the bag is shown beside the one the hero wears, to compare.
+	[Fact]
+	public void AWeaponPickedInTheBagIsShownBesideTheWornOne()
+	{
+		S_ItemData worn = Worn(ENUM_EquipPosition.Weapon);
+		Give(HunterBow);
+		GameSession.OpenBag("EquipBtn01");
+		GameSession.PickFromBag("獵人弓");
+		Assert.True(GameSession.Shown(Package + "GameDataViewNewGUI(Clone)/DataViewSlot(Clone)"), "the worn weapon was not shown beside the picked one");
+		Assert.Contains(worn.GetItemTmp().Name, GameSession.Text(Package + "GameDataViewNewGUI(Clone)/DataViewSlot(Clone)/CommonInfo/NameLab"));
+		BackToMap(2);
+	}
+
 	[Fact]
 	public void AnItemSoldPaysItsPrice()
 	{
