@@ -78,9 +78,10 @@ namespace GameFramework
 	{
 		if( null == HUDRoot.go ) return;
 		
-		// GetComponents returns only the Transform of the object itself, not its children, so the
-		// loop looks at the root alone.
-		Transform[] All = HUDRoot.go.transform.GetComponents<Transform>();
+		// The direct children of the root are collected first, so the loop looks at them and not at
+		// the root.
+		Transform[] All = new Transform[HUDRoot.go.transform.childCount];
+		for( int i = 0; i < All.Length; ++i ) All[i] = HUDRoot.go.transform.GetChild(i);
 			
 		foreach( Transform theChild in All )
 		{
