@@ -337,9 +337,10 @@ public class GameObjectSprite
 		m_RefPointFunc.Clear();
 		// Init must run before CreateModel so the model part knows its owner while building.
 		m_Model.Init(this);
-		// On failure the state stays BORN, yet the method still returns true below, so callers
-		// cannot detect the failure from the result.
-		if (m_Model.CreateModel(PrefabName, m_GameObjectName, m_ModelGenerator))
+		// On failure the state moves to CAN_CLEAR and the method returns false, so callers
+		// can detect the failure from the result.
+		bool bCreated = m_Model.CreateModel(PrefabName, m_GameObjectName, m_ModelGenerator);
+		if (bCreated)
 		{
 			// Hidden until the arrival animation reveals it in Update.
 			m_Model.SetModelRenderActive(false);
@@ -363,12 +364,13 @@ public class GameObjectSprite
 		else
 		{
 			UnityEngine.Debug.LogWarning("CreateGameSprite失敗");
+			ChangeState(GameObjectState.CAN_CLEAR);
 		}
 		// Runs even when model creation failed, so the parts are always initialised with this
 		// owner.
 		InitFuncs();
 
-		return true;
+		return bCreated;
 	}
 
 	// 更新功能型別
