@@ -566,14 +566,14 @@ public class M_MobArrowHud : MonoBehaviour
 
         // Behind the camera the viewport projection is mirrored, so x and y are flipped back
         // before clamping; otherwise the arrow would point to the opposite edge.
-        if (targetPos.z < 0.0f && targetPos.x > 0.0f)
+        if (targetPos.z < 0.0f)
         {
-            targetPos.x = -targetPos.x;
+            targetPos.x = 1.0f - targetPos.x;
         }
 
-        if (targetPos.z < 0.0f && targetPos.y > 0.0f)
+        if (targetPos.z < 0.0f)
         {
-            targetPos.y = -targetPos.y;
+            targetPos.y = 1.0f - targetPos.y;
         }
 
         // Clamping to 0..1 pins the arrow to the screen border. Example: a point at (1.4, -0.3)
