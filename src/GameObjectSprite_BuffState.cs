@@ -47,7 +47,7 @@ public class GameObjectSprite_BuffState : I_GameObjectSprite_FunctionBase {
 
 				m_pSprite.PlayAnim(ENUM_Anim.Stun);
 			} else {
-				m_pSprite.PlayAnim(ENUM_Anim.Null);
+				m_pSprite.PlayAnim(BuffState.Fear ? ENUM_Anim.Fear : ENUM_Anim.Null);
 			}
 		}
 
@@ -62,7 +62,7 @@ public class GameObjectSprite_BuffState : I_GameObjectSprite_FunctionBase {
 				// duration and off afterwards.
 				m_pSprite.EnablePlayerNavAgen(true);	//開啟自動表格導航
 			} else {
-				m_pSprite.PlayAnim(ENUM_Anim.Null);
+				m_pSprite.PlayAnim(BuffState.Stun ? ENUM_Anim.Stun : ENUM_Anim.Null);
 				m_pSprite.EnablePlayerNavAgen(false);	//關閉自動表格導航
 			}
 		}
