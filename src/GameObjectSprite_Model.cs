@@ -416,7 +416,7 @@ public class GameObjectSprite_Model : I_GameObjectSprite_FunctionBase
         }
 
         //沒有要強制更換3D模型時
-        if (bForceUpdate == false)
+        if (bForceUpdate == false && bDataUpdated == false)
         {
             return true;
         }
@@ -645,7 +645,7 @@ public class GameObjectSprite_Model : I_GameObjectSprite_FunctionBase
         }
         else if(dir.sqrMagnitude > 1)
         {
-            Temp = dir.normalized;
+            Temp = Temp.normalized;
         }
         m_GameObject.transform.forward = Temp;
     }
