@@ -109,6 +109,7 @@ public class GameObjectSprite_NavAgent : I_GameObjectSprite_FunctionBase
 
         // Stops by routing to the current position, which keeps the agent enabled.
         m_NavMeshAgent.SetDestination(m_pSprite.GetGameObject().transform.position);
+        m_LastTargetPos = new Vector3(-10000 , -10000 , -10000);
     }
 
     //回傳NavAgent的距離
@@ -178,8 +179,8 @@ public class GameObjectSprite_NavAgent : I_GameObjectSprite_FunctionBase
         iReduceCount = Mathf.Max(0, iReduceCount);
         int iReduceCount_Sub = Mathf.FloorToInt(fHeightDirc*10) - iReduceCount*10;
         iReduceCount_Sub = Mathf.Max(0, iReduceCount_Sub);
-        // The shrink step is 1 while the distance is at least 2, else 0.1. Each pass subtracts i *
-        // step from the running value. For example, 3.5 gives 3.5, then 2.5, then 0.5.
+        // The shrink step is 1 while the distance is at least 2, else 0.1. Each pass after the first
+        // subtracts step from the running value. For example, 3.5 gives 3.5, then 2.5, then 1.5, then 1.4.
         for (int i = 0 ; i < iReduceCount_Sub+iReduceCount+1 ; i++)
         {
             if (fHeightDirc >= 2)
@@ -190,7 +191,10 @@ public class GameObjectSprite_NavAgent : I_GameObjectSprite_FunctionBase
             {
                 fReduce = 0.1f;
             }
-            fHeightDirc -= i * fReduce;
+            if (i > 0)
+            {
+                fHeightDirc -= fReduce;
+            }
             // Returns false once the distance reaches 0 or below, without testing StartPos itself.
             if(fHeightDirc <= 0)
             {
