@@ -181,14 +181,17 @@ public class GameObjectSystem
                 iChessGameObj.Generate();
                 NewSprite = iChessGameObj;
                 break;
-            // Unknown types leave NewSprite null, and that null is still stored under the ID
-            // below, replacing any existing sprite with that ID.
+            // Unknown types leave NewSprite null, and nothing is stored under the ID
+            // below, so any existing sprite with that ID is kept.
             default:
                 Debug.LogWarning("未針對物件型別[" + CreateParam.PlayerGraph.emGameObjType + "]產生GameObjectSprite");
                 break;
         }
 
-        AddGameObjectSprite(CreateParam.GameObjID, NewSprite);
+        if (NewSprite != null)
+        {
+            AddGameObjectSprite(CreateParam.GameObjID, NewSprite);
+        }
         return NewSprite;
     }
 
@@ -199,12 +202,17 @@ public class GameObjectSystem
     }
 
     /// <summary>
-    /// A duplicate ID replaces the earlier sprite without destroying it.
+    /// A duplicate ID replaces the earlier sprite, which is destroyed first.
     /// </summary>
     public void AddGameObjectSprite(int GameObjID, GameObjectSprite model)
     {
         if (m_AllGameObjSprites.ContainsKey(GameObjID) == true)
         {
+            GameObjectSprite OldSprite = m_AllGameObjSprites[GameObjID];
+            if (OldSprite != null && OldSprite != model)
+            {
+                OldSprite.DestroyGameObjectSprite();
+            }
             m_AllGameObjSprites[GameObjID] = model;        
         }
         else
