@@ -48,6 +48,6 @@ public class DBFTextAsset_Resource : IDBFTextAsset
         }
    
         // For example, name "Item" gives "Assetbundles/DBF/Item".
-        m_GameObjectAssetPath = "Assetbundles/DBF/" + m_Name;
+        m_GameObjectAssetPath = "Assetbundles/" + DBF_Path + "/" + m_Name;
     }
 }
