@@ -185,7 +185,7 @@ public class ItemSystem
     
     /// <summary>
     /// Returns true only when the caller should send the request itself. Empty-slot and
-    /// confirmation paths send their own request and return false or true as shown.
+    /// confirmation paths send their own request and return false.
     /// </summary>
     private bool CheckUse_CastBuff( C_RoleDataEx pRole, S_Item_Tmp pItemTmp )
     {
@@ -222,7 +222,7 @@ public class ItemSystem
         if (pOldItemBuff.IsEmpty())
         {
             JsonSlot_Item.UseItemByDBFID(pItemTmp.GUID, 0);
-            return true;
+            return false;
         }
 
         S_Buff_Tmp pOldBuffData = GameDataDB.BuffDB.GetData(pOldItemBuff.BuffDBFID);
