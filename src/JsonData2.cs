@@ -25,7 +25,7 @@ public class JsonData2
 				
 				pJsonReader.Read();
 				
-				string Value = pJsonReader.Value.ToString();
+				string Value = pJsonReader.Value != null ? pJsonReader.Value.ToString() : string.Empty;
 				
 				// Indexer assignment means a repeated key keeps its last value rather than
 				// throwing.
