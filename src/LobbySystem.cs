@@ -42,6 +42,10 @@ public class LobbySystem
 
         //<避免指令要求的過程中還有Update要更新Hero資料, 會導致找不到Hero而錯誤, 所以先延緩一個唯率再讓Hero去Create>
         m_SetupLobby_WaitTimer = 1.5f;
+        if (m_TempMainPlayer != null)
+        {
+            m_TempMainPlayer.DestroyGameObjectSprite();
+        }
         m_TempMainPlayer = null;
         
         M_PlayerAnimation.emStandByMode = ENUM_AnimStandbyMode.ENUM_AnimStandbyMode_Normal;
@@ -73,6 +77,7 @@ public class LobbySystem
         if (m_TempMainPlayer == null)
         {
             Debug.LogWarning("SetupLobby_CreateHeros:無法取得建部GameObjectSprite[" + gameObjSpriteID + "]");
+            return;
         }
         
         //<取得MovementMotor控制元件>
