@@ -119,9 +119,9 @@ public class LocalNotificationData
     {
         TimeSpan AimTime = new TimeSpan(0, 0, 0);
         DateTime DateNow = Project1App.instance.GetServerTimeNow();
-        DateTime Award1 = new DateTime(DateNow.Year, DateNow.Month, DateNow.Day, 12, 0, 0).ToUniversalTime();
-        DateTime Award2 = new DateTime(DateNow.Year, DateNow.Month, DateNow.Day, 18, 0, 0).ToUniversalTime();
-        DateTime Award3 = new DateTime(DateNow.Year, DateNow.Month, DateNow.Day, 21, 0, 0).ToUniversalTime();
+        DateTime Award1 = new DateTime(DateNow.Year, DateNow.Month, DateNow.Day, 12, 0, 0, DateNow.Kind);
+        DateTime Award2 = new DateTime(DateNow.Year, DateNow.Month, DateNow.Day, 18, 0, 0, DateNow.Kind);
+        DateTime Award3 = new DateTime(DateNow.Year, DateNow.Month, DateNow.Day, 21, 0, 0, DateNow.Kind);
 
         // Only the hours are compared. From 21:00 onward AimTime stays zero, and no reminder is
         // set.
