@@ -8,8 +8,8 @@ using System.Collections;
 public class LoginState : GameFramework.SceneState
 {
     /// <summary>
-    /// Set only by StartLogin; CreateAccount and AutoCreateAccount leave it as it was, so an
-    /// account-creation login follows whatever type the last StartLogin chose.
+    /// Set by StartLogin, and reset to Normal when a successful account creation starts its
+    /// follow-up login.
     /// </summary>
     static ENUM_LoginType m_emLoginType;
     static string m_Name;
@@ -521,6 +521,7 @@ public class LoginState : GameFramework.SceneState
             }
 
             //登入設定好的帳號和密碼
+            m_emLoginType = ENUM_LoginType.Normal;
             LoginPolicyServer(
             PolicyServer.ServerIP,
             PolicyServer.ServerPort,
