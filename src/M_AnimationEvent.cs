@@ -240,6 +240,10 @@ public class M_AnimationEvent : MonoBehaviour
         if (!m_AttackEvent.ContainsKey(EventID))
             return false;
 
+        // Without a GameObjectSprite the record stays pending until one is set.
+        if (m_GameObjectSprite == null)
+            return false;
+
         //取出攻擊事件
         AnimEventRecord RE_CastMagic = m_AttackEvent[EventID];
 
