@@ -219,7 +219,7 @@ public class M_PlayerController : M_Controller
             }
 
             // Set the target of the camera to follow.....................
-            if (Camera.main != null)
+            if (Camera.main != null && Camera.main != cam)
             {
                 // The old main camera is disabled before m_MainCamera is set, so only one camera
                 // stays active.
@@ -398,7 +398,7 @@ public class M_PlayerController : M_Controller
 		// Get the input vector from keyboard or analog stick ..............
 
 		// 若是有Joystick的移動操作就不作這行
-		if (!Update_PlayerMove_ByJoystick())
+		if (!Update_PlayerMove_ByJoystick() && !Update_PlayerMove_ByMouse())
 		{
 			 m_Motor.movementDirection = Input.GetAxis("Horizontal") * m_ScreenMovementRight + Input.GetAxis("Vertical") * m_ScreenMovementForward;
 		}
@@ -641,7 +641,10 @@ public class M_PlayerController : M_Controller
 			m_CastSkillTimer += Time.deltaTime;
 		}
 		
-		Update_PlayerCastSkill_ByJoystick();
+		if (!Update_PlayerCastSkill_ByJoystick())
+		{
+			Update_PlayerCastSkill_ByMouse();
+		}
 		
 		// 連發招式要解除用
 		bool bContinueMagicUp = false;

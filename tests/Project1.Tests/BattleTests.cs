@@ -263,6 +263,23 @@ public class BattleTests
 		GiveUp();
 	}
 
+	// On a PC the sticks rest: a left click on the ground walks the hero toward the clicked point.
+	[Fact]
+	public void AClickOnTheGroundWalksTheHero()
+	{
+		EnterStage(1);
+		Assert.True(GameSession.RunUntil(() => Mobs().Sum(m => HP(m)) > 0, 10), "no mob was deployed");
+		GameSession.Click(State + "PauseBtn");   // the mobs wait while the click is tried
+		GameSession.Click(Pause + "ContinueBtn");
+		Vector3 start = Hero().GetPosition();
+		Input.SetMouseButtonDown(0);
+		EngineLoop.RunFrame(1f / 30);
+		Input.SetMouseButtonUp(0);
+		GameSession.RunFor(0.5f);
+		Assert.True(Vector3.Distance(start, Hero().GetPosition()) > 1, "the hero did not walk to the click: " + start + " -> " + Hero().GetPosition());
+		GiveUp();
+	}
+
 	static int Kind(GameObjectSprite s) { return s.GetPlayerGraph().iRoleTemplateID; }
 
 	// Frames at the game's pace, as the player runs them: the server keeps a stage's time by the clock.
