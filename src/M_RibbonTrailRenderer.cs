@@ -47,9 +47,27 @@ public class M_RibbonTrailRenderer : MonoBehaviour
 	
 	void OnDisable()
 	{
-		// The ribbon is destroyed on disable and only created in Start, so after re-enabling,
-		// Update uses a destroyed object.
-		Destroy(m_Ribbon);
+		// The ribbon is hidden on disable and shown again on enable; it is destroyed with this object.
+		if (m_Ribbon != null)
+		{
+			m_Ribbon.SetActive(false);
+		}
+	}
+	
+	void OnEnable()
+	{
+		if (m_Ribbon != null)
+		{
+			m_Ribbon.SetActive(true);
+		}
+	}
+	
+	void OnDestroy()
+	{
+		if (m_Ribbon != null)
+		{
+			Destroy(m_Ribbon);
+		}
 	}
 	
 	void Update()
