@@ -48,7 +48,7 @@ public class M_TriggerManager : MonoBehaviour
     {
         int findMinibiaDBFID = m_TriggerListForOpen.FindIndex(delegate (M_TriggerController r)
         {
-            return r.Equals(Trigger);
+            return Trigger.Equals(r);
         });
 
         if(findMinibiaDBFID != -1)
@@ -60,7 +60,7 @@ public class M_TriggerManager : MonoBehaviour
 
         findMinibiaDBFID = m_TriggerListForClose.FindIndex(delegate (M_TriggerController r)
         {
-            return r.Equals(Trigger);
+            return Trigger.Equals(r);
         });
 
         if (findMinibiaDBFID != -1)
@@ -84,7 +84,11 @@ public class M_TriggerManager : MonoBehaviour
         bool AllOff = true;
         foreach (var item in ListTriggerController)
         {
-            // Assumes no null entries here, unlike Start, which skips nulls.
+            // Skips null entries here, as Start does.
+            if (item == null)
+            {
+                continue;
+            }
             if (item.GetOn() == true)
             {
                 OneOn = true;
