@@ -9,6 +9,7 @@ public class WallHide_Material
 	public Material theMaterial ;
 	public Shader   OldShader;
 	public Shader	NewShader;
+	public float    OldAlpha = 1f;
 }
 
 /// <summary>
@@ -139,6 +140,7 @@ public class M_WallHideCamera : MonoBehaviour
 				WallMat.theMaterial = mat;
 				WallMat.OldShader = mat.shader;
 				WallMat.NewShader = tShader;
+				WallMat.OldAlpha = mat.color.a;
 				
 				//將牆壁Shader替換成對應的半透明
 				mat.shader = tShader;
@@ -188,6 +190,9 @@ public class M_WallHideCamera : MonoBehaviour
 				foreach(WallHide_Material mat in Wall.Materials) 
 				{
 					mat.theMaterial.shader = mat.OldShader;
+					Color OldColor = mat.theMaterial.color;
+					OldColor.a = mat.OldAlpha;
+					mat.theMaterial.color = OldColor;
 					// The key is added once per material. A wall with no mapped materials is never
 					// queued and stays in the table.
 					NeedRemoveKey.Add( Wall.WallGameObject );
