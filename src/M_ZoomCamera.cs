@@ -98,7 +98,7 @@ public class M_ZoomCamera : MonoBehaviour
 		
 		transform.position = DesCamera;
 				
-		// The wheel zoom runs only this once, from Init. Update only drives the timed zoom effect.
+		// The wheel zoom runs once here from Init, then every frame from Update before the timed zoom effect.
 		ComputeCameraDistance_ForMouseScrollWheel();
 	}
 
@@ -117,6 +117,7 @@ public class M_ZoomCamera : MonoBehaviour
 
 	void Update()
 	{
+		ComputeCameraDistance_ForMouseScrollWheel();
 		ComputeCameraDistance_ForZoomEffect();
 	}
 
