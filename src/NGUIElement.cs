@@ -99,7 +99,7 @@ public abstract class NGUIElement : MonoBehaviour
 			return;
 		
 		// Only x and y are used, so the direction always lies in the screen plane.
-		m_GameObject.transform.forward = new Vector3(Dir.x, Dir.y, 0);
+		m_GameObject.transform.localRotation = Quaternion.Euler(0, 0, Mathf.Atan2(Dir.y, Dir.x) * Mathf.Rad2Deg);
 	}
 	
 	
