@@ -118,11 +118,11 @@ public static class NGUIFade
 	
 	
 	/// <summary>
-	/// This tweens toward a scale of 1, not 0.
+	/// This tweens toward a scale of 0.
 	/// </summary>
 	public static UITweener ScaleOut(GameObject pTargetGameObject, float Times, EventDelegate pEventDelegate = null)
 	{
-		UITweener Tween = AddTweenScale(pTargetGameObject, Times, 1f);                                  
+		UITweener Tween = AddTweenScale(pTargetGameObject, Times, 0f);                                  
         
 		if( null != pEventDelegate )
         {
@@ -256,9 +256,9 @@ public static class NGUIFade
 		{
 			Tween.method = UITweener.Method.EaseInOut;
 			
-			// For a near-zero target, the end state is applied at once and the tween is stopped,
+			// For a zero duration and a near-zero target, the end state is applied at once and the tween is stopped,
 			// so the next tween starts from that scale.
-			if( Scale <= 0.01f )
+			if( duration <= 0f && Scale <= 0.01f )
 			{
 				Tween.Sample(1.0f,true);
 				Tween.enabled = false;
