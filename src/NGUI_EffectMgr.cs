@@ -477,11 +477,14 @@ public class NGUISlideEffect
         ResetToPlay();
         if (OneByOne)
         {
-			// One by one only starts the first element; the rest follow through OnEffectFinish,
+			// One by one only starts the elements with the lowest ID; the rest follow through OnEffectFinish,
 			// which runs ID+1, so the chain stops at the first element whose bLinkNext is false or
 			// at a gap in the IDs.
-			NGUI_EffectElement pElement = m_EffectElements[0];
-			RunEffect(pElement, true);
+			int FirstID = m_EffectElements[0].ID;
+			foreach (NGUI_EffectElement pElement in m_EffectElements)
+				if (pElement.ID < FirstID)
+					FirstID = pElement.ID;
+			RunSlideEffect(FirstID, true);
         }
         else
         {
@@ -861,6 +864,12 @@ public class M_NGUIEffectFinish : MonoBehaviour
     /// </summary>
     public void OnEffectFinish()
 	{
+		// The finish message reaches every finish component on the target, so only the one whose
+		// effect is playing reacts.
+		if (SciptCanRun == false)
+			return;
+		SciptCanRun = false;
+
 		// The user callback runs before the next effect starts, so it sees GetNowEffectID still at
 		// this element's ID.
 		if (TargetEffectElement.FinishCallBack != null)
