@@ -187,6 +187,7 @@ public class PlayerGenerator : IResourceCenerator
         GameObject MeshComponent = Generate_CombineSkinMesh(RootGameObj);
         if (MeshComponent == null)
         {
+            GameObject.Destroy(RootGameObj);
             return null;
         }
 
