@@ -8,8 +8,12 @@ public static class PluginSystem
 {
     public static void OpenWebBrowser(string WebPath)
     {
-        // This always takes the Android path. Nothing here checks the platform.
+        // Android uses the Java plugin; other platforms open the URL through Unity.
+#if UNITY_ANDROID
         DoAndroidOpenWebBrowser(WebPath);
+#else
+        Application.OpenURL(WebPath);
+#endif
     }
 
     private static void DoAndroidOpenWebBrowser(string WebPath)
