@@ -908,9 +908,10 @@ public class Project1App : NetGameApplication
 		}
 		
 		strWebServerURL += URL;
-		strWebServerURL = strWebServerURL.Replace("//", "/");
+		string strScheme = strWebServerURL.StartsWith("https://") ? "https://" : (strWebServerURL.StartsWith("http://") ? "http://" : string.Empty);
+		strWebServerURL = strScheme + strWebServerURL.Substring(strScheme.Length).Replace("//", "/");
 		
-		if(strWebServerURL.IndexOf("http://")<0)
+		if(strScheme.Length == 0)
         {
 			strWebServerURL = "http://"+strWebServerURL;
 		}
