@@ -42,7 +42,7 @@ public class QHCallbackMessage : MonoBehaviour
 				
 			case QHConstants.CallBackType_Logout:
 				
-				OnLogoutResult((QHStatusCode)code, (string)data);
+				OnLogoutResult((QHStatusCode)code, data == null ? null : (string)data);
 				break;
 				
 			case QHConstants.CallBackType_PayResult:
