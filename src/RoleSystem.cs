@@ -1267,7 +1267,7 @@ public class RoleSystem
 
     /// <summary>
     /// Stores one item slot. After the initial sync, a change to a body item also recalculates the
-    /// hero it was equipped on, or the hero it is equipped on now. This keeps both the unequip and
+    /// hero it was equipped on and the hero it is equipped on now. This keeps both the unequip and
     /// the equip cases up to date.
     /// </summary>
     public void SyncItemData(S_ItemData roleItemData, bool NewItem)
@@ -1313,6 +1313,10 @@ public class RoleSystem
                     if (iOrgHeroID != 0)
                     {
                         this.SyncItemData_AboutHero(iOrgHeroID, roleItemData);
+                    }
+                    if (roleItemData.iEquipHeroID != 0 && roleItemData.iEquipHeroID != iOrgHeroID)
+                    {
+                        this.SyncItemData_AboutHero(roleItemData.iEquipHeroID, roleItemData);
                     }
                     if (UI_ItemPackage.Instance.IsVisible())
                     {
