@@ -97,8 +97,8 @@ public class S_LevelUp_Tmp : I_BaseDBF
 			}
 		}
 
-		// Exp above every row's iMaxExp falls through to 0, the same result as an unknown hero.
-		return 0;
+		// Exp above every row's iMaxExp falls through to the highest row's level.
+		return LvUpList.Values[LvUpList.Count - 1].iLevel;
 		
 		
 	}
