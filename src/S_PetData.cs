@@ -215,12 +215,12 @@ public class S_PetData : I_GameData
 
         // If the pet template is missing, both setters return early and an unset skill can be null
         // here.
-        if (bPlayerMPReady == true)
+        if (bPlayerMPReady == true && pWeaponSkillTmp != null)
         {
             this.SkillCoolDown = pWeaponSkillTmp.GetSkillCoolDown();
             return pWeaponSkillTmp;
         }
-        else if (bPlayerMPReady == false)
+        else if (bPlayerMPReady == false && pWeaponSkillTmp_PlayerNoMP != null)
         {
             this.SkillCoolDown = pWeaponSkillTmp_PlayerNoMP.GetSkillCoolDown();
             return pWeaponSkillTmp_PlayerNoMP;
