@@ -513,19 +513,34 @@ public class S_WeaponSkill_Tmp : I_BaseDBF
         LinkCastPos = pTarget.LinkCastPos;
         IgnoreTarget = pTarget.IgnoreTarget;
         BullLinkCastAngle = pTarget.BullLinkCastAngle;
+        EulerAngle = pTarget.EulerAngle;
         Icon = pTarget.Icon;
 
-        // New lists are created, but S_CastLink must be a reference type, because UpdateCastLinkLv
-        // assigns a member through the foreach variable. The copied lists therefore share link
-        // objects with the source.
-        ShutCast = new List<S_CastLink>(pTarget.ShutCast);
-        HitCast = new List<S_CastLink>(pTarget.HitCast);
-        KillCast = new List<S_CastLink>(pTarget.KillCast);
+        // New lists are created, and S_CastLink must be a reference type, because UpdateCastLinkLv
+        // assigns a member through the foreach variable. Each link is therefore copied into a new
+        // object, so the copied lists do not share link objects with the source.
+        ShutCast = CopyCastLinks(pTarget.ShutCast);
+        HitCast = CopyCastLinks(pTarget.HitCast);
+        KillCast = CopyCastLinks(pTarget.KillCast);
         FinishCastState = pTarget.FinishCastState;
-        FinishCast = new List<S_CastLink>(pTarget.FinishCast);
+        FinishCast = CopyCastLinks(pTarget.FinishCast);
         // The dictionary is copied, so sums and mapped values never write back into the source
-        // template. MappingLv, Name_EN, DescStr_EN, EulerAngle and SkillCoolDown are not copied.
+        // template. MappingLv, Name_EN, DescStr_EN and SkillCoolDown are not copied.
         SkillValues = new Dictionary<ENUM_WeaponSkillID, float>(pTarget.SkillValues);
+    }
+
+    private static List<S_CastLink> CopyCastLinks(List<S_CastLink> Source)
+    {
+        List<S_CastLink> Result = new List<S_CastLink>(Source.Count);
+        foreach (S_CastLink iCastLink in Source)
+        {
+            S_CastLink NewCastLink = new S_CastLink();
+            NewCastLink.CastSkillID = iCastLink.CastSkillID;
+            NewCastLink.CastRate = iCastLink.CastRate;
+            NewCastLink.CastLv = iCastLink.CastLv;
+            Result.Add(NewCastLink);
+        }
+        return Result;
     }
 
     /// <summary>
