@@ -107,9 +107,9 @@ public class SceneDataDB : TResourceDB<ISceneData>
             return false;
         }
 
-        // This reads the packing info of the Pet resource group, not the Scene group, and that
+        // This reads the packing info of the Scene resource group, and that
         // sets where the opening, story and dungeon scenes load from.
-        PackingInfoMgr.GetNowPackingInfo(ENUM_GameResourceType.Pet, ref m_bInResource, ref m_ResourcePackTime);
+        PackingInfoMgr.GetNowPackingInfo(ENUM_GameResourceType.Scene, ref m_bInResource, ref m_ResourcePackTime);
 
         //////////////////////////////////////////////////////////////////////////
         //    Scene
