@@ -178,9 +178,8 @@ public class SortRule_StoneData : I_GameDataSortRule
 			}
 		}
 
-		// Substring(0, 2) throws ArgumentOutOfRangeException when the name is shorter than two
-		// characters, including an empty name.
-		return pWeaponCardTmp.Name.Substring(0, 2);
+		// A name shorter than two characters, including an empty name, is returned whole.
+		return pWeaponCardTmp.Name.Substring(0, Math.Min(2, pWeaponCardTmp.Name.Length));
 	}
 
 	/// <summary>
