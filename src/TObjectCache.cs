@@ -59,6 +59,13 @@ public class TObjectCache<T> where T:UnityEngine.Object
                 return null;
             }
 
+            GameObject pGameObject = pObj as GameObject;
+            if (pGameObject != null)
+            {
+                // Templates stay inactive so they never run or render while cached.
+                pGameObject.SetActive(false);
+            }
+
             // Duplicate names cannot reach this point because the lookup above returned early.
             m_GameObjectCache.Add(Name, pObj);
             AddRoot(pObj as GameObject);
