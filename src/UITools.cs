@@ -338,13 +338,13 @@ public static class UITools
             return;
         }
 
-        if (StarCount == 5)
+        if (StarCount > 5)
         {
             StarCount = 5;
         }
 
-        // Counts above five index past the five star sprites; ShowStar also rejects a StarNo above
-        // 5.
+        // Counts above five are cut to five, matching the five star sprites and the StarNo range
+        // ShowStar accepts.
         for (int i = 0; i < StarCount; i++)
         {
             ShowStar(i, StarCount, StarSprites, emStarType, 0.0f, 0.0f);
