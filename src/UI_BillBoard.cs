@@ -15,6 +15,7 @@ public class UI_BillBoard : NGUIChild
     List<S_BillBoardInfo> m_BillBoardDatas = new List<S_BillBoardInfo>();
     private int m_NowShowCount = 5;
     private bool m_bFirstShow = false;
+    private bool m_bLoading = false;
 
     private ENUM_Function m_emReturn = ENUM_Function.Map;
 
@@ -203,6 +204,9 @@ public class UI_BillBoard : NGUIChild
 
     private void LoadBillBoardFromServer()
     {
+        if (m_bLoading)
+            return;
+        m_bLoading = true;
         m_BillBoardDatas.Clear();
         Project1App.instance.LoadDataFromWebServer("/billboard/getbillboard.php", 
             string.Empty,
@@ -212,6 +216,7 @@ public class UI_BillBoard : NGUIChild
 
     private void CB_LoadBillBoardFromServer(bool bResult, string Text)
     {
+        m_bLoading = false;
         if (false == bResult)
         {
             UnityEngine.Debug.LogWarning("載入佈告欄內失敗:"+Text);
