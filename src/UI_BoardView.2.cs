@@ -565,6 +565,11 @@ public class cUIPetBookSlot : cUIIBookSlot
     private void ShowIcon()
     {
         int Idx = 0;
+        for (int i = 0; i < m_IconBtns.Count; i++)
+        {
+            m_IconBtns[i].SetSpriteName(string.Empty);
+            m_IconEnable[i].SetVisible(true);
+        }
         // Assumes a group has no more targets than STONE_ICON_MAX, because one icon button exists
         // for each target index.
         foreach (int IconPetID in m_BookData.pBookGroup.TargetIDs)
@@ -642,6 +647,11 @@ public class cUIStoneBookSlot : cUIIBookSlot
     private void ShowIcon()
     {
         int Idx = 0;
+        for (int i = 0; i < m_IconBtns.Count; i++)
+        {
+            m_IconBtns[i].SetSpriteName(string.Empty);
+            m_IconEnable[i].SetVisible(true);
+        }
         // Same limit as the pet book: the number of targets must not exceed STONE_ICON_MAX.
         foreach (int IconStoneID in m_BookData.pBookGroup.TargetIDs)
         {
