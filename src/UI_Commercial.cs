@@ -29,6 +29,8 @@ public class UI_Commercial : GameFramework.NGUIChild
     cUIPackageTitle m_TitleBar = new cUIPackageTitle();
     float m_LastUpdateTime;
     NGUICheckBox m_HideTodayCheckBox;
+    int m_TextureLoadSerial;
+    bool m_bLoading;
     //----------
     protected UI_Commercial()
         : base(GUI_PREFAB_PATH)
@@ -172,13 +174,18 @@ public class UI_Commercial : GameFramework.NGUIChild
     {
         // Stays hidden until the async load succeeds.
         m_CommercialTexture.SetVisible(false);
+        int Serial = ++m_TextureLoadSerial;
         //----------
         if( pInfo == null )
             return;
         //----------
         if( pInfo.ImageURL == null || pInfo.ImageURL.Length == 0 )
             return;
-        Project1App.instance.LoadTextureURL( pInfo.ImageURL , CB_LoadTextureDone );
+        Project1App.instance.LoadTextureURL( pInfo.ImageURL , (bResult, pTexture) =>
+        {
+            if( Serial == m_TextureLoadSerial )
+                CB_LoadTextureDone(bResult, pTexture);
+        });
     }
     void ShowBuyButton(S_CommercialInfo pInfo)
     {
@@ -317,6 +324,9 @@ public class UI_Commercial : GameFramework.NGUIChild
     }
     void LoadCommericalFromServer()
     {
+        if( m_bLoading )
+            return;
+        m_bLoading = true;
         // Stamped when the request is sent, not when it is answered, so the half-hour refresh
         // counts from the request.
         m_LastUpdateTime = Time.realtimeSinceStartup;
@@ -328,6 +338,7 @@ public class UI_Commercial : GameFramework.NGUIChild
     /// </summary>
     void CB_LoadCommericalFromServer(bool bResult, string Text)
     {
+        m_bLoading = false;
         if( bResult == false )
         {
             Debug.LogWarning("載入廣告失敗:"+Text);
