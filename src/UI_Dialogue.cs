@@ -52,8 +52,7 @@ public class UI_Dialogue : NGUIChild
     AnimationCurve m_OrgImageColorAnimtionCurve;
     AnimationCurve m_OrgImagePositionAnimtionCurve;
     /// <summary>
-    /// Auto-advance countdown in seconds. Zero or less means idle, and while idle
-    /// m_NextDialogueTimer is paused too.
+    /// Auto-advance countdown in seconds. Zero or less means idle.
     /// </summary>
     float m_EndTimer;
     /// <summary>
@@ -81,10 +80,10 @@ public class UI_Dialogue : NGUIChild
     /// </summary>
     float m_NextDialogueTimer = 0.5f;
     /// <summary>
-    /// Speaker of the previous line. It is emptied on close, so the first line of a session always
+    /// Speaker of the previous line. It is set to null on close, so the first line of a session always
     /// resets the widgets.
     /// </summary>
-    string m_lastShowName = string.Empty;
+    string m_lastShowName = null;
 
     //建構式
     UI_Dialogue() :
@@ -181,14 +180,13 @@ public class UI_Dialogue : NGUIChild
     {
         base.Update();
 
-        // While idle neither timer counts down, so the 0.5 s Next delay only elapses during a line
-        // whose WaitTime is above zero.
+        m_NextDialogueTimer -= Time.deltaTime;
+        // While idle the auto-advance timer does not count down.
         if (m_EndTimer <= 0)
         {
             return;
         }
 
-        m_NextDialogueTimer -= Time.deltaTime;
         m_EndTimer -= Time.deltaTime;
         // Reaching zero auto-advances. EndDialogue sets the timer back to 0, so this fires once
         // per line.
@@ -254,9 +252,13 @@ public class UI_Dialogue : NGUIChild
 
         Hide();
 
-        // Emptied so the next ShowDialogue treats its first speaker as new and resets every
+        m_Effect1.Clear();
+        m_bWaithFinish = false;
+        m_EndTimer = 0;
+
+        // Set to null so the next ShowDialogue treats its first speaker as new and resets every
         // widget.
-        m_lastShowName = string.Empty;
+        m_lastShowName = null;
     }
 
     ///--------------------------------------------------
@@ -1009,7 +1011,8 @@ public class UI_Dialogue : NGUIChild
     {
         Debug.Log("OnDebugBtn_Click");
         // This button is kept only when Project1App.instance is null.
-        ShowDialogue(3);
+        Show();
+        PlayDialogue(3);
     }
 
 }
