@@ -188,6 +188,7 @@ public class UI_DungeonItemPickup : UI_IPackagebase
 
     void RecordSelectItem()
     {
+        m_NowSelectItems.Clear();
         List<S_ItemData> CheckedSlot = GetCheckedItem();
         List<int> SelectItemID = new List<int>();
         foreach ( S_ItemData data in CheckedSlot )
