@@ -587,7 +587,7 @@ public class UI_DungeonMap : NGUIChild
         OpenMapDungeonGuide(iMapDungeonID);
     }
     /// <summary>
-    /// The guide opens only for a stage with no play record whose stored value is 999. A key never
+    /// The guide opens only for a stage with no play record whose stored value is not 999. A key never
     /// written reads as 0, and ResetUserGuideData writes 0.
     /// </summary>
     private void CheckMapGuide(int DungeonID)
@@ -597,7 +597,7 @@ public class UI_DungeonMap : NGUIChild
         if (Project1App.RoleSys().GetDungeonData_ByDungeonID(DungeonID) != null) //代表你打過，不需要教學
             return;
 
-        if (iDungeonGuideReadValue != 999)
+        if (iDungeonGuideReadValue == 999)
             return;
 
         OpenMapDungeonGuide(DungeonID);
