@@ -73,7 +73,7 @@ public class UI_DungeonScoreRank : NGUIChild
         //===
         // 如果當前關卡相同,不Reload
         //===
-        if (m_NowDungeonDBFID == DungeonDBFID)
+        if (m_NowDungeonDBFID == DungeonDBFID && m_DungeonScoreRanks.ContainsKey(DungeonDBFID) == true && m_DungeonScoreRanks[DungeonDBFID].UpdateTime != 0)
         {
             ShowDungeonScoreRankContainer();
             return;
@@ -114,8 +114,7 @@ public class UI_DungeonScoreRank : NGUIChild
     }
 
     /// <summary>
-    /// While this stage is still m_NowDungeonDBFID, ShowScoreRank takes the same-stage branch and
-    /// does not reload it.
+    /// The next ShowScoreRank for this stage reloads it, even while it is still m_NowDungeonDBFID.
     /// </summary>
     public void ResetDungeonScore(int DungeonDBFID)
     {
