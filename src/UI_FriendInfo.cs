@@ -213,6 +213,8 @@ public class UI_FriendInfo : NGUIChild
         else
         {
             Project1App.instance.FriendSys.ApplyToBeAFriend(m_pRoleData.AccountName);
+            CheckNext();
+            return;
         }
 
         Hide();

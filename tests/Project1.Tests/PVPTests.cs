@@ -129,10 +129,10 @@ public class PVPTests
 		// The rival's heroes fall; the score, then the lobby and the challenge screen with one challenge fewer.
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "DungeonScoreGUI(Clone)/Page1/PressHereBtn"), 60), "the fight was not won");
 		GameSession.Click(Root + "DungeonScoreGUI(Clone)/Page1/PressHereBtn");
-		// The client offers to befriend the rival; declined.
-		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "FriendInfoBoxGUI(Clone)/CancelBtn"), 10), "befriending the rival was not offered");
+		// The client offers to befriend the rival; taken, the request goes out and the way back goes on.
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "FriendInfoBoxGUI(Clone)/OkBtn"), 10), "befriending the rival was not offered");
 		Assert.Equal("Rival1", Text(Root + "FriendInfoBoxGUI(Clone)/FriendNameLab"));
-		GameSession.Click(Root + "FriendInfoBoxGUI(Clone)/CancelBtn");
+		GameSession.Click(Root + "FriendInfoBoxGUI(Clone)/OkBtn");
 		// The win puts the role on the ladder: where it is first now, the screen shows that in place of the next target.
 		Assert.True(GameSession.RunUntil(() => GameSession.StateName == "LobbyState" && (GameSession.Shown(Challenge + "TargetObject/ChallengeTimesLab") || GameSession.Shown(Challenge + "No1Object")), 30), "the challenge screen did not come back");
 		Assert.Equal(left - 1, Project1App.RoleSys().GetPVPChallengeCount());
