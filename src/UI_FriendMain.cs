@@ -60,7 +60,10 @@ public class UI_FriendMain : UI_IBoardView
         if (Project1App.instance.FriendSys.GetApplyFriendCount() > 0)
         {
             // Slot indices follow the order of creation in CreateBoardSlotData.
-            m_BoardView.SetSlot_NewIconName(3, "BoardBase_IconNew");
+            bool socialShown = C_ResourceControl.NowOperatorType.IndexOf("QH") < 0 &&
+                C_ResourceControl.NowOperatorType.IndexOf("4399") < 0 &&
+                C_ResourceControl.NowOperatorType.IndexOf("9U") < 0;
+            m_BoardView.SetSlot_NewIconName(socialShown ? 3 : 2, "BoardBase_IconNew");
         }
     }
 
