@@ -345,7 +345,8 @@ public class UI_ItemEnchance : NGUIChild
                 UI_OkCancelBox.Instance.SetNotifyBox(GameDataDB.StrID(PuzzleUIStrID.ENCHANCE_ERROR), PuzzleUIStrID.OK);
                 return;
             case ItemEnchanceType.Fail:
-                break;
+                PlaySpriteAnim(false);
+                return;
             // Offers a retry with normal money. OnUseMoneyBtn_Click checks the level and funds
             // again.
             case ItemEnchanceType.FailUseMoneyToDo:
