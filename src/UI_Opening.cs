@@ -84,7 +84,7 @@ public class UI_Opening : NGUIChild
     private void CheckOpeningLogo()
     {
         // Every logo except the one named by the packing info is hidden. GameObject.Find returns
-        // only active objects, so each of these must be active when this runs.
+        // only active objects, so a logo already hidden by an earlier showing is skipped.
         string[] GUINames = {"opening_logo_tw", "opening_logo_cn", "opening_logo_en"};
 
         S_PackingInfo sPackingInfo = PackingInfoMgr.GetNowPackingInfo();
@@ -101,7 +101,10 @@ public class UI_Opening : NGUIChild
 
             //找到廠商標誌, 將其隱藏
             GameObject pOpeningGUI = GameObject.Find(GUINames[i]);
-            pOpeningGUI.SetActive(false);
+            if (pOpeningGUI != null)
+            {
+                pOpeningGUI.SetActive(false);
+            }
         }
     }
 
