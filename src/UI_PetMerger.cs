@@ -310,6 +310,7 @@ public class UI_PetMerger : UI_IPackagebase
         {
             string strMsg = string.Format(GameDataDB.StrID(434), m_TargetPet.GetPetName());
             UI_OkCancelBox.Instance.SetOkCancelBox(strMsg, 432, 51, CB_DoEvolution);
+            UI_WaitRespone.Instance.Hide();
         }
         else
         {
