@@ -213,6 +213,8 @@ public class UI_PetPickup : UI_IPackagebaseNew
 
     public void SetShowPickupPet_ForUseAddPetExp(ENUM_Function emReturnUI)
     {
+        m_AssetData = null;
+        m_TargetPet = null;
         m_MaxPetCount = 1;
         m_NowSelectCount = 0;
         m_emReturnUI = emReturnUI;
