@@ -188,11 +188,8 @@ public class UI_QuestBar : NGUIChild
         ShowCanFinishQuest();
         ShowTreasureBar();
 
-        if (m_QuestContainer.GetShowCount() == 0)
-        {
-            // Shown when the filter leaves no quests in the bar.
-            m_FinishAllQuestView.SetActive(true);
-        }
+        // Shown when the filter leaves no quests in the bar.
+        m_FinishAllQuestView.SetActive(m_QuestContainer.GetShowCount() == 0);
     }
 
     private void ShowCanFinishQuest()
