@@ -138,7 +138,10 @@ public class UI_RoleInfoBar : NGUIChild
 
         // Dropping the hero makes the next Update reload everything.
         m_pHeroData = null;
-        m_MPEffect.SetActive(false);
+        if (m_MPEffect != null)
+        {
+            m_MPEffect.SetActive(false);
+        }
     }
 
     //返回鍵發生時
@@ -322,9 +325,12 @@ public class UI_RoleInfoBar : NGUIChild
             // slider of 0.25 put it at 50.
             m_MPProgressBarPoint.transform.localPosition = new Vector3(ProgressBarSize, 0, m_MPEffectPosY);
 
-            m_MPEffect.SetActive(true);
+            if (m_MPEffect != null)
+            {
+                m_MPEffect.SetActive(true);
+            }
         }
-        else
+        else if (m_MPEffect != null)
         {
             m_MPEffect.SetActive(false);
         }
