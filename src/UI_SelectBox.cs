@@ -72,15 +72,16 @@ public class UI_SelectBox : NGUIChild
     /// </summary>
     public void ShowOption(List<cSelectOption> Options, OnSelectedOptionCallback SelectCB)
     {
-        this.Show();
-
         if (Options == null ||
             Options.Count == 0)
         {
+            m_SelectCB = null;
             Debug.LogWarning(
                 "UI_SelectBox.ShowOption:沒有提供任何選項");
             return;
         }
+
+        this.Show();
 
         m_SelectBoxContainer.ShowGameListT(Options, true);
         // The callback is kept until the next ShowOption. A later OK with no new ShowOption reuses
