@@ -45,7 +45,7 @@ public class UTMagicState : SceneState
         // 設定進關是否啟動AI
         Project1App_DebugSetting debugSetting = Project1App.instance.GetDebugSetting();
         // A missing debug setting leaves AI as it was; the Prepare_ methods below read the setting
-        // again and Prepare_MainPlayer does not check it for null.
+        // again and skip what depends on it when it is missing.
         if (debugSetting != null)
         {
             Project1App.instance.ClientMagicSys.SetEnableAI(debugSetting.AIUnitTest);
@@ -85,6 +85,10 @@ public class UTMagicState : SceneState
     void Prepare_MainPlayer()
     {
         Project1App_DebugSetting debugSetting = Project1App.instance.GetDebugSetting();
+        if (debugSetting == null)
+        {
+            return;
+        }
         S_HeroData heroData = new S_HeroData();
         heroData.iHeroID = debugSetting.MagicSetting.HeroID;
         heroData.iLevel = debugSetting.MagicSetting.HeroLv;
@@ -126,14 +130,14 @@ public class UTMagicState : SceneState
             data.iMaxHP = MaxHP;
             // Every skill slot gets the same debug skill ID, so the mob can only ever choose that
             // skill.
-            int SkillID = debugSetting.MagicSetting.MobSkillID;
-            int loopCount = data.vSkillID.Count;
+            int SkillID = debugSetting != null ? debugSetting.MagicSetting.MobSkillID : 0;
+            int loopCount = debugSetting != null ? data.vSkillID.Count : 0;
             for(int i=0;i< loopCount; i++)
             {
                 data.vSkillID[i] = SkillID;
             }
 
-            float MobSpeed = debugSetting.MagicSetting.MobSpeed;
+            float MobSpeed = debugSetting != null ? debugSetting.MagicSetting.MobSpeed : 0f;
             // A speed of zero or less keeps the template's 3.0 speed.
             if (MobSpeed > 0f)
             {
