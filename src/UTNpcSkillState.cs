@@ -174,8 +174,16 @@ public class UTNpcSkillState : SceneState
         }
 
         GameObjectSprite mobSprite = Project1App.instance.GameObjSystem.GetGameObjectSpriteByID(MobGameObjID);
+        if (mobSprite == null)
+        {
+            return;
+        }
         Vector3 mobDirection = mouseWorldPoint - mobSprite.GetPosition();
         C_MagicObj_Role magicObjRole = Project1App.instance.ClientMagicSys.GetMagicObj_ForRoleData(MobGameObjID);
+        if (magicObjRole == null)
+        {
+            return;
+        }
         magicObjRole.SetDirection(mobDirection);
 
 

@@ -13,7 +13,7 @@ public class DebugModeTests
 		string data = Path.Combine(Path.GetTempPath(), "project1-debug-" + Guid.NewGuid().ToString("N"));
 		ProcessStartInfo start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
 		start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "player.dll"));
-		start.ArgumentList.Add(flag);
+		foreach (string arg in flag.Split(' ')) start.ArgumentList.Add(arg);
 		start.Environment["PROJECT1_DATA"] = data;
 		try
 		{
@@ -46,5 +46,14 @@ public class DebugModeTests
 		// scene, the download mode's effect.
 		foreach (string missing in new[] { "樣版不存在", "找不到地板物件", "沒有指定要載入的MobDBID", "無法取得測試用怪物樣版", "無法產生", "GameObjectSprite中無法取得", "無法取得技能", "無法取得特效樣版" })
 			Assert.DoesNotContain(missing, output);
+	}
+
+	// The NPC skill mode with no mob to load (MobDBID 0): a click finds no mob to cast and is let be.
+	[Fact]
+	public void AClickInTheNpcSkillModeWithNoMobIsLetBe()
+	{
+		string output = Play("NpcSkillUnitTest NpcSkillSetting.MobDBID=0", "wait 2\nmouse 0\nwait 1\n");
+		Assert.Contains("沒有指定要載入的MobDBID", output);
+		Assert.DoesNotContain("[Exception]", output);
 	}
 }
