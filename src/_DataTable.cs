@@ -502,6 +502,7 @@ public class S_PlayerGraph
         iMaxMP = pSource.iMaxMP;
         iMP = pSource.iMP;
         dMoveSpeed = pSource.dMoveSpeed;
+        iAttackabled = pSource.iAttackabled;
         iPVP = pSource.iPVP;
         // sAvatar is a struct, so each field is copied into this object's own avatar value; the
         // two objects share no avatar state afterwards.
