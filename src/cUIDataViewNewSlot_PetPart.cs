@@ -265,7 +265,7 @@ public class cUIDataViewNewSlot_PetPart : cUIDataViewNewSlot_PartBase
     public void ShowPreViewSkillLv(int PreViewValue)
     {
         // The label is hidden at the level cap, so that also blocks the preview there.
-        if (!m_LvExpLab.GetVisible())
+        if (!m_LvExpLab.GetVisible() && !m_PreViewLvExpLab.GetVisible())
         {
             return;
         }
@@ -275,6 +275,7 @@ public class cUIDataViewNewSlot_PetPart : cUIDataViewNewSlot_PartBase
         {
             m_PreViewLvExpBar.SetVisible(false);
             m_PreViewLvExpLab.SetVisible(false);
+            m_LvExpLab.SetVisible(true);
             return;
         }
 
@@ -282,7 +283,7 @@ public class cUIDataViewNewSlot_PetPart : cUIDataViewNewSlot_PartBase
         int iLvUNow = m_LvExpBar.GetMinValue();
 
         // The normal label is hidden so the preview label takes its place; calling again with 0
-        // hides the preview but does not bring the normal label back.
+        // hides the preview and brings the normal label back.
         m_LvExpLab.SetVisible(false);
         m_PreViewLvExpBar.SetVisible(true);
         m_PreViewLvExpLab.SetVisible(true);
