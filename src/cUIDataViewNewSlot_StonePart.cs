@@ -124,7 +124,7 @@ public class cUIDataViewNewSlot_StonePart : cUIDataViewNewSlot_PartBase
     {
         // The label is hidden when the stone is at the cap or has no data, so no preview is shown
         // then.
-        if (!m_LvExpLab.GetVisible())
+        if (!m_LvExpLab.GetVisible() && !m_PreViewLvExpLab.GetVisible())
         {
             return;
         }
@@ -134,6 +134,7 @@ public class cUIDataViewNewSlot_StonePart : cUIDataViewNewSlot_PartBase
         {
             m_PreViewLvExpBar.SetVisible(false);
             m_PreViewLvExpLab.SetVisible(false);
+            m_LvExpLab.SetVisible(true);
             return;
         }
 
