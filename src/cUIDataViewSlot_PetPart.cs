@@ -195,13 +195,17 @@ public class cUIDataViewSlot_PetPart : cUIDataViewSlot_PartBase
     public void ShowPreViewSkillLv(int PreViewValue)
     {
         // The label is hidden when the stone level is maxed, so no preview is shown on a full bar.
-        if (!m_LvExpLab.GetVisible())
+        if (!m_LvExpLab.GetVisible() && !m_PreViewLvExpLab.GetVisible())
         {   // 原始的沒顯示,預顯示也不顯示
             return;
         }
 
         if(PreViewValue==0)
         {
+            if (m_PreViewLvExpLab.GetVisible())
+            {
+                m_LvExpLab.SetVisible(true);
+            }
             m_PreViewLvExpBar.SetVisible(false);
             m_PreViewLvExpLab.SetVisible(false);
             return;
@@ -213,7 +217,7 @@ public class cUIDataViewSlot_PetPart : cUIDataViewSlot_PartBase
         int Cur = m_LvExpBar.GetMinValue();
 
         
-        // The main label gives way to the preview label; it is not turned back on when the preview
+        // The main label gives way to the preview label; it is turned back on when the preview
         // value returns to 0.
         m_LvExpLab.SetVisible(false);
                
