@@ -128,7 +128,7 @@ public class cUIDataViewSlot_StonePart : cUIDataViewSlot_PartBase
     /// </summary>    
     public void ShowPreViewExp(int PreViewValue)
     {
-        if (!m_LvExpLab.GetVisible())
+        if (!m_LvExpLab.GetVisible() && !m_PreViewLvExpLab.GetVisible())
         {   // 原始的沒顯示,預顯示也不顯示
             return;
         }
@@ -137,6 +137,7 @@ public class cUIDataViewSlot_StonePart : cUIDataViewSlot_PartBase
         {
             m_PreViewLvExpBar.SetVisible(false);
             m_PreViewLvExpLab.SetVisible(false);
+            m_LvExpLab.SetVisible(true);
             return;
         }
 
@@ -145,7 +146,7 @@ public class cUIDataViewSlot_StonePart : cUIDataViewSlot_PartBase
         int Max = m_LvExpBar.GetMaxValue();
         int Cur = m_LvExpBar.GetMinValue();
         
-        // The main label is not restored when the preview goes back to 0.
+        // The main label is restored when the preview goes back to 0.
         m_LvExpLab.SetVisible(false);
 
         m_PreViewLvExpBar.SetVisible(true);
