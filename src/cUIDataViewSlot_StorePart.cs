@@ -211,7 +211,7 @@ public class cUIDataViewSlot_StorePart : cUIDataViewSlot_PartBase
         int TimeSaleCount = StoreSystem.GetItemBuyMoney(pStoreTmp.GUID);
         string TimeSaleCountString = string.Empty;
         if (TimeSaleCount != -1 && TimeSaleCount < tmpCost)
-            TimeSaleCountString = string.Format(GameDataDB.StrID(1115), tmpCost, pStoreTmp.TimeSaleCount);
+            TimeSaleCountString = string.Format(GameDataDB.StrID(1115), tmpCost, TimeSaleCount);
         else if (pStoreTmp.CashCast > 0)
         {
             TimeSaleCountString = string.Format("{0} {1}", GameDataDB.StrID(1112), tmpCost);
