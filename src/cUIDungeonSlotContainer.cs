@@ -556,7 +556,7 @@ public class cUIDungeonSlotContainer
     public void SetMapSlotVisible_ForDungeonChileUIOpen(bool bValue)
     {
         //開啟章節顯示子UI的時候要關閉按鈕避免視覺干擾
-        m_EnterDungeonBtn.SetVisible(bValue);
+        m_EnterDungeonBtn.SetVisible(bValue && m_OnGoingNode.GetVisible());
     }
 
     ////////////////////////////////////////////////////////////////
