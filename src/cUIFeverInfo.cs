@@ -27,8 +27,11 @@ public class cUIFeverInfo
 		{
 			Debug.LogWarning("cUIFeverInfo.Init:["+ m_BaseGUI.name +"]中無法取得TweenPosition元件");
 		}		
-		m_FromPos = Tween.from;
-		m_ToPos = Tween.to;
+		else
+		{
+			m_FromPos = Tween.from;
+			m_ToPos = Tween.to;
+		}
 		
 		m_Effect = C_ParticleEffect.CreateParticleOnUI(3014,m_FeverProgBar.GetGameObject(),null,null);
 		if(m_Effect == null)
@@ -58,7 +61,8 @@ public class cUIFeverInfo
 		m_FeverStarTime = Time.realtimeSinceStartup;
 		m_FeverProgBar.SetValue(FEVER_TIME_MAX,false);
         
-		m_Effect.SetActive(true);
+		if(m_Effect != null)
+			m_Effect.SetActive(true);
 		if(m_BaseGUI != null)
 		{
 			m_BaseGUI.transform.localPosition = m_FromPos;
@@ -92,7 +96,8 @@ public class cUIFeverInfo
 	{
 		m_FeverStarTime = 0;
 		m_NowDiffTime = 0;
-		m_Effect.SetActive(false);
+		if(m_Effect != null)
+			m_Effect.SetActive(false);
 		if(m_BaseGUI != null)
 		{
 			TweenPosition.Begin(m_BaseGUI,2.0f, m_FromPos);
