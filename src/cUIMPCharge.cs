@@ -126,9 +126,9 @@ public class cUIMPCharge
         m_bStartCharge = false;
         m_MPChargeValueIndex = 0;
         m_NowCoolDown = 0f;
-        // Reset assumes the effect was created in Init; if creating effect 3012 failed this
-        // throws.
-        m_Effect.SetActive(false);
+        // The effect may be missing if creating effect 3012 failed in Init.
+        if (m_Effect != null)
+            m_Effect.SetActive(false);
         if(m_PlayerSprite != null)
             m_PlayerSprite.DelSpriteEffect(ENUM_SpriteEffect.MP_Charge);
         StopSound();
@@ -157,7 +157,8 @@ public class cUIMPCharge
         }
 
         m_bStartCharge = true;
-        m_Effect.SetActive(true);
+        if (m_Effect != null)
+            m_Effect.SetActive(true);
         // Assumes the sprite was found whenever the role was; SetPlayerRole caches them
         // separately.
         m_PlayerSprite.AddSpriteEffect(ENUM_SpriteEffect.MP_Charge, 57);
