@@ -91,6 +91,7 @@ public class cUIPackageSlot_HeroPart : cUIPackageSlot_PartBase
 			this.ResetCommonPart();
 			this.m_IconSprite.SetVisible(false);
 			this.m_CheckedSprite.SetVisible(false);
+			this.HideAllIcon();
 			return true;
 		}
 
