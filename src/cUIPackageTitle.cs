@@ -260,7 +260,7 @@ public class cUIPackageTitle
 
     public void SetPreBtn_Text(string Text)
     {
-        m_PrevBtn.Text = string.Empty ;
+        m_PrevBtn.Text = Text;
     }
     public bool IsPreBtnEnable()
     {
@@ -342,6 +342,10 @@ public class cUIPackageTitle
     public void SetWeaponOptionCB(WeaponTypeChangeCallBack pCB)
     {
         m_pWeaponTypeChangeCB = pCB;
+        if (m_pWeaponTypeChangeCB != null && m_WeaponOptions == null)
+        {
+            CreateWeaponOption();
+        }
         m_WeaponOptionBtn.SetVisible(m_pWeaponTypeChangeCB != null);
         
     }
