@@ -161,12 +161,16 @@ public class cUIPetBoardSlot : cUISlotBase
     }
 
     /// <summary>
-    /// Only the first pet from GetHeroPetData is shown. This branch never hides m_AllPetIconSprite
-    /// or the new-mark, so a slot reused from a menu entry keeps those visible.
+    /// Only the first pet from GetHeroPetData is shown. This branch hides m_AllPetIconSprite
+    /// and the new-mark and shows the hero and pet icons, so a reused menu slot is cleared.
     /// </summary>
     private void ShowBoardInfo_HeroInfo(int HeroID)
     {
         m_NameLab.Text = S_Hero_Tmp.GetHeroName(HeroID);
+        m_AllPetIconSprite.SetVisible(false);
+        m_NewIconSprite.SetVisible(false);
+        m_HeroIconSprite.SetVisible(true);
+        m_PetIconSprite.SetVisible(true);
         // Sprite name is built from the id, e.g. hero 2 gives "PetIcon_HeroIcon2", so each hero id
         // needs a matching atlas sprite.
         m_HeroIconSprite.SetSpriteName(string.Format("PetIcon_HeroIcon{0}", HeroID));
