@@ -443,6 +443,12 @@ public class cUIPetTraining_StateTraining : cUIPetTraining_StateBase
         {
             return false;
         }
+
+        // No training has run while pets are still being chosen.
+        if (m_PetTrainingInfo.State == ENUM_PetTrainingState.SettingPet)
+        {
+            return false;
+        }
         
         // True only when a visible panel has more completed steps than claimed boxes.
         return m_PetTrainingInfo.GiftBoxID < GetNowTrainingStep();
