@@ -55,16 +55,19 @@ public class cUIPetViewPackageSlot : cUISlotBase
         if (pPetData == null || pPetData.IsEmpty())
         {
             Debug.LogWarning("cUIPetViewPackageSlot.SetPetDat:傳入的pPetData是空的");
+            m_PetIcon.SetVisible(false);
             return;
         }
         S_Pet_Tmp TmpData = pPetData.GetPetTmp();
         if (TmpData == null)
         {
             Debug.LogWarning("cUIPetViewPackageSlot.SetPetDat:無法取得PetID["+pPetData.iPetID+"]的樣版");
+            m_PetIcon.SetVisible(false);
             return;
         }
-        // The icon is left unchanged when the data is empty or has no template, so a reused slot
-        // can still show the previous icon.
+        // The icon is hidden when the data is empty or has no template, so a reused slot
+        // does not show the previous icon.
+        m_PetIcon.SetVisible(true);
         m_PetIcon.SetSpriteName(TmpData.Icon);
     }
 
