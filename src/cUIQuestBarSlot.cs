@@ -173,9 +173,12 @@ public class cUIQuestBarSlot : cUISlotBase
         
         m_FinishLab.Text = string.Format("({0}/{1})", m_QuestInfo.Counter, m_QuestTmp.TargetQuestCount);
         // The claim button and the counter are never shown together; "received" appears only once
-        // the goal is finished and its reward can no longer be claimed.
-        m_receiveBtn.SetVisible(m_QuestInfo.bCanGetReweard);
-        m_ReceivedLab.SetVisible(m_QuestInfo.bFinish && !m_QuestInfo.bCanGetReweard);
+        // the goal is finished and its reward can no longer be claimed, or as the expired notice.
+        DateTime now = Project1App.instance.GetServerTimeNow();
+        bool bExpired = m_QuestTmp.emDailyTargetType == ENUM_QuestDailyTargetType.SignIn && m_QuestInfo.bCanGetReweard
+            && now >= m_QuestInfo.StartTime && now > m_QuestInfo.DeadlineTime;
+        m_receiveBtn.SetVisible(m_QuestInfo.bCanGetReweard && !bExpired);
+        m_ReceivedLab.SetVisible(bExpired || (m_QuestInfo.bFinish && !m_QuestInfo.bCanGetReweard));
         m_FinishPercentLab.Text = string.Format("+{0}%", GetTargetPercentNumber(m_QuestTmp.DailyTargetWeight));
 
         m_FinishLab.SetVisible(!m_QuestInfo.bCanGetReweard);
