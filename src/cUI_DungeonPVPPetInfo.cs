@@ -126,10 +126,15 @@ public class cUIDungeonPetPVPInfo
             m_PVPPet_Items[i].ClearPVPPetInfo();
         }
 
-        // Unlike InitPetHP there is no bound check here, so more IDs than slots would index past
-        // the list.
+        // As in InitPetHP, IDs beyond the slot count are logged and not shown.
         for (int i = 0; i < GameObjIDs.Count; i++)
         {
+            if (i >= m_PVPPet_Items.Count)
+            {
+                Debug.LogWarning("PetHPDatas有[" + GameObjIDs.Count + "]個寵物,超出界面上可以顯示的寵物數量[" + m_PVPPet_Items.Count + "]");
+                break;
+            }
+
             GameObjectSprite gameObj = Project1App.instance.GameObjSystem.GetGameObjectSpriteByID(GameObjIDs[i]);
             if (gameObj == null) continue;
             int RoleTempID = gameObj.GetPlayerGraph().iRoleTemplateID;
