@@ -223,7 +223,7 @@ public class cUIDataViewNewSlot_StorePart : cUIDataViewNewSlot_PartBase
         // prices.
         if (NowCost != -1 && NowCost < iCost)
         {
-            strCost = string.Format(GameDataDB.StrID(1115), iCost, pStoreTmp.TimeSaleCount);
+            strCost = string.Format(GameDataDB.StrID(1115), iCost, NowCost);
         }
         else
         {
