@@ -1,0 +1,4 @@
+public class commercial_data
+{
+    public commercial_record[] data;
+}
