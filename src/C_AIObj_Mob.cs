@@ -308,8 +308,7 @@ public class C_AIObj_Mob : C_AIObj
         {
             return false; 
         }
-        bool bCastSkillRlt = MobNormalAttack_Common(pTarget.GetPosition(), false); 
-        return bCastSkillRlt;
+        return MobNormalAttack_Common(pTarget.GetPosition(), false);
     }
 
     protected bool MobNormalAttack_ReturnNAttack()
@@ -322,8 +321,7 @@ public class C_AIObj_Mob : C_AIObj
 
         Vector3 TargetPos = GetEulerAnglePosByInitData(ExtraEulerAngle); 
 
-        bool bCastSkillRlt = MobNormalAttack_Common(TargetPos, true);
-        return bCastSkillRlt; 
+        return MobNormalAttack_Common(TargetPos, true); 
     }
 
 
@@ -566,9 +564,7 @@ public class C_AIObj_Mob : C_AIObj
             TargetPos = GetPosition(); 
         }
 
-        bool bCastSkillRlt = MobHPAttack_Common(TargetPos, false); 
-
-        return bCastSkillRlt; 
+        return MobHPAttack_Common(TargetPos, false); 
     }
 
     //return MobHPAttack, if first one can ReturnNAttack
@@ -583,8 +579,7 @@ public class C_AIObj_Mob : C_AIObj
       
         Vector3 TargetPos = GetEulerAnglePosByInitData(ExtraEulerAngle); 
 
-        bool bCastSkillRlt = MobHPAttack_Common(TargetPos, true);
-        return bCastSkillRlt; 
+        return MobHPAttack_Common(TargetPos, true); 
     }
 
     protected bool MobHPAttack_Common(Vector3 TargetPos, bool bReturnNAttack = false)

@@ -278,8 +278,7 @@ public class C_AISys
         if(m_GameObjIDtoAIObjID.ContainsKey(GameObjID))
         {
             int AIObjID = m_GameObjIDtoAIObjID[GameObjID];
-            C_AIObj pObj = m_AIObjMgr.GetAIObj(AIObjID);
-            return pObj;
+            return m_AIObjMgr.GetAIObj(AIObjID);
         }
         return null;
     }

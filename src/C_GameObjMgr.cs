@@ -329,8 +329,7 @@ public class C_GameObjMgr
     {
         // Callers get a new list, so adding or removing items in it leaves the manager's roles
         // unchanged; the role objects themselves are shared.
-        List<C_GameObjData> listTmpRoleExs = new List<C_GameObjData>(m_GameObjs.Values);
-        return listTmpRoleExs;
+        return new List<C_GameObjData>(m_GameObjs.Values);
     }
 
     public void UpdateRoleData_Attr(int GameObjID, S_RoleAttr NewRoleAttr)

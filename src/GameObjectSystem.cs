@@ -305,8 +305,7 @@ public class GameObjectSystem
     public IList<GameObjectSprite> GetAllGameObjectSprites()
     {
         // Returns a snapshot list, so callers can change the system while walking through it.
-        IList<GameObjectSprite> sprites = new List<GameObjectSprite>(m_AllGameObjSprites.Values);
-        return sprites;
+        return new List<GameObjectSprite>(m_AllGameObjSprites.Values);
     }
 
     /// <summary>

@@ -128,8 +128,7 @@ public class M_BossDeadCamera : MonoBehaviour
         Quaternion q = Quaternion.Euler(-angle, AxisYRelationAngle, 0);
 
         //取得角色面向及距離(可提供累加)來表示攝影機與角色的距離。
-        Vector3 v = q * Vector3.forward * distance;
-        return v;
+        return q * Vector3.forward * distance;
     }
 
     void Update()

@@ -110,8 +110,7 @@ public class M_ZoomCamera : MonoBehaviour
 		// Pitch is negated so that a positive angle puts the camera above the target. With a 45
 		// degree pitch and distance 12, the height is about 8.5.
 		Quaternion rotation = Quaternion.Euler( -angle , AxisYRelationAngle , 0);
-		Vector3 returnV = rotation * Vector3.forward * distance;
-		return returnV;
+		return rotation * Vector3.forward * distance;
 
 	}
 

@@ -237,11 +237,9 @@ public class NGUIButton : NGUIElement
 			return null;
 
 		// Looks for a child named Label under the label object, not the label object itself.
-		NGUILabel pResult = GameFramework.NGUICustomTools.GetChild<NGUILabel>(
+		return GameFramework.NGUICustomTools.GetChild<NGUILabel>(
 			m_pLabel.gameObject,
 			"Label");
-
-		return pResult;
 	}
 
     

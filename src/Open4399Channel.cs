@@ -31,8 +31,7 @@ public class Open4399Channel : IOpen4399Listener , IThirdPartyChannel
 
     public string GetUid()
     {
-        string uid = Open4399Sdk.Instance.GetUid();
-        return uid;
+        return Open4399Sdk.Instance.GetUid();
     }
 	
     public ENUM_LoginType GetLoginType()

@@ -53,9 +53,7 @@ public static class ParseTools {
     public static string ParseString(JsonData values, string FieldName) {
         const string DefVal = "";
         if (values.ContainsKey(FieldName)) {
-            string OrgString = values[FieldName].ToString();
-
-            return OrgString;
+            return values[FieldName].ToString();
         }
         return DefVal;
     }

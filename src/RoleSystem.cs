@@ -749,8 +749,7 @@ public class RoleSystem
 
     public List<S_HeroData> GetHeroDatas()
     {
-        List<S_HeroData> ret = m_PlayerRoleData.HeroData.GetDatas();
-        return ret;
+        return m_PlayerRoleData.HeroData.GetDatas();
     }
 
     public int GetNowHeroID()
@@ -893,8 +892,7 @@ public class RoleSystem
             return null;
         }
 
-        S_ItemData pItemData = roleHeroData.GeWeaponItem();
-        return pItemData;
+        return roleHeroData.GeWeaponItem();
     }
 
     public ENUM_EquipSex GetNowHero_SexType()
@@ -2825,9 +2823,7 @@ public class RoleSystem
         int lastReceived = GetGameRefreshEventID(ENUM_GameRefreshEvent.DailyTargetQuest);
         // With no synced record, ParamID is -1. Every bit of -1 is set, so any index in range
         // reads as already received.
-        bool result = (flag & lastReceived) > 0;
-
-        return result;
+        return (flag & lastReceived) > 0;
     }
 
     /// <summary>

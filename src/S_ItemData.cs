@@ -252,8 +252,7 @@ public class S_ItemData : I_GameData
         // Pads back to three digits so 12 becomes "012"; results above 999 stay four digits.
         szNewIcon = szNewIcon.PadLeft(3, '0');
 
-        string szIconName = szAfterFix + szNewIcon;
-        return szIconName;
+        return szAfterFix + szNewIcon;
     }
 
     #endregion

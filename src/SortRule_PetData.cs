@@ -279,9 +279,7 @@ public class SortRule_PetData : I_GameDataSortRule
             return -1;
         }
 
-        int iEvolutionStar = Mathf.Max(pPetData.iEvolutionCount, 1);
-
-        return iEvolutionStar;
+        return Mathf.Max(pPetData.iEvolutionCount, 1);
     }
     #endregion
 

@@ -421,9 +421,7 @@ public class UI_CompaignLimitTime : UI_IBoardView
             Debug.LogWarning("CheckDayCompaignLimitTime:無法取得活動ID[" + CompaignID + "]的樣版");
             return string.Empty;
         }
-        string Key = string.Format("{0}_{1}", CompaignID, pTmp.BeginDate);
-
-        return Key;
+        return string.Format("{0}_{1}", CompaignID, pTmp.BeginDate);
     }
     void OnGroup_Click(NGUIElement Element, System.Object UserData)
     {

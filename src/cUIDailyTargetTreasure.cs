@@ -104,8 +104,7 @@ public class cUIDailyTargetTreasure
             return false;
         }
         int finishPercent = Project1App.RoleSys().GetDailyTargetTreasureFinishPercent();
-        bool canReceive = (finishPercent >= m_treasure.Percent);
-        return canReceive;
+        return (finishPercent >= m_treasure.Percent);
     }
 
     bool IsReceived()

@@ -29,9 +29,7 @@ public static class cUIShowInfo
                 return string.Empty;
         }
 
-        string RetStr = GetShowString(InfoStrs, BreakStr, MaxLine);
-
-        return RetStr;
+        return GetShowString(InfoStrs, BreakStr, MaxLine);
     }
 
     private static string GetItemInfo_Item(S_ItemData pItemData, S_Item_Tmp pItemTmp, List<string> InfoStrs)
