@@ -167,7 +167,7 @@ internal class AStar
             //If the Open list is empty, then there is no path. 
             if ( m_numOfOpenListItems == 0)
             {
-                result = (int)PATH_NONEXISTENT;
+                result = PATH_NONEXISTENT;
                 break;
             }
 
@@ -191,7 +191,7 @@ internal class AStar
             // closed, so the path may not be the cheapest one.
             if(m_whichList.GetCell_Value(m_Target.x, m_Target.z) == m_onOpenList) 
             {
-                result = (int)PATH_FOUND;
+                result = PATH_FOUND;
                 break;
             }
 

@@ -147,7 +147,7 @@ public class S_CardData : I_GameData
 	{
 		S_WeaponCard_Tmp WeaponCardTmp = GetWeaponCardTmp();
 		if( WeaponCardTmp == null )
-			return (int)(-9999999);
+			return -9999999;
 
 		int QualityInt = 0;
 		switch( WeaponCardTmp.emQuality )

@@ -77,7 +77,7 @@ public class S_Item_Tmp : I_BaseDBF
                 // larger value.
                 if (NormalTmp.MaxHeap > 99)
                 {
-                    Debug.LogWarning("道具樣版[" + GUID + "][" + Name + "]的MaxHeap設定過大[" + (int)99 + "]");
+                    Debug.LogWarning("道具樣版[" + GUID + "][" + Name + "]的MaxHeap設定過大[" + 99 + "]");
                 }
                 break;
             case ENUM_ItemType.Weapon:

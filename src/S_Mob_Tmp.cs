@@ -115,7 +115,7 @@ public class S_Mob_Tmp : I_BaseDBF
 
 		// Bit 0 sets IgnoreHitBack, bit 1 IgnoreStun, bit 2 IgnoreFear. Example: stateFlag 5
 		// (binary 101) ignores hit-back and fear but not stun.
-		BitArray Flag = new BitArray( new int[]{(int)StateFlag} );
+		BitArray Flag = new BitArray( new int[]{StateFlag} );
 		
 		IgnoreHitBack = Flag.Get( 0 );
 		IgnoreStun = Flag.Get( 1 );

@@ -50,7 +50,7 @@ public class SortRule_QuestData_Achievement : I_GameDataSortRule
         int x = GetQuest_CanGetReweard(pGameDataX);
         int y = GetQuest_CanGetReweard(pGameDataY);
 
-        return I_GameDataSortRule.CompareValue_DESC((int)x, (int)y);
+        return I_GameDataSortRule.CompareValue_DESC(x, y);
     }
 
     private int GetQuest_CanGetReweard(I_GameData pGameData)

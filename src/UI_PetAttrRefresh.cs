@@ -365,7 +365,7 @@ public class UI_PetAttrRefresh : NGUIChild
 		m_UpdateAttrBaseBtn.SetVisible( ShowBtn );
 		
 		//Cost
-		m_UpdateAttrBaseLab.Text = Cost.ToString().ToString();
+		m_UpdateAttrBaseLab.Text = Cost.ToString();
 	}
 	
 	private void SetPetAttrCheckBox(S_AttrMax pAttrMax, int MaxValue, int NowValue)

@@ -282,7 +282,7 @@ public class UI_PushNotificationSetting : NGUIChild
         }
 
         List<I_GameData> GameDataList = new List<I_GameData>();
-        int iAmount = (int)m_SettingDatas.Count;
+        int iAmount = m_SettingDatas.Count;
         for (int idx = 0; idx < iAmount; idx++)
         {
             GameDataList.Add(m_SettingDatas[idx]);
