@@ -694,7 +694,7 @@ public class S_ItemData : I_GameData
     public int GetNowArmorEnchangeLv()
     {
         // Negative stored values read as enchant level 0.
-        return Mathf.Max(0, iStone[4]);
+        return Mathf.Max(0, iStone[GameDefine.ARMOR_STONE_ENCHANCE]);
     }
     #endregion
 

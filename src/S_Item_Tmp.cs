@@ -75,9 +75,9 @@ public class S_Item_Tmp : I_BaseDBF
                 NormalTmp = JsonMapper.ToObject<ItemNormal_Tmp>(JsonString);
                 // A MaxHeap above 99 is only logged, not clamped, so stacking code still uses the
                 // larger value.
-                if (NormalTmp.MaxHeap > 99)
+                if (NormalTmp.MaxHeap > GameDefine.ITEM_HEAP_MAX)
                 {
-                    Debug.LogWarning("道具樣版[" + GUID + "][" + Name + "]的MaxHeap設定過大[" + 99 + "]");
+                    Debug.LogWarning("道具樣版[" + GUID + "][" + Name + "]的MaxHeap設定過大[" + GameDefine.ITEM_HEAP_MAX + "]");
                 }
                 break;
             case ENUM_ItemType.Weapon:

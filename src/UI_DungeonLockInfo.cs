@@ -22,7 +22,7 @@ public class UI_DungeonLockInfo : NGUIChild
 
     //插槽
     public bool m_bInitPackageSlot = false; //插槽是否初始化
-    private cUIPackageSlot[] m_PackageSlot = new cUIPackageSlot[3];
+    private cUIPackageSlot[] m_PackageSlot = new cUIPackageSlot[GUI_SLOT_COUNT];
     private Vector3[] m_RefPos = new Vector3[GUI_SLOT_COUNT];
 
     /// <summary>

@@ -78,7 +78,7 @@ public class cUIDataViewNewSlot_ItemPart : cUIDataViewNewSlot_PartBase
             cUIPackageSlot_ItemPart.ShowStone(pItemData, m_StoneSprites, m_StoneHoleSprites);
             // Index 4 of iStone holds the combo skill ID, not a stone; the socket display reads
             // its own slots through ShowStone.
-            int ComboSkillID = pItemData.iStone[4];
+            int ComboSkillID = pItemData.iStone[GameDefine.WEAPON_STONE_COMBO_SKILLID];
             S_WeaponSkill_Tmp pCombo = GameDataDB.WeaponSkillDB.GetData(ComboSkillID);
             // On a missing combo template the sockets are already drawn but the skill name and
             // text keep their old values.

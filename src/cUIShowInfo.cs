@@ -274,7 +274,7 @@ public static class cUIShowInfo
         }
 
         //操作技法術加成
-        S_WeaponSkill_Tmp WeaponSkill = GameDataDB.WeaponSkillDB.GetData(pItemData.iStone[4]);
+        S_WeaponSkill_Tmp WeaponSkill = GameDataDB.WeaponSkillDB.GetData(pItemData.iStone[GameDefine.WEAPON_STONE_COMBO_SKILLID]);
         if (WeaponSkill != null)
             InfoStrs.Add(GameDataDB.StrID(235) + WeaponSkill.DescStr);
 

@@ -107,7 +107,7 @@ public class cUIStoryListSlot : cUISlotBase
 
 
         // 遊戲結尾 , 在這個做結尾
-        if ( m_StoryInfo.StoryDBFID == -100 )
+        if ( m_StoryInfo.StoryDBFID == (int)FakeDictionary.ENUM_StoryType.Informations )
         {
             SetVisible(true);
             m_TextMapping.ShowText((int)StrID.StoryName, 570, true);
@@ -140,7 +140,7 @@ public class cUIStoryListSlot : cUISlotBase
         }
 
         // 遊戲結局
-        if ( m_StoryInfo.StoryDBFID == -100 )
+        if ( m_StoryInfo.StoryDBFID == (int)FakeDictionary.ENUM_StoryType.Informations )
         {
             // The wait screen stays up while the state change loads StoryState; SetReturnToLobby
             // makes the story return to the lobby when it ends.
