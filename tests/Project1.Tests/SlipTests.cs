@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using Xunit;
 
-// Slips mended in first-commit code: random picks whose upper bound left out the last row.
+// Random picks whose upper bound must take in the last row.
 public class SlipTests
 {
 	[Fact]
