@@ -112,8 +112,8 @@ public class S_PetLevelUp_Tmp : I_BaseDBF
 		}
 
 		SortedList<int, S_PetLevelUp_Tmp> Records = m_PetLevelUpDB[PetLvID];
-		// Goes through levels in ascending order and returns the first level whose iMaxExp is at
-		// least Exp. If Exp is above every threshold, the result is the highest level.
+		// Goes through levels in ascending order and returns the level before the first one whose
+		// iMaxExp is at least Exp. If Exp is above every threshold, the result is the highest level.
 		foreach (KeyValuePair<int, S_PetLevelUp_Tmp> Rec in Records)
 		{
 			if (Exp <= Rec.Value.iMaxExp)
