@@ -295,12 +295,12 @@ public class cUIIBookSlot : cUISlotBase
             return;
         }
 
-        bool bCanReward = CheckCanGetReward();
+        bool bRewardTaken = CheckRewardTaken();
 
-        Button.OnSelected(!bCanReward);
-        m_RewardBtn.OnSelected(bCanReward);
+        Button.OnSelected(!bRewardTaken);
+        m_RewardBtn.OnSelected(bRewardTaken);
     }
-    protected virtual bool CheckCanGetReward()
+    protected virtual bool CheckRewardTaken()
     {
         Debug.LogWarning("cUIIBookSlot的子類別沒有實作CheckCanGetRewar");
         return false;
@@ -384,9 +384,9 @@ public class cUIPetBookSlot : cUIIBookSlot
         }
     }
 
-    protected override bool CheckCanGetReward()
+    protected override bool CheckRewardTaken()
     {
-        // A group counts as claimable only while the role system still holds a quest pack for it.
+        // A group's reward is taken once the role system holds a quest pack for it.
         return Project1App.RoleSys().GetQuestPack_ByPetBookGroup(m_BookData.pBookGroup.GroupID) != null;
     }
     protected override void DoGetReward(bool bPreview)
@@ -464,7 +464,7 @@ public class cUIStoneBookSlot : cUIIBookSlot
         }
     }
 
-    protected override bool CheckCanGetReward()
+    protected override bool CheckRewardTaken()
     {
         return Project1App.RoleSys().GetQuestPack_ByStoneBookGroup(m_BookData.pBookGroup.GroupID) != null;
     }
