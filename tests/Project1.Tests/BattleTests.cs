@@ -238,7 +238,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void TheMoveStickWalksTheHeroAndTheAttackStickAims()
+	public void TheMoveStickAndAClickWalkTheHeroAndTheAttackStickAims()
 	{
 		EnterStage(1);
 		Assert.True(GameSession.RunUntil(() => Mobs().Sum(m => HP(m)) > 0, 10), "no mob was deployed");
@@ -253,6 +253,13 @@ public class BattleTests
 		Assert.True(Vector3.Distance(start, moved) > 1, "the hero did not walk: " + start + " -> " + moved);
 		GameSession.RunFor(0.5f);
 		Assert.True(Vector3.Distance(moved, Hero().GetPosition()) < 0.5f, "the hero walked on with the stick let go");
+		// With the sticks at rest, as on a PC, a left click on the ground walks the hero toward the clicked point.
+		start = Hero().GetPosition();
+		Input.SetMouseButtonDown(0);
+		EngineLoop.RunFrame(1f / 30);
+		Input.SetMouseButtonUp(0);
+		GameSession.RunFor(0.5f);
+		Assert.True(Vector3.Distance(start, Hero().GetPosition()) > 1, "the hero did not walk to the click: " + start + " -> " + Hero().GetPosition());
 		// The F key shows the attack stick; held down, then up, the hero turns to shoot each way.
 		Assert.False(GameObject.Find("joystick_attack").GetComponent<EasyJoystick>().enable);
 		Input.SetKeyUp(KeyCode.F);
@@ -260,23 +267,6 @@ public class BattleTests
 		Assert.True(GameSession.Shown(State + "AttackAxisPosition"), "the attack stick did not show");
 		Vector3 down = Aim(new Vector2(0, -100)), up = Aim(new Vector2(0, 100));
 		Assert.True(Vector3.Dot(down, up) < -0.9f, "the hero did not turn with the attack stick: " + down + ", " + up);
-		GiveUp();
-	}
-
-	// On a PC the sticks rest: a left click on the ground walks the hero toward the clicked point.
-	[Fact]
-	public void AClickOnTheGroundWalksTheHero()
-	{
-		EnterStage(1);
-		Assert.True(GameSession.RunUntil(() => Mobs().Sum(m => HP(m)) > 0, 10), "no mob was deployed");
-		GameSession.Click(State + "PauseBtn");   // the mobs wait while the click is tried
-		GameSession.Click(Pause + "ContinueBtn");
-		Vector3 start = Hero().GetPosition();
-		Input.SetMouseButtonDown(0);
-		EngineLoop.RunFrame(1f / 30);
-		Input.SetMouseButtonUp(0);
-		GameSession.RunFor(0.5f);
-		Assert.True(Vector3.Distance(start, Hero().GetPosition()) > 1, "the hero did not walk to the click: " + start + " -> " + Hero().GetPosition());
 		GiveUp();
 	}
 
