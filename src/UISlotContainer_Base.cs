@@ -347,10 +347,9 @@ public class cUISlotContainerBase
 	{
 		if( SlotPos < 0 )
 			SlotPos = 0;
-		// The clamp allows SlotPos to equal the shown count, which picks the first hidden slot,
-		// and indexes past the list when every slot is shown.
-		if( SlotPos > GetShowCount() )
-			SlotPos = GetShowCount();
+		// A position at or past the shown count is pulled back to the last shown slot.
+		if( SlotPos >= GetShowCount() )
+			SlotPos = Mathf.Max( GetShowCount()-1, 0 );
 
 		m_NowSelectSlot = m_Slots[SlotPos];
 
@@ -424,8 +423,8 @@ public class cUISlotContainerBase
 	{
 		if( SlotPos < 0 )
 			SlotPos = 0;
-		if( SlotPos > GetShowCount() )
-			SlotPos = GetShowCount();
+		if( SlotPos >= GetShowCount() )
+			SlotPos = Mathf.Max( GetShowCount()-1, 0 );
 		
 		m_NowSelectSlot = m_Slots[SlotPos];
 
