@@ -400,7 +400,7 @@ public class cUISlotContainerBase
 						break;
 					}
 				}
-				float SlotHeight = m_GridCellWidth * PosCount;
+				float SlotHeight = m_GridCellHeight * PosCount;
 				m_ScrollView.MoveRelative( new Vector3( 0, SlotHeight, 0 ) );
 			}
 		}
