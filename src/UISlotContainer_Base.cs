@@ -374,7 +374,7 @@ public class cUISlotContainerBase
 						PosCount /= m_Grid.GetMaxPerLine();
 						break;
 					case UIGrid.Arrangement.Vertical:
-						PosCount = Mathf.Max( PosCount, m_Grid.GetMaxPerLine() );
+						PosCount /= m_Grid.GetMaxPerLine();
 						break;
 					}
 				}
@@ -396,7 +396,7 @@ public class cUISlotContainerBase
 						PosCount /= m_Grid.GetMaxPerLine();
 						break;
 					case UIGrid.Arrangement.Vertical:
-						PosCount = Mathf.Max( PosCount, m_Grid.GetMaxPerLine() );
+						PosCount %= m_Grid.GetMaxPerLine();
 						break;
 					}
 				}
