@@ -512,7 +512,8 @@ public class UI_DungeonScore : NGUIChild
             
 
             string Name = m_BoxSetting[i].StarName;
-            m_Effect1.AddScale(nEffectID, m_BaseGUI, Name, Start, End, TotalTime, 0, true, UITweener.Method.BounceIn, "sound008");
+            // The last star's pop ends the stars: the exp bars then take the labels' place.
+            m_Effect1.AddScale(nEffectID, m_BaseGUI, Name, Start, End, TotalTime, 0, true, UITweener.Method.BounceIn, "sound008", (i == m_Rank - 1) ? CB_OpenBoxPlayDone : (NGUIEffectCallBack)null);
 
             nEffectID++;
         }
@@ -522,8 +523,6 @@ public class UI_DungeonScore : NGUIChild
         {
             m_BoxSetting[i].SetStartAndBoxVisible(false);
         }
-
-        CB_OpenBoxPlayDone(nEffectID);
 
         //====
         // 先放到開啟為止才Visible

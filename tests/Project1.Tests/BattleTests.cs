@@ -301,15 +301,21 @@ public class BattleTests
 		RunInRealTime(3);
 		GameSession.Click(Pause + "ContinueBtn");
 		Assert.True(GameSession.RunUntil(() => Mobs().Any(m => m.GetPlayerGraph().bBossObj), 60), "the boss did not come");
-		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Score + "PressHereBtn"), 120), "the score screen never showed");
+		// The mobs' money and exp (Mob.txt iDropMoney, iExp: 4 goblins, the king) with the bonus of the stars reached (6 kills: 3 stars, 40%):
+		// the exp climbs star by star on the score screen.
+		const string HeroExp = Score + "MoneyAndExp/HeroExpLabel";
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(HeroExp) && GameSession.Text(HeroExp) == "81 + 32(40%)", 120), "the score screen never showed the stage's exp");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Score + "PressHereBtn"), 10), "the score screen never ended");
 		// The clear time (通關時間) leaves the pause out: no more than the stage's whole time less the pause.
 		long whole = clock.ElapsedMilliseconds;
 		GameSession.RunFor(3);
 		int seconds = int.Parse(GameSession.Text(Score + "LevelTimeLabel").TrimEnd('秒'));
 		Assert.InRange(seconds, 0, (whole - 3000) / 1000);
-		// The mobs' money and exp (Mob.txt iDropMoney, iExp: 4 goblins, the king) with the bonus of the stars reached (6 kills: 3 stars, 40%).
 		Assert.Equal("$40 + 16(40%)", GameSession.Text(Score + "MoneyAndExp/MoneyLabel"));
-		Assert.Equal("81 + 32(40%)", GameSession.Text(Score + "MoneyAndExp/HeroExpLabel"));
+		// After the stars the hero's exp bar takes the label's place: the exp the new level still needs for the next (LevelUp.txt).
+		Assert.False(GameSession.Shown(HeroExp));
+		int next = S_LevelUp_Tmp.GetHeroLevelupTmp(role.GetNowHeroID(), level + 2).iMaxExp;
+		Assert.Equal("還需:" + (next - exp - 113), GameSession.Text(Score + "MoneyAndExp/HeroExpProgressBar/ExpDescLab"));
 		GameSession.Click(Score + "PressHereBtn");
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Upgrade + "PressHereBtn"), 10), "the reward level screen never showed");
 		GameSession.Click(Upgrade + "PressHereBtn");

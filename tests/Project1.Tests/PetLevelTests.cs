@@ -49,9 +49,13 @@ public class PetLevelTests
 		Assert.True(GameSession.EnterFrom(Root + "DungeonEnterBarGUI(Clone)/EnterBtn"), "the stage was not entered");
 
 		// The score shows the pet's exp beside the hero's; the reward's screens, the hero's level-up if it levels too, then the pet's.
-		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Score + "PressHereBtn"), 120), "the score screen never showed");
+		const string PetExp = Score + "MoneyAndExp/PetExp/PetExpLabel";
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(PetExp) && GameSession.Text(PetExp) == "81 + 32(40%)", 120), "the score screen never showed the pet's exp");
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Score + "PressHereBtn"), 10), "the score screen never ended");
 		GameSession.RunFor(3);
-		Assert.Equal("81 + 32(40%)", GameSession.Text(Score + "MoneyAndExp/PetExp/PetExpLabel"));
+		// After the stars the pet's exp bar takes the label's place.
+		Assert.False(GameSession.Shown(PetExp));
+		Assert.True(GameSession.Shown(Score + "MoneyAndExp/PetExp/PetExpProgressBar"));
 		GameSession.Click(Score + "PressHereBtn");
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "DungeonRewardUpgradeGUI(Clone)/PressHereBtn"), 10), "the reward level screen never showed");
 		GameSession.RunFor(1);
