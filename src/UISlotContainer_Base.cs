@@ -106,7 +106,9 @@ public class cUISlotBase
 	}
 	public virtual void SetOutOfViewSlotVisible( bool bValue )
 	{	//直接呼叫這裡
-		SetVisible( bValue );
+		// Only the object is hidden, so IsVisible still tells a slot with data from an unused one.
+		if( m_RootGameObj != null )
+			m_RootGameObj.SetActive( bValue );
 	}
 }
 
