@@ -148,7 +148,7 @@ public class cUISlotContainerBase
 
 	protected void InitSlotContainerBase( GameObject BaseGUI, CreateSlotContainerParam CreateParam )
 	{
-		if( CreateParam.DraggPanelName.Length > 0 )
+		if( !string.IsNullOrEmpty( CreateParam.DraggPanelName ) )
 		{
 			m_ScrollView = GameFramework.NGUICustomTools.GetChild< NGUIScrollView >( BaseGUI, CreateParam.DraggPanelName );
 			m_ScrollView_Dir = m_ScrollView.GetDragDir();
