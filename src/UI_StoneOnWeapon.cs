@@ -413,7 +413,13 @@ public class UI_StoneOnWeapon : UI_IPackagebase
             return;
         }
 
-        m_StonPackagePos = EmptyStonePos;
+        // The stone goes back to the bag's first free place: an emptied slot, else the one after the last.
+        List<S_CardData> pStoneDatas = Project1App.RoleSys().GetWeaponCardDatas();
+        m_StonPackagePos = pStoneDatas.FindIndex(r => r.IsEmpty());
+        if (m_StonPackagePos < 0)
+        {
+            m_StonPackagePos = pStoneDatas.Count;
+        }
         m_ItemBodyPos = ItemBodyPos;
         m_WeaponCardPos = WeaponCardPos;
 
