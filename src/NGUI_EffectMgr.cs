@@ -543,7 +543,8 @@ public class NGUISlideEffect
     /// <param name="RunNext">是否播放下個動作</param>
     public void RunSlideEffect(int ID , bool RunNext)
     {
-        // Several elements may share an ID, and all of them start together.
+        // Several elements may share an ID, and all of them start together; only the first linked
+        // one leads on to the next ID, so the next ID starts once.
         int ListCount = m_EffectElements.Count;
         for (int i = 0; i < ListCount; ++i)
         {
@@ -551,6 +552,8 @@ public class NGUISlideEffect
                 continue;
 
             RunEffect(m_EffectElements[i], RunNext);
+            if (m_EffectElements[i].bLinkNext)
+                RunNext = false;
         }
     }
 
