@@ -320,6 +320,7 @@ class C_EffectCreator
 				case ENUM_EffectName.BulletEffect :		
 					SetTing = EffectData.BulletEffectSetting;
 					break;
+				case ENUM_EffectName.BulletNoHitEffect :
 				case ENUM_EffectName.HitEffect_Target :	
 					SetTing = EffectData.HitEffectSetting;
 					break;
