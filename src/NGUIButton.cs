@@ -236,10 +236,11 @@ public class NGUIButton : NGUIElement
 		if (m_pLabel == null)
 			return null;
 
-		// Looks for a child named Label under the label object, not the label object itself.
+		// A Label nested under the label object (the title bar's buttons) holds the text; else the
+		// label object itself does.
+		GameObject pTextObj = GameFramework.NGUICustomTools.GetGameObject(m_pLabel.gameObject, "Label", false);
 		return GameFramework.NGUICustomTools.GetChild<NGUILabel>(
-			m_pLabel.gameObject,
-			"Label");
+			pTextObj != null ? pTextObj : m_pLabel.gameObject);
 	}
 
     
