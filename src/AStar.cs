@@ -361,7 +361,7 @@ internal class AStar
 
         // A node keeps sinking only while it has children; ties are resolved towards the child on
         // the right.
-        while (swapTarget * 2 < m_numOfOpenListItems)
+        while (swapTarget * 2 <= m_numOfOpenListItems)
         {
             cIndex = swapTarget;
             if (2 * cIndex + 1 <= m_numOfOpenListItems)

@@ -51,4 +51,23 @@ public class AStarTests
 		Assert.Contains(path, c => c.x == 2 && c.z == 3);
 		Assert.Equal(5, path[path.Count - 1].z);
 	}
+
+	// Two ways round a wall: three steps along the bottom row or five over the top. The open list's root, once popped, has to sink
+	// below a lone last child too, or the dearer cell is taken next and the long way is found.
+	[Fact]
+	public void TakesTheShortWayRoundAWall()
+	{
+		AStar star = new AStar();
+		star.CreatePathMap(4, 3);
+		star.SetPathMap(0, 3, 1);
+		star.SetPathMap(1, 1, 1);
+		star.SetPathMap(1, 3, 1);
+		star.CreateArray();
+		Assert.True(star.SetStart(2, 2));
+		Assert.True(star.SetTarget(1, 0));
+		Assert.Equal(AStar.PATH_FOUND, star.FindPath());
+		List<S_Coor<int>> path = star.GetPath();
+		Assert.Equal(3, path.Count);
+		Assert.DoesNotContain(path, c => c.x == 0);
+	}
 }
