@@ -184,10 +184,8 @@ public class M_PlayerAnimation : M_Animation
         }
 
         //站立
-        m_StandAnimClip = GetAnimClip(AnimPrefix + "stand");
-        // Stand is looked up before fight, so a missing stand clip falls back to m_FightAnimClip
-        // while that field is still unset. GetAnimClip can then return null and the indexer here
-        // would fail.
+        // Stand is looked up before fight, so a missing stand clip takes the fight clip by name.
+        m_StandAnimClip = GetAnimClip(AnimPrefix + "stand") ?? GetAnimClip(AnimPrefix + "fight");
         m_AnimationComponent[m_StandAnimClip.name].layer = 2;
 
         //戰鬥
