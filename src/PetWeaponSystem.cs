@@ -101,8 +101,8 @@ public class PetWeaponSystem
 		//判斷進入副本選單產生GameObjectSprite的座標與面向
 		if(Project1App.instance.GetCurrentGameState().name == "LobbyState")
 		{
-			// In the lobby the sprite has no owner and no index. Hero and friend pets both take
-			// the HeroPetEnterDungeonUI position.
+			// In the lobby the sprite has no owner and no index. A hero pet takes the
+			// HeroPetEnterDungeonUI position, a friend pet the FrientPetEnterDungeonUI one.
 			iGameOBJoid = -1 ;
 			
 			index = -1;
@@ -121,7 +121,7 @@ public class PetWeaponSystem
 			}
 			else
 			{
-				Project1App.instance.LobbySystem.GetLobbyRolePos( ENUM_RolePos.HeroPetEnterDungeonUI,  ref SummonPos, ref SummonDir);
+				Project1App.instance.LobbySystem.GetLobbyRolePos( ENUM_RolePos.FrientPetEnterDungeonUI,  ref SummonPos, ref SummonDir);
 				
 				if(UI_DungeonEnter.Instance.IsVisible())
 				{
