@@ -117,7 +117,7 @@ public class UI_PVPPetReward : UI_PVPRewardBase
 
     public override void OnGetRewardBtn_Click(NGUIElement Element, System.Object UserData)
     {
-        int iRank = Project1App.RoleSys().GetRolePVPQueryData().Rank;
+        int iRank = Project1App.RoleSys().GetRolePVPQueryData().PetPVPRank;
         // A negative rank means the player is unranked.
         if (iRank < 0)
         {

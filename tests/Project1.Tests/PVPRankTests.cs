@@ -220,6 +220,43 @@ public class PVPRankTests
 		BackToMap();
 	}
 
+	// The pet arena's reward screen goes by the role's place on the pet ladder, not on the role ladder: with a place on the role
+	// ladder (a won challenge) and none on the pet ladder (no pet fight won: the rival's wins give the role none), a claim is refused
+	// as unranked.
+	[Fact]
+	public void ThePetRankRewardGoesByThePetLadderNotTheRoleLadder()
+	{
+		RoleSystem role = Project1App.RoleSys();
+		RivalLeads(0, 2);
+		if (role.GetPVPScore() == 0)
+		{
+			OpenChallenge();
+			WinAChallenge();
+			BackToMap();
+		}
+		Assert.True(role.GetRolePVPQueryData().Rank > 0);
+		int petPlace = role.GetRolePVPQueryData().PetPVPRank;
+		OpenPVPMain(3);
+		GameSession.Click(PetRank + "GetRewardBtn");
+		const string Reward = Root + "PVPRewardGUI(Clone)/";
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Reward + "GetRewardBtn"), 5), "the rewards did not open");
+		Assert.Equal(petPlace.ToString(), GameSession.Text(Reward + "TargetInfo(Clone)/RankValueLab"));
+		GameSession.Click(Reward + "GetRewardBtn");
+		if (petPlace < 0)
+		{
+			Assert.True(GameSession.RunUntil(() => GameSession.Shown(Box + "ContentLab"), 5), "the claim was not refused");
+			Assert.Equal(GameDataDB.StrID(625), GameSession.Text(Box + "ContentLab"));
+		}
+		else
+		{
+			// (Where another test's pet fight gave the role a place, the claim goes on.)
+			GameSession.RunFor(0.5f);
+			Assert.False(GameSession.Shown(Box + "ContentLab"), "a ranked role's claim was refused");
+			GameSession.RunUntil(() => !UI_WaitRespone.Instance.IsVisible(), 20);
+		}
+		BackToMap();
+	}
+
 	// With the day's challenges used up, a refresh paid in gems (the GM item's) gives them back and picks a target.
 	[Fact]
 	public void ARefreshPaidInGemsGivesTheDaysChallengesBack()
