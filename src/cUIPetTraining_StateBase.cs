@@ -455,6 +455,11 @@ public class cUIPetTraining_StateBase
                     JsonSlot_Pet.PetTrainingFinishNow(m_SlotPos);
                 }
                 break;
+            case ENUM_PetTrainingOp.UnlockPetSlot:
+                {
+                    JsonSlot_Pet.PetTrainingUnlockPetSlot(m_SlotPos);
+                }
+                break;
             default:
                 UnityEngine.Debug.LogWarning("沒有針對[" + m_emTrainingOp + "]設定命令發出格式");
                 break;
