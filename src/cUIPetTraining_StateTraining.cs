@@ -64,8 +64,8 @@ public class cUIPetTraining_StateTraining : cUIPetTraining_StateBase
 
     void Init_PetSlot()
     {
-        // The callback is static, so every pet slot of every panel reports to whichever panel ran
-        // Init last; OnPetSlot_Click acts on that panel's data.
+        // The callback is static, but each pet slot copies it into its own button as InitContainer
+        // makes this panel's three slots, so each panel's pet slots report to that panel.
         cUITrainingPetSlot.OnClickCallBack = OnPetSlot_Click;
         m_PetSlot.InitContainer(m_Root, string.Empty, "PetInfoGrid", "PetInfoSlot", 3);
         m_PetSlot.SetAllSlotVisible(false);
