@@ -193,7 +193,7 @@ public class cUIPackageSlotContainer : cUISlotContainerBase
 
         if (m_GameDataOnSelectCB != null)
         {
-            cUIPackageSlot packageSlot = m_Slots[SlotPos] as cUIPackageSlot;
+            cUIPackageSlot packageSlot = m_NowSelectSlot as cUIPackageSlot;
             m_GameDataOnSelectCB(packageSlot.GetSlotPos(), packageSlot.GetGameData());
         }
     }

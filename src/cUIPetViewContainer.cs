@@ -129,7 +129,7 @@ public class cUIPetViewContainer : cUISlotContainerBase
 
         if (m_GameDataOnSelectCB != null)
         {
-            cUIPetViewPackageSlot TempSlot = m_Slots[SlotPos] as cUIPetViewPackageSlot;
+            cUIPetViewPackageSlot TempSlot = m_NowSelectSlot as cUIPetViewPackageSlot;
             m_GameDataOnSelectCB(TempSlot.GetSlotPos(), TempSlot.GetGameData());
         }
     }
