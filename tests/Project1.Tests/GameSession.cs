@@ -81,12 +81,16 @@ public class GameSession : IDisposable
 
 	public static string StateName { get { return Project1App.instance.GetCurrentGameState().name; } }
 
+	// The frames run faster than the clock, while the server stand-in answers on its own threads: a wait lets at least a tenth
+	// of its game time pass on the clock, so that a reply has time to come.
 	public static bool RunUntil(Func<bool> done, float seconds)
 	{
+		System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
 		for (float t = 0; t < seconds; t += 1f / 30)
 		{
 			EngineLoop.RunFrame(1f / 30);
 			if (done()) return true;
+			while (clock.Elapsed.TotalSeconds < t / 10) System.Threading.Thread.Sleep(1);
 		}
 		return false;
 	}

@@ -33,7 +33,8 @@ public class StoneJobTests
 		GameSession.RunFor(0.5f);
 		GameSession.MergeFirstListed("火之石");
 
-		Assert.True(GameSession.RunUntil(() => role.GetWeaponCardDatas().Count(c => !c.IsEmpty()) == stones + 1, 5), "the stones were not merged");
+		// The server sends the taken stone's removal, then the target's new level.
+		Assert.True(GameSession.RunUntil(() => role.GetWeaponCardDatas().Count(c => !c.IsEmpty()) == stones + 1 && role.GetWeaponCardDatas().Count(c => !c.IsEmpty() && c.iLv >= 2) > levels.Count(l => l >= 2), 5), "the stones were not merged");
 		Assert.Equal(levels.Count(l => l >= 2) + 1, role.GetWeaponCardDatas().Count(c => !c.IsEmpty() && c.iLv >= 2));
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "StoneMergerPerformGUI(Clone)"), 5), "the merge was not performed");
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Result + "Infos/StoneNameLab"), 10), "the merged stone was not shown");
