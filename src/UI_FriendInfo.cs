@@ -213,8 +213,6 @@ public class UI_FriendInfo : NGUIChild
         else
         {
             Project1App.instance.FriendSys.ApplyToBeAFriend(m_pRoleData.AccountName);
-            CheckNext();
-            return;
         }
 
         Hide();

@@ -129,10 +129,13 @@ public class PVPTests
 		// The rival's heroes fall; the score, then the lobby and the challenge screen with one challenge fewer.
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "DungeonScoreGUI(Clone)/Page1/PressHereBtn"), 60), "the fight was not won");
 		GameSession.Click(Root + "DungeonScoreGUI(Clone)/Page1/PressHereBtn");
-		// The client offers to befriend the rival; taken, the request goes out and the way back goes on.
+		// The client offers to befriend the rival; taken, the request goes out.
 		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Root + "FriendInfoBoxGUI(Clone)/OkBtn"), 10), "befriending the rival was not offered");
 		Assert.Equal("Rival1", Text(Root + "FriendInfoBoxGUI(Clone)/FriendNameLab"));
 		GameSession.Click(Root + "FriendInfoBoxGUI(Clone)/OkBtn");
+		// The server's answer shows as a notice, whose OK goes on.
+		Assert.True(GameSession.RunUntil(() => GameSession.Shown(Box + "OkBtn") && Text(Box + "ContentLab") == string.Format(GameDataDB.StrID(870), ""), 10), "the application was not answered");
+		GameSession.Click(Box + "OkBtn");
 		// The win puts the role on the ladder: where it is first now, the screen shows that in place of the next target.
 		Assert.True(GameSession.RunUntil(() => GameSession.StateName == "LobbyState" && (GameSession.Shown(Challenge + "TargetObject/ChallengeTimesLab") || GameSession.Shown(Challenge + "No1Object")), 30), "the challenge screen did not come back");
 		Assert.Equal(left - 1, Project1App.RoleSys().GetPVPChallengeCount());
