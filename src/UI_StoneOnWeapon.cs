@@ -414,11 +414,11 @@ public class UI_StoneOnWeapon : UI_IPackagebase
         }
 
         // The stone goes back to the bag's first free place: an emptied slot, else the one after the last.
-        List<S_CardData> pStoneDatas = Project1App.RoleSys().GetWeaponCardDatas();
-        m_StonPackagePos = pStoneDatas.FindIndex(r => r.IsEmpty());
+        TRoleDataContainer<S_CardData> pStoneBag = Project1App.RoleSys().m_PlayerRoleData.WeaponCard;
+        m_StonPackagePos = pStoneBag.GetData_EmptyPos();
         if (m_StonPackagePos < 0)
         {
-            m_StonPackagePos = pStoneDatas.Count;
+            m_StonPackagePos = pStoneBag.Count;
         }
         m_ItemBodyPos = ItemBodyPos;
         m_WeaponCardPos = WeaponCardPos;
