@@ -126,6 +126,18 @@ public class PVPRankTests
 		Assert.Equal(left - 1, role.GetPVPChallengeCount());
 	}
 
+	// The rival ahead on the role ladder, and the role on it too: a place on the ladder takes a won challenge.
+	static void OnTheRoleLadder()
+	{
+		RivalLeads(0, 2);
+		if (Project1App.RoleSys().GetPVPScore() == 0)
+		{
+			OpenChallenge();
+			WinAChallenge();
+			BackToMap();
+		}
+	}
+
 	// The role battle's challenge screen, from the map.
 	static void OpenChallenge()
 	{
@@ -189,14 +201,7 @@ public class PVPRankTests
 	public void TheRoleRankRewardIsPaidOnceByTheRowOfTheRolesPlace()
 	{
 		RoleSystem role = Project1App.RoleSys();
-		RivalLeads(0, 2);
-		// A place on the ladder takes a won challenge.
-		if (role.GetPVPScore() == 0)
-		{
-			OpenChallenge();
-			WinAChallenge();
-			BackToMap();
-		}
+		OnTheRoleLadder();
 		OpenPVPMain(2);
 		GameSession.Click(Rank + "GetRewardBtn");
 		const string Reward = Root + "PVPRewardGUI(Clone)/";
@@ -227,13 +232,7 @@ public class PVPRankTests
 	public void ThePetRankRewardGoesByThePetLadderNotTheRoleLadder()
 	{
 		RoleSystem role = Project1App.RoleSys();
-		RivalLeads(0, 2);
-		if (role.GetPVPScore() == 0)
-		{
-			OpenChallenge();
-			WinAChallenge();
-			BackToMap();
-		}
+		OnTheRoleLadder();
 		Assert.True(role.GetRolePVPQueryData().Rank > 0);
 		int petPlace = role.GetRolePVPQueryData().PetPVPRank;
 		OpenPVPMain(3);
